@@ -1,0 +1,438 @@
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace App.Binding {
+  abstract partial class SettingsBinder {
+    protected string CurrentValue;
+    private List<TypeHandler> handlers;
+    private IStringCodec wrapper;
+    private bool useWrapper;
+
+    /// <summary>
+    /// INIファイルから文字列を読み込みます。
+    /// </summary>
+    protected abstract string ReadValue(string key, string def, string path);
+    /// <summary>
+    /// INIファイルからキーを削除します。
+    /// </summary>
+    protected abstract void RemoveValue(string key, string path);
+    /// <summary>
+    /// INIファイルのセクションのキー とその値を列挙します。
+    /// </summary>
+    protected abstract List<FileInfoRecord> ReadEntries(string path);
+    protected abstract void WriteValue(string key, string value, string path);
+
+    /// <summary>
+    /// ラッパへのアクセサ
+    /// </summary>
+    public IStringCodec Codec {
+      get {
+        return this.wrapper;
+      }
+      set {
+        this.wrapper = value;
+      }
+    }
+
+    /// <summary>
+    /// INIファイルから文字列を読み込みます。
+    /// </summary>
+    private string GetString(string key, string def) {
+      string str = this.ReadValue(key, def, this.CurrentValue);
+      if (this.useWrapper && this.wrapper != null) {
+        return this.wrapper.Decode(str);
+      } else {
+        return str;
+      }
+    }
+    /// <summary>
+    /// INIファイルのセクションのキー とその値を列挙します。
+    /// </summary>
+    private List<FileInfoRecord> GetKeys() {
+      return this.ReadEntries(this.CurrentValue);
+    }
+    /// <summary>
+    /// INIファイルに文字列を書き込みます。
+    /// </summary>
+    private void WriteString(string key, string val) {
+      string str;
+      if (this.useWrapper && this.wrapper != null) {
+        str = this.wrapper.Encode(val);
+      } else {
+        str = val;
+      }
+      this.WriteValue(key, str, this.CurrentValue);
+    }
+    /// <summary>
+    /// INIファイルからキーを消去します。
+    /// </summary>
+    public void ClearValue(string key) {
+      this.RemoveValue(key, this.CurrentValue);
+    }
+    /// <summary>
+    /// INIファイルのパスへのアクセサ
+    /// </summary>
+    public string Value {
+      get {
+        return this.CurrentValue;
+      }
+      set {
+        if (value != null) {
+          this.CurrentValue = value;
+        }
+      }
+    }
+
+    /// <summary>
+    /// Saves the settings of an object.
+    /// </summary>
+    public void SaveObject(object thing, string section) {
+      // Switches CurrentValue to the section for the duration of the save and restores it
+      // afterwards, so the handlers' reads and writes all go to that section; an exception part
+      // way through leaves it switched.
+      string saved = this.CurrentValue;
+      this.CurrentValue = section;
+      foreach (MemberInfo info in thing.GetType().GetMembers()) {
+        AttributedMember c = new AttributedMember(info, thing);
+        if (!c.IsSetting) {
+          continue;
+        }
+        // useWrapper is turned on only for members whose BindFlag is enabled and is reset after
+        // every member, so the codec never leaks into the next member.
+        if (c.IsFlagged) {
+          this.useWrapper = true;
+        }
+        // With the one-argument SettingAttribute constructor (IsDefaultOnly true), defval stays
+        // null, so the value is always written rather than cleared when it matches the default.
+        object defval = null;
+        if (!c.IsDefaultOnly) {
+          defval = c.AttributeValue;
+        }
+        // Enums are stored as their int value; a missing default counts as 0, so an enum equal to
+        // 0 removes its key.
+        if (c.ValueType.IsEnum) {
+          if (defval == null) {
+            defval = 0;
+          }
+          this.WriteValueS<int>(c.Key, (int)c.Value, (int)defval);
+        } else if (c.Value == null) {
+          this.ClearValue(c.Key);
+        } else {
+          this.WriteValueS<object>(c.Key, c.Value, defval);
+        }
+        this.useWrapper = false;
+      }
+      this.CurrentValue = saved;
+    }
+
+    /// <summary>
+    /// Applies default values to the given object.
+    /// </summary>
+    public static object ApplyDefaults(object thing) {
+      // Writes every non-null attribute default into the object's readable-and-writable settings;
+      // members whose attribute has no default keep their current value.
+      foreach (MemberInfo info in thing.GetType().GetMembers()) {
+        AttributedMember c = new AttributedMember(info, thing);
+        if (!c.IsSetting) {
+          continue;
+        }
+        if (c.AttributeValue != null) {
+          c.Operate(c.AttributeValue);
+        }
+      }
+      return thing;
+    }
+
+    /// <summary>
+    /// Built-in handlers in lookup order; RegisterHandler inserts its handlers at index 0, so later
+    /// registrations take precedence over these.
+    /// </summary>
+    protected SettingsBinder() {
+      this.handlers = new List<TypeHandler>();
+      this.handlers.Add(new StringHandler(this));
+      this.handlers.Add(new CharHandler(this));
+      this.handlers.Add(new IntHandler(this));
+      this.handlers.Add(new LongHandler(this));
+      this.handlers.Add(new FloatHandler(this));
+      this.handlers.Add(new DoubleHandler(this));
+      this.handlers.Add(new BoolHandler(this));
+      this.handlers.Add(new DateTimeHandler(this));
+      this.CurrentValue = string.Empty;
+    }
+    public void RegisterHandler<T>()
+      where T : IHandlerProvider, new() {
+      T io;
+      { // new T;
+        io = new T();
+      }
+      this.handlers.InsertRange(0, io.CreateHandlers(this));
+    }
+
+    public abstract class TypeHandler {
+      protected readonly SettingsBinder Owner;
+
+      public TypeHandler(SettingsBinder owner) {
+        this.Owner = owner;
+      }
+
+      public abstract void WriteValue(string key, object value, object dvalue);
+      public abstract object ReadValue(string key, object defvalue);
+      public object ReadDefault(string key) {
+        return this.ReadValue(key, this.DefaultValue);
+      }
+      public abstract bool Accepts(object obj);
+      public abstract bool AcceptsType(System.Type type);
+
+      protected abstract object DefaultValue {
+        get;
+      }
+    }
+
+    private partial class AttributedMember {
+      public readonly bool IsSetting;
+      public readonly bool IsFlagged;
+      public readonly string Key;
+      public readonly object AttributeValue;
+      public readonly bool IsDefaultOnly;
+      public readonly object Value;
+      public readonly MemberTypes MemberKind;
+      public readonly System.Type ValueType;
+
+      private object Owner;
+      private MemberInfo InfoAsMember;
+
+      public AttributedMember(MemberInfo info, object owner) {
+        this.IsSetting = false;
+        this.Key = string.Empty;
+        this.Owner = owner;
+
+        // Several SettingAttributes on one member concatenate their keys, while the default value
+        // and the UseDefault flag come from the last one read.
+        foreach (SettingAttribute attr in info.GetCustomAttributes(typeof(SettingAttribute), false)) {
+          this.Key += attr.Key;
+          this.AttributeValue = attr.Value;
+          this.IsDefaultOnly = attr.UseDefault;
+        }
+        // A member with no SettingAttribute, or only an empty key, is not a setting and nothing
+        // else is inspected.
+        if (this.Key.Length == 0) {
+          return;
+        }
+
+        foreach (BindFlagAttribute attr in info.GetCustomAttributes(typeof(BindFlagAttribute), false)) {
+          this.IsFlagged = attr.Enabled;
+        }
+
+        this.InfoAsMember = info;
+        this.MemberKind = info.MemberType;
+
+        switch (this.MemberKind) {
+          case MemberTypes.Property: {
+              PropertyInfo prop = (PropertyInfo)this.InfoAsMember;
+              // Properties must be both readable and writable; anything else, and any member that
+              // is neither a property nor a field, leaves IsSetting false.
+              if (!(prop.CanRead & prop.CanWrite)) {
+                return;
+              }
+              this.ValueType = prop.PropertyType;
+              this.Value = prop.GetValue(this.Owner, null);
+              break;
+            }
+          case MemberTypes.Field: {
+              FieldInfo field = (FieldInfo)this.InfoAsMember;
+              this.ValueType = field.FieldType;
+              this.Value = field.GetValue(this.Owner);
+              break;
+            }
+          default: {
+              return;
+            }
+        }
+        this.IsSetting = true;
+      }
+    }
+
+    private class StringHandler : TypeHandler {
+      public StringHandler(SettingsBinder owner)
+        : base(owner) {
+      }
+      public override object ReadValue(string key, object defvalue) {
+        return this.Owner.GetString(key, (string)defvalue);
+      }
+      public override void WriteValue(string key, object value, object dvalue) {
+        // Writing a value equal to the default removes the key, so only values that differ from
+        // the default take space in the file.
+        if (dvalue != null) {
+          if (value.Equals(dvalue)) {
+            this.Owner.ClearValue(key);
+            return;
+          }
+        }
+        this.Owner.WriteString(key, (string)value);
+      }
+      public override bool Accepts(object obj) {
+        return obj is string;
+      }
+      public override bool AcceptsType(System.Type type) {
+        return type == typeof(string);
+      }
+      protected override object DefaultValue {
+        get {
+          return "";
+        }
+      }
+    }
+
+    private class CharHandler : TypeHandler {
+      public CharHandler(SettingsBinder owner)
+        : base(owner) {
+      }
+      public override object ReadValue(string key, object defvalue) {
+        // Only the first character of the stored string is used; an empty stored string makes the
+        // indexer throw.
+        return this.Owner.GetString(key, defvalue.ToString())[0];
+      }
+      public override void WriteValue(string key, object value, object dvalue) {
+        if (dvalue != null) {
+          if (value.Equals(dvalue)) {
+            this.Owner.ClearValue(key);
+            return;
+          }
+        }
+        this.Owner.WriteString(key, value.ToString());
+      }
+      public override bool Accepts(object obj) {
+        return obj is char;
+      }
+      public override bool AcceptsType(System.Type type) {
+        return type == typeof(char);
+      }
+      protected override object DefaultValue {
+        get {
+          return ' ';
+        }
+      }
+    }
+
+    public abstract class PrimitiveHandler<T> : TypeHandler
+        where T : struct {
+      /// <summary>
+      /// Turns the stored text into T; the int, long, float, bool and DateTime handlers fall back
+      /// to default(T) when TryParse fails.
+      /// </summary>
+      protected new abstract T ReadDefault(string str);
+      public PrimitiveHandler(SettingsBinder owner)
+        : base(owner) {
+      }
+      public override object ReadValue(string key, object defvalue) {
+        return this.ReadDefault(this.Owner.GetString(key, defvalue.ToString()));
+      }
+      public override void WriteValue(string key, object value, object dvalue) {
+        if (dvalue != null) {
+          if (((T)value).Equals((T)dvalue)) {
+            this.Owner.ClearValue(key);
+            return;
+          }
+        }
+        this.Owner.WriteString(key, value.ToString());
+      }
+      public override bool Accepts(object obj) {
+        // Compares exact runtime types, so a boxed int is not accepted by the long handler.
+        return obj.GetType() == typeof(T);
+      }
+      public override bool AcceptsType(System.Type type) {
+        return type == typeof(T);
+      }
+    }
+
+    private class IntHandler : PrimitiveHandler<int> {
+      public IntHandler(SettingsBinder owner)
+        : base(owner) {
+      }
+      protected override int ReadDefault(string str) {
+        int val;
+        int.TryParse(str, out val);
+        return val;
+      }
+      protected override object DefaultValue {
+        get {
+          return 0;
+        }
+      }
+    }
+
+    private class LongHandler : PrimitiveHandler<long> {
+      public LongHandler(SettingsBinder owner)
+        : base(owner) {
+      }
+      protected override long ReadDefault(string str) {
+        long val;
+        long.TryParse(str, out val);
+        return val;
+      }
+      /// <summary>
+      /// This returns a boxed int, not a long; the (T) unbox in WriteValue would throw if it were
+      /// passed in as dvalue.
+      /// </summary>
+      protected override object DefaultValue {
+        get {
+          return 0;
+        }
+      }
+    }
+
+    private class FloatHandler : PrimitiveHandler<float> {
+      public FloatHandler(SettingsBinder owner)
+        : base(owner) {
+      }
+      protected override float ReadDefault(string str) {
+        float val;
+        float.TryParse(str, out val);
+        return val;
+      }
+      protected override object DefaultValue {
+        get {
+          return 0F;
+        }
+      }
+    }
+
+    private partial class DoubleHandler : PrimitiveHandler<double> {
+      public DoubleHandler(SettingsBinder owner)
+        : base(owner) {
+      }
+    }
+
+    private class BoolHandler : PrimitiveHandler<bool> {
+      public BoolHandler(SettingsBinder owner)
+        : base(owner) {
+      }
+      protected override bool ReadDefault(string str) {
+        bool val;
+        bool.TryParse(str, out val);
+        return val;
+      }
+      protected override object DefaultValue {
+        get {
+          return false;
+        }
+      }
+    }
+
+    private class DateTimeHandler : PrimitiveHandler<System.DateTime> {
+      public DateTimeHandler(SettingsBinder owner)
+        : base(owner) {
+      }
+      protected override System.DateTime ReadDefault(string str) {
+        System.DateTime val;
+        System.DateTime.TryParse(str, out val);
+        return val;
+      }
+      protected override object DefaultValue {
+        get {
+          return System.DateTime.MinValue;
+        }
+      }
+    }
+  }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using System.Reflection;
+
+using App.Binding;
+
+namespace App.Config
+{
+	internal class AppContext
+	{
+		#region オブジェクト
+		public static readonly SettingsBinder WindowStateStore;
+		public static readonly SettingsBinder ConfigFileStore;
+		public static readonly ai.AppState AppState;
+		public static readonly AppSettings Sites;
+		public static readonly string AppDirectory;
+		public static readonly string HelpFilePath;
+		public static readonly string WorkingDirectory;
+		#endregion
+
+		#region コンストラクタ。
+		/// <summary>
+		/// Paths are fixed once from the executable's folder; AppDirectory ends in the separator so
+		/// file names can be appended directly. WorkingDirectory is the current directory at first
+		/// use of this class.
+		/// </summary>
+		static AppContext()
+		{
+			FileInfo executionFile = new FileInfo(Assembly.GetExecutingAssembly().Location);
+			AppDirectory = executionFile.Directory.FullName + AppConstants.SystemSeparator;
+
+			AppState = new ai.AppState();
+
+			WindowStateStore = new IniFile(AppDirectory + "window.ini");
+			WindowStateStore.RegisterHandler<ListViewHandlerProvider>();
+
+			ConfigFileStore = new IniFile(AppDirectory + "config.ini");
+			ConfigFileStore.RegisterHandler<DefaultHandlerProvider>();
+
+			// Built after ConfigFileStore has its handlers registered, since it reads through that
+			// store.
+			Sites = new AppSettings(ConfigFileStore);
+
+			HelpFilePath = Path.ChangeExtension(executionFile.FullName, ".chm");
+			WorkingDirectory = Directory.GetCurrentDirectory();
+
+		}
+		#endregion
+	}
+}

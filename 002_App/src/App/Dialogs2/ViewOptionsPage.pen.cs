@@ -1,0 +1,307 @@
+namespace App.Dialogs2 {
+    using System;
+    using System.Windows.Forms;
+    
+    
+    /// <summary>
+    /// 表示と動作の設定ページです。
+    /// </summary>
+    internal class ViewOptionsPage : Copying.eu {
+        
+        private Copying.fa panel1;
+        
+        private Copying.fa panel2;
+        
+        private Copying.fa panel3;
+        
+        private System.Windows.Forms.CheckBox forwardEndMessageCheckBox;
+        
+        private System.Windows.Forms.CheckBox forwardStartMessageCheckBox;
+        
+        private System.Windows.Forms.Label label1;
+        
+        private System.Windows.Forms.CheckBox hidePlusMinusCheckBox;
+        
+        private System.Windows.Forms.Label label2;
+        
+        private System.Windows.Forms.NumericUpDown accountHistoryCountBox;
+        
+        private System.Windows.Forms.Label label3;
+        
+        private System.Windows.Forms.CheckBox newAccountFromWizardCheckBox;
+        
+        private Copying.fa panel4;
+        
+        private System.Windows.Forms.Label label4;
+        
+        private Controls.ColorListEditor colorListEditor;
+        
+        private Controls.ColorListEditor.ColorEntry normalColorEntry;
+        
+        private Controls.ColorListEditor.ColorEntry timeColorEntry;
+        
+        private Controls.ColorListEditor.ColorEntry folderTimeColorEntry;
+        
+        private Controls.ColorListEditor.ColorEntry existsColorEntry;
+        
+        private Controls.ColorListEditor.ColorEntry sizeColorEntry;
+        
+        private Controls.ColorListEditor.ColorEntry sizeAsciiColorEntry;
+        
+        private System.Windows.Forms.Button button1;
+        
+        private System.Windows.Forms.CheckBox logPriorityLowCheckBox;
+        
+        private Copying.fa panel5;
+        
+        private Copying.ex group1;
+        
+        private Copying.ex group2;
+        
+        private Copying.ex group3;
+        
+        private Copying.ex group4;
+        
+        private Copying.ex group5;
+        
+        private System.Windows.Forms.Label label5;
+        
+        private System.Windows.Forms.Label label6;
+        
+        private System.Windows.Forms.Label label7;
+        
+        private System.Windows.Forms.Label label8;
+        
+        private System.Windows.Forms.NumericUpDown autoScrollIntervalBox;
+        
+        private System.Windows.Forms.NumericUpDown autoExpandIntervalBox;
+        
+        private System.Windows.Forms.Label label9;
+        
+        private System.Windows.Forms.RadioButton autoDualDropRadioButton;
+        
+        private System.Windows.Forms.RadioButton singleDropRadioButton;
+        
+        private Controls.ColorListEditor.ColorEntry asyncColorEntry;
+        
+        private System.Windows.Forms.CheckBox softAdDisableCheckBox;
+        
+        private System.Windows.Forms.Label label10;
+        
+        private System.Windows.Forms.CheckBox folderStatusItemDisableCheckBox;
+        
+        private Copying.ex group6;
+        
+        private Copying.fa panel6;
+        
+        private ExternalToolEditor externalToolEditor;
+        
+        private Copying.ex group7;
+        
+        private System.Windows.Forms.CheckBox logNoColorCheckBox;
+        
+        private Controls.ColorListEditor.ColorEntry sizeCharsetColorEntry;
+        
+        private System.Windows.Forms.CheckBox forwardReadyItemDisableCheckBox;
+        
+        private Copying.ex group8;
+        
+        private Copying.fa panel7;
+        
+        private System.Windows.Forms.CheckBox accountAutoConnectCheckBox;
+        
+        private System.Windows.Forms.CheckBox localFileOpenAllCheckBox;
+        
+        private System.Windows.Forms.Label label11;
+        
+        private System.Windows.Forms.Label label12;
+        
+        private System.Windows.Forms.Label label13;
+        
+        private System.Windows.Forms.TrackBar listRefreshIntervalTrackBar;
+        
+        private Copying.ThemedButton presetButton1;
+        
+        private Copying.ThemedButton presetButton2;
+        
+        private Copying.ThemedButton presetButton3;
+        
+        private Copying.ex group9;
+        
+        /// <summary>
+        /// Copies every setting from App.Config.AppContext.Sites into the controls; SaveSettings
+        /// writes the same set back, so a setting added here must be added there too.
+        /// </summary>
+        private void LoadSettings() {
+            this.accountAutoConnectCheckBox.Checked = App.Config.AppContext.Sites.AccountAutoConnect;
+            this.forwardStartMessageCheckBox.Checked = App.Config.AppContext.Sites.ForwardStartMessage;
+            this.forwardEndMessageCheckBox.Checked = App.Config.AppContext.Sites.ForwardEndMessage;
+            this.localFileOpenAllCheckBox.Checked = App.Config.AppContext.Sites.LocalFileOpneAll;
+            // The checkbox means "hide", so it stores the inverse of FolderTreeShowPlusMinus;
+            // SaveSettings inverts it back.
+            this.hidePlusMinusCheckBox.Checked = !(App.Config.AppContext.Sites.FolderTreeShowPlusMinus);
+            this.logPriorityLowCheckBox.Checked = App.Config.AppContext.Sites.LogMessagePriorityLow;
+            // The checkbox means "no colour", so it is the inverse of LogMessageColor;
+            // SaveSettings applies the same inversion.
+            this.logNoColorCheckBox.Checked = !(App.Config.AppContext.Sites.LogMessageColor);
+            this.folderStatusItemDisableCheckBox.Checked = App.Config.AppContext.Sites.FolderStatusItemDisable;
+            this.forwardReadyItemDisableCheckBox.Checked = App.Config.AppContext.Sites.ForwardReadyItemDisable;
+            // TrackBar.Value throws ArgumentOutOfRangeException if the stored interval lies
+            // outside the track bar's Minimum and Maximum.
+            this.listRefreshIntervalTrackBar.Value = App.Config.AppContext.Sites.ListRefreshInterval;
+            this.normalColorEntry.TextColor = App.Config.AppContext.Sites.NormalColor;
+            this.timeColorEntry.TextColor = App.Config.AppContext.Sites.TimeColor;
+            this.folderTimeColorEntry.TextColor = App.Config.AppContext.Sites.FolderTimeColor;
+            this.existsColorEntry.TextColor = App.Config.AppContext.Sites.ExistsColor;
+            this.sizeColorEntry.TextColor = App.Config.AppContext.Sites.SizeColor;
+            this.sizeAsciiColorEntry.TextColor = App.Config.AppContext.Sites.SizeColor_Ascii;
+            this.sizeCharsetColorEntry.TextColor = App.Config.AppContext.Sites.SizeColor_Charset;
+            this.asyncColorEntry.TextColor = App.Config.AppContext.Sites.AnsyncColor;
+            // fak holds the background colour of each entry, next to TextColor for the foreground.
+            this.normalColorEntry.fak = App.Config.AppContext.Sites.NormalBackColor;
+            this.timeColorEntry.fak = App.Config.AppContext.Sites.TimeBackColor;
+            this.folderTimeColorEntry.fak = App.Config.AppContext.Sites.FolderTimeBackColor;
+            this.existsColorEntry.fak = App.Config.AppContext.Sites.ExistsBackColor;
+            this.sizeColorEntry.fak = App.Config.AppContext.Sites.SizeBackColor;
+            this.sizeAsciiColorEntry.fak = App.Config.AppContext.Sites.SizeBackColor_Ascii;
+            this.sizeCharsetColorEntry.fak = App.Config.AppContext.Sites.SizeBackColor_Charset;
+            this.asyncColorEntry.fak = App.Config.AppContext.Sites.AnsyncBackColor;
+            // NumericUpDown.Value throws if the stored interval falls outside the box's range, so
+            // the range must cover every value that can be saved.
+            this.autoScrollIntervalBox.Value = App.Config.AppContext.Sites.DragDropAutoScrollInterval;
+            this.autoExpandIntervalBox.Value = App.Config.AppContext.Sites.DragDropAutoExpandInterval;
+            // Exactly one of the two radio buttons is checked here, so AutoDualDrop read back in
+            // SaveSettings matches what was loaded.
+            if (App.Config.AppContext.Sites.AutoDualDrop) {
+                this.autoDualDropRadioButton.Checked = true;
+            }
+            else {
+                this.singleDropRadioButton.Checked = true;
+            }
+            // The Tools setter appends to the list without clearing it, so calling LoadSettings
+            // twice would list every tool twice.
+            this.externalToolEditor.Tools = App.Config.AppContext.Sites.ExtToolEntries;
+            this.accountHistoryCountBox.Value = App.Config.AppContext.Sites.AccountHistoryCount;
+            this.newAccountFromWizardCheckBox.Checked = App.Config.AppContext.Sites.NewAccountFromWizard;
+            this.softAdDisableCheckBox.Checked = App.Config.AppContext.Sites.SoftAdDisable;
+        }
+        
+        /// <summary>
+        /// The light preset hides the tree's plus and minus signs, lowers log priority, drops log
+        /// colour, turns off both status items and sets the slowest refresh of the three presets,
+        /// 750.
+        /// </summary>
+        private void LightPresetButton_Click(object sender, System.EventArgs args) {
+            this.hidePlusMinusCheckBox.Checked = true;
+            this.logPriorityLowCheckBox.Checked = true;
+            this.logNoColorCheckBox.Checked = true;
+            this.folderStatusItemDisableCheckBox.Checked = true;
+            this.forwardReadyItemDisableCheckBox.Checked = true;
+            // All three presets write this track bar; 750, 260 and 10 must all lie within its
+            // range or the assignment throws.
+            this.listRefreshIntervalTrackBar.Value = 750;
+        }
+        
+        /// <summary>
+        /// The standard preset differs from the light one only in showing the plus and minus signs,
+        /// keeping the folder status item on and refreshing at 260.
+        /// </summary>
+        private void StandardPresetButton_Click(object sender, System.EventArgs args) {
+            this.hidePlusMinusCheckBox.Checked = false;
+            this.logPriorityLowCheckBox.Checked = true;
+            this.logNoColorCheckBox.Checked = true;
+            this.folderStatusItemDisableCheckBox.Checked = false;
+            this.forwardReadyItemDisableCheckBox.Checked = true;
+            this.listRefreshIntervalTrackBar.Value = 260;
+        }
+        
+        /// <summary>
+        /// The full preset turns every display option on and uses the shortest refresh interval,
+        /// 10.
+        /// </summary>
+        private void FullPresetButton_Click(object sender, System.EventArgs args) {
+            this.hidePlusMinusCheckBox.Checked = false;
+            this.logPriorityLowCheckBox.Checked = false;
+            this.logNoColorCheckBox.Checked = false;
+            this.folderStatusItemDisableCheckBox.Checked = false;
+            this.forwardReadyItemDisableCheckBox.Checked = false;
+            this.listRefreshIntervalTrackBar.Value = 10;
+        }
+        
+        /// <summary>
+        /// Writes the controls back in the same order and with the same inversions as LoadSettings,
+        /// then persists with Save().
+        /// </summary>
+        private void SaveSettings() {
+            App.Config.AppContext.Sites.AccountAutoConnect = this.accountAutoConnectCheckBox.Checked;
+            App.Config.AppContext.Sites.ForwardStartMessage = this.forwardStartMessageCheckBox.Checked;
+            App.Config.AppContext.Sites.ForwardEndMessage = this.forwardEndMessageCheckBox.Checked;
+            App.Config.AppContext.Sites.LocalFileOpneAll = this.localFileOpenAllCheckBox.Checked;
+            App.Config.AppContext.Sites.FolderTreeShowPlusMinus = !(this.hidePlusMinusCheckBox.Checked);
+            App.Config.AppContext.Sites.LogMessagePriorityLow = this.logPriorityLowCheckBox.Checked;
+            App.Config.AppContext.Sites.LogMessageColor = !(this.logNoColorCheckBox.Checked);
+            App.Config.AppContext.Sites.FolderStatusItemDisable = this.folderStatusItemDisableCheckBox.Checked;
+            App.Config.AppContext.Sites.ForwardReadyItemDisable = this.forwardReadyItemDisableCheckBox.Checked;
+            App.Config.AppContext.Sites.ListRefreshInterval = this.listRefreshIntervalTrackBar.Value;
+            App.Config.AppContext.Sites.NormalColor = this.normalColorEntry.TextColor;
+            App.Config.AppContext.Sites.TimeColor = this.timeColorEntry.TextColor;
+            App.Config.AppContext.Sites.FolderTimeColor = this.folderTimeColorEntry.TextColor;
+            App.Config.AppContext.Sites.ExistsColor = this.existsColorEntry.TextColor;
+            App.Config.AppContext.Sites.SizeColor = this.sizeColorEntry.TextColor;
+            App.Config.AppContext.Sites.SizeColor_Ascii = this.sizeAsciiColorEntry.TextColor;
+            App.Config.AppContext.Sites.SizeColor_Charset = this.sizeCharsetColorEntry.TextColor;
+            App.Config.AppContext.Sites.AnsyncColor = this.asyncColorEntry.TextColor;
+            App.Config.AppContext.Sites.NormalBackColor = this.normalColorEntry.fak;
+            App.Config.AppContext.Sites.TimeBackColor = this.timeColorEntry.fak;
+            App.Config.AppContext.Sites.FolderTimeBackColor = this.folderTimeColorEntry.fak;
+            App.Config.AppContext.Sites.ExistsBackColor = this.existsColorEntry.fak;
+            App.Config.AppContext.Sites.SizeBackColor = this.sizeColorEntry.fak;
+            App.Config.AppContext.Sites.SizeBackColor_Ascii = this.sizeAsciiColorEntry.fak;
+            App.Config.AppContext.Sites.SizeBackColor_Charset = this.sizeCharsetColorEntry.fak;
+            App.Config.AppContext.Sites.AnsyncBackColor = this.asyncColorEntry.fak;
+            // NumericUpDown.Value is decimal; the cast to int drops any fraction.
+            App.Config.AppContext.Sites.DragDropAutoScrollInterval = ((int)(this.autoScrollIntervalBox.Value));
+            App.Config.AppContext.Sites.DragDropAutoExpandInterval = ((int)(this.autoExpandIntervalBox.Value));
+            App.Config.AppContext.Sites.AutoDualDrop = this.autoDualDropRadioButton.Checked;
+            App.Config.AppContext.Sites.ExtToolEntries = this.externalToolEditor.Tools;
+            App.Config.AppContext.Sites.AccountHistoryCount = ((int)(this.accountHistoryCountBox.Value));
+            App.Config.AppContext.Sites.NewAccountFromWizard = this.newAccountFromWizardCheckBox.Checked;
+            App.Config.AppContext.Sites.SoftAdDisable = this.softAdDisableCheckBox.Checked;
+            // Save() runs only after every property is assigned, so it persists the complete set.
+            App.Config.AppContext.Sites.Save();
+        }
+        
+        /// <summary>
+        /// Settings are stored before the base handler runs, so anything reacting to the save sees
+        /// the new values.
+        /// </summary>
+        protected override void OnSaving(System.EventArgs e) {
+            this.SaveSettings();
+            base.bfb(e);
+        }
+        
+        /// <summary>
+        /// Resets only the colours; the checkboxes, intervals and tools keep their current values.
+        /// </summary>
+        private void DefaultColorsButton_Click(object sender, System.EventArgs args) {
+            // all supplies the default text colour of the normal entry, the counterpart of the
+            // other Default... values.
+            this.normalColorEntry.TextColor = App.Config.AppSettings.all;
+            this.timeColorEntry.TextColor = App.Config.AppSettings.DefaultTimeColor;
+            this.folderTimeColorEntry.TextColor = App.Config.AppSettings.DefaultFolderTimeColor;
+            this.existsColorEntry.TextColor = App.Config.AppSettings.DefaultExistsColor;
+            this.sizeColorEntry.TextColor = App.Config.AppSettings.DefaultSizeColor;
+            this.sizeAsciiColorEntry.TextColor = App.Config.AppSettings.DefaultSizeAsciiColor;
+            this.sizeCharsetColorEntry.TextColor = App.Config.AppSettings.DefaultSizeCharsetColor;
+            this.asyncColorEntry.TextColor = App.Config.AppSettings.DefaultAnsyncColor;
+            this.normalColorEntry.fak = App.Config.AppSettings.DefaultNormalBackColor;
+            this.timeColorEntry.fak = App.Config.AppSettings.DefaultTimeBackColor;
+            this.folderTimeColorEntry.fak = App.Config.AppSettings.DefaultFolderTimeBackColor;
+            this.existsColorEntry.fak = App.Config.AppSettings.DefaultExistsBackColor;
+            this.sizeColorEntry.fak = App.Config.AppSettings.DefaultSizeBackColor;
+            this.sizeAsciiColorEntry.fak = App.Config.AppSettings.DefaultSizeAsciiBackColor;
+            this.sizeCharsetColorEntry.fak = App.Config.AppSettings.DefaultSizeCharsetBackColor;
+            this.asyncColorEntry.fak = App.Config.AppSettings.DefaultAnsyncBackColor;
+        }
+    }
+}

@@ -1,0 +1,42 @@
+namespace App.Encoding
+{
+	/// <summary>
+	/// サイトごとのファイルのルールをまとめて扱うクラス
+	/// </summary>
+	internal partial class SyncActionSet
+	{
+		/// <summary>
+		/// Each site gets its own five rule lists. Upload and download charsets are kept separate,
+		/// and the boolean argument tells them apart.
+		/// </summary>
+		public SyncActionSet( FtpSiteSettings owner )
+		{
+			permissions = new PermissionRule( owner );
+			uploadCharsets = new CharsetRule( true, owner );
+			downloadCharsets = new CharsetRule( false, owner );
+			fileFilter = new FileFilter( owner );
+			transferTypes = new TransferTypeResolver( owner );
+		}
+
+		/// <summary>
+		/// Every rule list is applied in a fixed order, using the same binder and index.
+		/// </summary>
+		public void ApplyAll( App.Binding.SettingsBinder item, int index )
+		{
+			permissions.Apply( item, index );
+			uploadCharsets.Apply( item, index );
+			downloadCharsets.Apply( item, index );
+			fileFilter.Apply( item, index );
+			transferTypes.Apply( item, index );
+		}
+
+		public void EvaluateAll( App.Binding.SettingsBinder item, int index )
+		{
+			permissions.Evaluate( item, index );
+			uploadCharsets.Evaluate( item, index );
+			downloadCharsets.Evaluate( item, index );
+			fileFilter.Evaluate( item, index );
+			transferTypes.Evaluate( item, index );
+		}
+	}
+}

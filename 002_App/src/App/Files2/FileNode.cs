@@ -1,0 +1,74 @@
+namespace App.Files2 {
+  internal abstract class FileNode : App.Tasks.TransferJob {
+    public delegate void PathEventHandler(object sender, PathEventArgs e);
+    public class PathEventArgs {
+      public readonly string Path;
+      public PathEventArgs(string arg_path) {
+        this.Path = arg_path;
+      }
+    }
+    private PathEventHandler change_event;
+
+    protected Sync.OverwriteChecker Session;
+    protected FileNode[] Children;
+    private int m_index;
+
+    protected string Prefix = string.Empty;
+    public enum ItemKind {
+      Folder, File, Link
+    }
+    public abstract ItemKind Kind {
+      get;
+    }
+
+    public enum ItemStatus {
+      Read, Write, Execute, Hidden, System, Archive
+    }
+    public abstract ItemStatus Status {
+      get;
+    }
+    public abstract ItemStatus Access {
+      get;
+    }
+    public abstract string Name {
+      get;
+    }
+    public abstract string FullPath {
+      get;
+    }
+    public abstract string DisplayName {
+      get;
+    }
+
+    public abstract MELVALOR.IO.FileSystemInfo RemoteInfo {
+      get;
+    }
+    public abstract System.IO.FileSystemInfo LocalInfo {
+      get;
+    }
+    public abstract string Description {
+      get;
+    }
+    public abstract bool IsDirectory {
+      get;
+    }
+    public abstract bool IsReadOnly {
+      get;
+    }
+    public abstract long Size {
+      get;
+    }
+    public abstract bool IsHidden {
+      get;
+    }
+    /// <summary>
+    /// Starts with an empty child array and index 0; the base call's arguments are passed through
+    /// unchanged.
+    /// </summary>
+    public FileNode(Sync.OverwriteChecker checker) : base(3, 0) {
+      this.Session = checker;
+      this.Children = new FileNode[0];
+      this.m_index = 0;
+    }
+  }
+}

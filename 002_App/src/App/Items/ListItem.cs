@@ -1,0 +1,154 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace App.Items {
+	public partial class ListItem : ListViewItem {
+    private bool m_container_view_flag2;
+    private SortableItemCollection m_logger_chain;
+    private ListItem m_actual;
+    private Bitmap m_image;
+    private bool m_flag;
+    public bool Highlighted;
+    private Size IconSize {
+      get;
+      set;
+    }
+    public event ItemNotifyHandler StateChanged, ItemChanged;
+    public ListItem NextItem {
+      get;
+      private set;
+    }
+    public ListItem PreviousItem {
+      get;
+      private set;
+    }
+    public bool IsCheckedSafely {
+      get {
+        // Any exception thrown while reading Checked is turned into false.
+        try {
+          return this.Checked;
+        } catch {
+          return false;
+        }
+      }
+    }
+    public CheckState CheckStatus {
+      get;
+      private set;
+    }
+    [Browsable(false)]
+    public ListItem[] ChildItems {
+      get {
+        SortableItemCollection LIST =
+            this.GetChildList();
+        return LIST.SnapshotItems();
+      }
+    }
+    [Browsable(false)]
+    public string InternalName {
+      get;
+      private set;
+    }
+    public string Label {
+      get {
+        return this.Text;
+      }
+    }
+    public SortableItemCollection Nodes {
+      get;
+      private set;
+    }
+    internal bool IsLeaf {
+      get;
+      private set;
+    }
+    [Browsable(false)]
+    public int Depth {
+      get;
+      private set;
+    }
+    [Browsable(false)]
+    public int Level {
+      get;
+      private set;
+    }
+    public bool IsChecked {
+      get {
+        return this.m_container_view_flag2;
+      }
+      set {
+        // Setting the current value again does nothing, so the check and reset routines run only
+        // on a real change.
+        if (this.m_container_view_flag2
+            == value) {
+          return;
+        }
+        if (value) {
+          m_setChecked2();
+        } else {
+          m_resetChecked2();
+        }
+      }
+    }
+    [Browsable(false)]
+    public int Count {
+      get;
+      private set;
+    }
+    public SortableItemCollection Children {
+      get {
+        return this.m_logger_chain;
+      }
+    }
+    public ListItem Parent {
+      get {
+        return this.m_actual;
+      }
+    }
+    public ComboNotifier PrimaryValue {
+      get;
+      private set;
+    }
+    public ComboNotifier SecondaryValue {
+      get;
+      private set;
+    }
+    public bool IsIndexed {
+      get {
+        // The item counts as indexed only when its Index is not -1, that is, while it is in a list
+        // view.
+        return this.Index > -1;
+      }
+    }
+    public ListItem() {
+			// The child collection is created with this item as its owner before any other setup
+			// runs.
+			this.m_logger_chain = new SortableItemCollection(this);
+    }
+    public ListItem(string text, int imageIndex) : this(text) {
+      this.ImageIndex = imageIndex;
+    }
+
+    public void ResetParent() {
+      this.SetParent(null);
+    }
+    internal void SetParent(ListItem parent) {
+      this.m_actual = parent;
+    }
+    public virtual bool SetColor(int index, Color color) {
+      return false;
+    }
+
+    public delegate void ItemNotifyHandler(object sender);
+
+    private delegate void CheckStateHandler(CheckState state);
+    private delegate SortableItemCollection ChildFactory();
+    private delegate string TextProvider();
+    private delegate ListItem ParentProvider();
+    public delegate void CheckedChangedHandler(object sender, bool ischecked);
+    private delegate bool BoolProvider();
+    private delegate int IntProvider();
+
+  }
+}

@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+
+namespace App.Listing2
+{
+    internal partial class ColumnSorter
+    {
+        public class LocalEntryComparer : ComparerBase<System.IO.FileSystemInfo>, IComparer<System.IO.FileSystemInfo>
+        {
+            protected override int CompareByName(System.IO.FileSystemInfo left, System.IO.FileSystemInfo right)
+            {
+                return left.Name.CompareTo(right.Name);
+            }
+
+            protected override int CompareBySize(System.IO.FileSystemInfo left, System.IO.FileSystemInfo right)
+            {
+                // Folders are ordered by name only; a mix of file and folder would fail on the
+                // cast below.
+                if (left is System.IO.DirectoryInfo)
+                    return left.Name.CompareTo(right.Name);
+
+                // Equal sizes fall back to name so the order is stable.
+                int result = ((System.IO.FileInfo)left).Length.CompareTo(((System.IO.FileInfo)right).Length);
+
+                if (result == 0)
+                    return CompareByName(left, right);
+
+                return result;
+            }
+
+            protected override int CompareByDate(System.IO.FileSystemInfo left, System.IO.FileSystemInfo right)
+            {
+                int result = left.LastWriteTime.CompareTo(right.LastWriteTime);
+
+                if (result == 0)
+                    return CompareByName(left, right);
+
+                return result;
+            }
+
+            /// <summary>
+            /// Local entries have no permission here, so this falls back to name.
+            /// </summary>
+            protected override int CompareByAttribute(System.IO.FileSystemInfo left, System.IO.FileSystemInfo right)
+            {
+                return CompareByName(left, right);
+            }
+        }
+
+        public class RemoteEntryComparer : ComparerBase<MELVALOR.IO.FileSystemInfo>, IComparer<MELVALOR.IO.FileSystemInfo>
+        {
+            protected override int CompareByName(MELVALOR.IO.FileSystemInfo left, MELVALOR.IO.FileSystemInfo right)
+            {
+                return left.Name.CompareTo(right.Name);
+            }
+
+            protected override int CompareBySize(MELVALOR.IO.FileSystemInfo left, MELVALOR.IO.FileSystemInfo right)
+            {
+                if (left is MELVALOR.IO.DirectoryInfo)
+                    return left.Name.CompareTo(right.Name);
+
+                int result = ((MELVALOR.IO.FileInfo)left).Length.CompareTo(((MELVALOR.IO.FileInfo)right).Length);
+
+                if (result == 0)
+                    return CompareByName(left, right);
+
+                return result;
+            }
+
+            protected override int CompareByDate(MELVALOR.IO.FileSystemInfo left, MELVALOR.IO.FileSystemInfo right)
+            {
+                int result = left.LastWriteTime.CompareTo(right.LastWriteTime);
+
+                if (result == 0)
+                    return CompareByName(left, right);
+
+                return result;
+            }
+
+            protected override int CompareByAttribute(MELVALOR.IO.FileSystemInfo left, MELVALOR.IO.FileSystemInfo right)
+            {
+                MELVALOR.IO.Permission leftPermission = left.Permission;
+                MELVALOR.IO.Permission rightPermission = right.Permission;
+
+                // Ordered by numeric permission code, ties broken by name.
+                int result = leftPermission.PermissionCode.CompareTo(rightPermission.PermissionCode);
+
+                if (result == 0)
+                    return CompareByName(left, right);
+
+                return result;
+            }
+        }
+    }
+}

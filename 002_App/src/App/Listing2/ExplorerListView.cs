@@ -1,0 +1,428 @@
+namespace App.Listing2
+{
+	/// <summary>
+	/// 全オブジェクトが表示する一覧の基本実装を提供する。
+	/// </summary>
+	internal abstract partial class ExplorerListView : App.Items.ExtendedListView
+	{
+		/// <summary>
+		/// While true, WM_PAINT does nothing extra and the base handler paints as usual.
+		/// </summary>
+		private bool isUpdating;
+		private bool isSelectionSuspended;
+		private bool isActive;
+		private System.Drawing.Font itemFont;
+		public Priority[] ColumnKinds;
+		private ExplorerListView parentView;
+		private System.Windows.Forms.Timer scrollTimer;
+		private System.DateTime lastScrollTime;
+		private FileNode dropTarget;
+		private App.Encoding.FtpSiteSettings account;
+
+		public abstract void RefreshItems();
+
+		public ExplorerListView()
+		{
+			// ListViewの設定（.Netが自動生成する部分以外の設定）
+			InitializeListView();
+			// The timer is created here but only started on drag enter and stopped on drag leave,
+			// so it never ticks outside a drag.
+			scrollTimer = new System.Windows.Forms.Timer();
+			scrollTimer.Tick += new System.EventHandler( OnScrollTimerTick );
+		}
+
+		/// <summary>
+		/// 項目のドラッグが要求された時のイベント
+		/// </summary>
+		public event ItemDragHandler ItemDragRequested;
+
+		/// <summary>
+		/// 項目のドラッグが要求された時のイベントを起こす
+		/// </summary>
+		protected void RaiseItemDrag( DragItemsArgs e )
+		{
+			// The null check lets the list raise the event when nothing has subscribed to it.
+			if ( ItemDragRequested != null )
+			{
+				ItemDragRequested( this, e );
+			}
+		}
+
+		/// <summary>
+		/// Write-only. It moves the SettingsChanged subscription from the old settings to the new
+		/// ones, so only the current settings can reload this view.
+		/// </summary>
+		protected App.Encoding.FtpSiteSettings Account
+		{
+			set
+			{
+				// Assigning the same settings again returns early, so the handler is never
+				// subscribed twice.
+				if ( account == value )
+				{
+					return;
+				}
+
+				// 接続先の環境が変更された時に発生するイベントを解除する
+				if ( account != null )
+				{
+					// Unsubscribe before replacing, or the old settings would keep this view alive
+					// and keep triggering reloads.
+					account.SettingsChanged -= new System.EventHandler( OnAccountChanged );
+				}
+
+				account = value;
+
+				// 接続先の環境が変更された時にイベントを起す
+				if ( account != null )
+				{
+					account.SettingsChanged += new System.EventHandler( OnAccountChanged );
+				}
+			}
+		}
+
+		protected bool IsActive
+		{
+			get
+			{
+				return isActive;
+			}
+			set
+			{
+				if ( isActive == value )
+					return;
+
+				// Going inactive clears the highlight in the paired list and resets scrolling.
+				// Going active has no side effect.
+				if ( ! value )
+				{
+					if ( parentView != null )
+						parentView.ClearHighlight();
+					ResetScroll();
+				}
+
+				isActive = value;
+			}
+		}
+
+		/// <summary>
+		/// true の時、先頭項目の同期を行わない。
+		/// </summary>
+		[System.ComponentModel.Browsable( false )]
+		public bool IsSelectionSuspended
+		{
+			get
+			{
+				return isSelectionSuspended;
+			}
+			set
+			{
+				isSelectionSuspended = value;
+			}
+		}
+
+		/// <summary>
+		/// ルートの項目を取得する。
+		/// </summary>
+		[System.ComponentModel.Browsable( false )]
+		public FileNode RootNode
+		{
+			get;
+		}
+
+		/// <summary>
+		/// ルートの項目をすべて取得する。
+		/// </summary>
+		[System.ComponentModel.Browsable( false )]
+		public FileNode[] RootNodes
+		{
+			get;
+		}
+
+		/// <summary>
+		/// 取得／設定 一覧の文字を表示するフォント。
+		/// </summary>
+		[System.ComponentModel.Browsable( false )]
+		public System.Drawing.Font ItemFont
+		{
+			get
+			{
+				return itemFont;
+			}
+			set
+			{
+				itemFont = value;
+			}
+		}
+
+		/// <summary>
+		/// この一覧と対になる一覧。
+		/// </summary>
+		[System.ComponentModel.Browsable( false )]
+		public ExplorerListView ParentView
+		{
+			get
+			{
+				return parentView;
+			}
+			set
+			{
+				// Both sides of the pairing are kept pointing at each other, so setting either
+				// list links or unlinks both.
+				if ( parentView == value )
+				{
+					return;
+				}
+				if ( value == null )
+				{
+					// Clearing reaches through the old partner to unlink it too. Here parentView
+					// is not null, because equal values already returned.
+					parentView.parentView = null;
+					parentView = null;
+					return;
+				}
+				parentView = value;
+				value.parentView = this;
+			}
+		}
+
+		/// <summary>
+		/// マウスの左ボタンがラベルの上で押された位置
+		/// </summary>
+		private System.Drawing.Point mouseDownPoint = System.Drawing.Point.Empty;
+
+		#region ListView の設定（.Netが自動生成する部分以外の設定）
+
+		protected override void ApplyNodeImage( App.Items.FinishedArgs e )
+		{
+			FileNode item = (FileNode)((App.Items.ChangedArgs)e).Item;
+			item.ApplySelectedImage();
+			base.ApplyNodeImage(e);
+		}
+
+		protected override void OnSelectedIndexChanged( System.EventArgs e )
+		{
+			base.OnSelectedIndexChanged( e );
+			// Unlike IsActive, this dereferences parentView without a null check, so an inactive
+			// list is expected to have a partner.
+			if ( !isActive )
+			{
+				parentView.ClearHighlight();
+				ResetScroll();
+			}
+		}
+
+		protected override void OnBeforeLabelEdit( App.Items.StartedArgs e )
+		{
+			// Only the first column can be renamed, and never the item at index 0.
+			if ( ((App.Items.FailedArgs)e).Item.Index == 0 || e.Column != 0 )
+			{
+				e.Cancel = true;
+			}
+
+			base.OnBeforeLabelEdit( e );
+		}
+
+		protected override void OnAfterLabelEdit( App.Items.FailedArgs e )
+		{
+			FileNode node = (FileNode)e.Item;
+			if ( node != null )
+			{
+				// A rename that the node refuses cancels the edit, so the label reverts to the old
+				// name.
+				if ( ! node.Rename( e.Label ) )
+				{
+					e.Cancel = true;
+				}
+			}
+			base.OnAfterLabelEdit( e );
+		}
+
+		public void RefreshRoot()
+		{
+			this.RefreshTree( RootNode );
+		}
+
+		protected override void WndProc( ref System.Windows.Forms.Message e )
+		{
+			// 0x14 is WM_ERASEBKGND, which arrives while the list scrolls. Only the focused list
+			// drives the sync, so the two lists do not keep driving each other back and forth.
+			if ( e.Msg == 0x14 && ! isSelectionSuspended && this.Focused )
+			{
+				SyncTopItem();
+			}
+			base.WndProc( ref e );
+		}
+
+		/// <summary>
+		/// 対になる一覧の先頭項目を、この一覧の先頭項目に合わせる。
+		/// </summary>
+		public void SyncTopItem()
+		{
+			if ( parentView != null && TopItem != null )
+			{
+				FileNode top = (FileNode)TopItem;
+				// Index -1 means the counterpart is not in its list, so there is nothing to align
+				// with.
+				if ( top.Parent2 != null && ( top.Parent2.Index > -1 ) )
+				{
+					parentView.ScrollToIndex( top.Parent2.Index );
+				}
+			}
+		}
+
+		/// <summary>
+		/// ParentViewと同じ項目が、先頭の項目になるまでスクロールする。
+		/// </summary>
+		/// <param name="e">ParentViewの項目が保持するインデックス番号。</param>
+		private void ScrollToIndex( int e )
+		{
+			// Negative indexes are ignored rather than passed to EnsureVisible.
+			if ( e < 0 )
+			{
+				return;
+			}
+
+			// Calls EnsureVisible on successive rows until the requested row becomes the top item.
+			// It also stops at the end of the list, because the last rows can never reach the top.
+			for ( int index = e; TopItem.Index != e && index < Items.Count; index++ )
+			{
+				EnsureVisible( index );
+			}
+		}
+
+		/// <summary>
+		/// OnMouseDown メソッドが呼ばれたときに発生するイベント
+		/// </summary>
+		/// <param name="e">イベントの情報を保持したインスタンスが渡される</param>
+		protected override void OnMouseDown( System.Windows.Forms.MouseEventArgs e )
+		{
+			// Cleared on every press, so a drag only starts from a left press that began on an
+			// item's label.
+			mouseDownPoint = System.Drawing.Point.Empty;
+
+			if ( e.Button == System.Windows.Forms.MouseButtons.Left )
+			{
+				// マウスの下にある ListViewItem オブジェクトを取得
+				System.Windows.Forms.ListViewItem item = GetItemAtPoint(e.X,e.Y);
+				if ( item != null )
+				{
+					// テキスト部分の座標
+					System.Drawing.Rectangle r = item.GetBounds( System.Windows.Forms.ItemBoundsPortion.Label );
+					// Only presses strictly inside the label's horizontal span start a drag. A
+					// press on the icon or in the space beside the label does not.
+					if ( r.Left < e.X && e.X < r.Right )
+					{
+						// 「ラベルの上の左ボタンの押下」を記録
+						mouseDownPoint = new System.Drawing.Point( e.X, e.Y );
+					}
+				}
+			}
+
+			base.OnMouseDown( e );
+		}
+
+		/// <summary>
+		/// マウスのボタンが離された時の処理
+		/// </summary>
+		protected override void OnMouseUp( System.Windows.Forms.MouseEventArgs e )
+		{
+			mouseDownPoint = System.Drawing.Point.Empty;
+			base.OnMouseUp( e );
+		}
+
+		/// <summary>
+		/// ドラッグ＆ドロップを開始するかどうかの判定
+		/// </summary>
+		protected override void OnMouseMove( System.Windows.Forms.MouseEventArgs e )
+		{
+			if ( mouseDownPoint != System.Drawing.Point.Empty )
+			{
+				// Rectangle オブジェクトのプロパティ経由で、どのくらいマウスが動いたら
+				// ドラッグ＆ドロップ扱いにするかを取得できる
+				System.Drawing.Rectangle r = new System.Drawing.Rectangle(
+					mouseDownPoint.X - System.Windows.Forms.SystemInformation.DragSize.Width / 2,
+					mouseDownPoint.Y - System.Windows.Forms.SystemInformation.DragSize.Height / 2,
+					System.Windows.Forms.SystemInformation.DragSize.Width,
+					System.Windows.Forms.SystemInformation.DragSize.Height );
+				// ドラッグ範囲の外に出た時にドラッグ＆ドロップ処理を実行
+				if ( r.Contains( e.X, e.Y ) == false )
+				{
+					System.Windows.Forms.IDataObject data = CreateDragData(new System.Windows.Forms.DataObject());
+					// The list puts itself into the data under its own format, so the drop side
+					// can tell which list the drag came from.
+					data.SetData( DragFormat, this );
+					this.DoDragDrop( data, System.Windows.Forms.DragDropEffects.Copy );
+					// DoDragDrop blocks until the drop ends. Resetting afterwards stops a second
+					// drag from starting on the next move.
+					mouseDownPoint = System.Drawing.Point.Empty;
+				}
+			}
+
+			base.OnMouseMove( e );
+		}
+
+		/// <summary>
+		/// Hook for derived lists to add their own formats to the data. The base version adds
+		/// nothing.
+		/// </summary>
+		protected virtual System.Windows.Forms.IDataObject CreateDragData(System.Windows.Forms.IDataObject data)
+		{
+			return data;
+		}
+
+		/// <summary>
+		/// ドラッグ＆ドロップが開始されたときに発生するイベント
+		/// </summary>
+		/// <param name="e">イベントの情報を保持したインスタンスが渡される</param>
+		protected override void OnDragEnter( System.Windows.Forms.DragEventArgs e )
+		{
+			Focus();
+			// スクロール用のタイマーを起動する
+			scrollTimer.Interval = App.Config.AppContext.Sites.ScrollInterval;
+			scrollTimer.Enabled = true;
+			base.OnDragEnter( e );
+		}
+
+		/// <summary>
+		/// ドラッグ＆ドロップがオブジェクトから外れたときに発生するイベント
+		/// </summary>
+		/// <param name="e">イベントの情報を保持したインスタンスが渡される</param>
+		protected override void OnDragLeave( System.EventArgs e )
+		{
+			// 起動しているタイマーを止める。
+			scrollTimer.Enabled = false;
+			// Forget the hovered target so the next drag enter starts fresh.
+			dropTarget = null;
+
+			base.OnDragLeave( e );
+		}
+		#endregion
+
+		private static string DragFormat = "DragControl";
+		private void OnAccountChanged( object sender, System.EventArgs e )
+		{
+			ReloadView();
+		}
+
+		public class DragItemsArgs
+		{
+			public readonly FileNode Node;
+			public readonly System.IO.FileSystemInfo[] Items;
+			public readonly bool Recursive;
+			public readonly App.Remote.DragOperation Target;
+			/// <summary>
+			/// The parameter names do not match the fields. The cut argument is stored in
+			/// Recursive, and source is stored in Target.
+			/// </summary>
+			public DragItemsArgs( FileNode created, System.IO.FileSystemInfo[] files, bool cut, App.Remote.DragOperation source )
+			{
+				Node = created;
+				Items = files;
+				Recursive = cut;
+				Target = source;
+			}
+		}
+		public delegate void ItemDragHandler( object sender, DragItemsArgs e );
+	}
+}

@@ -1,0 +1,91 @@
+namespace App.Menus
+{
+    /// <summary>
+    /// 転送モード設定メニュー(自動選択を含める)
+    /// </summary>
+    internal partial class TransferModeMenu : System.Windows.Forms.ToolStripMenuItem
+    {
+        /// <summary>
+        /// 選択解除メニュー
+        /// </summary>
+        private System.Windows.Forms.ToolStripMenuItem clearItem;
+        /// <summary>
+        /// 常にアスキーメニュー
+        /// </summary>
+        private App.ContextMenus.IconMenuItem asciiItem;
+        /// <summary>
+        /// 常にバイナリメニュー
+        /// </summary>
+        private App.ContextMenus.IconMenuItem binaryItem;
+        /// <summary>
+        /// 変数
+        /// </summary>
+        private TransferModeMenu.TransferModeState state;
+        /// <summary>
+        /// アクティブペイン
+        /// </summary>
+        public App.Listing2.ExplorerListView Tree
+        {
+            // Tree and Rule are held in the state object; both are null until the caller sets
+            // them.
+            get { return state.Tree; }
+            set { state.Tree = value; }
+        }
+        /// <summary>
+        /// 対象のセッション
+        /// </summary>
+        public App.Session.SyncSession Rule
+        {
+            get { return state.Rule; }
+            set { state.Rule = value; }
+        }
+        /// <summary>
+        /// 転送モード自動選択メニュー
+        /// </summary>
+        public TransferModeMenu()
+        {
+            // The state object is created before InitializeMenu, so the properties are usable as
+            // soon as construction ends.
+            state = new TransferModeMenu.TransferModeState();
+            InitializeMenu();
+        }
+        /// <summary>
+        /// 初期化
+        /// </summary>
+        private void InitializeMenu()
+        {
+            clearItem = new System.Windows.Forms.ToolStripMenuItem("自動選択の解除(&N)");
+            clearItem.Click += new System.EventHandler(ClearItem_Click);
+            asciiItem = new App.ContextMenus.IconMenuItem("常にアスキーモード(&A)", App.Resources.ImageLists.MenuIcon.all);
+            asciiItem.Click += new System.EventHandler(AsciiItem_Click);
+            binaryItem = new App.ContextMenus.IconMenuItem("常にバイナリモード(&B)", App.Resources.ImageLists.MenuIcon.bin);
+            binaryItem.Click += new System.EventHandler(BinaryItem_Click);
+            //はめ込み
+            this.Text = "転送モード自動選択(&T)";
+            // The order here is the display order: the two fixed modes, a separator, then the
+            // clear item last.
+            this.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+				this.asciiItem,
+				this.binaryItem,
+				new System.Windows.Forms.ToolStripSeparator(),
+				this.clearItem});
+            // Menu_DropDownOpening runs on every opening, so it sees whatever Tree and Rule hold
+            // at that moment.
+            this.DropDownOpening += new System.EventHandler(Menu_DropDownOpening);
+        }
+        /// <summary>
+        /// 変数
+        /// </summary>
+        private class TransferModeState
+        {
+            /// <summary>
+            /// アクティブペイン
+            /// </summary>
+            public App.Listing2.ExplorerListView Tree;
+            /// <summary>
+            /// 対象のセッション
+            /// </summary>
+            public App.Session.SyncSession Rule;
+        }
+    }
+}

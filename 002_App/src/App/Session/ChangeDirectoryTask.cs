@@ -1,0 +1,28 @@
+using App.Connections;
+
+namespace App.Session
+{
+    /// <summary>
+    /// Job that carries a target folder path; transactionResultResponse is accepted but not stored.
+    /// </summary>
+    public class ChangeDirectoryTask : App.Tasks.TransferJob
+    {
+        private string targetPath;
+
+        public string TargetPath { get { return targetPath; } }
+
+        public override bool IsRunning { get { return true; } }
+        public override Attributes Options { get { return Attributes.ChangeDirectory; } }
+        public override bool IsPaused { get { return false; } }
+        public override long TotalBytes { get { return 0; } }
+
+        /// <summary>
+        /// Base is given the phase and a fixed 10000.
+        /// </summary>
+        public ChangeDirectoryTask(string folderPath, int transactionResultPhase, int transactionResultResponse) : base(transactionResultPhase, 10000)
+        {
+            this.targetPath = folderPath;
+        }
+        public override void Release() { }
+    }
+}

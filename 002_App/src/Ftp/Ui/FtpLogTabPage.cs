@@ -1,0 +1,186 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Threading;
+
+using Logging.Ui;
+
+using MELVALOR.Net;
+
+namespace Ftp.Ui
+{
+	/// <summary>
+	/// FtpクライアントのLogタブページを表す
+	/// </summary>
+	public partial class FtpLogTabPage: TabPage
+	{
+		#region Field
+		/// <summary>
+		/// ログ表示
+		/// </summary>
+		private LogTextBox        ctrlClientLog;
+
+		/// <summary>
+		/// ログ源泉
+		/// </summary>
+		private FtpClient         ftpClient;
+
+		/// <summary>
+		/// タブページ初期化
+		/// </summary>
+		private bool              initial;
+		/// <summary>
+		/// ログ表示可能？
+		/// </summary>
+		private bool              flagView;
+
+		/// <summary>
+		/// 排他用オブジェクト
+		/// </summary>
+		private object            Lock;
+		#endregion // Field
+
+		/// <summary>
+		/// 新規TabPageを構築する
+		/// </summary>
+		/// <param name="ftpClient">ログソースとなるftpClient</param>
+		/// <param name="strTabCaption">表示する文字列</param>
+		public FtpLogTabPage(FtpClient ftpClient, string strTabCaption)
+		{
+			InitializeComponent();
+
+			// 文字列を代入する。
+			base.Text		= strTabCaption;
+
+			// imageListの[0]を表示する。
+			base.ImageIndex	= 0;
+
+			// クライアントFTPを代入する。(参照代入)
+			this.ftpClient	= ftpClient;
+
+			// 初期フラグ
+			initial			= true;
+
+			// The lock must exist before the handlers below are attached, because they lock on it.
+			Lock            = new object();
+ 
+			// 以降イベントハンドラによってのみ制御される。
+			ftpClient.ConnectionOpening	+= new EventHandler(FtpConnection_Opening);
+			// These handlers may run off the UI thread. The Opened handler checks InvokeRequired
+			// and marshals with BeginInvoke.
+			ftpClient.ConnectionOpened	+= new EventHandler(FtpConnection_Opened);
+			ftpClient.ConnectionClosed	+= new EventHandler(FtpConnection_Closed);
+			ftpClient.MessageLog.MessageNew	+= new EventHandler(MessageLog_New);
+		}
+
+		/// <summary>
+		/// 接続Open時に次を行う。
+		/// ・Encrypted の判別　⇒　暗号化通信か否か。アイコンで判別をする。
+		/// 
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void FtpConnection_Opened(object sender, EventArgs e)
+		{
+			int ImageIndex;
+
+			// Image 2 marks an encrypted connection and 1 a plain one. Image 0 is set in the
+			// constructor before any connection.
+			lock(Lock)
+			{
+				// クライアントFtpの通信Encryptトす
+				if(ftpClient.IsEncrypted)
+					ImageIndex	= 2;
+				else
+					ImageIndex	= 1;
+
+				// GUIスレッドで実行するよ
+				if(InvokeRequired)
+					BeginInvoke(new StatusChangeDelegate(FtpConnection_Closed), new object [] {ImageIndex});
+				else
+					FtpConnection_Closed(ImageIndex);
+			}
+		}
+
+		/// <summary>
+		/// 接続Opening時にログ表示を開始する。
+		/// ・flagView は true にする 
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void FtpConnection_Opening(object sender, EventArgs e)
+		{
+			lock(Lock)
+			{
+				// Until the first ConnectionOpening, FtpLog_New still drains the queue but drops
+				// every message.
+				flagView	= true;
+				ctrlClientLog.AppendText("<<<  ConnectionOpen  >>>\r\n\r\n", Color.Green, DateTime.Now);
+			}
+		}
+
+		private void MessageLog_New(object sender, EventArgs e)
+		{
+			FtpLog_New();
+		}
+
+		/// <summary>
+		/// ログに新しく追加があったので、表示する。
+		/// ・送信コマンドは行ごとに "> " を付けて表示する。
+		/// ・受信応答は、ハイライト設定時は青色で表示する。
+		/// </summary>
+		private void FtpLog_New()
+		{
+			// ログが存在する間ループを行う。
+			while(!ftpClient.MessageLog.Eof())
+			{
+				// 新しく追加されたログを取得する。
+				MessageArgs	message	= ftpClient.MessageLog.Dequeue();
+
+				// ConnectionOpen 解放により、ログを表示する。
+				if(flagView)
+				{
+					// 種類
+					switch(message.Type)
+					{
+						// 送受のハイライトを表示する。
+					case MessageTypes.Response:
+						// 初回のみ実行
+						if(initial)
+							initial = false;
+						// The setting is read for every response, so changing it affects the next
+						// message shown.
+						if(App.Config.AppContext.Sites.ServerResponseHighLighting)
+							ctrlClientLog.AppendText(message.Message, Color.Blue, message.Date);
+						else
+							ctrlClientLog.AppendText(message.Message, message.Date);
+						break;
+
+					case MessageTypes.Command:
+						if(!initial)
+							initial = true;
+
+						// 送信コマンド'\n'ごとに改行し、インデント
+						string[] array = (message.Message.Replace("\r\n", "\n")).Split('\n');
+
+						// 改行
+						foreach(string command in array)
+						{
+							// Empty pieces, such as the one after a final "\n", are skipped.
+							// "A\r\nB\r\n" shows "> A" and "> B" on separate lines.
+							if(0 < command.Length)
+								ctrlClientLog.AppendText("> " + command + "\r\n", message.Date);
+						}
+						break;
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// This signature must match the int overload passed to BeginInvoke in
+		/// FtpConnection_Opened.
+		/// </summary>
+		private delegate void StatusChangeDelegate(int ImageIndex);
+	}
+}

@@ -1,0 +1,191 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Threading;
+using System.Windows.Forms;
+using App.Files2;
+using App.Helpers;
+using App.Queues;
+using Logging;
+
+namespace Progress {
+
+	/// <summary>
+	/// 転送状況を表示するリストです。
+	/// </summary>
+	internal partial class LocalFileListView : ListView {
+		public Stage[] FileRecords;
+		private TransferQueue source;
+		private WorkQueue<FileNode> pendingNodes;
+		private WorkQueue<ProgressItem> pendingItems;
+		private ListScroller scroller;
+		private IContainer components;
+		private int lastIndex;
+		private ListViewItem anchorItem;
+		private object syncRoot;
+		private Thread worker;
+
+		public TransferQueue Source
+		{
+			set
+			{
+				// Detaches the handlers from the previous queue so that it no longer updates this
+				// list.
+				if (this.source != null)
+				{
+					this.source.Cleared -= new EventHandler(this.OnSourceCleared);
+					this.source.Updated -= new EventHandler(this.OnSourceUpdated);
+					this.source.ItemsAdded -= new TransferQueue.ItemsAddedHandler(this.OnItemsAdded);
+				}
+				// Existing rows are cleared before the new source is attached, so rows from the
+				// old queue never mix with the new one.
+				this.ResetItems();
+				this.source = value;
+				if (this.source != null)
+				{
+					this.source.Cleared += new EventHandler(this.OnSourceCleared);
+					this.source.Updated += new EventHandler(this.OnSourceUpdated);
+					this.source.ItemsAdded += new TransferQueue.ItemsAddedHandler(this.OnItemsAdded);
+				}
+			}
+		}
+
+		public LocalFileListView()
+		{
+			this.InitializeComponent();
+			this.FileRecords = StageColumns.Default;
+			this.Columns.AddRange((ColumnHeader[])StageColumns.CreateHeaders(this.FileRecords));
+			this.pendingNodes = new WorkQueue<FileNode>();
+			this.pendingItems = new WorkQueue<ProgressItem>();
+			this.scroller = new ListScroller(this);
+			this.syncRoot = new object();
+			this.anchorItem = null;
+			// A background thread, so it does not keep the process alive; it is aborted in
+			// Dispose.
+			this.worker = new Thread(new ThreadStart(this.ProcessQueue));
+			this.worker.IsBackground = true;
+			this.worker.Start();
+		}
+
+		private void InitializeComponent()
+		{
+			this.components = new Container();
+			this.AllowColumnReorder = true;
+			this.FullRowSelect = true;
+			this.GridLines = true;
+			this.View = View.Details;
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			this.worker.Abort();
+			base.Dispose(disposing);
+		}
+
+		/// <summary>
+		/// Called on the queue's thread; the nodes are only queued here under syncRoot, and the
+		/// worker thread moves them into the list.
+		/// </summary>
+		private void OnItemsAdded(object sender, TransferQueue.ItemsAddedEventArgs e)
+		{
+			lock (this.syncRoot)
+			{
+				foreach (FileNode node in e.Items)
+				{
+					this.pendingNodes.Enqueue(node);
+				}
+			}
+		}
+
+		public void AddItem(ProgressItem item)
+		{
+			lock (this.syncRoot)
+			{
+				this.pendingItems.Enqueue(item);
+			}
+		}
+
+		private void OnSourceCleared(object sender, EventArgs e)
+		{
+			this.ResetItems();
+			this.anchorItem = null;
+			this.lastIndex = 0;
+		}
+
+		public void ResetItems()
+		{
+			// Copies the items before clearing, because the collection is empty after Clear. Each
+			// removed row is then updated so that it can reflect being removed.
+			ArrayList items = new ArrayList(this.Items);
+			this.Items.Clear();
+			foreach (ProgressItem item in items)
+			{
+				item.UpdateState();
+			}
+		}
+
+		/// <summary>
+		/// Keeps the item with the highest index as the anchor, so the view scrolls to the last row
+		/// added.
+		/// </summary>
+		public void SetAnchor(ListViewItem item)
+		{
+			if (this.anchorItem == null || this.anchorItem.Index < item.Index)
+			{
+				this.anchorItem = item;
+			}
+		}
+
+		private void OnSourceUpdated(object sender, EventArgs e)
+		{
+			// Queue updates can arrive on other threads; this call returns to the UI thread before
+			// touching the items.
+			if (this.InvokeRequired)
+			{
+				this.Invoke(new EventHandler(this.OnSourceUpdated), new object[] { sender, e });
+				return;
+			}
+			foreach (ProgressItem item in this.Items)
+			{
+				item.UpdateState();
+			}
+		}
+
+		private void RemoveItems(ListViewItem[] values)
+		{
+			this.BeginUpdate();
+			foreach (ListViewItem item in values)
+			{
+				// Clears the state image before removal, so the removed item no longer shows a
+				// state icon.
+				item.StateImageIndex = -1;
+				this.Items.Remove(item);
+			}
+			this.EndUpdate();
+		}
+
+		/// <summary>
+		/// Requires a non-null anchor and a non-empty list. Scrolls up to 10 rows past the anchor,
+		/// clamped to the last row; for example, an anchor at 5 in 12 rows scrolls to row 11.
+		/// </summary>
+		private void ScrollToAnchor()
+		{
+			if (this.TopItem.Index < this.anchorItem.Index)
+			{
+				if (this.anchorItem.Index + 10 < this.Items.Count)
+				{
+					this.anchorItem = this.Items[this.anchorItem.Index + 10];
+				}
+				else
+				{
+					this.anchorItem = this.Items[this.Items.Count - 1];
+				}
+				this.anchorItem.EnsureVisible();
+			}
+			this.lastIndex = this.anchorItem.Index;
+			this.anchorItem = null;
+		}
+
+		private delegate void ItemRemover(ListViewItem[] values);
+	}
+}

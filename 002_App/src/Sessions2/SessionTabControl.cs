@@ -1,0 +1,121 @@
+using System;
+using System.Windows.Forms;
+using App.Config;
+using App.Session;
+
+namespace Sessions2 {
+
+	/// <summary>
+	/// 接続ごとのタブを表示します。
+	/// </summary>
+	internal partial class SessionTabControl : TabControl {
+		private SyncSession session;
+		private bool removingPages;
+		private bool transferRunning;
+
+		public SyncSession Session
+		{
+			get
+			{
+				return this.session;
+			}
+			// Handlers are only added here, never removed, so setting the session again subscribes
+			// twice.
+			set
+			{
+				this.session = value;
+				if (value == null)
+				{
+					return;
+				}
+				this.session.ClientConnected += new FtpConnectionPool.ClientConnectedHandler(this.OnClientConnected);
+				this.session.ClientsReleased += new FtpConnectionPool.ClientsReleasedHandler(this.OnClientsReleased);
+				this.session.SessionStarted += new EventHandler(this.OnSessionStarted);
+				this.session.TransferFinished += new SyncSession.SessionDataHandler(this.OnTransferFinished);
+			}
+		}
+
+		private void OnClientConnected(object sender, FtpConnectionPool.ClientConnectedEventArgs e)
+		{
+			ClientTabPage page = new ClientTabPage(e.Client, e.Host);
+			this.TabPages.Add(page);
+			this.Refresh();
+			this.UpdateTabs();
+		}
+
+		/// <summary>
+		/// While pages are removed, removingPages blocks the UpdateTabs call from
+		/// OnSelectedIndexChanged; it runs once after the loop ends.
+		/// </summary>
+		private void OnClientsReleased(object sender, FtpConnectionPool.ClientsReleasedEventArgs e)
+		{
+			this.removingPages = true;
+			foreach (ClientTabPage page in this.TabPages)
+			{
+				foreach (MELVALOR.Net.FtpClient client in e.Clients)
+				{
+					// Pages are matched by reference identity of the client, not by equality.
+					if (object.ReferenceEquals(page.Client, client))
+					{
+						page.RefreshPage();
+						this.TabPages.Remove(page);
+						break;
+					}
+				}
+			}
+			this.removingPages = false;
+			this.UpdateTabs();
+		}
+
+		public void RefreshTabs()
+		{
+			foreach (ClientTabPage page in this.TabPages)
+			{
+				page.RefreshPage();
+			}
+		}
+
+		protected override void OnSelectedIndexChanged(EventArgs e)
+		{
+			if (!this.removingPages)
+			{
+				this.UpdateTabs();
+			}
+			base.OnSelectedIndexChanged(e);
+		}
+
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			this.UpdateTabs();
+			base.OnVisibleChanged(e);
+		}
+
+		private void OnSessionStarted(object sender, EventArgs e)
+		{
+			this.transferRunning = true;
+			this.UpdateTabs();
+		}
+
+		/// <summary>
+		/// The transfer finishes on another thread; the call is sent to the UI thread, and errors
+		/// are logged rather than allowed to escape.
+		/// </summary>
+		private void OnTransferFinished(object sender, SyncSession.FileListEventArgs e)
+		{
+			if (this.InvokeRequired)
+			{
+				this.Invoke(new SyncSession.SessionDataHandler(this.OnTransferFinished), new object[] { sender, e });
+				return;
+			}
+			try
+			{
+				this.transferRunning = false;
+				this.UpdateTabs();
+			}
+			catch (Exception ex)
+			{
+				ErrorLog.LogError(ex);
+			}
+		}
+	}
+}
