@@ -344,7 +344,7 @@ namespace App.Dialogs2
 
 		protected override void OnFormShown( System.EventArgs e )
 		{
-			ShowFtpSettings();
+			base.OnFormShown( e );
 		}
 
 		/// <summary>

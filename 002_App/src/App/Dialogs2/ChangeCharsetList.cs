@@ -210,9 +210,9 @@ namespace App.Dialogs2
 		//新設した項目を編集状態にしておく。
 		private void OnAddClick( object sender , System.EventArgs e )
 		{
-				// New rows start as the pattern "*.*" with Ascii and go straight into label edit,
+				// New rows start as the pattern "*.*" with no conversion and go straight into label edit,
 				// so the user types the pattern at once.
-				CharsetListItem __item_ = new CharsetListItem( new TextEncodingSetting( "*.*" , TextEncodingSetting.EncodingKind.Ascii ) );
+				CharsetListItem __item_ = new CharsetListItem( new TextEncodingSetting( "*.*" , TextEncodingSetting.EncodingKind.None ) );
 				_list.Items.Add( __item_ );
 				__item_.Selected = true;
 				__item_.BeginEdit();

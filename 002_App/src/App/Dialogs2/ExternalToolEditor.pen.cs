@@ -393,8 +393,9 @@ namespace App.Dialogs2 {
             // The icon is only updated for a path that exists; otherwise the previous icon stays.
             if (System.IO.File.Exists(this.ProgramPathBox.Text)) {
                 // Takes the icon at index 0 of the chosen file.
-                System.Drawing.Icon icon = new ai.IconExtractor(this.ProgramPathBox.Text).cce(0);
-                this.iconPictureBox.Image = icon.ToBitmap();
+                System.Drawing.Icon icon = new App.Icons.IconExtractor(this.ProgramPathBox.Text).ExtractIcon(0);
+                // A program without an icon shows none.
+                this.iconPictureBox.Image = (icon == null) ? null : icon.ToBitmap();
             }
         }
         

@@ -19,7 +19,7 @@ namespace App.Dialogs2
 	/// <summary>
 	///ｵﾌﾟｼｮﾝｺﾝﾄﾛｰﾙ
 	/// </summary>
-	public class FtpSettingsForm : Wizard.SettingsWizard
+	public partial class FtpSettingsForm : Wizard.SettingsWizard
 	{
 		#region 列挙型
 
@@ -191,7 +191,7 @@ namespace App.Dialogs2
 
 		private FtpSiteSettings settings;
 
-		private static CertificateValidationHandler certificateValidationHandler;
+		private CertificateValidationHandler certificateValidationHandler;
 
 		#endregion
 
@@ -431,7 +431,7 @@ namespace App.Dialogs2
 		/// </summary>
 		private void LocalFolderTextBox_TextChanged(object sender, System.EventArgs e)
 		{
-			if((this.localFolderTextBox.Text.Length == 0) || (this.localFolderTextBox.Text.Length == 0))
+			if((this.localFolderTextBox.Text.Length == 0) || (this.remoteFolderTextBox.Text.Length == 0))
 			{
 				this.folderPage.IsReady = false;
 				return;
@@ -447,7 +447,7 @@ namespace App.Dialogs2
 		/// </summary>
 		private void RemoteFolderTextBox_TextChanged(object sender, System.EventArgs e)
 		{
-			if((this.localFolderTextBox.Text.Length == 0) || (this.localFolderTextBox.Text.Length == 0))
+			if((this.localFolderTextBox.Text.Length == 0) || (this.remoteFolderTextBox.Text.Length == 0))
 			{
 				this.folderPage.IsReady = false;
 				return;
@@ -698,13 +698,13 @@ namespace App.Dialogs2
                     }
 
 
-                    client.ListType = ListType.NList;
+                    client.ListType = ListType.NListWithR;
                     client.ListCacheRefresh();
                     try
                     {
                         directories = directory.GetDirectories();
                         this.commandCheckResultLabel.Text += "\r\n「NLST -R付」コマンドが利用可能です";
-                        this.nlistRadioButton.Checked = true;
+                        this.nlistWithRRadioButton.Checked = true;
 					}
 					catch
 					{
@@ -853,6 +853,7 @@ namespace App.Dialogs2
 			{
 				return ConnectionResult.HostResolveFailed;
 			}
+			client.CertificateValidation += certificateValidationHandler;
 
 
 			try
@@ -1105,13 +1106,13 @@ namespace App.Dialogs2
 		}
 
 		/// <summary>
-		///TLS証明書の検証処理（なにもしない）
+		///TLS証明書の検証処理（作成中のアカウントの設定に任せる）
 		/// </summary>
 		/// <param name="sender">イベントの送信元</param>
 		/// <param name="e">サーバーから送られてきた証明書</param>
-		private static void ValidateCertificate(object sender, CertificateValidationArgs e)
+		private void ValidateCertificate(object sender, CertificateValidationArgs e)
 		{
-			e.Cancel = false;
+			this.settings.ValidateCertificate(sender, e);
 		}
 
 		#endregion

@@ -6,7 +6,7 @@ namespace App.Dialogs2 {
     /// <summary>
     /// 表示と動作の設定ページです。
     /// </summary>
-    internal class ViewOptionsPage : Copying.eu {
+    internal partial class ViewOptionsPage : Copying.SettingsFormBase {
         
         private Copying.fa panel1;
         
@@ -54,15 +54,15 @@ namespace App.Dialogs2 {
         
         private Copying.fa panel5;
         
-        private Copying.ex group1;
+        private Copying.GroupPanel group1;
         
-        private Copying.ex group2;
+        private Copying.GroupPanel group2;
         
-        private Copying.ex group3;
+        private Copying.GroupPanel group3;
         
-        private Copying.ex group4;
+        private Copying.GroupPanel group4;
         
-        private Copying.ex group5;
+        private Copying.GroupPanel group5;
         
         private System.Windows.Forms.Label label5;
         
@@ -90,13 +90,13 @@ namespace App.Dialogs2 {
         
         private System.Windows.Forms.CheckBox folderStatusItemDisableCheckBox;
         
-        private Copying.ex group6;
+        private Copying.GroupPanel group6;
         
         private Copying.fa panel6;
         
         private ExternalToolEditor externalToolEditor;
         
-        private Copying.ex group7;
+        private Copying.GroupPanel group7;
         
         private System.Windows.Forms.CheckBox logNoColorCheckBox;
         
@@ -104,7 +104,7 @@ namespace App.Dialogs2 {
         
         private System.Windows.Forms.CheckBox forwardReadyItemDisableCheckBox;
         
-        private Copying.ex group8;
+        private Copying.GroupPanel group8;
         
         private Copying.fa panel7;
         
@@ -126,7 +126,7 @@ namespace App.Dialogs2 {
         
         private Copying.ThemedButton presetButton3;
         
-        private Copying.ex group9;
+        private Copying.GroupPanel group9;
         
         /// <summary>
         /// Copies every setting from App.Config.AppContext.Sites into the controls; SaveSettings
@@ -275,9 +275,9 @@ namespace App.Dialogs2 {
         /// Settings are stored before the base handler runs, so anything reacting to the save sees
         /// the new values.
         /// </summary>
-        protected override void OnSaving(System.EventArgs e) {
+        protected override void SaveSettings(System.EventArgs e) {
             this.SaveSettings();
-            base.bfb(e);
+            base.SaveSettings(e);
         }
         
         /// <summary>
@@ -286,7 +286,7 @@ namespace App.Dialogs2 {
         private void DefaultColorsButton_Click(object sender, System.EventArgs args) {
             // all supplies the default text colour of the normal entry, the counterpart of the
             // other Default... values.
-            this.normalColorEntry.TextColor = App.Config.AppSettings.all;
+            this.normalColorEntry.TextColor = App.Config.AppSettings.DefaultNormalColor;
             this.timeColorEntry.TextColor = App.Config.AppSettings.DefaultTimeColor;
             this.folderTimeColorEntry.TextColor = App.Config.AppSettings.DefaultFolderTimeColor;
             this.existsColorEntry.TextColor = App.Config.AppSettings.DefaultExistsColor;

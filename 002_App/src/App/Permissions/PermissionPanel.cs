@@ -45,7 +45,7 @@
 			/// <summary>
 			/// パーミッションを制御する項目です。
 			/// </summary>
-			private class TriStateCheckBox : System.Windows.Forms.CheckBox
+			private partial class TriStateCheckBox : System.Windows.Forms.CheckBox
 			{
 				private System.Collections.Generic.List<bool> _States;
 

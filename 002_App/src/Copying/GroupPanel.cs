@@ -1,0 +1,16 @@
+namespace Copying {
+    using System.Windows.Forms;
+    
+    
+    /// <summary>
+    /// 設定ページ内の項目のまとまりです。
+    /// </summary>
+    internal class GroupPanel : System.Windows.Forms.GroupBox, fb {
+        
+        /// <summary>
+        /// このクラスのインスタンスを初期化します。
+        /// </summary>
+        public GroupPanel() {
+        }
+    }
+}

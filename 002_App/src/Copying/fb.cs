@@ -1,0 +1,9 @@
+namespace Copying {
+    
+    
+    /// <summary>
+    /// 設定画面の部品であることを表します。
+    /// </summary>
+    internal interface fb {
+    }
+}
