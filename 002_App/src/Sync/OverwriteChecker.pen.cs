@@ -37,7 +37,7 @@ namespace Sync {
         /// このクラスのインスタンスを初期化します。
         /// </summary>
         public OverwriteChecker(App.Encoding.FtpSiteSettings settings, OverwriteChecker.SyncMode syncMode, bool prompt) {
-            // compareMode is never assigned here, so it starts as Disabled and the checks in
+            // compareMode is not assigned here, so it starts as Newer and the checks in
             // ShouldOverwrite apply.
             this.settings = settings;
             this.syncMode = syncMode;
@@ -53,22 +53,111 @@ namespace Sync {
         }
         
         /// <summary>
+        /// サイトの設定を取得します。
+        /// </summary>
+        public App.Encoding.FtpSiteSettings Settings {
+            get {
+                return this.settings;
+            }
+        }
+        
+        /// <summary>
+        /// 同期モード (転送モードの指定) を取得または設定します。
+        /// </summary>
+        public OverwriteChecker.SyncMode SyncOption {
+            get {
+                return this.syncMode;
+            }
+            set {
+                this.syncMode = value;
+            }
+        }
+        
+        /// <summary>
+        /// 比較モードを取得または設定します。Always なら比較せずに上書きします。
+        /// </summary>
+        public OverwriteChecker.CompareMode CompareOption {
+            get {
+                return this.compareMode;
+            }
+            set {
+                this.compareMode = value;
+            }
+        }
+        
+        /// <summary>
+        /// 上書き確認の回答を取得または設定します。
+        /// </summary>
+        public OverwriteChecker.PromptAnswer Answer {
+            get {
+                return this.answer;
+            }
+            set {
+                this.answer = value;
+            }
+        }
+        
+        /// <summary>
+        /// 上書きを確認するかどうかを取得または設定します。
+        /// </summary>
+        public bool Confirm {
+            get {
+                return (this.answer == PromptAnswer.Prompt);
+            }
+            set {
+                if (value) {
+                    this.answer = PromptAnswer.Prompt;
+                }
+                else if ((this.answer == PromptAnswer.Prompt)) {
+                    this.answer = PromptAnswer.Yes;
+                }
+            }
+        }
+        
+        /// <summary>
         /// ファイルを上書きするかどうかを判定します。
         /// </summary>
         public bool ShouldOverwrite(System.IO.FileInfo local, MELVALOR.IO.FileInfo remote) {
-            if ((this.compareMode != CompareMode.Enabled)) {
+            if ((this.compareMode != CompareMode.Always)) {
                 if ((this.settings.FileUpDownTimeStampCheck && !(this.settings.IsTimeStampNewer(remote.LastWriteTime, local.LastWriteTime)))) {
                     return false;
                 }
-                // The size check applies only to binary transfers with a null bme result, because
-                // a text transfer can change the size.
-                if (((this.settings.FileUpDownSizeCheck && (this.bmd(remote) == MELVALOR.Net.TransferTypes.Binary)) 
-                            && (this.bme(remote) == null))) {
+                // The size check applies only to binary transfers without a charset conversion,
+                // because a text transfer can change the size.
+                if (((this.settings.FileUpDownSizeCheck && (this.GetTransferType(remote) == MELVALOR.Net.TransferTypes.Binary)) 
+                            && (this.GetEncoding(remote) == null))) {
                     if ((local.Length == remote.Length)) {
                         return false;
                     }
                 }
             }
+            return this.Ask(local, remote, App.Files2.FileNode.ItemStatus.Uploaded);
+        }
+        
+        /// <summary>
+        /// サーバーのファイルでローカルのファイルを上書きするかどうかを判定します。
+        /// </summary>
+        public bool ShouldTransfer(System.IO.FileInfo local, MELVALOR.IO.FileInfo remote) {
+            if ((this.compareMode != CompareMode.Always)) {
+                if ((this.settings.FileUpDownTimeStampCheck && !(this.settings.IsTimeStampNewer(local.LastWriteTime, remote.LastWriteTime)))) {
+                    return false;
+                }
+                if (((this.settings.FileUpDownSizeCheck && (this.GetTransferType(remote) == MELVALOR.Net.TransferTypes.Binary)) 
+                            && (this.GetConvertEncoding(remote) == null))) {
+                    if ((local.Length == remote.Length)) {
+                        return false;
+                    }
+                }
+            }
+            return this.Ask(local, remote, App.Files2.FileNode.ItemStatus.Downloaded);
+        }
+        
+        /// <summary>
+        /// 回答に従って、必要なら上書きを確認します。
+        /// </summary>
+        private bool Ask(System.IO.FileInfo local, MELVALOR.IO.FileInfo remote, App.Files2.FileNode.ItemStatus status) {
+            // Several connections may ask at once; one prompt at a time, so "to all" reaches the rest.
+            lock (this) {
             switch (this.answer) {
                 case OverwriteChecker.PromptAnswer.Yes:
                     return true;
@@ -77,7 +166,7 @@ namespace Sync {
                 case OverwriteChecker.PromptAnswer.NoToAll:
                     return false;
                 case OverwriteChecker.PromptAnswer.Prompt:
-                    App.Resources.ForwardConfirmDialog dialog = new App.Resources.ForwardConfirmDialog(local, remote, App.Files2.FileNode.ItemStatus.bti);
+                    App.Resources.ForwardConfirmDialog dialog = new App.Resources.ForwardConfirmDialog(local, remote, status);
                     try {
                         dialog.ShowDialog();
                         // "Apply to all" fixes the answer, so no later file prompts again.
@@ -100,6 +189,90 @@ namespace Sync {
                 default:
                     return true;
             }
+            }
+        }
+        
+        /// <summary>
+        /// 同期の対象 (除外されていない) かどうかを判定します。
+        /// </summary>
+        public bool IsIncluded(MELVALOR.IO.FileSystemInfo remote) {
+            return this.settings.ConfigWriter.FileFilter.Accepts(remote);
+        }
+        
+        /// <summary>
+        /// 同期の対象 (除外されていない) かどうかを判定します。
+        /// </summary>
+        public bool IsIncluded(System.IO.FileSystemInfo local) {
+            return this.settings.ConfigWriter.FileFilter.Accepts(local);
+        }
+        
+        /// <summary>
+        /// フォルダを残すかどうかを判定します。除外されたフォルダは残し、中身だけを処理します。
+        /// </summary>
+        public bool KeepsDirectory(MELVALOR.IO.DirectoryInfo remote) {
+            return !(this.IsIncluded(remote));
+        }
+        
+        /// <summary>
+        /// フォルダを残すかどうかを判定します。除外されたフォルダは残し、中身だけを処理します。
+        /// </summary>
+        public bool KeepsDirectory(System.IO.DirectoryInfo local) {
+            return !(this.IsIncluded(local));
+        }
+        
+        /// <summary>
+        /// 置き換える(削除する)ローカルのファイルをごみ箱に送るかどうかを判定します。
+        /// </summary>
+        public bool ShouldRecycle(App.Files2.FileNode.ItemStatus access) {
+            if ((access == App.Files2.FileNode.ItemStatus.Removed)) {
+                return this.settings.DeleteToGarbagebox;
+            }
+            return this.settings.CopyToGarbagebox;
+        }
+        
+        /// <summary>
+        /// ファイルの転送モードを取得します。同期モードの指定がルールより優先します。
+        /// </summary>
+        public MELVALOR.Net.TransferTypes GetTransferType(MELVALOR.IO.FileInfo remote) {
+            switch (this.syncMode) {
+                case OverwriteChecker.SyncMode.Binary:
+                    return MELVALOR.Net.TransferTypes.Binary;
+                case OverwriteChecker.SyncMode.Ascii:
+                    return MELVALOR.Net.TransferTypes.Ascii;
+                default:
+                    return this.settings.ConfigWriter.TransferTypes.GetTransferType(remote);
+            }
+        }
+        
+        /// <summary>
+        /// 項目の接続モードを取得します。Default ならサイトの設定に従います。
+        /// </summary>
+        public MELVALOR.Net.ConnectionModes GetConnectionMode(MELVALOR.Net.ConnectionModes mode) {
+            if ((mode == MELVALOR.Net.ConnectionModes.Default)) {
+                return this.settings.ConnectionMode;
+            }
+            return mode;
+        }
+        
+        /// <summary>
+        /// アップロードするときに変換する文字コードを取得します。変換しないときは null です。
+        /// </summary>
+        public System.Text.Encoding GetEncoding(MELVALOR.IO.FileInfo remote) {
+            return this.settings.ConfigWriter.UploadCharsets.FindEncoding(remote);
+        }
+        
+        /// <summary>
+        /// ダウンロードするときに変換する文字コードを取得します。変換しないときは null です。
+        /// </summary>
+        public System.Text.Encoding GetConvertEncoding(MELVALOR.IO.FileInfo remote) {
+            return this.settings.ConfigWriter.DownloadCharsets.FindEncoding(remote);
+        }
+        
+        /// <summary>
+        /// 設定するパーミッションを取得します。設定しないときは null です。
+        /// </summary>
+        public MELVALOR.IO.Permission GetPermission(MELVALOR.IO.FileSystemInfo remote) {
+            return this.settings.ConfigWriter.Permissions.FindPermission(remote);
         }
         
         /// <summary>
@@ -107,20 +280,22 @@ namespace Sync {
         /// </summary>
         public enum SyncMode {
             
-            Default = 0,
+            Auto = 0,
             
-            Newer = 1,
+            Binary = 1,
             
-            Older = 2,
+            Ascii = 2,
+            
+            Upload = 3,
         }
         
         /// <summary>
         /// 比較モード
         /// </summary>
         public enum CompareMode {
-            Disabled = 0,
+            Newer = 0,
             
-            Enabled = 1,
+            Always = 1,
         }
         
         /// <summary>

@@ -13,10 +13,12 @@ namespace App.Config
 			public static void LogError( System.Exception ex) { LogErrorMessage( ex , String.Empty ); }							//簡易版
 
 			/// <summary>
-			/// The body is empty, so nothing is recorded and callers continue.
+			/// Records the error in the status log and the trace output; callers continue.
 			/// </summary>
 			public static void LogErrorMessage( System.Exception ex , string errMessage )
 			{
+				MessageDialogs.StatusLog.WriteEntry( errMessage + ex.Message );
+				System.Diagnostics.Trace.WriteLine( ex.ToString() );
 			}
 
 	}

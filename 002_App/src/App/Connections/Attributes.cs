@@ -14,5 +14,12 @@ namespace App.Connections
         Execute = 4,
         Hidden = 8,
         Archive = 16,
+        // 処理の種類
+        ListDirectory = 32,
+        ChangeDirectory = 64,
+        Local = 128,
+        Remote = 256,
+        Delete = 512,
+        Upload = 1024,
     }
 }

@@ -105,6 +105,14 @@ namespace App.Connections
 			}
 
 			//
+			//	スレッドが動いているか (接続を閉じるまで動く)
+			//
+			public bool IsAlive
+			{
+				get { return _thread.IsAlive; }
+			}
+
+			//
 			//	スレッドがなければ起動する。
 			//
 			public void EnsureStarted()
@@ -142,8 +150,47 @@ namespace App.Connections
 			private void ExecuteJob( TransferJob job )
 			{
 				// A failing job is handed to the logger and does not end the thread.
-				try { job.Execute(); }
+				try { job.Run( _client ); }
 				catch( Exception e ) { ExceptionStore.LogError( e ); }
+			}
+
+			// 
+			//				接続してキューのジョブを処理し、キューが空になったら切断する
+			// 
+			private void Run()
+			{
+				if( !TryConnect() ) {
+					return;
+				}
+				TransferJob job;
+				// 接続が切れたら、残りのジョブはほかの接続に任せる
+				while( _client.Connected && ( job = TakeJob() ) != null ) {
+					ExecuteJob( job );
+					// 続けて処理するジョブを足してから、処理の終わりを数える
+					_queue.Signal( job );
+					_queue.Release( 1 );
+				}
+				Disconnect();
+			}
+
+			// 
+			//				始めてよいジョブを待って取り出す。キューが空になったら null
+			// 
+			private TransferJob TakeJob()
+			{
+				Monitor.Enter( _queue.AddLock );
+				try {
+					while( true ) {
+						TransferJob job = _queue.Dequeue();
+						if( job != null ) return job;
+						if( _queue.IsEmpty ) return null;
+						_signaled = false;
+						Monitor.Wait( _queue.AddLock );
+					}
+				}
+				finally {
+					Monitor.Exit( _queue.AddLock );
+				}
 			}
 	}
 }

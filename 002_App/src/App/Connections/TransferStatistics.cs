@@ -7,8 +7,27 @@ namespace App.Connections
     /// Keeps transfer jobs and counters for a run; each added job is also forwarded to the work
     /// queue.
     /// </summary>
-    public class TransferStatistics
+    internal class TransferStatistics
     {
+        /// <summary>Raised when the list is cleared for a new run.</summary>
+        public event System.EventHandler Cleared;
+        /// <summary>Raised when a job has finished; the counters are updated first.</summary>
+        public event System.EventHandler Updated;
+        /// <summary>Raised after jobs were added to the list and the queue.</summary>
+        public event ItemsAddedHandler ItemsAdded;
+
+        public delegate void ItemsAddedHandler(object sender, ItemsAddedEventArgs e);
+
+        public class ItemsAddedEventArgs : System.EventArgs
+        {
+            public readonly App.Files2.FileNode[] Items;
+
+            public ItemsAddedEventArgs(App.Files2.FileNode[] items)
+            {
+                Items = items;
+            }
+        }
+
         private WorkQueue sink;
 
         private List<App.Tasks.TransferJob> jobs;
@@ -65,6 +84,52 @@ namespace App.Connections
             lock (jobs)
             {
                 jobs.Add(job);
+                bytesTotal += job.TotalBytes;
+            }
+        }
+
+        /// <summary>
+        /// Adds the jobs one by one, then tells the listeners about them at once.
+        /// </summary>
+        public void AddItems(App.Files2.FileNode[] items)
+        {
+            foreach (App.Files2.FileNode item in items)
+            {
+                AddItem(item);
+            }
+
+            if (ItemsAdded != null)
+            {
+                ItemsAdded(this, new ItemsAddedEventArgs(items));
+            }
+        }
+
+        /// <summary>
+        /// Counts a finished job: a cancelled (failed) one as failed, any other as succeeded with its
+        /// size as bytes done.
+        /// </summary>
+        public void Update(App.Tasks.TransferJob job)
+        {
+            lock (jobs)
+            {
+                if (job.IsCancelled)
+                {
+                    failed++;
+                }
+                else
+                {
+                    succeeded++;
+                    App.Files2.FileNode node = job as App.Files2.FileNode;
+                    if (node != null)
+                    {
+                        bytesDone += node.Size;
+                    }
+                }
+            }
+
+            if (Updated != null)
+            {
+                Updated(this, System.EventArgs.Empty);
             }
         }
 
@@ -78,6 +143,12 @@ namespace App.Connections
             {
                 jobs.Clear();
                 sink.Clear(value);
+                Reset();
+            }
+
+            if (Cleared != null)
+            {
+                Cleared(this, System.EventArgs.Empty);
             }
         }
     }

@@ -48,6 +48,31 @@ namespace App.Files
             ContentStream = Decode(data, Text, priority);
         }
         /// <summary>
+        /// データの文字コードを調べる
+        /// </summary>
+        /// <param name="data">調べるデータ</param>
+        /// <returns>文字コードの名前</returns>
+        private static string Decode(byte[] data)
+        {
+            CharsetDetector detector = new CharsetDetector();
+            detector.Detect(data);
+            return detector.Charset;
+        }
+        /// <summary>
+        /// データを優先する文字コードに変換する
+        /// </summary>
+        /// <param name="data">変換するデータ</param>
+        /// <param name="charset">データの文字コード</param>
+        /// <param name="priority">優先する文字コード</param>
+        /// <returns>変換したデータのストリーム</returns>
+        private static System.IO.Stream Decode(byte[] data, string charset, System.Text.Encoding priority)
+        {
+            CharsetDetector detector = new CharsetDetector();
+            detector.Detect(data, charset);
+            detector.Charset = priority.WebName;
+            return new System.IO.MemoryStream(priority.GetBytes(detector.Text));
+        }
+        /// <summary>
         /// 設定された文字コード
         /// </summary>
         public readonly string Text;

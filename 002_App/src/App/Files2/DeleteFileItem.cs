@@ -7,6 +7,9 @@ namespace App.Files2
 {
 	partial class DeleteFileItem : FileNode
 	{
+		// 削除するファイル
+		private FileInfo remoteFile;
+
 		#region "public override Connections.Attributes Options"
 		// オブジェクトの種別
 		public override Connections.Attributes Options
@@ -220,10 +223,10 @@ namespace App.Files2
 
 		// 処理中の情報を取得する
 
-		#region "protected override void Delete( FtpClient _ftp_info )"
+		#region "protected override void Execute( FtpClient _ftp_info )"
 		// ファイルを削除する
 		/// <param name="_ftp_info">FTPクライアントから</param>
-		protected override void Delete( FtpClient _ftp_info )
+		protected override void Execute( FtpClient _ftp_info )
 		{
 			// FtpClient が違うとファイルの情報がとれない
 			if( this.remoteFile.FtpClient != _ftp_info )
@@ -240,11 +243,11 @@ namespace App.Files2
 			this.Prefix = "ファイルを削除しました。";
 		}
 		#endregion
-		#region "public override void Rollback()"
+		#region "public override void Discard()"
 		/// <summary>
 		/// 処理を取り消す
 		/// </summary>
-		public override void Rollback()
+		public override void Discard()
 		{
 			// このクラスは使用しないが、使用するクラスのためにここに書く
 		}

@@ -9,6 +9,15 @@ namespace App.Files2
 	// ディレクトリ
 	partial class DirectoryItem : FileNode
 	{
+		// 対象のディレクトリ
+		private DirectoryInfo directory;
+		// 中身の処理の一覧 (中身を処理した後にこのディレクトリを処理する項目と共有する)
+		private List<FileNode> entries;
+		// このディレクトリの処理状態
+		private FileNode.ItemStatus status;
+		// サブフォルダの情報を取得したときのイベントのサイン
+		private delegate void ChildAddedEventHandler( object sender, ChildAddedEventArgs e );
+
 		// サブフォルダの情報を取得したときのイベント
 		private event ChildAddedEventHandler ChildAdded;
 		// サブフォルダの情報を取得したときのイベントを発行する
@@ -65,6 +74,32 @@ namespace App.Files2
 			get
 			{
 				return 0L;
+			}
+		}
+		#endregion
+
+		#region "public override bool IsRunning"
+		// 処理を始めてよいかどうか
+		public override bool IsRunning
+		{
+			get
+			{
+				// 中身を処理した後の項目は、中身がすべて終わるまで待つ
+				if( entries == null )
+				{
+					return true;
+				}
+				lock( entries )
+				{
+					foreach( FileNode entry in entries )
+					{
+						if( entry.IsFinished == false )
+						{
+							return false;
+						}
+					}
+				}
+				return true;
 			}
 		}
 		#endregion
@@ -234,16 +269,19 @@ namespace App.Files2
 		private void HandleChildAdded( Object _sender, ChildAddedEventArgs e )
 		{
 			// リストの要素数を増やす
-			entries.Add( e.Item );
+			lock( entries )
+			{
+				entries.Add( e.Item );
+			}
 		}
 		#endregion
 
 
 		// 処理中の情報を取得する
-		#region "protected override void Run( FtpClient _ftp_info )"
+		#region "protected override void Execute( FtpClient _ftp_info )"
 		// オブジェクトを取得する
 		/// <param name="_ftp_info">FTPクライアントから</param>
-		protected override void Run( FtpClient _ftp_info )
+		protected override void Execute( FtpClient _ftp_info )
 		{
 			// FtpClient が違うとディレクトリの情報がとれない
 			if( this.directory.FtpClient != _ftp_info )
@@ -354,11 +392,11 @@ namespace App.Files2
 			}
 		}
 		#endregion
-		#region "public override void Cleanup()"
+		#region "public override void Discard()"
 		/// <summary>
 		/// 処理を取り消す
 		/// </summary>
-		public override void Cleanup()
+		public override void Discard()
 		{
 			// このクラスは使用しないが、使用するクラスのためにここに書く
 		}
@@ -367,6 +405,9 @@ namespace App.Files2
 		// サブフォルダの情報を取得したときの情報
 		private partial class ChildAddedEventArgs
 		{
+			// 中身を処理した後に処理する項目
+			public readonly DirectoryItem Item;
+
 			public ChildAddedEventArgs( DirectoryItem _item )
 			{
 				// The item carried here is the follow-up DirectoryItem, not the child itself.

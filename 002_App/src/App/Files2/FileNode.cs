@@ -10,19 +10,25 @@ namespace App.Files2 {
     private PathEventHandler change_event;
 
     protected Sync.OverwriteChecker Session;
-    protected FileNode[] Children;
+    // 実行した後に続けて処理する項目 (the store queues them after this node has run)
+    protected internal FileNode[] Children;
     private int m_index;
 
-    protected string Prefix = string.Empty;
+    // 処理の結果の説明
+    protected internal string Prefix = string.Empty;
+    /// <summary>
+    /// この項目を転送する接続モード。Default ならサイトの設定に従う。
+    /// </summary>
+    public MELVALOR.Net.ConnectionModes ConnectionSetting = MELVALOR.Net.ConnectionModes.Default;
     public enum ItemKind {
-      Folder, File, Link
+      Directory, File, Link
     }
     public abstract ItemKind Kind {
       get;
     }
 
     public enum ItemStatus {
-      Read, Write, Execute, Hidden, System, Archive
+      Existing, Listed, Loaded, Created, Downloaded, Uploaded, Copied, Completed, Removed, PermissionChanged
     }
     public abstract ItemStatus Status {
       get;

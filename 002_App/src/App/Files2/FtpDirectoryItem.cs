@@ -54,7 +54,7 @@ namespace App.Files2
         public override ItemStatus Access { get { return ItemStatus.Downloaded; } }
         public override bool IsHidden
         {
-            get { return this.Session.IsHidden(this.remoteDirectory); }
+            get { return this.Session.KeepsDirectory(this.remoteDirectory); }
         }
         protected override void Execute(FtpClient ftpClient)
         {
@@ -105,7 +105,7 @@ namespace App.Files2
                 }
                 // Names that are invalid on Windows, or the "." and ".." entries, can't be
                 // mirrored and are skipped.
-                if (this.Session.IsTarget(ftmp) && ftmp.Name.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) == -1 && ftmp.Name != "." && ftmp.Name != "..") {
+                if (this.Session.IsIncluded(ftmp) && ftmp.Name.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) == -1 && ftmp.Name != "." && ftmp.Name != "..") {
                     string stmp = this.localDirectory.FullName + AppConstants.SystemSeparator + ftmp.Name + "\\";
                     System.IO.DirectoryInfo tmpExist = new System.IO.DirectoryInfo(stmp);
                     masks.Add(new FtpDirectoryItem(ftmp, tmpExist, this.Session));
@@ -113,7 +113,7 @@ namespace App.Files2
             }
             foreach (System.IO.DirectoryInfo stmp in localDirectories) {
                 // Delete protection keeps every unmatched local folder out of the item list.
-                if (this.Session.Settings.MirrorDeleteProtected || !this.Session.IsTarget(stmp)) continue;
+                if (this.Session.Settings.MirrorDeleteProtected || !this.Session.IsIncluded(stmp)) continue;
                 masks.Add(new FileItem(stmp, this.Session));
             }
             return masks.ToArray();
@@ -140,13 +140,13 @@ namespace App.Files2
                         break;
                     }
                 }
-                if (!transfer || !this.Session.IsTarget(ftmp) || ftmp.Name.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) != -1 || ftmp.Name == "." || ftmp.Name == "..") continue;
+                if (!transfer || !this.Session.IsIncluded(ftmp) || ftmp.Name.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) != -1 || ftmp.Name == "." || ftmp.Name == "..") continue;
                 string fpath = this.localDirectory.FullName + AppConstants.SystemSeparator + ftmp.Name;
                 System.IO.FileInfo tmpExist = new System.IO.FileInfo(fpath);
                 masks.Add(new FtpFileItem(ftmp, tmpExist, ftmp.CreationTime, this.Session));
             }
             foreach (System.IO.FileInfo stmp in localFiles) {
-                if(this.Session.Settings.MirrorDeleteProtected || !this.Session.IsTarget(stmp)) continue;
+                if(this.Session.Settings.MirrorDeleteProtected || !this.Session.IsIncluded(stmp)) continue;
                 masks.Add(new FolderItem(stmp, this.Session));
             }
             return masks.ToArray();

@@ -95,7 +95,6 @@ namespace App.Files2
                 // the raw buffer is written unchanged.
                 if (detectedEncoding != encoding) {
                     buffer = (System.IO.MemoryStream)decoder.ContentStream;
-                    this.remoteFile.ReadFrom(this.localFile.FullName);
                     message = "ファイルをダウンロードしました。" + modeMessage + "[ "
                         + System.Text.Encoding.GetEncoding(decoder.Text).EncodingName + " -> "
                         + encoding.EncodingName + " ]";

@@ -42,6 +42,17 @@ namespace App.Files2
         public override string DisplayName { get { return target.Name; } }
 
         public override ItemStatus Status { get { return ItemStatus.PermissionChanged; } }
+        public override ItemStatus Access { get { return ItemStatus.PermissionChanged; } }
+
+        public override ItemKind Kind { get { return target is FileInfo ? ItemKind.File : ItemKind.Directory; } }
+
+        public override Attributes Options { get { return Attributes.Upload; } }
+
+        public override FileSystemInfo RemoteInfo { get { return target; } }
+        public override System.IO.FileSystemInfo LocalInfo { get { return null; } }
+
+        public override bool IsPaused { get { return false; } }
+        public override long TotalBytes { get { return 0; } }
 
         public override bool IsHidden { get { return false; } }
 
@@ -52,5 +63,26 @@ namespace App.Files2
 
             permission = perm;
         }
+
+        /// <summary>
+        /// Rebinds the target to the given client, keeping its kind, and sets the permission there
+        /// (SITE CHMOD).
+        /// </summary>
+        protected override void Execute(FtpClient client)
+        {
+            if (!ReferenceEquals(target.FtpClient, client))
+            {
+                if (target is FileInfo)
+                    target = new FileInfo(client, target.FullName);
+                else
+                    target = new DirectoryInfo(client, target.FullName);
+            }
+
+            target.Permission = permission;
+            Prefix = "属性を変更しました。[" + permission.PermissionCode + "]";
+        }
+
+        public override void Discard()
+        { }
     }
 }

@@ -80,7 +80,7 @@ namespace App.Files2
         /// Rebinds the remote info to the given client so listing and create go through that
         /// connection.
         /// </summary>
-        protected override void Load(FtpClient client)
+        protected override void Execute(FtpClient client)
         {
             if (!ReferenceEquals(remoteInfo.FtpClient, client))
                 remoteInfo = new DirectoryInfo(client, remoteInfo.FullName);
@@ -144,7 +144,7 @@ namespace App.Files2
                 if (Session.IsIncluded(local))
                 {
                     if (match == null)
-                        match = new DirectoryInfo(remoteInfo.FtpClient, remoteInfo.FullName + local.Name + App.Config.AppConstants.RemoteSeparator);
+                        match = new DirectoryInfo(remoteInfo.FtpClient, remoteInfo.FullName + App.Config.AppConstants.RemoteSeparator + local.Name + App.Config.AppConstants.RemoteSeparator);
 
                     items.Add(new RemoteDirectory(match, local, Session));
                 }
@@ -197,7 +197,7 @@ namespace App.Files2
                 if (include && Session.IsIncluded(local))
                 {
                     if (match == null)
-                        match = new FileInfo(remoteInfo.FtpClient, remoteInfo.FullName + local.Name);
+                        match = new FileInfo(remoteInfo.FtpClient, remoteInfo.FullName + App.Config.AppConstants.RemoteSeparator + local.Name);
 
                     items.Add(new UploadFileItem(match, local, Session));
                 }
@@ -215,7 +215,7 @@ namespace App.Files2
             return items.ToArray();
         }
 
-        public override void Reset2()
+        public override void Discard()
         { }
     }
 }

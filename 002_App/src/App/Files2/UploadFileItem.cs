@@ -6,6 +6,13 @@ namespace App.Files2
 {
 	partial class UploadFileItem : FileNode
 	{
+		// 送信先のファイル
+		private FileInfo remoteFile;
+		// 送信するファイル
+		private System.IO.FileInfo localFile;
+		// 送信したファイルのサイズ
+		private long sourceSize;
+
 		#region "public override Connections.Attributes Options"
 		// オブジェクトの種別
 		public override Connections.Attributes Options
@@ -221,10 +228,10 @@ namespace App.Files2
 
 		// 処理中の情報を取得する
 
-		#region "protected override void Upload( FtpClient _ftp_info )"
+		#region "protected override void Execute( FtpClient _ftp_info )"
 		// ファイルを送信する
 		/// <param name="_ftp_info">FTPクライアントから</param>
-		protected override void Upload( FtpClient _ftp_info )
+		protected override void Execute( FtpClient _ftp_info )
 		{
 			// FtpClient が違うとファイルの情報がとれない
 			if( this.remoteFile.FtpClient != _ftp_info )
@@ -241,7 +248,7 @@ namespace App.Files2
 			this.remoteFile.TransferType = this.Session.GetTransferType( this.remoteFile );
 
 			// 送受信モード
-			this.remoteFile.ConnectionMode = this.Session.GetConnectionMode( this.TransferMode );
+			this.remoteFile.ConnectionMode = this.Session.GetConnectionMode( this.ConnectionSetting );
 
 			// 注記
 			string note = "";
@@ -330,11 +337,11 @@ namespace App.Files2
 			this.Prefix = "ファイルをアップロードしました。" + note;
 		}
 		#endregion
-		#region "public override void Rollback()"
+		#region "public override void Discard()"
 		/// <summary>
 		/// 処理を取り消す
 		/// </summary>
-		public override void Rollback()
+		public override void Discard()
 		{
 			// Rollback deletes whatever exists at the remote path, whether or not this upload
 			// wrote it.

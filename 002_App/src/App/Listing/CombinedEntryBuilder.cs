@@ -10,6 +10,13 @@ namespace App.Listing
 	// 操作する情報取得クラス
 	partial class CombinedEntryBuilder : TransferTask
 	{
+		// 操作するファイル情報やディレクトリ情報
+		private System.IO.FileSystemInfo[] items;
+		// ローカル側のパス
+		private string localPath;
+		// FTP側のパス
+		private string remotePath;
+
 		#region "public CombinedEntryBuilder( System.IO.FileSystemInfo[] _info, string _local_path, string _ftp_path, FtpSiteSettings _option )"
 		// コンストラクタ
 		/// <param name="_info">ファイル情報やディレクトリ情報</param>
@@ -60,7 +67,7 @@ namespace App.Listing
 			TransferTask task = new LocalToRemoteBuilder( items, remotePath, this.Settings );
 			task.CompareOption = Sync.OverwriteChecker.CompareMode.Always;
 			task.SyncOption = Sync.OverwriteChecker.SyncMode.Upload;
-			return task.ListItems( _ftp_info );
+			return task.BuildItems( _ftp_info );
 		}
 		#endregion
 		#region "private FileNode[] BuildLocalItems()"

@@ -20,10 +20,10 @@ namespace App.Listing
             // Answer is preset to Yes and Confirm is off, so replacements go ahead without a
             // prompt, limited to newer remote files.
             this.Checker.Answer = Sync.OverwriteChecker.PromptAnswer.Yes;
-            Comparison = Sync.OverwriteChecker.CompareMode.Newer;
+            CompareOption = Sync.OverwriteChecker.CompareMode.Newer;
             this.Checker.Confirm = false;
         }
-        public override App.Files2.FileNode[] Execute(MELVALOR.Net.FtpClient ftpClient)
+        public override App.Files2.FileNode[] BuildItems(MELVALOR.Net.FtpClient ftpClient)
         {
             System.Collections.Generic.List<App.Files2.FileNode> fields = new System.Collections.Generic.List<App.Files2.FileNode>();
 

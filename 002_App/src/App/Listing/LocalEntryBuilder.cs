@@ -10,6 +10,9 @@ namespace App.Listing
 {
 	partial class LocalEntryBuilder : TransferTask
 	{
+		// 操作するファイル情報やディレクトリ情報
+		private System.IO.FileSystemInfo[] items;
+
 		#region "public LocalEntryBuilder( System.IO.FileSystemInfo _info, FtpSiteSettings _option )"
 		// コンストラクタ
 		/// <param name="_info">情報</param>

@@ -12,6 +12,11 @@ namespace App.Listing
 	// 操作する情報取得クラス
 	partial class LocalToRemoteBuilder : TransferTask
 	{
+		// 操作するファイル情報やディレクトリ情報
+		private System.IO.FileSystemInfo[] items;
+		// 転送先のパス (null ならローカルのフォルダの設定から作る)
+		private string remotePath;
+
 		#region "public LocalToRemoteBuilder( System.IO.FileSystemInfo _info, Encoding.FtpSiteSettings _option )"
 		// コンストラクタ
 		/// <param name="_info">ファイル情報やディレクトリ情報</param>

@@ -10,6 +10,9 @@ namespace App.Listing
 	// 削除する情報取得クラス
 	partial class RemoteEntryBuilder : TransferTask
 	{
+		// 操作するファイル情報やディレクトリ情報
+		private MELVALOR.IO.FileSystemInfo[] items;
+
 		#region "public RemoteEntryBuilder( MELVALOR.IO.FileSystemInfo[] _info, FtpSiteSettings _option )"
 		// コンストラクタ
 		/// <param name="_info">ファイル情報やディレクトリ情報</param>

@@ -10,6 +10,9 @@ namespace App.Listing
 	// 操作する情報取得クラス
 	partial class RemoteToLocalBuilder : TransferTask
 	{
+		// 操作するファイル情報やディレクトリ情報
+		private MELVALOR.IO.FileSystemInfo[] items;
+
 		#region "public RemoteToLocalBuilder( MELVALOR.IO.FileSystemInfo[] _info, Encoding.FtpSiteSettings _option )"
 		// コンストラクタ
 		/// <param name="_info">ファイル情報やディレクトリ情報</param>

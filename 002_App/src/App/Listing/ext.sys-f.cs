@@ -11,12 +11,30 @@ namespace App.Listing
         private OverwriteChecker.SyncMode resourceAccessHelper;
         private FtpSiteSettings       applicationObject;
         private OverwriteChecker     debugOutputer;
-        public  abstract FileNode [] ListItems 
+        public  abstract FileNode [] BuildItems 
                                              (FtpClient client);
 
+        /// サイトの設定
+        public  FtpSiteSettings  Settings  { get { return applicationObject; } }
+        /// 上書きの判定
+        public  OverwriteChecker  Checker  { get { return debugOutputer; } }
+
+        /// 同期モード (転送モードの指定)。判定にも渡します。
+        public  OverwriteChecker.SyncMode  SyncOption
+        {
+            get { return resourceAccessHelper; }
+            set { resourceAccessHelper = value; debugOutputer.SyncOption = value; }
+        }
+        /// 比較モード。判定に渡します。
+        public  OverwriteChecker.CompareMode  CompareOption
+        {
+            get { return debugOutputer.CompareOption; }
+            set { debugOutputer.CompareOption = value; }
+        }
+
         /// <summary>
-        /// resourceAccessHelper is still its default value when handed to the checker, because no
-        /// code here assigns it before this point.
+        /// resourceAccessHelper is still its default value (Auto) when handed to the checker;
+        /// SyncOption passes a later value on.
         /// </summary>
         public TransferTask (FtpSiteSettings applicationObject)
         {

@@ -23,6 +23,10 @@ namespace App.Session
         {
             this.targetPath = folderPath;
         }
-        public override void Release() { }
+        /// <summary>
+        /// Only carries the path; nothing is sent to the server.
+        /// </summary>
+        protected override void Execute(MELVALOR.Net.FtpClient ftpClient) { }
+        public override void Discard() { }
     }
 }

@@ -132,7 +132,7 @@ namespace App.Session
 		/// </summary>
 		private List<ConnectionWorker> workers;
 
-		private QueueProcessor processor;
+		private QueueWorker processor;
 
 		/// <summary>
 		/// ThreadPoolクラスのインスタンスを初期化します。
@@ -141,7 +141,56 @@ namespace App.Session
 		{
 			this.queue = queue;
 			this.workers = new List<ConnectionWorker>();
-			this.processor = new QueueProcessor(this.queue);
+			this.processor = new QueueWorker(this.queue);
+		}
+
+		/// <summary>
+		/// メインの接続と転送用の接続を作り、それぞれのスレッドで接続させます。
+		/// </summary>
+		/// <param name="settings">接続情報</param>
+		/// <returns>クライアントを作れなかった(サーバーのアドレスが分からない)ときは false</returns>
+		public bool Connect(FtpSiteSettings settings)
+		{
+			for (int index = 0; index <= settings.ForwardConnectionCount; index++)
+			{
+				FtpClient client = this.InitClient(settings.ServerAddress, settings);
+				if (client == null)
+					return false;
+				this.workers.Add(new ConnectionWorker(this.queue, client, Attributes.None, settings.ServerAddress, index == 0));
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// 一覧を見るための接続を作り、呼び出したスレッドで接続します。
+		/// </summary>
+		/// <param name="settings">接続情報</param>
+		/// <returns>接続したクライアント。接続できなかったときは null</returns>
+		public FtpClient Open(FtpSiteSettings settings)
+		{
+			FtpClient client = this.InitClient(settings.ServerAddress, settings);
+			if (client == null)
+				return null;
+			try
+			{
+				if (client.Connect())
+					return client;
+			}
+			catch (ServerConnectException)
+			{
+			}
+			this.HandleDelete(new FtpClient[] { client });
+			return null;
+		}
+
+		/// <summary>
+		/// Open で作った接続を閉じます。
+		/// </summary>
+		public void Close(FtpClient client)
+		{
+			try { client.Close(); }
+			catch { }
+			this.HandleDelete(new FtpClient[] { client });
 		}
 
 		/// <summary>
@@ -194,14 +243,14 @@ namespace App.Session
 			foreach (ConnectionWorker worker in this.workers)
 			{
 				// Polls and pumps the message loop so the UI thread stays responsive while each
-				// connection closes, then drops all workers.
-				while (worker.Client != null && worker.Client.Connected)
+				// connection closes, then releases all workers.
+				while (worker.IsAlive)
 				{
 					Thread.Sleep(50);
 					Application.DoEvents();
 				}
 			}
-			this.workers.Clear();
+			this.ReleaseClients();
 		}
 		/// <summary>
 		/// 各クライアントに接続設定を適用します。

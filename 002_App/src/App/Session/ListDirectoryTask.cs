@@ -32,6 +32,6 @@ namespace App.Session
             this.directories = ftmp.GetDirectories();
             this.files = ftmp.GetFiles();
         }
-        public override void Release() { }
+        public override void Discard() { }
     }
 }

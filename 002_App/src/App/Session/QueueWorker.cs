@@ -31,10 +31,23 @@ namespace App.Session
 
 		public void Run(string path)
 		{
-			this.statistics.Add(new ListDirectoryTask(path, 1, 10000));
+			this.statistics.AddItem(new ListDirectoryTask(path, 1, 10000));
 			// PulseAll must be called while holding the lock, hence the Enter and Exit around it.
 			Monitor.Enter(this.locker);
 			Monitor.PulseAll(this.locker);
+			Monitor.Exit(this.locker);
+		}
+
+		/// <summary>
+		/// 終了を指示されるまで、通知を待ちます
+		/// </summary>
+		private void Run()
+		{
+			Monitor.Enter(this.locker);
+			while (!this.isEnd)
+			{
+				Monitor.Wait(this.locker);
+			}
 			Monitor.Exit(this.locker);
 		}
 

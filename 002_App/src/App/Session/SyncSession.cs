@@ -34,6 +34,114 @@ namespace App.Session
 			}
 		}
 
+		/// <summary>
+		/// アカウントを変更した時
+		/// </summary>
+		public event SessionChangedHandler SessionChanged
+		{
+			add { accountChangedHandler += value; }
+			remove { accountChangedHandler -= value; }
+		}
+
+		/// <summary>
+		/// 転送が終わり、転送した項目の一覧が届いた時
+		/// </summary>
+		public event SessionDataHandler TransferFinished
+		{
+			add { dataHandler += value; }
+			remove { dataHandler -= value; }
+		}
+
+		/// <summary>
+		/// 転送の実行状態が変わった時
+		/// </summary>
+		public event System.EventHandler StateChanged
+		{
+			add { closedHandler += value; }
+			remove { closedHandler -= value; }
+		}
+
+		/// <summary>
+		/// 接続を作った時
+		/// </summary>
+		public event FtpConnectionPool.ClientConnectedHandler ClientConnected
+		{
+			add { connectedHandler += value; }
+			remove { connectedHandler -= value; }
+		}
+
+		/// <summary>
+		/// 接続を手放した時
+		/// </summary>
+		public event FtpConnectionPool.ClientsReleasedHandler ClientsReleased
+		{
+			add { releasedHandler += value; }
+			remove { releasedHandler -= value; }
+		}
+
+		/// <summary>
+		/// 転送するアカウント。設定すると SessionChanged が発生する。
+		/// </summary>
+		public App.Encoding.FtpSiteSettings Settings
+		{
+			get
+			{
+				return account;
+			}
+			set
+			{
+				// 一覧を見るための接続は、前のアカウントのものを閉じる
+				if ( client != null )
+				{
+					pool.Close( client );
+					client = null;
+				}
+				account = value;
+				if ( accountChangedHandler != null )
+				{
+					accountChangedHandler( this, new AccountEventArgs( value ) );
+				}
+			}
+		}
+
+		/// <summary>
+		/// 一覧を見るための接続。なければアカウントのサーバーにこのスレッドで接続する。
+		/// アカウントがないか、接続できなかった時は null。
+		/// </summary>
+		public MELVALOR.Net.FtpClient Client
+		{
+			get
+			{
+				if ( client == null && account != null )
+				{
+					client = pool.Open( account );
+				}
+				return client;
+			}
+		}
+
+		/// <summary>
+		/// 転送する項目の一覧と、その数
+		/// </summary>
+		public App.Connections.TransferStatistics Statistics
+		{
+			get
+			{
+				return store.Statistics;
+			}
+		}
+
+		/// <summary>
+		/// 転送用の接続が受信したバイト数
+		/// </summary>
+		public long TotalReceiveBytes
+		{
+			get
+			{
+				return pool.TotalReceiveBytes;
+			}
+		}
+
 		public long TotalBytes
 		{
 			get
@@ -68,6 +176,7 @@ namespace App.Session
 		private SessionDataHandler dataHandler;
 		private System.EventHandler closedHandler;
 		private App.Encoding.FtpSiteSettings account;
+		private MELVALOR.Net.FtpClient client;
 		private readonly App.Connections.WorkQueue queue;
 		private readonly Sync.SyncStore store;
 		private FtpConnectionPool pool;
@@ -93,13 +202,79 @@ namespace App.Session
 		}
 
 		/// <summary>
-		/// 転送処理を行う。
+		/// 転送処理を行う。AccountStore に追加した処理で一覧を作り、すべての接続で処理する。
 		/// </summary>
 		public void StartTransfer()
 		{
 			PrepareTransfer();
-			// Blocks until the pool disconnects, so the caller should not be on the UI thread.
+			// Blocks until the pool disconnects; on the UI thread it pumps the message loop meanwhile.
 			pool.WaitForDisconnect();
+			// 接続できずに(接続が切れて)残った項目は、再接続して続けるか取り消す
+			while ( !queue.IsEmpty )
+			{
+				if ( App.Config.MessageDialogs.ShowConnectFailedRetry() != System.Windows.Forms.DialogResult.OK || !pool.Connect( account ) )
+				{
+					queue.Clear( 0 );
+					break;
+				}
+				pool.WaitForDisconnect();
+			}
+			OnDataRefreshed( System.EventArgs.Empty );
+			isRunning = false;
+			store.Close();
+			OnStateChanged( System.EventArgs.Empty );
+		}
+
+		/// <summary>
+		/// 一覧を作る処理を AccountStore に追加して、転送処理を行う。
+		/// </summary>
+		public void AddTask( App.Listing.TransferTask task )
+		{
+			store.Add( task );
+			StartTransfer();
+		}
+
+		/// <summary>
+		/// 接続を開いて、転送する項目の一覧をキューに渡す。
+		/// </summary>
+		private void PrepareTransfer()
+		{
+			isRunning = true;
+			OnStateChanged( System.EventArgs.Empty );
+			// 前の一覧を消し、一覧を渡し終えるまで接続が仕事のないまま終わらないように1つ保留する
+			store.Statistics.ClearAndNotify( 1 );
+			try
+			{
+				if ( !pool.Connect( account ) )
+				{
+					App.Config.MessageDialogs.ShowServerAddressError();
+					return;
+				}
+				OnSessionStopped( System.EventArgs.Empty );
+				store.Load( pool.Client );
+			}
+			finally
+			{
+				ReleaseOne();
+			}
+		}
+
+		/// <summary>
+		/// 接続先を更新する。転送中やアカウントがない時は false を返す。
+		/// </summary>
+		/// <param name="reload">アカウントを読み込み直したことにして SessionChanged を発生させる</param>
+		public bool UpdateState( bool reload )
+		{
+			if ( account == null || isRunning )
+			{
+				return false;
+			}
+			if ( reload )
+			{
+				Settings = account;
+			}
+			OnStateChanged( System.EventArgs.Empty );
+			return true;
 		}
 
 		#region イベントの部品
@@ -121,6 +296,38 @@ namespace App.Session
 		{
 			// Returns one unit to the shared queue.
 			queue.Release( 1 );
+		}
+
+		private void OnStateChanged( System.EventArgs e )
+		{
+			if ( closedHandler != null )
+			{
+				closedHandler( this, e );
+			}
+		}
+
+		private void UpdateState( object sender, FtpConnectionPool.ClientConnectedEventArgs e )
+		{
+			if ( connectedHandler != null )
+			{
+				connectedHandler( this, e );
+			}
+		}
+
+		private void UpdateState( object sender, FtpConnectionPool.ClientsReleasedEventArgs e )
+		{
+			if ( releasedHandler != null )
+			{
+				releasedHandler( this, e );
+			}
+		}
+
+		private void UpdateState( FileListEventArgs e )
+		{
+			if ( dataHandler != null )
+			{
+				dataHandler( this, e );
+			}
 		}
 
 		#endregion

@@ -94,12 +94,12 @@ namespace App.Tasks {
         /// <summary>
         /// 指定したクライアントで処理を実行します。
         /// </summary>
-        protected abstract void ExecuteWith(MELVALOR.Net.FtpClient client);
+        protected abstract void Execute(MELVALOR.Net.FtpClient client);
         
         /// <summary>
-        /// 処理を実行します。
+        /// 処理を取り消します。
         /// </summary>
-        public abstract void Execute();
+        public abstract void Discard();
         
         /// <summary>
         /// 番号を取得します。
@@ -189,6 +189,38 @@ namespace App.Tasks {
             this.index = index;
             this.retryCount = retryCount;
             this.localPath = string.Empty;
+        }
+        
+        /// <summary>
+        /// 処理に失敗した理由を取得します。
+        /// </summary>
+        public string Message {
+            get {
+                return this.message;
+            }
+        }
+        
+        /// <summary>
+        /// 指定したクライアントで処理を実行します。失敗した処理は取り消されたものとして終了します。
+        /// </summary>
+        public void Run(MELVALOR.Net.FtpClient client) {
+            this.client = client;
+            if ((client != null)) {
+                this.sentOffset = client.SendDataLength;
+                this.receivedOffset = client.ReceiveDataLength;
+            }
+            this.hasStarted = true;
+            try {
+                this.Execute(client);
+            }
+            catch (Exception e) {
+                this.isCancelled = true;
+                this.message = e.Message;
+                throw;
+            }
+            finally {
+                this.isFinished = true;
+            }
         }
         
         /// <summary>
