@@ -455,6 +455,22 @@ namespace App.Binding
 				_controlB = numericB;
 				_divide = divide;
 			}
+
+			// 二つの値は Size の幅と高さとして扱う。
+			public override void SetValue( object value )
+			{
+				System.Drawing.Size size = (System.Drawing.Size) value;
+				_controlA.Value = (decimal) ( size.Width / _divide );
+				_controlB.Value = (decimal) ( size.Height / _divide );
+			}
+
+			public override object GetValue()
+			{
+				return new System.Drawing.Size( (int) ( _controlA.Value * _divide ) , (int) ( _controlB.Value * _divide ) );
+			}
+
+			public override bool SupportsType( System.Type type ) { return type == typeof( System.Drawing.Size ); }
+			public override bool IsBoundTo( object control ) { return _controlA == control || _controlB == control; }
 		}
 		#endregion
 
@@ -624,8 +640,16 @@ namespace App.Binding
 			//
 			private bool _enabled;
 
+			public abstract void SetValue( object value );
 			public abstract object GetValue();
 			public abstract bool SupportsType( System.Type type );
+			public abstract bool IsBoundTo( object control );
+
+			public bool IsEnabled
+			{
+				get { return _enabled; }
+				set { _enabled = value; }
+			}
 
 			//
 			//	コンストラクタ

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace App.Binding {
@@ -11,6 +12,7 @@ internal partial class ControlWatcher {
         binder = settingsBinder;
         key = name;
         targets = new List<IWatchTarget>();
+        handler = new EventHandler(Owner_Closed);
     }
 
     private EventHandler handler;
@@ -20,6 +22,52 @@ internal partial class ControlWatcher {
     private string key;
 
     private List<IWatchTarget> targets;
+
+    /// <summary>
+    /// A control that keeps its own layout in the binder: Attach restores it, Detach stores it.
+    /// </summary>
+    public interface ISplitPanel {
+        void Attach(SettingsBinder settings);
+        void Detach(SettingsBinder settings);
+    }
+
+    /// <summary>
+    /// Restores the layout of a form, splitter, list view or split panel from the binder and
+    /// watches it; its Name is its key. An attached form saves every watched layout when it
+    /// closes.
+    /// </summary>
+    public void Add(object control) {
+        int count = targets.Count;
+        if (control is Form) {
+            targets.Add(new FormTarget((Form)control));
+            ((Form)control).Closed += handler;
+        } else if (control is Splitter) {
+            targets.Add(new SplitterTarget((Splitter)control));
+        } else if (control is ListView) {
+            targets.Add(new ListViewTarget((ListView)control));
+        } else {
+            AddSplitPanel(control);
+        }
+        if (targets.Count == count) {
+            return;
+        }
+        binder.Value = key;
+        targets[count].Attach(binder);
+    }
+
+    private void Owner_Closed(object sender, EventArgs e) {
+        Save();
+    }
+
+    /// <summary>
+    /// Stores the layout of every watched control.
+    /// </summary>
+    public void Save() {
+        binder.Value = key;
+        foreach (IWatchTarget target in targets) {
+            target.Detach(binder);
+        }
+    }
 
     /// <summary>
     /// Matches uses reference identity, so each target stands for one specific control instance and
@@ -41,6 +89,33 @@ internal partial class ControlWatcher {
         public bool Matches(object obj) {
             return object.ReferenceEquals(form, obj);
         }
+
+        /// <summary>
+        /// The normal bounds and the window state; a form closed while maximized keeps its
+        /// normal bounds.
+        /// </summary>
+        public void Attach(SettingsBinder settings) {
+            Rectangle bounds = form.Bounds;
+            bounds.X = settings.ReadValueS<int>(form.Name + "_X", bounds.X);
+            bounds.Y = settings.ReadValueS<int>(form.Name + "_Y", bounds.Y);
+            bounds.Width = settings.ReadValueS<int>(form.Name + "_Width", bounds.Width);
+            bounds.Height = settings.ReadValueS<int>(form.Name + "_Height", bounds.Height);
+            if (bounds != form.Bounds) {
+                form.StartPosition = FormStartPosition.Manual;
+                form.Bounds = bounds;
+            }
+            form.WindowState = (FormWindowState)settings.ReadValueS<int>(form.Name + "_State", (int)form.WindowState);
+        }
+
+        public void Detach(SettingsBinder settings) {
+            Rectangle bounds = form.WindowState == FormWindowState.Normal ? form.Bounds : form.RestoreBounds;
+            settings.WriteValueS<object>(form.Name + "_X", bounds.X, null);
+            settings.WriteValueS<object>(form.Name + "_Y", bounds.Y, null);
+            settings.WriteValueS<object>(form.Name + "_Width", bounds.Width, null);
+            settings.WriteValueS<object>(form.Name + "_Height", bounds.Height, null);
+            // A minimized form opens again in its normal state.
+            settings.WriteValueS<object>(form.Name + "_State", (int)(form.WindowState == FormWindowState.Maximized ? FormWindowState.Maximized : FormWindowState.Normal), null);
+        }
     }
 
     private partial class SplitterTarget : IWatchTarget {
@@ -53,6 +128,14 @@ internal partial class ControlWatcher {
         public bool Matches(object obj) {
             return object.ReferenceEquals(splitter, obj);
         }
+
+        public void Attach(SettingsBinder settings) {
+            splitter.SplitPosition = settings.ReadValueS<int>(splitter.Name, splitter.SplitPosition);
+        }
+
+        public void Detach(SettingsBinder settings) {
+            settings.WriteValueS<object>(splitter.Name, splitter.SplitPosition, null);
+        }
     }
 
     private partial class ListViewTarget : IWatchTarget {
@@ -64,6 +147,17 @@ internal partial class ControlWatcher {
 
         public bool Matches(object obj) {
             return object.ReferenceEquals(listView, obj);
+        }
+
+        /// <summary>
+        /// Goes through the list view handlers that the binder has registered.
+        /// </summary>
+        public void Attach(SettingsBinder settings) {
+            settings.ReadValueS<ListView>(listView.Name, listView);
+        }
+
+        public void Detach(SettingsBinder settings) {
+            settings.WriteValueS<object>(listView.Name, listView, null);
         }
     }
 
@@ -82,11 +176,11 @@ internal partial class ControlWatcher {
         /// Attach and Detach are passed straight through to the split panel with the same binder.
         /// </summary>
         public void Attach(SettingsBinder settings) {
-            candidate.__n36a9e7f1c95b82ffb99743e0(settings);
+            candidate.Attach(settings);
         }
 
         public void Detach(SettingsBinder settings) {
-            candidate.__n32ebb1abcc1c601ceb9c4e3c(settings);
+            candidate.Detach(settings);
         }
     }
 

@@ -20,6 +20,43 @@ namespace App.Binding
             public PointHandler(SettingsBinder binder)
                 : base(binder)
             { }
+
+            /// <summary>
+            /// The two coordinates go under the key with the suffixes, e.g. "Location_X".
+            /// </summary>
+            public override void WriteValue(string key, object value, object dvalue)
+            {
+                Point point = (Point)value;
+                if (dvalue != null && point == (Point)dvalue)
+                {
+                    Owner.ClearValue(key + XSuffix);
+                    Owner.ClearValue(key + YSuffix);
+                    return;
+                }
+                Owner.WriteValueS<object>(key + XSuffix, point.X, null);
+                Owner.WriteValueS<object>(key + YSuffix, point.Y, null);
+            }
+
+            public override object ReadValue(string key, object defvalue)
+            {
+                Point point = (Point)defvalue;
+                return new Point(Owner.ReadValueS<int>(key + XSuffix, point.X), Owner.ReadValueS<int>(key + YSuffix, point.Y));
+            }
+
+            public override bool Accepts(object value)
+            {
+                return value.GetType() == typeof(Point);
+            }
+
+            public override bool AcceptsType(Type type)
+            {
+                return (type == typeof(Point));
+            }
+
+            protected override object DefaultValue
+            {
+                get { return Point.Empty; }
+            }
         }
 
         class SizeHandler : SettingsBinder.TypeHandler
@@ -40,6 +77,29 @@ namespace App.Binding
                     return false;
 
                 return true;
+            }
+
+            /// <summary>
+            /// Stored as "width,height".
+            /// </summary>
+            public override void WriteValue(string key, object value, object dvalue)
+            {
+                Size size = (Size)value;
+                if (dvalue != null && AreEqual(size, (Size)dvalue))
+                {
+                    Owner.ClearValue(key);
+                    return;
+                }
+                Owner.WriteValueS<string>(key, size.Width + "," + size.Height, null);
+            }
+
+            public override object ReadValue(string key, object defvalue)
+            {
+                string[] parts = Owner.ReadValueS<string>(key, string.Empty).Split(',');
+                int width, height;
+                if (parts.Length != 2 || !int.TryParse(parts[0], out width) || !int.TryParse(parts[1], out height))
+                    return defvalue;
+                return new Size(width, height);
             }
 
             /// <summary>
@@ -82,6 +142,31 @@ namespace App.Binding
                 return true;
             }
 
+            /// <summary>
+            /// Stored as "width,height" in the invariant culture.
+            /// </summary>
+            public override void WriteValue(string key, object value, object dvalue)
+            {
+                SizeF size = (SizeF)value;
+                if (dvalue != null && AreEqual(size, (SizeF)dvalue))
+                {
+                    Owner.ClearValue(key);
+                    return;
+                }
+                Owner.WriteValueS<string>(key, string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1}", size.Width, size.Height), null);
+            }
+
+            public override object ReadValue(string key, object defvalue)
+            {
+                string[] parts = Owner.ReadValueS<string>(key, string.Empty).Split(',');
+                float width, height;
+                if (parts.Length != 2
+                    || !float.TryParse(parts[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out width)
+                    || !float.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out height))
+                    return defvalue;
+                return new SizeF(width, height);
+            }
+
             public override bool Accepts(object value)
             {
                 return value.GetType() == typeof(SizeF);
@@ -120,6 +205,27 @@ namespace App.Binding
                     return false;
 
                 return true;
+            }
+
+            /// <summary>
+            /// Stored as the font converter's invariant text, e.g. "MS UI Gothic, 9pt".
+            /// </summary>
+            public override void WriteValue(string key, object value, object dvalue)
+            {
+                if (dvalue != null && AreEqual((Font)value, (Font)dvalue))
+                {
+                    Owner.ClearValue(key);
+                    return;
+                }
+                Owner.WriteValueS<string>(key, new FontConverter().ConvertToInvariantString(value), null);
+            }
+
+            public override object ReadValue(string key, object defvalue)
+            {
+                string text = Owner.ReadValueS<string>(key, string.Empty);
+                if (text.Length == 0)
+                    return defvalue;
+                return new FontConverter().ConvertFromInvariantString(text);
             }
 
             public override bool Accepts(object value)
@@ -178,6 +284,44 @@ namespace App.Binding
                 return true;
             }
 
+            /// <summary>
+            /// The compared page settings go under the key with suffixes; the paper is kept by its
+            /// kind.
+            /// </summary>
+            public override void WriteValue(string key, object value, object dvalue)
+            {
+                System.Drawing.Printing.PageSettings page = ((System.Drawing.Printing.PrintDocument)value).DefaultPageSettings;
+                if (dvalue != null && AreEqual((System.Drawing.Printing.PrintDocument)value, (System.Drawing.Printing.PrintDocument)dvalue))
+                {
+                    Owner.ClearValue(key + "_Margins");
+                    Owner.ClearValue(key + "_Landscape");
+                    Owner.ClearValue(key + "_PaperKind");
+                    return;
+                }
+                Owner.WriteValueS<string>(key + "_Margins", string.Format("{0},{1},{2},{3}", page.Margins.Left, page.Margins.Top, page.Margins.Right, page.Margins.Bottom), null);
+                Owner.WriteValueS<object>(key + "_Landscape", page.Landscape, null);
+                Owner.WriteValueS<object>(key + "_PaperKind", (int)page.PaperSize.Kind, null);
+            }
+
+            /// <summary>
+            /// Reads into the given document, which is returned.
+            /// </summary>
+            public override object ReadValue(string key, object defvalue)
+            {
+                System.Drawing.Printing.PageSettings page = ((System.Drawing.Printing.PrintDocument)defvalue).DefaultPageSettings;
+                string[] margins = Owner.ReadValueS<string>(key + "_Margins", string.Empty).Split(',');
+                if (margins.Length == 4)
+                    page.Margins = new System.Drawing.Printing.Margins(int.Parse(margins[0]), int.Parse(margins[2]), int.Parse(margins[1]), int.Parse(margins[3]));
+                page.Landscape = Owner.ReadValueS<bool>(key + "_Landscape", page.Landscape);
+                int kind = Owner.ReadValueS<int>(key + "_PaperKind", (int)page.PaperSize.Kind);
+                foreach (System.Drawing.Printing.PaperSize paper in page.PrinterSettings.PaperSizes)
+                {
+                    if ((int)paper.Kind == kind)
+                        page.PaperSize = paper;
+                }
+                return defvalue;
+            }
+
             public override bool Accepts(object value)
             {
                 // Uses "is", so subclasses of PrintDocument are also accepted, unlike the
@@ -205,6 +349,27 @@ namespace App.Binding
             public ColorHandler(SettingsBinder binder)
                 : base(binder)
             { }
+
+            /// <summary>
+            /// Stored in HTML form: a colour name such as "Blue" or "window", or "#RRGGBB".
+            /// </summary>
+            public override void WriteValue(string key, object value, object dvalue)
+            {
+                if (dvalue != null && value.Equals(dvalue))
+                {
+                    Owner.ClearValue(key);
+                    return;
+                }
+                Owner.WriteValueS<string>(key, ColorTranslator.ToHtml((Color)value), null);
+            }
+
+            public override object ReadValue(string key, object defvalue)
+            {
+                string text = Owner.ReadValueS<string>(key, string.Empty);
+                if (text.Length == 0)
+                    return defvalue;
+                return ColorTranslator.FromHtml(text);
+            }
 
             public override bool Accepts(object value)
             {

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
-using MELVALOR.IO;
 using App.Files;
+using static Stubs.Kernel32Profile;
 
 // ローカル用の設定保存
 
@@ -9,6 +9,8 @@ namespace App.Binding
 {
 	partial class IniFile : SettingsBinder
 	{
+		private string filePath;
+
 		#region "public IniFile( string _file_path )"
 		// コンストラクタ
 		/// <param name="_file_path">保存するファイルのパス</param>
@@ -52,7 +54,7 @@ namespace App.Binding
 					// キーを取得する
 					System.Text.Encoding encoding = System.Text.Encoding.GetEncoding( "sjis" );
 					// The INI data is decoded as Shift_JIS.
-					String line = encoding.GetString( _data, start, end - start + 1 );
+					String line = encoding.GetString( _data, start, end - start );
 
 					// VALUEを取得する
 					result.Add( new FileInfoRecord(
@@ -71,13 +73,13 @@ namespace App.Binding
 
 		// abstract
 
-		#region "protected override string ReadValue2( string _key, string _value, string _section_name )"
+		#region "protected override string ReadValue( string _key, string _value, string _section_name )"
 		// 設定を取得する
 		/// <param name="_key">セクション内のキー名</param>
 		/// <param name="_value">デフォルト値</param>
 		/// <param name="_section_name">セクション名</param>
 		/// <returns>キーの値</returns>
-		protected override string ReadValue2( string _key, string _value, string _section_name )
+		protected override string ReadValue( string _key, string _value, string _section_name )
 		{
 			System.Text.StringBuilder buffer = new System.Text.StringBuilder( 4096 );
 			// When the key is missing, the default _value is returned. Values longer than the
@@ -87,11 +89,11 @@ namespace App.Binding
 			return buffer.ToString();
 		}
 		#endregion
-		#region "protected override System.Collections.Generic.List<FileInfoRecord> ReadSection( string _section_name )"
+		#region "protected override System.Collections.Generic.List<FileInfoRecord> ReadEntries( string _section_name )"
 		// 設定を全部取得する
 		/// <param name="_section_name">セクション名</param>
 		/// <returns>セクション内のキーと値</returns>
-		protected override System.Collections.Generic.List<FileInfoRecord> ReadSection( string _section_name )
+		protected override System.Collections.Generic.List<FileInfoRecord> ReadEntries( string _section_name )
 		{
 			byte[] buffer = new byte[ 4096 ];
 			// A section larger than 4096 bytes is read only up to that size.
@@ -107,11 +109,11 @@ namespace App.Binding
 
 		// 設定する
 
-		#region "protected override void DeleteKey( string _key, string _section_name )"
+		#region "protected override void RemoveValue( string _key, string _section_name )"
 		// 設定を削除する
 		/// <param name="_key">セクション内のキー名</param>
 		/// <param name="_section_name">セクション名</param>
-		protected override void DeleteKey( string _key, string _section_name )
+		protected override void RemoveValue( string _key, string _section_name )
 		{
 			// キーが指定されていない場合
 			if( _key == null )
@@ -125,22 +127,8 @@ namespace App.Binding
 			// セクション内の指定キー名を削除する
 			// 大文字小文字の判定なしに削除
 
-			// 現在の設定一覧を取得する
-			System.Collections.Generic.List<FileInfoRecord> entries = this.ReadEntries( _section_name );
-
-			// セクション内のキーを削除する
-			WritePrivateProfileSection( _section_name, null, filePath );
-	
-			// ファイルに戻す
-			foreach( FileInfoRecord item in entries )
-			{
-				// 指定キーは戻さない
-				if( item.Path.ToLower() != _key.ToLower() )
-				{
-					// 行う
-					this.WriteValue( item.Path, item.Description, _section_name );
-				}
-			}
+			// The key alone is removed, so a section longer than the 4096-byte read loses nothing.
+			WritePrivateProfileString( _section_name, _key, null, filePath );
 		}
 		#endregion
 		#region "protected override void WriteValue( string _key, string _value, string _section_name )"

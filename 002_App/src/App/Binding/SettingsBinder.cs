@@ -126,6 +126,32 @@ namespace App.Binding {
     }
 
     /// <summary>
+    /// Loads the settings of an object.
+    /// </summary>
+    public void LoadObject(object thing, string section) {
+      // The mirror of SaveObject: each member's current value is the default for a missing key,
+      // so what the constructor set stays where the file is silent.
+      string saved = this.CurrentValue;
+      this.CurrentValue = section;
+      foreach (MemberInfo info in thing.GetType().GetMembers()) {
+        AttributedMember c = new AttributedMember(info, thing);
+        if (!c.IsSetting) {
+          continue;
+        }
+        if (c.IsFlagged) {
+          this.useWrapper = true;
+        }
+        if (c.ValueType.IsEnum) {
+          c.Operate(this.ReadValueS<int>(c.Key, (int)c.Value));
+        } else if (this.FindHandler(c.ValueType) != null) {
+          c.Operate(this.ReadValueOf(c.ValueType, c.Key, c.Value));
+        }
+        this.useWrapper = false;
+      }
+      this.CurrentValue = saved;
+    }
+
+    /// <summary>
     /// Applies default values to the given object.
     /// </summary>
     public static object ApplyDefaults(object thing) {
@@ -157,6 +183,7 @@ namespace App.Binding {
       this.handlers.Add(new DoubleHandler(this));
       this.handlers.Add(new BoolHandler(this));
       this.handlers.Add(new DateTimeHandler(this));
+      this.handlers.Add(new StringArrayHandler(this));
       this.CurrentValue = string.Empty;
     }
     public void RegisterHandler<T>()
@@ -166,6 +193,42 @@ namespace App.Binding {
         io = new T();
       }
       this.handlers.InsertRange(0, io.CreateHandlers(this));
+    }
+
+    /// <summary>
+    /// Writes a value to the current section through the first handler that accepts it.
+    /// </summary>
+    public void WriteValueS<T>(string key, T value, T dvalue) {
+      foreach (TypeHandler handler in this.handlers) {
+        if (handler.Accepts(value)) {
+          handler.WriteValue(key, value, dvalue);
+          return;
+        }
+      }
+    }
+
+    /// <summary>
+    /// Reads a value of type T from the current section; defvalue is returned for a missing key.
+    /// </summary>
+    public T ReadValueS<T>(string key, T defvalue) {
+      return (T)this.ReadValueOf(typeof(T), key, defvalue);
+    }
+
+    private object ReadValueOf(System.Type type, string key, object defvalue) {
+      TypeHandler handler = this.FindHandler(type);
+      if (defvalue == null) {
+        return handler.ReadDefault(key);
+      }
+      return handler.ReadValue(key, defvalue);
+    }
+
+    private TypeHandler FindHandler(System.Type type) {
+      foreach (TypeHandler handler in this.handlers) {
+        if (handler.AcceptsType(type)) {
+          return handler;
+        }
+      }
+      return null;
     }
 
     public abstract class TypeHandler {
@@ -249,6 +312,20 @@ namespace App.Binding {
             }
         }
         this.IsSetting = true;
+      }
+
+      /// <summary>
+      /// Sets the member to the given value; an enum member also takes its int value.
+      /// </summary>
+      public void Operate(object value) {
+        if (this.ValueType.IsEnum && value != null && value.GetType() != this.ValueType) {
+          value = System.Enum.ToObject(this.ValueType, value);
+        }
+        if (this.MemberKind == MemberTypes.Property) {
+          ((PropertyInfo)this.InfoAsMember).SetValue(this.Owner, value, null);
+        } else {
+          ((FieldInfo)this.InfoAsMember).SetValue(this.Owner, value);
+        }
       }
     }
 
@@ -400,6 +477,61 @@ namespace App.Binding {
     private partial class DoubleHandler : PrimitiveHandler<double> {
       public DoubleHandler(SettingsBinder owner)
         : base(owner) {
+      }
+      protected override double ReadDefault(string str) {
+        double val;
+        double.TryParse(str, out val);
+        return val;
+      }
+      protected override object DefaultValue {
+        get {
+          return 0D;
+        }
+      }
+    }
+
+    /// <summary>
+    /// A string array is kept as its length under the key and each element under the key followed
+    /// by "_" and its index, so no value grows with the array; elements past a shorter new array
+    /// are removed.
+    /// </summary>
+    private class StringArrayHandler : TypeHandler {
+      public StringArrayHandler(SettingsBinder owner)
+        : base(owner) {
+      }
+      public override object ReadValue(string key, object defvalue) {
+        int count;
+        if (!int.TryParse(this.Owner.GetString(key, string.Empty), out count)) {
+          return defvalue;
+        }
+        string[] values = new string[count];
+        for (int i = 0; i < count; i++) {
+          values[i] = this.Owner.GetString(key + "_" + i, string.Empty);
+        }
+        return values;
+      }
+      public override void WriteValue(string key, object value, object dvalue) {
+        string[] values = (string[])value;
+        int count;
+        int.TryParse(this.Owner.GetString(key, string.Empty), out count);
+        for (int i = values.Length; i < count; i++) {
+          this.Owner.ClearValue(key + "_" + i);
+        }
+        this.Owner.WriteString(key, values.Length.ToString());
+        for (int i = 0; i < values.Length; i++) {
+          this.Owner.WriteString(key + "_" + i, values[i]);
+        }
+      }
+      public override bool Accepts(object obj) {
+        return obj is string[];
+      }
+      public override bool AcceptsType(System.Type type) {
+        return type == typeof(string[]);
+      }
+      protected override object DefaultValue {
+        get {
+          return new string[0];
+        }
       }
     }
 

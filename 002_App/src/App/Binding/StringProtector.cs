@@ -29,5 +29,20 @@ namespace App.Binding
 		{
 			return _Encryptor.Encrypt( value );
 		}
+
+		/// <summary>
+		/// 暗号化された文字列を復号します。
+		/// </summary>
+		/// <param name="value">暗号化された文字列。</param>
+		/// <returns>文字列。</returns>
+		public string Decode( string value )
+		{
+			// 空の文字列は暗号化の結果にはならないので、値のない設定としてそのまま返します。
+			if( value.Length == 0 )
+			{
+				return value;
+			}
+			return _Encryptor.Decrypt( value );
+		}
 	}
 }

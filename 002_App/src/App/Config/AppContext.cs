@@ -11,7 +11,6 @@ namespace App.Config
 		#region オブジェクト
 		public static readonly SettingsBinder WindowStateStore;
 		public static readonly SettingsBinder ConfigFileStore;
-		public static readonly ai.AppState AppState;
 		public static readonly AppSettings Sites;
 		public static readonly string AppDirectory;
 		public static readonly string HelpFilePath;
@@ -28,8 +27,6 @@ namespace App.Config
 		{
 			FileInfo executionFile = new FileInfo(Assembly.GetExecutingAssembly().Location);
 			AppDirectory = executionFile.Directory.FullName + AppConstants.SystemSeparator;
-
-			AppState = new ai.AppState();
 
 			WindowStateStore = new IniFile(AppDirectory + "window.ini");
 			WindowStateStore.RegisterHandler<ListViewHandlerProvider>();

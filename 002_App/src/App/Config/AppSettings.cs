@@ -249,6 +249,17 @@ namespace App.Config {
 		}
 		#endregion
 
+		#region -- 別名 --
+
+		/// <summary>
+		/// 転送準備状況を表示するかどうか（ForwardReadyItemDisable の反対）。
+		/// </summary>
+		public bool HighlightNewItems
+		{
+			get { return !this.ForwardReadyItemDisable; }
+		}
+		#endregion
+
 		#region -- 実装部 --
 
 		private SettingsBinder systemSetting;

@@ -84,6 +84,37 @@ namespace App.Encoding
 	  {
 		  this.ServerCertificate = null;
 	  }
+
+	  /// <summary>
+	  /// 記憶するように受け入れた証明書を設定ファイルに書き込みます。それ以外はキーを消します。
+	  /// </summary>
+	  public void SaveToIni(App.Binding.SettingsBinder settings, int version)
+	  {
+		  lock (this.locker)
+		  {
+			  if (this.ServerCertificate != null && this.ValidFlag)
+				  settings.WriteValueS<string>(CertificateKey, Convert.ToBase64String(this.ServerCertificate.GetRawCertData()), null);
+			  else
+				  settings.ClearValue(CertificateKey);
+		  }
+	  }
+
+	  /// <summary>
+	  /// 記憶した証明書を設定ファイルから読み込みます。
+	  /// </summary>
+	  public void LoadFromIni(App.Binding.SettingsBinder settings, int version)
+	  {
+		  string data = settings.ReadValueS<string>(CertificateKey, string.Empty);
+		  lock (this.locker)
+		  {
+			  if (data.Length == 0)
+				  return;
+			  this.ServerCertificate = new X509Certificate(Convert.FromBase64String(data));
+			  this.ValidFlag = true;
+		  }
+	  }
+
+	  private const string CertificateKey = "ServerCertificate";
 	  
   }
 }

@@ -10,6 +10,12 @@ namespace App.Encoding
 {
 	partial class CharsetRule : RuleCollection<TextEncodingSetting>
 	{
+		// TRUE:アップロード, FALSE:ダウンロード
+		private bool isUpload;
+		// ルールのパスと文字コードを保存するキー
+		private string pathsKey;
+		private string codesKey;
+
 		#region "public CharsetRule( bool _is_up, FtpSiteSettings _option ) : base( _option )"
 		// コンストラクタ
 		/// <param name="_is_up">TRUE:アップロード, FALSE:ダウンロード</param>
@@ -135,7 +141,7 @@ namespace App.Encoding
 		/// <returns>保存データ</returns>
 		public TextEncodingSetting FindConversion( MELVALOR.IO.FileSystemInfo _info )
 		{
-			return this.GetRule( _info );
+			return this.FindRootRule( _info );
 		}
 		#endregion
 		#region "public TextEncodingSetting FindConversionOf( System.IO.FileSystemInfo _info )"
@@ -144,7 +150,7 @@ namespace App.Encoding
 		/// <returns>保存データ</returns>
 		public TextEncodingSetting FindConversionOf( System.IO.FileSystemInfo _info )
 		{
-			return this.GetRule( _info );
+			return this.FindRootRule( _info );
 		}
 		#endregion
 		// 設定を更新する
@@ -188,6 +194,24 @@ namespace App.Encoding
 				// remote paths.
 				this.InsertRule( 0, setting );
 			}
+		}
+		#endregion
+
+
+		// 保存する
+
+		#region "public override void Apply( App.Binding.SettingsBinder item, int index )"
+		// 設定ファイルから読み込む
+		public override void Apply( App.Binding.SettingsBinder item, int index )
+		{
+			this.ReadRules( item, pathsKey, codesKey, ( path, code ) => new TextEncodingSetting( path, TextEncodingSetting.FromEncodingName( code ) ) );
+		}
+		#endregion
+		#region "public override void Evaluate( App.Binding.SettingsBinder item, int index )"
+		// 設定ファイルに書き込む
+		public override void Evaluate( App.Binding.SettingsBinder item, int index )
+		{
+			this.WriteRules( item, pathsKey, codesKey, rule => TextEncodingSetting.ToEncodingName( rule.SelectedEncoding ) );
 		}
 		#endregion
 	}

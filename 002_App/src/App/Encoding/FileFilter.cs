@@ -4,6 +4,10 @@ namespace App.Encoding
 {
     internal class FileFilter : RuleCollection<BooleanRule>
     {
+        // Keys of the rule paths and their values, in the style of the AnsyncPathDisable flag.
+        private const string PathsKey = "AnsyncPathPaths";
+        private const string CodesKey = "AnsyncPathCodes";
+
         public FileFilter(FtpSiteSettings settings)
             : base(settings)
         { }
@@ -54,7 +58,7 @@ namespace App.Encoding
         {
             string path = context.ToLocalPath(entry);
 
-            if (GetRule(path) == null)
+            if (FindRootRule(path) == null)
                 AddRule(new BooleanRule(path, true));
         }
 
@@ -63,8 +67,18 @@ namespace App.Encoding
             // Local separators are turned into remote ones so the rule keys match remote paths.
             string path = context.ToLocalPath(entry).Replace(App.Config.AppConstants.SystemSeparator, App.Config.AppConstants.RemoteSeparator);
 
-            if (GetRule(path) == null)
+            if (FindRootRule(path) == null)
                 AddRule(new BooleanRule(path, true));
+        }
+
+        public override void Apply(App.Binding.SettingsBinder item, int index)
+        {
+            ReadRules(item, PathsKey, CodesKey, (path, code) => new BooleanRule(path, code));
+        }
+
+        public override void Evaluate(App.Binding.SettingsBinder item, int index)
+        {
+            WriteRules(item, PathsKey, CodesKey, rule => rule.Value.ToString());
         }
     }
 }

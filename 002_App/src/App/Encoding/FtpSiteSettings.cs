@@ -94,7 +94,7 @@ namespace App.Encoding
 					// The relative folder is resolved against the working directory captured at
 					// startup, not the directory current at assignment; an absolute value makes
 					// Path.Combine return it unchanged.
-					string fullPath = Path.Combine(AppContext.WorkingDirectory, LocalFolderName);
+					string fullPath = Path.Combine(App.Config.AppContext.WorkingDirectory, LocalFolderName);
 					try
 					{
 						localDirectory = new DirectoryInfo(fullPath);
@@ -213,7 +213,7 @@ namespace App.Encoding
 
 				ServerTimeLag = 0;
 
-				FileInfo executable = new FileInfo(Assembly.GetExecutingAssembly().FullName);
+				FileInfo executable = new FileInfo(Assembly.GetExecutingAssembly().Location);
 				this.LocalFolder = executable.Directory.FullName;
 
 				class_MyBookMark = new SyncActionSet(this);
@@ -235,7 +235,42 @@ namespace App.Encoding
 
 		#region パブリック。セーブ、ロード。
 
+			#region ロード
+			/// <summary>
+			/// Reads the account file: the [Config] keys, then the rule lists and the remembered
+			/// certificate. The file stays attached, so Save writes back to it.
+			/// </summary>
+			public void Load(string file)
+			{
+				OpenStore(file);
+				myFileOwner.LoadObject(this, "Config");
+				class_MyBookMark.ApplyAll(myFileOwner, SettingVersion);
+				class_LocalFavolitesFolder.LoadFromIni(myFileOwner, SettingVersion);
+				isDirty = false;
+			}
+
+			/// <summary>
+			/// Attaches the account file; the password goes through the codec, and the rule lists and
+			/// certificate share the [Config] section.
+			/// </summary>
+			private void OpenStore(string file)
+			{
+				myFileOwner = new IniFile(file);
+				myFileOwner.Codec = new StringProtector(AppConstants.AppName);
+				myFileOwner.Value = "Config";
+			}
+			#endregion
+
 			#region セーブ
+			/// <summary>
+			/// Attaches the given file and saves to it.
+			/// </summary>
+			public void SaveAs(string file)
+			{
+				OpenStore(file);
+				Save();
+			}
+
 			/// <summary>
 			/// The writer and validator are saved with the version read from the store before
 			/// SettingVersion is raised to 2, so they can still see what format they loaded. Throws
@@ -405,13 +440,62 @@ namespace App.Encoding
 			client.ListDataLoader.TimeDifference = new TimeSpan(ListTimeDifference, 0, 0);
 			client.TimeDifference = new TimeSpan(CommandTimeDifference, 0, 0);
 		}
+
+		/// <summary>
+		/// A client for this server with the log-on, encryption, port and buffer settings and
+		/// those of ApplyTo; null when the server address does not resolve.
+		/// </summary>
+		public FtpClient CreateClient()
+		{
+			IPAddress address = InitializeIpAddress();
+			if (address == null)
+			{
+				return null;
+			}
+
+			FtpClient client = new FtpClient(address, ServerPort);
+			client.UserId = UserId;
+			client.Password = Password;
+			client.Logon = new DefaultLogon();
+			client.AuthenticationProtocol = IsEncrypted ? AuthenticationProtocol : AuthenticationProtocols.NoAuthentication;
+			client.IsDataTransferEncrypted = IsDataTransferEncrypted;
+			client.NoCertificateValidation = NoCertificateValidation;
+			client.PassiveModeIpHold = PassiveModeIpHold;
+			IPAddress localAddress;
+			if (ActiveModeLocalAddress && IPAddress.TryParse(ActiveModeLocalAddressText, out localAddress))
+			{
+				client.ActiveModeLocalAddress = localAddress;
+			}
+			client.LocalPortEntry = LocalPortEntry;
+			client.SendBufferSize = SendBufferSize;
+			client.ReceiveBufferSize = ReceiveBufferSize;
+			ApplyTo(client);
+			return client;
+		}
+
+		/// <summary>
+		/// The name the connection pool calls CreateClient by.
+		/// </summary>
+		public FtpClient ToFtpClient()
+		{
+			return CreateClient();
+		}
+
+		/// <summary>
+		/// Asks the user about a server certificate through the validator, which remembers the
+		/// answer for every client of this account.
+		/// </summary>
+		public void ValidateCertificate(object sender, CertificateValidationArgs e)
+		{
+			e.Cancel = !class_LocalFavolitesFolder.Validate(e.Certificate);
+		}
 		#endregion
 
 		#region FileSystemInfoに影響されるメソッド
 		/// <summary>
-		/// Strips RemoteFolder from the remote full name. When it ends in the separator, one
-		/// separator is put back so the result stays rooted: "/pub/" on "/pub/a.txt" gives
-		/// "/a.txt". Replace hits every occurrence, not only the prefix.
+		/// Strips RemoteFolder from the front of the remote full name. When it ends in the
+		/// separator, one separator is put back so the result stays rooted: "/pub/" on
+		/// "/pub/a.txt" gives "/a.txt". A name outside the folder is returned unchanged.
 		/// </summary>
 		public string ToLocalPath(MELVALOR.IO.FileSystemInfo file)
 		{
@@ -420,11 +504,11 @@ namespace App.Encoding
 			// ﾊﾟｽ名置換処理
 			if (RemoteFolder.EndsWith(AppConstants.RemoteSeparator.ToString()))
 			{
-				result = (file.FullName.Replace(RemoteFolder, AppConstants.RemoteSeparator.ToString()));
+				result = (ReplacePrefix(file.FullName, RemoteFolder, AppConstants.RemoteSeparator.ToString(), AppConstants.RemoteSeparator));
 			}
 			else
 			{
-				result = (file.FullName.Replace(RemoteFolder, string.Empty));
+				result = (ReplacePrefix(file.FullName, RemoteFolder, string.Empty, AppConstants.RemoteSeparator));
 			}
 
 			return result;
@@ -441,11 +525,11 @@ namespace App.Encoding
 			// ﾊﾟｽ名置換処理
 			if (LocalFolderFullPath.EndsWith(AppConstants.SystemSeparator.ToString()))
 			{
-				result = (file.FullName.Replace(LocalFolderFullPath, AppConstants.SystemSeparator.ToString()));
+				result = (ReplacePrefix(file.FullName, LocalFolderFullPath, AppConstants.SystemSeparator.ToString(), AppConstants.SystemSeparator));
 			}
 			else
 			{
-				result = (file.FullName.Replace(LocalFolderFullPath, string.Empty));
+				result = (ReplacePrefix(file.FullName, LocalFolderFullPath, string.Empty, AppConstants.SystemSeparator));
 			}
 
 			if (file is DirectoryInfo && !result.EndsWith(AppConstants.SystemSeparator.ToString()))
@@ -454,6 +538,20 @@ namespace App.Encoding
 			}
 
 			return result;
+		}
+
+		/// <summary>
+		/// Replaces folder at the front of path; only a whole folder counts, so "/data" is not the
+		/// front of "/data2/x".
+		/// </summary>
+		private static string ReplacePrefix(string path, string folder, string replacement, char separator)
+		{
+			if (!path.StartsWith(folder, StringComparison.Ordinal)
+				|| (path.Length > folder.Length && folder[folder.Length - 1] != separator && path[folder.Length] != separator))
+			{
+				return path;
+			}
+			return replacement + path.Substring(folder.Length);
 		}
 		#endregion
 

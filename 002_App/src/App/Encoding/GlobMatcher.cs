@@ -27,7 +27,7 @@ namespace App.Encoding {
           this.wildcard = AppConstants.RemoteSeparator + this.wildcard;
         }
 
-        // An empty pattern becomes "." and matches only names that end in a literal dot.
+        // An empty pattern becomes "." and matches only a name that is a single dot.
         if (this.wildcard.Length == 0)
         {
           this.wildcard = ".";
@@ -83,6 +83,7 @@ namespace App.Encoding {
         case '?':
           pattern += "[^/]";
           break;
+        case '$':
         case '(':
         case ')':
         case '+':
@@ -103,11 +104,11 @@ namespace App.Encoding {
         }
       }
 
-      // A pattern without a separator is anchored only at the end, so "*.txt" matches that suffix
-      // at any depth.
+      // A pattern without a separator matches a whole name at any depth, so "*.txt" matches
+      // "/a/b.txt" while "a.txt" does not match "/d/data.txt".
       if (wc.IndexOf(AppConstants.RemoteSeparator) == -1)
       {
-        pattern += "$";
+        pattern = @"(^|" + AppConstants.RemoteSeparator + @")" + pattern + "$";
       }
       else
       {

@@ -8,6 +8,10 @@ namespace App.Encoding
 {
 	class PermissionRule : RuleCollection<PermissionSetting>
 	{
+		// ルールのパスとパーミッションを保存するキー
+		private const string PathsKey = "ChangePermissionPaths";
+		private const string CodesKey = "ChangePermissionCodes";
+
 		#region "public PermissionRule( FtpSiteSettings _option ) : base( _option )"
 		// コンストラクタ
 		/// <param name="_option">オプション情報</param>
@@ -79,6 +83,24 @@ namespace App.Encoding
 				// placed at the front in input order, replacing any earlier rule for that path.
 				this.InsertRule( 0, setting );
 			}
+		}
+		#endregion
+
+
+		// 保存する
+
+		#region "public override void Apply( App.Binding.SettingsBinder item, int index )"
+		// 設定ファイルから読み込む
+		public override void Apply( App.Binding.SettingsBinder item, int index )
+		{
+			this.ReadRules( item, PathsKey, CodesKey, ( path, code ) => new PermissionSetting( path, code ) );
+		}
+		#endregion
+		#region "public override void Evaluate( App.Binding.SettingsBinder item, int index )"
+		// 設定ファイルに書き込む
+		public override void Evaluate( App.Binding.SettingsBinder item, int index )
+		{
+			this.WriteRules( item, PathsKey, CodesKey, rule => rule.Permission.PermissionCode );
 		}
 		#endregion
 	}

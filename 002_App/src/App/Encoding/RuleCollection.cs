@@ -174,5 +174,35 @@ namespace App.Encoding
 			}
 			return default(T0);
 		}
+
+		/// <summary>
+		/// ルールをパスの一覧と値の一覧の二つのキーから読み込む。
+		/// </summary>
+		protected void ReadRules( App.Binding.SettingsBinder item, string pathsKey, string codesKey, System.Func<string, string, T0> create )
+		{
+			string[] paths = item.ReadValueS<string[]>( pathsKey, new string[ 0 ] );
+			string[] codes = item.ReadValueS<string[]>( codesKey, new string[ 0 ] );
+			ruleList = new System.Collections.Generic.List<T0>();
+			for ( int i = 0; i < paths.Length && i < codes.Length; i++ )
+			{
+				ruleList.Add( create( paths[ i ], codes[ i ] ) );
+			}
+		}
+
+		/// <summary>
+		/// ルールをパスの一覧と値の一覧の二つのキーに、順番どおりに書き込む。
+		/// </summary>
+		protected void WriteRules( App.Binding.SettingsBinder item, string pathsKey, string codesKey, System.Converter<T0, string> code )
+		{
+			string[] paths = new string[ ruleList.Count ];
+			string[] codes = new string[ ruleList.Count ];
+			for ( int i = 0; i < ruleList.Count; i++ )
+			{
+				paths[ i ] = ruleList[ i ].Pattern;
+				codes[ i ] = code( ruleList[ i ] );
+			}
+			item.WriteValueS<string[]>( pathsKey, paths, null );
+			item.WriteValueS<string[]>( codesKey, codes, null );
+		}
 	}
 }

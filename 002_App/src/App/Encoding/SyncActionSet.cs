@@ -5,6 +5,33 @@ namespace App.Encoding
 	/// </summary>
 	internal partial class SyncActionSet
 	{
+		private PermissionRule permissions;
+		private CharsetRule uploadCharsets;
+		private CharsetRule downloadCharsets;
+		private FileFilter fileFilter;
+		private TransferTypeResolver transferTypes;
+
+		/// <summary>
+		/// アップロード時のパーミッションのルール
+		/// </summary>
+		public PermissionRule Permissions { get { return permissions; } }
+		/// <summary>
+		/// アップロード時の文字コード変換のルール
+		/// </summary>
+		public CharsetRule UploadCharsets { get { return uploadCharsets; } }
+		/// <summary>
+		/// ダウンロード時の文字コード変換のルール
+		/// </summary>
+		public CharsetRule DownloadCharsets { get { return downloadCharsets; } }
+		/// <summary>
+		/// 同期しないファイルのルール
+		/// </summary>
+		public FileFilter FileFilter { get { return fileFilter; } }
+		/// <summary>
+		/// 転送モード（アスキー／バイナリ）のルール
+		/// </summary>
+		public TransferTypeResolver TransferTypes { get { return transferTypes; } }
+
 		/// <summary>
 		/// Each site gets its own five rule lists. Upload and download charsets are kept separate,
 		/// and the boolean argument tells them apart.

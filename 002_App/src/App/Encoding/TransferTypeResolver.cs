@@ -5,6 +5,10 @@ namespace App.Encoding
 {
     internal class TransferTypeResolver : RuleCollection<FtpSettings>
     {
+        // Keys of the rule paths and their transfer names, in the style of the AutoTransferTypeDisable flag.
+        private const string PathsKey = "AutoTransferTypePaths";
+        private const string CodesKey = "AutoTransferTypeCodes";
+
         public TransferTypeResolver(FtpSiteSettings settings)
             : base(settings)
         { }
@@ -38,12 +42,12 @@ namespace App.Encoding
 
         public FtpSettings GetEntry(MELVALOR.IO.FileSystemInfo entry)
         {
-            return GetRule(entry);
+            return FindRootRule(entry);
         }
 
         public FtpSettings GetEntry2(System.IO.FileSystemInfo entry)
         {
-            return GetRule(entry);
+            return FindRootRule(entry);
         }
 
         public void QueueItems(MELVALOR.IO.FileSystemInfo[] entries, TransferTypes type)
@@ -69,6 +73,16 @@ namespace App.Encoding
                 FtpSettings rule = new FtpSettings(context.ToLocalPath(entries[i]).Replace(App.Config.AppConstants.SystemSeparator, App.Config.AppConstants.RemoteSeparator), type);
                 InsertRule(0, rule);
             }
+        }
+
+        public override void Apply(App.Binding.SettingsBinder item, int index)
+        {
+            ReadRules(item, PathsKey, CodesKey, (path, code) => new FtpSettings(path, code));
+        }
+
+        public override void Evaluate(App.Binding.SettingsBinder item, int index)
+        {
+            WriteRules(item, PathsKey, CodesKey, rule => rule.TransferName);
         }
     }
 }
