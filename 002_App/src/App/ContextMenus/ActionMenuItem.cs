@@ -40,6 +40,53 @@ namespace App.ContextMenus
 		}
 
 		/// <summary>
+		/// 対象のセッション
+		/// </summary>
+		[System.ComponentModel.Browsable( false )]
+		public App.Session.SyncSession Session
+		{
+			get
+			{
+				return session;
+			}
+			set
+			{
+				if ( session != null )
+				{
+					session.SessionChanged -= new App.Session.SyncSession.SessionChangedHandler( OnSettingChanged );
+					session.StateChanged -= new System.EventHandler( OnStateChanged );
+				}
+				session = value;
+				if ( session != null )
+				{
+					session.SessionChanged += new App.Session.SyncSession.SessionChangedHandler( OnSettingChanged );
+					session.StateChanged += new System.EventHandler( OnStateChanged );
+				}
+				ApplyChanges();
+			}
+		}
+
+		/// <summary>
+		/// 項目を作る。各項目の状態はセッションと設定が変わるたびに ApplyChanges で決める。
+		/// </summary>
+		private void InitializeItems()
+		{
+			menuItem1 = new IconMenuItem( "接続先の更新(&R)" );
+			menuItem1.Click += new System.EventHandler( OnRefreshClick );
+			menuItem1.IsActionable = false;
+			DropDownItems.Add( menuItem1 );
+			App.Config.AppContext.Sites.SettingsChanged += new System.EventHandler( OnOptionChanged );
+		}
+
+		/// <summary>
+		/// 接続先の更新は、アカウントがあって転送していない時だけ使える。
+		/// </summary>
+		private void ApplyChanges()
+		{
+			menuItem1.IsActionable = session != null && session.Settings != null && ! session.IsRunning;
+		}
+
+		/// <summary>
 		/// 接続先を更新する。
 		/// </summary>
 		private void OnRefreshClick( object sender, System.EventArgs e )

@@ -18,22 +18,97 @@ internal partial class ActionMenuItem2 : ToolStripMenuItem {
     private App.Session.SyncSession session;
 
     /// <summary>
-    /// Every click, session change and drop-down opening only calls UpdateState, so item states are
-    /// recomputed from scratch each time.
+    /// 対象のセッション
+    /// </summary>
+    [System.ComponentModel.Browsable(false)]
+    public App.Session.SyncSession Session {
+        get { return session; }
+        set {
+            if (session != null) {
+                session.SessionChanged -= OnSessionChanged;
+                session.StateChanged -= OnSessionChanged;
+            }
+            session = value;
+            if (session != null) {
+                session.SessionChanged += OnSessionChanged;
+                session.StateChanged += OnSessionChanged;
+            }
+            UpdateState();
+        }
+    }
+
+    /// <summary>
+    /// The transfer menu of the account as a whole: mirror upload and download compare the local
+    /// and the remote folder of the account; the quick ones run the same without the start
+    /// confirmation. Uploads are listed first.
+    /// </summary>
+    private void InitializeItems() {
+        firstItem = new IconMenuItem("ミラーアップロード(&U)", App.Resources.ImageLists.MenuIcon.Upload);
+        firstItem.Click += OnFirstItemClick;
+        secondItem = new IconMenuItem("ミラーダウンロード(&D)", App.Resources.ImageLists.MenuIcon.Download);
+        secondItem.Click += OnSecondItemClick;
+        thirdItem = new IconMenuItem("クイックアップロード(&M)", App.Resources.ImageLists.MenuIcon.Upload);
+        thirdItem.Click += OnThirdItemClick;
+        fourthItem = new IconMenuItem("クイックダウンロード(&B)", App.Resources.ImageLists.MenuIcon.Download);
+        fourthItem.Click += OnFourthItemClick;
+        DropDownItems.AddRange(new ToolStripItem[] { firstItem, secondItem, thirdItem, fourthItem });
+        DropDownOpening += OnDropDownOpening;
+        UpdateState();
+    }
+
+    /// <summary>
+    /// The items need an account and an idle session.
+    /// </summary>
+    private void UpdateState() {
+        bool ready = session != null && session.Settings != null && !session.IsRunning;
+        firstItem.IsActionable = ready;
+        secondItem.IsActionable = ready;
+        thirdItem.IsActionable = ready;
+        fourthItem.IsActionable = ready;
+    }
+
+    /// <summary>
+    /// Mirrors the local folder of the account to its remote folder.
+    /// </summary>
+    private void Upload(bool confirm) {
+        App.Encoding.FtpSiteSettings settings = session.Settings;
+        if (confirm && !App.Config.MessageDialogs.ConfirmTransfer(Owner, "ミラーアップロードを開始します。")) {
+            return;
+        }
+        session.AddTask(new App.Listing.LocalToRemoteBuilder(new System.IO.DirectoryInfo(settings.LocalFolderFullPath), settings));
+    }
+
+    /// <summary>
+    /// Mirrors the remote folder of the account to its local folder.
+    /// </summary>
+    private void Download(bool confirm) {
+        App.Encoding.FtpSiteSettings settings = session.Settings;
+        if (confirm && !App.Config.MessageDialogs.ConfirmTransfer(Owner, "ミラーダウンロードを開始します。")) {
+            return;
+        }
+        session.AddTask(new App.Listing.RemoteToLocalBuilder(new MELVALOR.IO.DirectoryInfo(session.Client, settings.RemoteFolder), settings));
+    }
+
+    /// <summary>
+    /// Each click runs its transfer; the states are recomputed afterwards.
     /// </summary>
     private void OnFirstItemClick(object sender, EventArgs e) {
+        Upload(true);
         UpdateState();
     }
 
     private void OnSecondItemClick(object sender, EventArgs e) {
+        Download(true);
         UpdateState();
     }
 
     private void OnThirdItemClick(object sender, EventArgs e) {
+        Upload(false);
         UpdateState();
     }
 
     private void OnFourthItemClick(object sender, EventArgs e) {
+        Download(false);
         UpdateState();
     }
 

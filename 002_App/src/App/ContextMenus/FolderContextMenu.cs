@@ -82,6 +82,65 @@ namespace App.ContextMenus
             });
         }
         /// <summary>
+        /// メニューを開くときに、選択に合わせて項目の状態を変える
+        /// </summary>
+        private void Menu_Opening(object sender, System.EventArgs e)
+        {
+            App.Listing2.FileNode[] nodes = tree.RootNodes;
+            // 新しいフォルダは一つ選んだフォルダの下、選択が無ければルートの下に作る
+            this.newFolderItem.Enabled = tree.RootNode != null && (nodes.Length == 0 || (nodes.Length == 1 && IsFolder(nodes[0])));
+            // ルートの項目は名前を変更できない
+            this.renameItem.IsActionable = nodes.Length == 1 && nodes[0] != tree.RootNode;
+            this.expandAllItem.Enabled = nodes.Length != 0;
+            this.collapseItem.Enabled = nodes.Length != 0;
+        }
+        /// <summary>
+        /// 新しいフォルダを作成し、名前の変更を始める
+        /// </summary>
+        private void NewFolderItem_Click(object sender, System.EventArgs e)
+        {
+            App.Listing2.FileNode[] nodes = tree.RootNodes;
+            App.Listing2.FileNode folder = (nodes.Length == 1) ? nodes[0] : tree.RootNode;
+            App.Listing2.FileNode created = null;
+            if (folder is App.Entries.LocalFolderItem)
+            {
+                App.Entries.LocalFolderItem local = (App.Entries.LocalFolderItem)folder;
+                System.IO.DirectoryInfo directory = local.CreateNewFolder();
+                local.Reload();
+                local.Expand();
+                created = local.FindNode(directory);
+            }
+            else if (folder is App.Remote.RemoteFolderItem)
+            {
+                App.Remote.RemoteFolderItem remote = (App.Remote.RemoteFolderItem)folder;
+                MELVALOR.IO.DirectoryInfo directory = remote.CreateNewFolder();
+                remote.Reload();
+                remote.Expand();
+                created = remote.FindNode(directory);
+            }
+            if (created == null) { return; }
+            tree.SelectedItems.Clear();
+            created.Selected = true;
+            created.EnsureVisible();
+            created.BeginEdit();
+        }
+        /// <summary>
+        /// 選択した項目の名前の変更を始める
+        /// </summary>
+        private void RenameItem_Click(object sender, System.EventArgs e)
+        {
+            App.Listing2.FileNode[] nodes = tree.RootNodes;
+            if (nodes.Length != 1) { return; }
+            nodes[0].BeginEdit();
+        }
+        /// <summary>
+        /// 子を持てる項目かどうか
+        /// </summary>
+        private static bool IsFolder(App.Listing2.FileNode node)
+        {
+            return node is App.Entries.LocalFolderItem || node is App.Remote.RemoteFolderItem;
+        }
+        /// <summary>
         /// 全て展開
         /// </summary>
         private void ExpandAllItem_Click(object sender, System.EventArgs e)

@@ -26,17 +26,17 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
             // Detach from the previous session first so that reassigning the property never leaves
             // handlers on two sessions or doubles them on the same one.
             if (session != null) {
-                session.ere -= OnAccountChanged;
+                session.SessionChanged -= OnAccountChanged;
                 session.SessionStopped -= OnSessionStopped;
                 session.DataRefreshed -= OnDataRefreshed;
                 session.SessionStarted -= OnSessionStarted;
-                session.erg -= OnFileListChanged;
-                session.erk -= OnSessionStateChanged;
+                session.TransferFinished -= OnFileListChanged;
+                session.StateChanged -= OnSessionStateChanged;
             }
             session = value;
             // The child menu items receive the new session before the null check, so setting null
             // also clears it from them.
-            connectionItem.eqn = value;
+            connectionItem.Document = value;
             transferModeItem.Rule = value;
             encodingItem.Rule = value;
             // With a null session no handlers are attached; the menu then only reacts to list
@@ -44,12 +44,12 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
             if (session == null) {
                 return;
             }
-            session.ere += OnAccountChanged;
+            session.SessionChanged += OnAccountChanged;
             session.SessionStopped += OnSessionStopped;
             session.DataRefreshed += OnDataRefreshed;
             session.SessionStarted += OnSessionStarted;
-            session.erg += OnFileListChanged;
-            session.erk += OnSessionStateChanged;
+            session.TransferFinished += OnFileListChanged;
+            session.StateChanged += OnSessionStateChanged;
         }
     }
 
@@ -60,8 +60,8 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
         get {
             ToolStripButton[] result;
             ToolStripButton[] tss = new ToolStripButton[2];
-            tss[0] = ((ToolMenuItem)downloadItem).erl;
-            tss[1] = ((ToolMenuItem)attributeItem).erl;
+            tss[0] = ((ToolMenuItem)downloadItem).Button;
+            tss[1] = ((ToolMenuItem)attributeItem).Button;
             result = tss;
             return result;
         }
@@ -150,30 +150,95 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
         // Folder menu items are appended after the items added by InitializeItems, so they appear
         // at the bottom.
         AddItems(folderMenu.MenuItems);
-        connectionItem.eqm = fileListView;
+        connectionItem.Tree = fileListView;
         transferModeItem.Tree = fileListView;
         encodingItem.Tree = fileListView;
     }
 
     private void ChangeAttributes() {
         // Each node's permission is read by index, and the edited array is written back by the
-        // same index, so dialog.fhc must keep the length and order it was given.
+        // same index, so dialog.Permissions must keep the length and order it was given.
         FileNode[] nodes = ((ExplorerListView)fileListView).RootNodes;
         MELVALOR.IO.Permission[] permissions = new MELVALOR.IO.Permission[nodes.Length];
         for (int index = 0; index < permissions.Length; index++) {
             permissions[index] = ((RemoteFileNode)nodes[index]).RemoteInfo.Permission;
         }
         AttributeDialog dialog = new AttributeDialog();
-        dialog.fhc = permissions;
+        dialog.Permissions = permissions;
         System.Windows.Forms.DialogResult result = dialog.ShowDialog();
         // On Cancel or any other result, nothing is written back to the nodes.
         if (result != System.Windows.Forms.DialogResult.OK) {
             return;
         }
-        permissions = dialog.fhc;
+        permissions = dialog.Permissions;
         for (int index = 0; index < permissions.Length; index++) {
-            ((RemoteFileNode)nodes[index]).__n36a9e7f1c95b82ffb99743e0(permissions[index]);
+            ((RemoteFileNode)nodes[index]).SetPermission(permissions[index]);
         }
+    }
+
+    /// <summary>
+    /// Downloads the selected remote entries to the local folder through the session; the mode
+    /// forces the transfer type, or leaves it to the transfer-type rules (Auto).
+    /// </summary>
+    private void Download(OverwriteChecker.SyncMode mode) {
+        MELVALOR.IO.FileSystemInfo[] entries = fileListView.SelectedEntries;
+        if (entries.Length == 0) {
+            return;
+        }
+        if (!App.Config.MessageDialogs.ConfirmTransfer(Owner, "選択データをダウンロードします。")) {
+            return;
+        }
+        App.Listing.RemoteToLocalBuilder task = new App.Listing.RemoteToLocalBuilder(entries, session.Settings);
+        task.SyncOption = mode;
+        session.AddTask(task);
+    }
+
+    /// <summary>
+    /// Deletes the selected remote entries through the session, after the confirmation.
+    /// </summary>
+    private void DeleteSelected() {
+        MELVALOR.IO.FileSystemInfo[] entries = fileListView.SelectedEntries;
+        if (entries.Length == 0) {
+            return;
+        }
+        if (App.Config.MessageDialogs.ConfirmDelete(Owner) != System.Windows.Forms.DialogResult.OK) {
+            return;
+        }
+        session.AddTask(new App.Listing.RemoteEntryBuilder(entries, session.Settings));
+    }
+
+    /// <summary>
+    /// Adds the current permission of each selected entry to the automatic-attribute rules.
+    /// </summary>
+    private void RegisterAttributes(object sender, System.EventArgs er) {
+        session.Settings.ConfigWriter.Permissions.AddPermissions(fileListView.SelectedEntries);
+        session.Settings.MarkDirty();
+    }
+
+    private void RefreshList(object sender, System.EventArgs er) {
+        fileListView.RefreshAll();
+    }
+
+    /// <summary>
+    /// Transfers, attributes, rules and deletes need an account, an idle session and a selection;
+    /// attributes and deletes leave the root folder out.
+    /// </summary>
+    private void UpdateItemStates() {
+        if (fileListView == null) {
+            return;
+        }
+        FileNode[] nodes = ((ExplorerListView)fileListView).RootNodes;
+        bool ready = session != null && session.Settings != null && !session.IsRunning && nodes.Length != 0;
+        bool withoutRoot = ready && Array.IndexOf(nodes, fileListView.RootNode) < 0;
+        downloadItem.IsActionable = ready;
+        downloadModeItem.Enabled = ready;
+        attributeItem.IsActionable = withoutRoot;
+        connectionItem.Enabled = ready;
+        transferModeItem.Enabled = ready;
+        encodingItem.Enabled = ready;
+        registerAttributeItem.IsActionable = withoutRoot;
+        refreshItem.Enabled = fileListView.RootNode != null;
+        deleteItem.Enabled = withoutRoot;
     }
 
     private void OnSelectedIndexChanged(object sender, System.EventArgs er) {

@@ -47,6 +47,7 @@ namespace App.ContextMenus
             // added.
             System.Array.Resize<System.Windows.Forms.ToolStripItem>(ref items, items.Length + 1);
             items[items.Length - 1] = item;
+            ShowInDropDown();
         }
         /// <summary>
         /// メニューへの追加
@@ -59,6 +60,15 @@ namespace App.ContextMenus
             System.Collections.Generic.List<System.Windows.Forms.ToolStripItem> list = new System.Collections.Generic.List<System.Windows.Forms.ToolStripItem>(items);
             list.AddRange(newItems);
             items = list.ToArray();
+            ShowInDropDown();
+        }
+        /// <summary>
+        /// 追加した項目を自分のドロップダウンに並べ直す（項目が無いとドロップダウンが開かないため）
+        /// </summary>
+        private void ShowInDropDown()
+        {
+            registeredOwner = null;
+            RegisterDropDown(this);
         }
         /// <summary>
         /// コンテキストメニューを開くときの処理
@@ -99,6 +109,13 @@ namespace App.ContextMenus
         {
             public SharedItemsMenu Owner;
             public System.Windows.Forms.ContextMenuStrip ContextMenu;
+            /// <summary>
+            /// コンテキストメニューが開くときに項目を移す
+            /// </summary>
+            public void OnContextMenuOpening(object sender, System.ComponentModel.CancelEventArgs e)
+            {
+                Owner.RegisterContextMenu(ContextMenu);
+            }
         }
     }
 }

@@ -98,6 +98,19 @@ namespace App.ContextMenus
         /// </summary>
         public ToolStripButton[] FileButtons { get { return new ToolStripButton[] { this.__PNew.Button, this.__POpen.Button, this.__PAdd.Button }; } }
 
+        public FileMenu()
+        {
+            this.Init();
+            // The recent files are kept in config.ini beside the account history count.
+            this.__PFile = new RecentFileMenu(Config.AppContext.ConfigFileStore, "AccountHistory");
+            this.__PFile.VisibleCount = Config.AppContext.Sites.AccountHistoryCount;
+            this.__PFile.Icon = ImageLists.Instance.MenuIcons.Images[(int)ImageLists.MenuIcon.Icon27];
+            this.__PFile.FileSelected += this.RecentFiles_FileSelected;
+            this.DropDownOpening += this.FileMenu_DropDownOpening;
+            // Built once here as well, so the menu has items to open before the first opening.
+            this.RebuildDropDown();
+        }
+
         private void Init()
         {
             this.__PNew = new IconMenuItem("新規作成(&N)", ImageLists.MenuIcon.NewFile);
@@ -145,16 +158,16 @@ namespace App.ContextMenus
             FtpSiteSettings ra = new FtpSiteSettings();
             FtpSettingsForm oa = null;
 
-            if (Config.AppContext.Sites.ShowFtpSettings)
+            if (Config.AppContext.Sites.NewAccountFromWizard)
             {
                 oa = new FtpSettingsForm(ra);
                 DialogResult r = oa.ShowDialog();
                 if (r != DialogResult.OK) return;
             }
-            // oa is only null when ShowFtpSettings is false, and the first condition
+            // oa is only null when NewAccountFromWizard is false, and the first condition
             // short-circuits that case. The account dialog opens when the FTP dialog is turned
             // off, or when it disables validation.
-            if (!Config.AppContext.Sites.ShowFtpSettings || oa.IsValidationDisabled)
+            if (!Config.AppContext.Sites.NewAccountFromWizard || oa.IsValidationDisabled)
             {
                 AccountSettingsForm mf = new AccountSettingsForm(ra);
                 mf.IsNew = true;
@@ -182,6 +195,65 @@ namespace App.ContextMenus
         }
 
         private void SaveClicked(object sender, EventArgs e) { this.Save(); }
+
+        private void SaveAsClicked(object sender, EventArgs e) { this.SaveAs(); }
+
+        /// <summary>
+        /// Asks whether to save changed settings before they are replaced. Yes saves (and a
+        /// cancelled save keeps them), No drops the changes, Cancel keeps them.
+        /// </summary>
+        private bool ConfirmClose()
+        {
+            FtpSiteSettings current = this.__PMR.Settings;
+            if (current == null || !current.IsDirty) return true;
+
+            switch (Config.MessageDialogs.ConfirmSaveChanges(this.Owner, current.AccountName))
+            {
+                case DialogResult.Yes: return this.Save();
+                case DialogResult.No: return true;
+                default: return false;
+            }
+        }
+
+        /// <summary>
+        /// Saves to the file the settings came from; settings that have no file yet are saved as a
+        /// new file.
+        /// </summary>
+        private bool Save()
+        {
+            FtpSiteSettings current = this.__PMR.Settings;
+            if (!current.IsStoreOpen) return this.SaveAs();
+
+            current.Save();
+            return true;
+        }
+
+        private bool SaveAs()
+        {
+            FtpSiteSettings current = this.__PMR.Settings;
+            string fileName = this.SaveNewDialog();
+            if (fileName == null) return false;
+
+            current.SaveAs(fileName);
+            this.__PFile.Open(fileName, current.AccountName);
+            return true;
+        }
+
+        /// <summary>
+        /// File commands wait while the session runs; Save, Save As and Close need settings. The
+        /// recent files follow Open. stopped is true when the session has just stopped running.
+        /// </summary>
+        private void UpdateItemStates(bool stopped)
+        {
+            FtpSiteSettings current = this.__PMR.Settings;
+            bool idle = stopped || !this.__PMR.IsRunning;
+            this.__PNew.IsActionable = idle;
+            this.__POpen.IsActionable = idle;
+            this.__PFile.UpdateEnabled = idle;
+            this.__PAdd.IsActionable = idle && current != null;
+            this.__PSaveNew.Enabled = idle && current != null;
+            this.__PClose.Enabled = idle && current != null;
+        }
 
         private void RecentFiles_FileSelected(object sender, RecentFileMenu.FileSelectedEventArgs e)
         {

@@ -45,7 +45,7 @@ namespace App.ContextMenus
 					this.document.SessionStopped -= this.Document_SessionStopped;
 					this.document.DataRefreshed -= this.Document_DataRefreshed;
 					this.document.SessionStarted -= this.Document_SessionStarted;
-					this.document.DataReceived -= this.Document_DataReceived;
+					this.document.TransferFinished -= this.Document_DataReceived;
 					this.document.StateChanged -= this.Document_StateChanged;
 				}
 				this.document = value;
@@ -60,7 +60,7 @@ namespace App.ContextMenus
 				this.document.SessionStopped += this.Document_SessionStopped;
 				this.document.DataRefreshed += this.Document_DataRefreshed;
 				this.document.SessionStarted += this.Document_SessionStarted;
-				this.document.DataReceived += this.Document_DataReceived;
+				this.document.TransferFinished += this.Document_DataReceived;
 				this.document.StateChanged += this.Document_StateChanged;
 			}
 		}
@@ -161,7 +161,7 @@ namespace App.ContextMenus
 
 		private void Document_DataReceived(object sender, SyncSession.FileListEventArgs e)
 		{
-			// DataReceived can arrive on a worker thread. The handler invokes itself again on the
+			// TransferFinished can arrive on a worker thread. The handler invokes itself again on the
 			// UI thread before it touches the menu items.
 			if (this.Parent.TopLevelControl.InvokeRequired)
 			{
@@ -192,7 +192,55 @@ namespace App.ContextMenus
 			FileNode[] nodes = this.listView.RootNodes;
 			if (nodes.Length != 1) return;
 			FileEntryNode entry = (FileEntryNode)nodes[0];
-			e.Tool.Open(entry.Info);
+			e.Tool.Launch(entry.Info);
+		}
+
+		/// <summary>
+		/// Uploads the selected local entries through the session; the mode forces the transfer
+		/// type, or leaves it to the transfer-type rules (Auto).
+		/// </summary>
+		private void Upload(OverwriteChecker.SyncMode mode)
+		{
+			FileSystemInfo[] entries = this.listView.SelectedEntries;
+			if (entries.Length == 0) return;
+			if (!Config.MessageDialogs.ConfirmTransfer(this.Owner, "選択データをアップロードします。")) return;
+
+			App.Listing.LocalToRemoteBuilder task = new App.Listing.LocalToRemoteBuilder(entries, this.document.Settings);
+			task.SyncOption = mode;
+			this.document.AddTask(task);
+		}
+
+		/// <summary>
+		/// Deletes the selected local entries through the session, after the confirmation.
+		/// </summary>
+		private void DeleteSelected()
+		{
+			FileSystemInfo[] entries = this.listView.SelectedEntries;
+			if (entries.Length == 0) return;
+			if (Config.MessageDialogs.ConfirmDelete(this.Owner) != DialogResult.OK) return;
+
+			this.document.AddTask(new App.Listing.LocalEntryBuilder(entries, this.document.Settings));
+		}
+
+		/// <summary>
+		/// Transfers, rules and deletes need an account, an idle session and a selection; the root
+		/// folder itself cannot be deleted. Open and the tools take one entry, the tools a file.
+		/// </summary>
+		private void UpdateItemStates()
+		{
+			if (this.listView == null) return;
+			FileNode[] nodes = this.listView.RootNodes;
+			bool ready = this.document != null && this.document.Settings != null && !this.document.IsRunning && nodes.Length != 0;
+			bool single = nodes.Length == 1;
+			this.openItem.Enabled = single;
+			this.toolMenu.Enabled = single && ((FileEntryNode)nodes[0]).Info is FileInfo && this.toolMenu.DropDownItems.Count != 0;
+			this.uploadItem.IsActionable = ready;
+			this.uploadModeItem.Enabled = ready;
+			this.connectionItem.Enabled = ready;
+			this.transferModeMenu.Enabled = ready;
+			this.encodingMenu.Enabled = ready;
+			this.refreshItem.Enabled = this.listView.RootNode != null;
+			this.deleteItem.Enabled = ready && Array.IndexOf(nodes, this.listView.RootNode) < 0;
 		}
 
 		/// <summary>

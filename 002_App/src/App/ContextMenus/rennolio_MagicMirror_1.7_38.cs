@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using ag;
+using App.Splash;
 using App.Config;
 using App.Dialogs2;
 using App.Resources;
@@ -169,8 +169,8 @@ namespace App.ContextMenus
 
 			// The check marks are set from saved config after Init creates the items, so they
 			// match the settings in effect.
-			this.attributeItem.IsChecked = Config.AppContext.Sites.ShowAttributes;
-			this.autoChangeItem.IsChecked = Config.AppContext.Sites.ShowAutoChanges;
+			this.attributeItem.IsChecked = Config.AppContext.Sites.ShowPermissionNumber;
+			this.autoChangeItem.IsChecked = Config.AppContext.Sites.ForwardStatusColumn;
 		}
 
 		#region Private
@@ -202,19 +202,16 @@ namespace App.ContextMenus
 		{
 			ViewOptionsPage dlg = new ViewOptionsPage();
 			DialogResult r = dlg.ShowDialog();
-			// Listeners are told only when the dialog returns OK. Note that this raises
-			// LogChanged, not SettingsChanged.
+			// Listeners are told only when the dialog returns OK.
 			if (r != DialogResult.OK) return;
 
-			this.OnLogChanged(EventArgs.Empty);
+			this.OnSettingsChanged(EventArgs.Empty);
 		}
 
 		private void LogItemClicked(object sender, EventArgs e)
 		{
-			// Toggling the log raises SettingsChanged; the mapping is swapped with the settings
-			// dialog, and subscribers depend on it.
 			this.logItem.IsChecked = !this.logItem.IsChecked;
-			this.OnSettingsChanged(EventArgs.Empty);
+			this.OnLogChanged(EventArgs.Empty);
 		}
 
 		private void AttributeItemClicked(object sender, EventArgs e)
@@ -222,7 +219,7 @@ namespace App.ContextMenus
 			this.attributeItem.IsChecked = !this.attributeItem.IsChecked;
 			// The new check state is written to config and saved before listeners run, so they
 			// read the stored value.
-			Config.AppContext.Sites.ShowAttributes = this.attributeItem.IsChecked;
+			Config.AppContext.Sites.ShowPermissionNumber = this.attributeItem.IsChecked;
 			Config.AppContext.Sites.Save();
 			this.OnAttributeViewChanged(EventArgs.Empty);
 		}
@@ -230,7 +227,7 @@ namespace App.ContextMenus
 		private void AutoChangeItemClicked(object sender, EventArgs e)
 		{
 			this.autoChangeItem.IsChecked = !this.autoChangeItem.IsChecked;
-			Config.AppContext.Sites.ShowAutoChanges = this.autoChangeItem.IsChecked;
+			Config.AppContext.Sites.ForwardStatusColumn = this.autoChangeItem.IsChecked;
 			Config.AppContext.Sites.Save();
 			this.OnAutoChangeViewChanged(EventArgs.Empty);
 		}

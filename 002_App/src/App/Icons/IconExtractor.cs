@@ -18,14 +18,15 @@ namespace App.Icons
 		/// </summary>
 		private uint _IconCount;
 
-		[DllImport( "Shell32.dll", EntryPoint = "ExtractIconEx", CharSet = CharSet.Auto, SetLastError = true )]
-		private static extern uint ExtractIconEx( [MarshalAs( UnmanagedType.LPTStr )] string fileName, int iconIndex, [MarshalAs( UnmanagedType.LPArray )] IntPtr[] largeIcons, [MarshalAs( UnmanagedType.LPArray )] IntPtr[] smallIcons, uint icons );
+		private static uint ExtractIconEx( string fileName, int iconIndex, ref IntPtr largeIcon, ref IntPtr smallIcon, uint icons )
+		{
+			return Stubs.Shell32Icons.ExtractIconEx( fileName, iconIndex, ref largeIcon, ref smallIcon, icons );
+		}
 
-		[DllImport( "Shell32.dll", EntryPoint = "ExtractIconEx", CharSet = CharSet.Auto, SetLastError = true )]
-		private static extern uint ExtractIconEx( [MarshalAs( UnmanagedType.LPTStr )] string fileName, int iconIndex, ref IntPtr largeIcon, ref IntPtr smallIcon, uint icons );
-
-		[DllImport( "User32.dll", EntryPoint = "DestroyIcon", CharSet = CharSet.Auto, SetLastError = true )]
-		private static extern bool DestroyIcon( IntPtr icon );
+		private static bool DestroyIcon( IntPtr icon )
+		{
+			return Stubs.Shell32Icons.DestroyIcon( icon );
+		}
 
 		/// <summary>
 		/// ファイル名を指定してインスタンスを初期化します。
@@ -60,6 +61,32 @@ namespace App.Icons
 				if( !large.Equals( IntPtr.Zero ) )
 				{
 					DestroyIcon( large );
+				}
+			}
+			return icon;
+		}
+
+		/// <summary>
+		/// 指定した番号の大きいアイコンを取り出します。
+		/// </summary>
+		/// <param name="index">アイコンの番号。</param>
+		/// <returns>アイコン。取り出せない場合は null 。</returns>
+		public Icon ExtractLargeIcon( int index )
+		{
+			Icon icon = null;
+			if( _IconCount > 0 )
+			{
+				IntPtr large = IntPtr.Zero;
+				IntPtr small = IntPtr.Zero;
+				ExtractIconEx( _FileName, index, ref large, ref small, 1 );
+				if( !large.Equals( IntPtr.Zero ) )
+				{
+					icon = (Icon)Icon.FromHandle( large ).Clone();
+					DestroyIcon( large );
+				}
+				if( !small.Equals( IntPtr.Zero ) )
+				{
+					DestroyIcon( small );
 				}
 			}
 			return icon;

@@ -133,6 +133,73 @@ namespace App.Menus
             SetConversion(App.Encoding.TextEncodingSetting.EncodingKind.Utf8);
         }
         /// <summary>
+        /// 選択した項目の変換をルールに登録する。ローカルの一覧はアップロード、リモートの一覧はダウンロードのルール。
+        /// </summary>
+        private void SetConversion(App.Encoding.TextEncodingSetting.EncodingKind kind)
+        {
+            App.Entries.DirectoryListView local = state.Tree as App.Entries.DirectoryListView;
+            if (local != null)
+            {
+                state.Rule.Settings.ConfigWriter.UploadCharsets.AddConversions(local.SelectedEntries, kind);
+            }
+            else
+            {
+                state.Rule.Settings.ConfigWriter.DownloadCharsets.AddConversions(((App.Remote.RemoteFileListView)state.Tree).SelectedEntries, kind);
+            }
+            state.Rule.Settings.MarkDirty();
+        }
+        /// <summary>
+        /// 自動変換の解除
+        /// </summary>
+        private void ClearItem_Click(object sender, System.EventArgs e)
+        {
+            App.Entries.DirectoryListView local = state.Tree as App.Entries.DirectoryListView;
+            if (local != null)
+            {
+                foreach (System.IO.FileSystemInfo entry in local.SelectedEntries)
+                {
+                    state.Rule.Settings.ConfigWriter.UploadCharsets.RemoveRule2(entry);
+                }
+            }
+            else
+            {
+                foreach (MELVALOR.IO.FileSystemInfo entry in ((App.Remote.RemoteFileListView)state.Tree).SelectedEntries)
+                {
+                    state.Rule.Settings.ConfigWriter.DownloadCharsets.RemoveRule(entry);
+                }
+            }
+            state.Rule.Settings.MarkDirty();
+        }
+        /// <summary>
+        /// 選択した項目の全てに同じ変換のルールがあれば、その変換にチェックを付ける
+        /// </summary>
+        private void Menu_DropDownOpening(object sender, System.EventArgs e)
+        {
+            System.Collections.Generic.List<App.Encoding.TextEncodingSetting> found = new System.Collections.Generic.List<App.Encoding.TextEncodingSetting>();
+            App.Entries.DirectoryListView local = state.Tree as App.Entries.DirectoryListView;
+            if (local != null)
+            {
+                foreach (System.IO.FileSystemInfo entry in local.SelectedEntries)
+                {
+                    found.Add(state.Rule.Settings.ConfigWriter.UploadCharsets.FindConversionOf(entry));
+                }
+            }
+            else
+            {
+                foreach (MELVALOR.IO.FileSystemInfo entry in ((App.Remote.RemoteFileListView)state.Tree).SelectedEntries)
+                {
+                    found.Add(state.Rule.Settings.ConfigWriter.DownloadCharsets.FindConversion(entry));
+                }
+            }
+            App.ContextMenus.IconMenuItem[] kinds = new App.ContextMenus.IconMenuItem[] { noConvertItem, jisItem, shiftJisItem, eucItem, utf8Item };
+            // The items stand in EncodingKind order, None to Utf8.
+            for (int index = 0; index < kinds.Length; index++)
+            {
+                kinds[index].Checked = found.Count != 0 && found.TrueForAll(rule => rule != null && (int)rule.SelectedEncoding == index);
+            }
+            clearItem.Enabled = found.Exists(rule => rule != null);
+        }
+        /// <summary>
         /// 変数
         /// </summary>
         private class ConvertState

@@ -70,7 +70,7 @@ namespace App.Menus
             LoadTools();
             // The list is rebuilt whenever the shared tool list changes, so items and icons follow
             // the configuration without recreating the menu.
-            App.Config.AppContext.Sites.ToolsChanged += new System.EventHandler(Tools_Changed);
+            App.Config.AppContext.Sites.SettingsChanged += new System.EventHandler(Tools_Changed);
         }
         /// <summary>
         /// メニュー情報初期化
@@ -84,7 +84,7 @@ namespace App.Menus
             int imageIndex = 0;
             ToolMenu.ToolMenuItem item;
             System.Drawing.Icon icon;
-            foreach (App.Config.ToolEntry tool in App.Config.AppContext.Sites.Tools)
+            foreach (App.Config.ToolEntry tool in App.Config.AppContext.Sites.ExtToolEntries)
             {
                 item = new ToolMenu.ToolMenuItem();
                 item.Tool = tool;
@@ -95,10 +95,14 @@ namespace App.Menus
 
                     // imageIndex counts only tools that got an icon, so with three tools where the
                     // second is missing the third uses image 1, not 2.
-                    icon = new ai.IconExtractor(tool.ProgramPath).GetIcon(0);
-                    imageList.Images.Add(icon);
-                    item.Image = imageList.Images[imageIndex];
-                    imageIndex++;
+                    icon = new App.Icons.IconExtractor(tool.ProgramPath).ExtractIcon(0);
+                    // A program without an icon keeps no image, like a missing one.
+                    if (icon != null)
+                    {
+                        imageList.Images.Add(icon);
+                        item.Image = imageList.Images[imageIndex];
+                        imageIndex++;
+                    }
                 }
                 this.DropDownItems.Add(item);
                 // Each rebuild creates new items, so handlers are attached only to the current

@@ -74,6 +74,86 @@ namespace App.Menus
             this.DropDownOpening += new System.EventHandler(Menu_DropDownOpening);
         }
         /// <summary>
+        /// 常にアスキーモード
+        /// </summary>
+        private void AsciiItem_Click(object sender, System.EventArgs e)
+        {
+            SetTransferType(MELVALOR.Net.TransferTypes.Ascii);
+        }
+        /// <summary>
+        /// 常にバイナリモード
+        /// </summary>
+        private void BinaryItem_Click(object sender, System.EventArgs e)
+        {
+            SetTransferType(MELVALOR.Net.TransferTypes.Binary);
+        }
+        /// <summary>
+        /// 選択した項目の転送モードをルールに登録する
+        /// </summary>
+        private void SetTransferType(MELVALOR.Net.TransferTypes type)
+        {
+            App.Encoding.TransferTypeResolver rules = state.Rule.Settings.ConfigWriter.TransferTypes;
+            App.Entries.DirectoryListView local = state.Tree as App.Entries.DirectoryListView;
+            if (local != null)
+            {
+                rules.QueueItems(local.SelectedEntries, type);
+            }
+            else
+            {
+                rules.QueueItems(((App.Remote.RemoteFileListView)state.Tree).SelectedEntries, type);
+            }
+            state.Rule.Settings.MarkDirty();
+        }
+        /// <summary>
+        /// 自動選択の解除
+        /// </summary>
+        private void ClearItem_Click(object sender, System.EventArgs e)
+        {
+            App.Encoding.TransferTypeResolver rules = state.Rule.Settings.ConfigWriter.TransferTypes;
+            App.Entries.DirectoryListView local = state.Tree as App.Entries.DirectoryListView;
+            if (local != null)
+            {
+                foreach (System.IO.FileSystemInfo entry in local.SelectedEntries)
+                {
+                    rules.RemoveRule2(entry);
+                }
+            }
+            else
+            {
+                foreach (MELVALOR.IO.FileSystemInfo entry in ((App.Remote.RemoteFileListView)state.Tree).SelectedEntries)
+                {
+                    rules.RemoveRule(entry);
+                }
+            }
+            state.Rule.Settings.MarkDirty();
+        }
+        /// <summary>
+        /// 選択した項目の全てに同じモードのルールがあれば、そのモードにチェックを付ける
+        /// </summary>
+        private void Menu_DropDownOpening(object sender, System.EventArgs e)
+        {
+            App.Encoding.TransferTypeResolver rules = state.Rule.Settings.ConfigWriter.TransferTypes;
+            System.Collections.Generic.List<App.Encoding.FtpSettings> found = new System.Collections.Generic.List<App.Encoding.FtpSettings>();
+            App.Entries.DirectoryListView local = state.Tree as App.Entries.DirectoryListView;
+            if (local != null)
+            {
+                foreach (System.IO.FileSystemInfo entry in local.SelectedEntries)
+                {
+                    found.Add(rules.GetEntry2(entry));
+                }
+            }
+            else
+            {
+                foreach (MELVALOR.IO.FileSystemInfo entry in ((App.Remote.RemoteFileListView)state.Tree).SelectedEntries)
+                {
+                    found.Add(rules.GetEntry(entry));
+                }
+            }
+            asciiItem.Checked = found.Count != 0 && found.TrueForAll(rule => rule != null && rule.TransferType == MELVALOR.Net.TransferTypes.Ascii);
+            binaryItem.Checked = found.Count != 0 && found.TrueForAll(rule => rule != null && rule.TransferType == MELVALOR.Net.TransferTypes.Binary);
+            clearItem.Enabled = found.Exists(rule => rule != null);
+        }
+        /// <summary>
         /// 変数
         /// </summary>
         private class TransferModeState

@@ -223,9 +223,74 @@ namespace App.Toolbar
 
         public delegate void FileSelectedHandler(object sender, FileSelectedEventArgs e);
 
+        /// <summary>
+        /// The list is kept in the settings store under settingsKey in the [Setting] section, one
+        /// "path,label" value per file, newest first.
+        /// </summary>
+        private const string SettingsSection = "Setting";
+
+        public RecentFileMenu(SettingsBinder binder, string settingsKey)
+        {
+            this.binder = binder;
+            this.settingsKey = settingsKey;
+
+            visibleCount = 4;
+            showSeparator = true;
+            splitAfter = -1;
+
+            LoadFiles();
+        }
+
         public void Open(string path)
         {
             Open(path, string.Empty);
+        }
+
+        /// <summary>
+        /// Puts the file at the top of the list (once), keeps at most VisibleCount files and saves
+        /// the list.
+        /// </summary>
+        public void Open(string path, string label)
+        {
+            recentFiles.RemoveAll(record => record.Path == path);
+            recentFiles.Insert(0, new RecentFile(path, label));
+
+            if (recentFiles.Count > visibleCount)
+                recentFiles.RemoveRange(visibleCount, recentFiles.Count - visibleCount);
+
+            SaveFiles();
+            cachedItems = null;
+        }
+
+        private void LoadFiles()
+        {
+            string section = binder.Value;
+            binder.Value = SettingsSection;
+            string[] values = binder.ReadValueS<string[]>(settingsKey, new string[0]);
+            binder.Value = section;
+
+            recentFiles = new List<RecentFile>();
+            foreach (string value in values)
+            {
+                if (value.Length == 0)
+                    continue;
+
+                RecentFile record = new RecentFile();
+                record.PathLabel = value;
+                recentFiles.Add(record);
+            }
+        }
+
+        private void SaveFiles()
+        {
+            string[] values = new string[recentFiles.Count];
+            for (int i = 0; i < values.Length; i++)
+                values[i] = recentFiles[i].PathLabel;
+
+            string section = binder.Value;
+            binder.Value = SettingsSection;
+            binder.WriteValueS<string[]>(settingsKey, values, null);
+            binder.Value = section;
         }
 
         void Item_Click(object sender, EventArgs e)
