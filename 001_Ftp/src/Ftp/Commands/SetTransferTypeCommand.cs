@@ -19,10 +19,10 @@ namespace Ftp.Commands
 
 			switch(transferType)
 			{
-				case TransferTypes.ASCII:
+				case TransferTypes.Ascii:
 					command = "TYPE A";
 					break;
-				case TransferTypes.BINARY:
+				case TransferTypes.Binary:
 					command = "TYPE I";
 					break;
 			}

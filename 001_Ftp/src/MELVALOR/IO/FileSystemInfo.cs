@@ -72,6 +72,16 @@ namespace MELVALOR.IO
 			this.fullName=Path.Normalize(fullName);
 		}
 
+		internal void SetTime(DateTime time)
+		{
+			this.time=time;
+		}
+
+		internal void SetPermission(Permission permission)
+		{
+			this.permission=permission;
+		}
+
 		/// <summary>一覧から得た情報を持たせる</summary>
 		internal void SetListData(long length,DateTime time,Permission permission)
 		{

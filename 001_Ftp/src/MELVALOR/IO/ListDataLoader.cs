@@ -41,7 +41,12 @@ namespace MELVALOR.IO
 				}
 				else if(line.EndsWith(":"))
 				{
-					folder=Path.Combine(directory,line.Substring(0,line.Length-1));
+					string name=line.Substring(0,line.Length-1);
+
+					// "."や"./名前"は一覧を取ったフォルダから
+					if(name=="."||name.StartsWith("./"))name=name.Substring(1).TrimStart(Path.DirectorySeparatorChar);
+
+					folder=Path.Combine(directory,name);
 					entries=new ArrayList();
 					folders[folder]=entries;
 				}

@@ -9,6 +9,9 @@ namespace MELVALOR.Net.Command
 	/// </summary>
 	internal partial class HelpCommand : FtpCommand
 	{
+		private string[] helpLines;
+		private string argument;
+
         /// <summary>HELPレスポンスに含まれるコマンド名</summary>
 		public string[] HelpLines
 		{
@@ -26,7 +29,7 @@ namespace MELVALOR.Net.Command
 			argument="";
 		}
 		
-		protected override bool FetchHelp()
+		protected override bool Execute()
 		{
 			string request="HELP"+argument;
 			

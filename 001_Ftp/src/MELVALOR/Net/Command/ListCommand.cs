@@ -5,6 +5,8 @@ namespace MELVALOR.Net.Command
 	/// </summary>
 	internal partial class ListCommand : FtpCommand
 	{
+		private string responseText;
+
 		/// <summary>受信したレスポンスの本文</summary>
 		public string ResponseText
 		{
@@ -15,7 +17,7 @@ namespace MELVALOR.Net.Command
 		{
 		}
 
-		protected override bool ReceiveResponse()
+		protected override bool Execute()
 		{
 			if(base.Receive(null))
 			{

@@ -12,7 +12,7 @@ namespace MELVALOR.Net.Command
 		{
 		}
 
-		protected override bool SendModifyTime()
+		protected override bool Execute()
 		{
 			string request;
 			

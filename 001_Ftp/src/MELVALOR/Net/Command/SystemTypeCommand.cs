@@ -11,6 +11,8 @@ namespace MELVALOR.Net.Command
 	/// </remarks>
 	internal partial class SystemTypeCommand : FtpCommand
 	{
+		private string systemType;
+
 		/// <remarks>リモートマシンのオペレーティングシステム名を返します。</remarks>
 		public string SystemType
 		{
@@ -21,7 +23,7 @@ namespace MELVALOR.Net.Command
 		{
 		}
 
-		protected override bool ReceiveSystemType()
+		protected override bool Execute()
 		{
 			string request="SYST";
 			
