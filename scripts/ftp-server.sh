@@ -14,7 +14,6 @@ sudo=; [ "$(id -u)" = 0 ] || sudo=sudo
 
 id "$user" >/dev/null 2>&1 || $sudo useradd -M -d "$root" -s /bin/bash "$user"
 echo "$user:$pass" | $sudo chpasswd
-$sudo usermod -d "$root" "$user"
 mkdir -p "$root"
 $sudo chown "$user" "$root"
 chmod 755 "$root"
@@ -33,6 +32,7 @@ local_enable=YES
 write_enable=YES
 local_umask=022
 chroot_local_user=YES
+local_root=$root
 allow_writeable_chroot=YES
 mdtm_write=YES
 chmod_enable=YES
