@@ -23,7 +23,7 @@ namespace App
 				SplashForm splash = new SplashForm(new AppInfo());
 				splash.Show();
 				splash.ShowMessage("config.ini");
-				AppSettings settings = AppContext.Sites;
+				AppSettings settings = App.Config.AppContext.Sites;
 				MainForm form = new MainForm();
 				splash.Close();
 				Application.Run(form);

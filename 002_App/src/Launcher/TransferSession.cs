@@ -1,3 +1,4 @@
+using Sessions;
 using App.Session;
 
 namespace Launcher
