@@ -49,7 +49,70 @@ namespace LayoutPanels
 			this.layoutChanged(this, e);
 		}
 
+		/// <summary>
+		/// Raised when the docked control is replaced.
+		/// </summary>
+		public event EventHandler PanelChanged
+		{
+			add { this.panelChanged += value; }
+			remove { this.panelChanged -= value; }
+		}
+
+		/// <summary>
+		/// Raised when the docked control is shown or hidden.
+		/// </summary>
+		public event EventHandler SubPanelVisibleChanged;
+
 		private Control dockControl;
+		/// <summary>
+		/// The control docked at one side (PanelDock), beside the splitter.
+		/// </summary>
+		public Control DockControl
+		{
+			get { return this.dockControl; }
+			set
+			{
+				if (this.dockControl == value) return;
+				this.dockControl = value;
+				this.RebuildLayout();
+				if (this.panelChanged != null) this.panelChanged(this, EventArgs.Empty);
+			}
+		}
+
+		/// <summary>
+		/// The side the docked control is at.
+		/// </summary>
+		[DefaultValue(DockStyle.Top)]
+		public DockStyle PanelDock
+		{
+			get { return this.dock; }
+			set
+			{
+				if (this.dock == value) return;
+				this.dock = value;
+				this.RebuildLayout();
+			}
+		}
+
+		private bool subPanelVisible = true;
+		/// <summary>
+		/// Whether the docked control and the splitter are shown. Setting the same value again
+		/// raises nothing.
+		/// </summary>
+		[DefaultValue(true)]
+		public bool SubPanelVisible
+		{
+			get { return this.subPanelVisible; }
+			set
+			{
+				if (this.subPanelVisible == value) return;
+				this.subPanelVisible = value;
+				this.UpdatePanelSize();
+				if (this.SubPanelVisibleChanged != null) this.SubPanelVisibleChanged(this, EventArgs.Empty);
+				this.OnLayoutChanged(EventArgs.Empty);
+			}
+		}
+
 		private Control fillControl;
 		public Control FillControl
 		{
@@ -166,6 +229,57 @@ namespace LayoutPanels
 
 			this.UpdatePanelSize();
 			this.ResumeLayout();
+		}
+
+		/// <summary>
+		/// Shows or hides the docked control and the splitter, and gives the docked control its
+		/// size. A panel that is not collapsible always shows the docked control.
+		/// </summary>
+		private void UpdatePanelSize()
+		{
+			if (this.dockControl == null || this.fillControl == null || !this.Controls.Contains(this.dockControl)) return;
+
+			bool visible = this.subPanelVisible || !this.collapsible;
+			if (this.dock == DockStyle.Left || this.dock == DockStyle.Right)
+			{
+				this.dockControl.Width = this.panelSize;
+			}
+			else
+			{
+				this.dockControl.Height = this.panelSize;
+			}
+			this.dockControl.Visible = visible;
+			this.splitter.Visible = visible;
+			this.fillControl.Visible = true;
+		}
+
+		/// <summary>
+		/// Keeps the size the user dragged the splitter to.
+		/// </summary>
+		private void Splitter_SplitterMoved(object sender, SplitterEventArgs e)
+		{
+			if (this.dockControl == null) return;
+			this.panelSize = (this.dock == DockStyle.Left || this.dock == DockStyle.Right) ? this.dockControl.Width : this.dockControl.Height;
+			this.OnLayoutChanged(EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// Reads the panel size and visibility from the window settings (keys start with the
+		/// panel's name).
+		/// </summary>
+		public void Attach(SettingsBinder settings)
+		{
+			this.PanelSize = settings.ReadValueS<int>(this.Name + "_PanelSize", this.panelSize);
+			this.SubPanelVisible = settings.ReadValueS<bool>(this.Name + "_SubPanelVisible", this.subPanelVisible);
+		}
+
+		/// <summary>
+		/// Writes the panel size and visibility to the window settings.
+		/// </summary>
+		public void Detach(SettingsBinder settings)
+		{
+			settings.WriteValueS<object>(this.Name + "_PanelSize", this.panelSize, null);
+			settings.WriteValueS<object>(this.Name + "_SubPanelVisible", this.subPanelVisible, null);
 		}
 
 		private void FillControl_DockChanged(object sender, EventArgs e)

@@ -3,9 +3,9 @@ using System.Collections;
 using System.ComponentModel;
 using System.Threading;
 using System.Windows.Forms;
+using App.Collections;
+using App.Connections;
 using App.Files2;
-using App.Helpers;
-using App.Queues;
 using Logging;
 
 namespace Progress {
@@ -15,17 +15,16 @@ namespace Progress {
 	/// </summary>
 	internal partial class LocalFileListView : ListView {
 		public Stage[] FileRecords;
-		private TransferQueue source;
-		private WorkQueue<FileNode> pendingNodes;
-		private WorkQueue<ProgressItem> pendingItems;
-		private ListScroller scroller;
+		private TransferStatistics source;
+		private SynchronizedQueue<FileNode> pendingNodes;
+		private SynchronizedQueue<TransferListItem> pendingItems;
 		private IContainer components;
 		private int lastIndex;
 		private ListViewItem anchorItem;
 		private object syncRoot;
 		private Thread worker;
 
-		public TransferQueue Source
+		public TransferStatistics Source
 		{
 			set
 			{
@@ -35,7 +34,7 @@ namespace Progress {
 				{
 					this.source.Cleared -= new EventHandler(this.OnSourceCleared);
 					this.source.Updated -= new EventHandler(this.OnSourceUpdated);
-					this.source.ItemsAdded -= new TransferQueue.ItemsAddedHandler(this.OnItemsAdded);
+					this.source.ItemsAdded -= new TransferStatistics.ItemsAddedHandler(this.OnItemsAdded);
 				}
 				// Existing rows are cleared before the new source is attached, so rows from the
 				// old queue never mix with the new one.
@@ -45,7 +44,7 @@ namespace Progress {
 				{
 					this.source.Cleared += new EventHandler(this.OnSourceCleared);
 					this.source.Updated += new EventHandler(this.OnSourceUpdated);
-					this.source.ItemsAdded += new TransferQueue.ItemsAddedHandler(this.OnItemsAdded);
+					this.source.ItemsAdded += new TransferStatistics.ItemsAddedHandler(this.OnItemsAdded);
 				}
 			}
 		}
@@ -53,11 +52,10 @@ namespace Progress {
 		public LocalFileListView()
 		{
 			this.InitializeComponent();
-			this.FileRecords = StageColumns.Default;
-			this.Columns.AddRange((ColumnHeader[])StageColumns.CreateHeaders(this.FileRecords));
-			this.pendingNodes = new WorkQueue<FileNode>();
-			this.pendingItems = new WorkQueue<ProgressItem>();
-			this.scroller = new ListScroller(this);
+			this.FileRecords = ResultColumnHeader.DefaultOrder;
+			this.Columns.AddRange((ColumnHeader[])ResultColumnHeader.CreateColumns(this.FileRecords));
+			this.pendingNodes = new SynchronizedQueue<FileNode>();
+			this.pendingItems = new SynchronizedQueue<TransferListItem>();
 			this.syncRoot = new object();
 			this.anchorItem = null;
 			// A background thread, so it does not keep the process alive; it is aborted in
@@ -86,7 +84,7 @@ namespace Progress {
 		/// Called on the queue's thread; the nodes are only queued here under syncRoot, and the
 		/// worker thread moves them into the list.
 		/// </summary>
-		private void OnItemsAdded(object sender, TransferQueue.ItemsAddedEventArgs e)
+		private void OnItemsAdded(object sender, TransferStatistics.ItemsAddedEventArgs e)
 		{
 			lock (this.syncRoot)
 			{
@@ -94,19 +92,87 @@ namespace Progress {
 				{
 					this.pendingNodes.Enqueue(node);
 				}
+				Monitor.Pulse(this.syncRoot);
 			}
 		}
 
-		public void AddItem(ProgressItem item)
+		public void AddItem(TransferListItem item)
 		{
 			lock (this.syncRoot)
 			{
 				this.pendingItems.Enqueue(item);
+				Monitor.Pulse(this.syncRoot);
+			}
+		}
+
+		/// <summary>
+		/// The worker thread: waits for queued nodes and rows and adds them on the UI thread, at
+		/// most every 100 ms, so a burst of jobs is added in one update.
+		/// </summary>
+		private void ProcessQueue()
+		{
+			while (true)
+			{
+				lock (this.syncRoot)
+				{
+					while (this.pendingNodes.Count == 0 && this.pendingItems.Count == 0)
+					{
+						Monitor.Wait(this.syncRoot);
+					}
+				}
+				// Rows wait in the queues until the list has a window to add them to.
+				if (this.IsHandleCreated)
+				{
+					try
+					{
+						this.Invoke(new MethodInvoker(this.AddPendingItems));
+					}
+					catch (InvalidOperationException) {}
+				}
+				Thread.Sleep(100);
+			}
+		}
+
+		private void AddPendingItems()
+		{
+			ArrayList items = new ArrayList();
+			lock (this.syncRoot)
+			{
+				while (this.pendingNodes.Count != 0)
+				{
+					items.Add(new TransferListItem(this.pendingNodes.Dequeue()));
+				}
+				while (this.pendingItems.Count != 0)
+				{
+					items.Add(this.pendingItems.Dequeue());
+				}
+			}
+			this.BeginUpdate();
+			foreach (TransferListItem item in items)
+			{
+				this.Items.Add(item);
+				item.UpdateState();
+				this.SetAnchor(item);
+			}
+			this.EndUpdate();
+			if (this.anchorItem != null && this.TopItem != null)
+			{
+				this.ScrollToAnchor();
 			}
 		}
 
 		private void OnSourceCleared(object sender, EventArgs e)
 		{
+			// The queue is cleared on its own thread; the rows are removed on the UI thread.
+			if (this.InvokeRequired)
+			{
+				this.Invoke(new EventHandler(this.OnSourceCleared), new object[] { sender, e });
+				return;
+			}
+			lock (this.syncRoot)
+			{
+				this.pendingNodes.Clear();
+			}
 			this.ResetItems();
 			this.anchorItem = null;
 			this.lastIndex = 0;
@@ -118,7 +184,7 @@ namespace Progress {
 			// removed row is then updated so that it can reflect being removed.
 			ArrayList items = new ArrayList(this.Items);
 			this.Items.Clear();
-			foreach (ProgressItem item in items)
+			foreach (TransferListItem item in items)
 			{
 				item.UpdateState();
 			}
@@ -145,7 +211,7 @@ namespace Progress {
 				this.Invoke(new EventHandler(this.OnSourceUpdated), new object[] { sender, e });
 				return;
 			}
-			foreach (ProgressItem item in this.Items)
+			foreach (TransferListItem item in this.Items)
 			{
 				item.UpdateState();
 			}

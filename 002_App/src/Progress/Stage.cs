@@ -1,15 +1,16 @@
 namespace Progress
 {
     /// <summary>
-    /// Values are in pipeline order from 0 to 5.
+    /// The columns of the result list. The numbers are what a stored column order holds
+    /// (ResultColumnHeader.ParseColumns).
     /// </summary>
     public enum Stage
     {
-        Idle = 0,
-        Connecting = 1,
-        Listing = 2,
-        Transferring = 3,
-        Verifying = 4,
-        Done = 5,
+        Name = 0,
+        Local = 1,
+        Remote = 2,
+        Length = 3,
+        Comment = 4,
+        Connect = 5,
     }
 }

@@ -25,6 +25,86 @@ namespace Progress
 		{
 			_Element = command;
 			_preSize = 0;
+			// 列の数だけ文字を用意する
+			for( int i = 1 ; i < ResultColumnHeader.DefaultOrder.Length ; i++ )
+			{
+				this.SubItems.Add( string.Empty );
+			}
+			SetColumnText( Stage.Name, command.DisplayName );
+			SetColumnText( Stage.Local, command.LocalInfo == null ? string.Empty : command.LocalInfo.FullName );
+			SetColumnText( Stage.Remote, command.RemoteInfo == null ? string.Empty : command.RemoteInfo.FullName );
+		}
+
+		/// <summary>
+		/// 項目が表す処理。
+		/// </summary>
+		public FileNode Element
+		{
+			get { return _Element; }
+		}
+
+		/// <summary>
+		/// 処理の状態（待機中・実行中・終了・失敗）を表示に反映します。結果の列は、終了した処理ではその処理の
+		/// 結果、失敗した処理では失敗の理由です。
+		/// </summary>
+		public void UpdateState()
+		{
+			if( this.ListView != null && this.ListView.InvokeRequired )
+			{
+				this.ListView.Invoke( new MethodInvoker( UpdateState ) );
+				return;
+			}
+			string length = null;
+			if( _Element.HasStarted && ! _Element.IsDirectory && _preSize != _Element.Size )
+			{
+				_preSize = _Element.Size;
+				length = _preSize.ToString( "#,0" );
+			}
+			if( _Element.IsCancelled )
+			{
+				UpdateItem( ImageLists.ExecutionIcon.Icon3, _Element.Message, string.Empty, length );
+			}
+			else if( _Element.IsFinished )
+			{
+				UpdateItem( ImageLists.ExecutionIcon.Icon2, _Element.Prefix, string.Empty, length );
+			}
+			else if( _Element.HasStarted )
+			{
+				UpdateItem( ImageLists.ExecutionIcon.Icon1, "処理中", string.Empty, length );
+			}
+			else
+			{
+				UpdateItem( ImageLists.ExecutionIcon.Icon0, "待機中", string.Empty, length );
+			}
+		}
+
+		/// <summary>
+		/// 列の文字を設定します。列は一覧の列の並び（ResultColumnHeader.column）で探します。
+		/// </summary>
+		private void SetColumnText( Stage column, string text )
+		{
+			int index = (int)column;
+			if( this.ListView != null )
+			{
+				index = -1;
+				for( int i = 0 ; i < this.ListView.Columns.Count ; i++ )
+				{
+					ResultColumnHeader header = this.ListView.Columns[ i ] as ResultColumnHeader;
+					if( header != null && header.column == column )
+					{
+						index = i;
+						break;
+					}
+				}
+				if( index < 0 )
+				{
+					return;
+				}
+			}
+			if( index < this.SubItems.Count )
+			{
+				this.SubItems[ index ].Text = text;
+			}
 		}
 
 		#region Delegate

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using App.Config;
 using App.Session;
+using Ftp.Ui;
 
 namespace Sessions2 {
 
@@ -37,7 +38,13 @@ namespace Sessions2 {
 
 		private void OnClientConnected(object sender, FtpConnectionPool.ClientConnectedEventArgs e)
 		{
-			ClientTabPage page = new ClientTabPage(e.Client, e.Host);
+			// The pool connects on its own threads; the page is made on the UI thread.
+			if (this.InvokeRequired)
+			{
+				this.Invoke(new FtpConnectionPool.ClientConnectedHandler(this.OnClientConnected), new object[] { sender, e });
+				return;
+			}
+			FtpLogTabPage page = new FtpLogTabPage(e.Client, e.Host);
 			this.TabPages.Add(page);
 			this.Refresh();
 			this.UpdateTabs();
@@ -49,8 +56,13 @@ namespace Sessions2 {
 		/// </summary>
 		private void OnClientsReleased(object sender, FtpConnectionPool.ClientsReleasedEventArgs e)
 		{
+			if (this.InvokeRequired)
+			{
+				this.Invoke(new FtpConnectionPool.ClientsReleasedHandler(this.OnClientsReleased), new object[] { sender, e });
+				return;
+			}
 			this.removingPages = true;
-			foreach (ClientTabPage page in this.TabPages)
+			foreach (FtpLogTabPage page in this.TabPages)
 			{
 				foreach (MELVALOR.Net.FtpClient client in e.Clients)
 				{
@@ -69,7 +81,7 @@ namespace Sessions2 {
 
 		public void RefreshTabs()
 		{
-			foreach (ClientTabPage page in this.TabPages)
+			foreach (FtpLogTabPage page in this.TabPages)
 			{
 				page.RefreshPage();
 			}
@@ -90,8 +102,25 @@ namespace Sessions2 {
 			base.OnVisibleChanged(e);
 		}
 
+		/// <summary>
+		/// While a transfer runs, only the shown page writes its log; the others keep theirs and
+		/// write it when they are shown again or the transfer ends.
+		/// </summary>
+		private void UpdateTabs()
+		{
+			foreach (FtpLogTabPage page in this.TabPages)
+			{
+				page.IsPaused = this.transferRunning && (!this.Visible || page != this.SelectedTab);
+			}
+		}
+
 		private void OnSessionStarted(object sender, EventArgs e)
 		{
+			if (this.InvokeRequired)
+			{
+				this.Invoke(new EventHandler(this.OnSessionStarted), new object[] { sender, e });
+				return;
+			}
 			this.transferRunning = true;
 			this.UpdateTabs();
 		}
@@ -114,7 +143,7 @@ namespace Sessions2 {
 			}
 			catch (Exception ex)
 			{
-				ErrorLog.LogError(ex);
+				ExceptionStore.LogError(ex);
 			}
 		}
 	}

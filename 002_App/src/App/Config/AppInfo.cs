@@ -32,7 +32,7 @@ namespace App.Config
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(AppInfo));
 			this.ImageIcon = ((System.Drawing.Image)(resources.GetObject("$this.AppIconImage")));
 			CopyLight = 2015;
-			HomepageURL = "http://homepage.example/";
+			HomePageUrl = "http://homepage.example/";
 			this.Name = "Version";
 			Version = "1.7.0";
 		}

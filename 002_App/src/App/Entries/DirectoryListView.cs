@@ -110,14 +110,31 @@ namespace App.Entries {
 		}
 
 		/// <summary>
-		/// Requires the entry to be in the tree; FindNode returns null otherwise, and the next line
-		/// throws.
+		/// Takes the entry's row out of the list; an entry that is not loaded has no row.
 		/// </summary>
 		public void OpenEntry(FileSystemInfo info)
 		{
 			FileEntryNode node = this.FindNode(info);
+			if (node == null)
+			{
+				return;
+			}
 			node.Detach();
 			node.Remove();
+		}
+
+		/// <summary>
+		/// The entries of the selected rows (the top-most of the selection).
+		/// </summary>
+		private FileSystemInfo[] GetSelectedEntries()
+		{
+			FileNode[] nodes = this.RootNodes;
+			FileSystemInfo[] entries = new FileSystemInfo[nodes.Length];
+			for (int index = 0; index < nodes.Length; index++)
+			{
+				entries[index] = ((FileEntryNode)nodes[index]).Info;
+			}
+			return entries;
 		}
 
 		private FileEntryNode FindNode(FileSystemInfo info)
@@ -137,7 +154,7 @@ namespace App.Entries {
 		/// <summary>
 		/// FileDrop data is added only when at least one entry is selected.
 		/// </summary>
-		protected override IDataObject GetDragData(IDataObject data)
+		protected override IDataObject CreateDragData(IDataObject data)
 		{
 			ArrayList paths = new ArrayList();
 			foreach (FileSystemInfo info in this.SelectedEntries)

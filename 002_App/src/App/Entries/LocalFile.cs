@@ -27,11 +27,22 @@ namespace App.Entries
         protected override DateTime ModifiedAt { get { return file.LastWriteTime; } }
 
         /// <summary>
-        /// Reports true for a file and IsVisible false; callers branching on these get those fixed
-        /// answers.
+        /// A file is no directory; IsVisible is false for it.
         /// </summary>
-        public override bool IsDirectory { get { return true; } }
+        public override bool IsDirectory { get { return false; } }
         public override bool IsVisible { get { return false; } }
+
+        /// <summary>
+        /// The root of the tree this file is in (the file itself when it has no parent).
+        /// </summary>
+        public override Listing2.FileNode Root
+        {
+            get
+            {
+                Listing2.FileNode parent = Parent as Listing2.FileNode;
+                return parent == null ? this : parent.Root;
+            }
+        }
 
         public LocalFile(FileInfo info, App.Encoding.FtpSiteSettings settings)
             : base(settings)
@@ -41,6 +52,20 @@ namespace App.Entries
 
         protected override void ClearChildren()
         { }
+
+        protected override void ExpandNode()
+        { }
+
+        protected override string GetKey()
+        {
+            return file.FullName;
+        }
+
+        protected override void NotifyChanged(string name)
+        {
+            file.Refresh();
+            UpdateLabel();
+        }
 
         protected override void LoadChildren()
         { }

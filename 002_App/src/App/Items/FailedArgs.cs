@@ -38,6 +38,22 @@ namespace App.Items
 		}
 
 		/// <summary>
+		/// 対象項目の取得（Source と同じ）
+		/// </summary>
+		public ListItem Item
+		{
+			get { return m_source; }
+		}
+
+		/// <summary>
+		/// 編集後の文字列の取得（Message と同じ）
+		/// </summary>
+		public string Label
+		{
+			get { return m_szMessage; }
+		}
+
+		/// <summary>
 		/// 対象インデックスの取得
 		/// </summary>
 		public int Index

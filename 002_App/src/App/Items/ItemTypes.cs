@@ -17,6 +17,8 @@ namespace App.Items
         Paused = 2,
         Stopped = 3,
         Failed = 4,
+        Added = 5,
+        Removed = 6,
     }
 
     [Serializable]
@@ -60,6 +62,31 @@ namespace App.Items
         Read = 1,
         Write = 2,
         ReadWrite = 3,
+    }
+
+    /// <summary>
+    /// Names the item that was added, removed or expanded, and what happened to it.
+    /// </summary>
+    public class ChangedArgs : EventArgs
+    {
+        public readonly ListItem Item;
+        public readonly Status Status;
+
+        public ChangedArgs(ListItem item, Status status)
+        {
+            Item = item;
+            Status = status;
+        }
+    }
+
+    /// <summary>
+    /// Raised when an item has finished expanding and shows its children.
+    /// </summary>
+    public class FinishedArgs : ChangedArgs
+    {
+        public FinishedArgs(ListItem item, Status status) : base(item, status)
+        {
+        }
     }
 
     public interface ISortSettings : IComparer

@@ -106,11 +106,11 @@ namespace App.Items {
         return this.m_actual;
       }
     }
-    public ComboNotifier PrimaryValue {
+    public ExtendedListView PrimaryValue {
       get;
       private set;
     }
-    public ComboNotifier SecondaryValue {
+    public ExtendedListView SecondaryValue {
       get;
       private set;
     }
@@ -126,8 +126,98 @@ namespace App.Items {
 			// runs.
 			this.m_logger_chain = new SortableItemCollection(this);
     }
+    public ListItem(string text) : this() {
+      this.Text = text;
+    }
     public ListItem(string text, int imageIndex) : this(text) {
       this.ImageIndex = imageIndex;
+    }
+
+    /// <summary>
+    /// True while the children of this item are shown below it in the list view.
+    /// </summary>
+    public bool IsExpanded {
+      get {
+        return this.m_expanded;
+      }
+    }
+    private bool m_expanded;
+
+    /// <summary>
+    /// Shows the children below this item; the view inserts their rows after this row.
+    /// </summary>
+    public virtual void Expand() {
+      if (this.m_expanded) {
+        return;
+      }
+      this.m_expanded = true;
+      ExtendedListView view = this.ListView as ExtendedListView;
+      if (view != null) {
+        view.ShowChildren(this);
+      }
+    }
+
+    /// <summary>
+    /// Hides the rows of the children (and of their children) again.
+    /// </summary>
+    public virtual void Collapse() {
+      if (!this.m_expanded) {
+        return;
+      }
+      this.m_expanded = false;
+      ExtendedListView view = this.ListView as ExtendedListView;
+      if (view != null) {
+        view.HideChildren(this);
+      }
+    }
+
+    private SortableItemCollection GetChildList() {
+      return this.m_logger_chain;
+    }
+    private void m_setChecked2() {
+      this.m_container_view_flag2 = true;
+      this.Checked = true;
+      if (this.StateChanged != null) {
+        this.StateChanged(this);
+      }
+    }
+    private void m_resetChecked2() {
+      this.m_container_view_flag2 = false;
+      this.Checked = false;
+      if (this.StateChanged != null) {
+        this.StateChanged(this);
+      }
+    }
+    /// <summary>
+    /// Takes the row of this item, and the rows of its shown children, out of the view.
+    /// </summary>
+    internal void bdu() {
+      ExtendedListView view = this.ListView as ExtendedListView;
+      if (view != null) {
+        view.RemoveRows(this);
+      }
+    }
+    /// <summary>
+    /// Redraws the row of this item after its children changed.
+    /// </summary>
+    internal void bdm() {
+      if (this.ListView != null && this.Index > -1) {
+        this.ListView.Invalidate(this.Bounds);
+      }
+      if (this.ItemChanged != null) {
+        this.ItemChanged(this);
+      }
+    }
+
+    /// <summary>
+    /// Takes this item out of its parent's children (and its rows out of the view).
+    /// </summary>
+    public new void Remove() {
+      if (this.m_actual != null) {
+        this.m_actual.Children.Remove(this);
+      } else if (this.ListView != null) {
+        base.Remove();
+      }
     }
 
     public void ResetParent() {

@@ -23,7 +23,7 @@ namespace App.Items
 		/// 初期化
 		/// </summary>
 		/// <param name="parent">リストビュー情報。</param>
-		public SelectedItemsView( ComboNotifier parent ) : base( parent )
+		public SelectedItemsView( ExtendedListView parent ) : base( parent )
 		{
 			
 		}

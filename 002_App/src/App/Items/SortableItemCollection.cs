@@ -54,9 +54,22 @@ public partial class SortableItemCollection : System.Collections.CollectionBase 
             }
         }
     }
-    private ComboNotifier viewHost;
+    private ExtendedListView viewHost;
 
-    public ComboNotifier ViewHost {
+    /// <summary>
+    /// The list view that shows this collection: the view that owns it, or the view that shows the
+    /// owner item. Null while the owner item is not shown.
+    /// </summary>
+    public ExtendedListView View {
+        get {
+            if (viewHost != null) {
+                return viewHost;
+            }
+            return ownerItem == null ? null : ownerItem.ListView as ExtendedListView;
+        }
+    }
+
+    public ExtendedListView ViewHost {
         get { return viewHost; }
     }
 
@@ -86,7 +99,7 @@ public partial class SortableItemCollection : System.Collections.CollectionBase 
 
     private ISortSettings sortSettings = new ItemComparer(System.Windows.Forms.SortOrder.Ascending);
 
-    public SortableItemCollection(ComboNotifier owner) {
+    public SortableItemCollection(ExtendedListView owner) {
         viewHost = owner;
     }
 
@@ -104,8 +117,8 @@ public partial class SortableItemCollection : System.Collections.CollectionBase 
         }
 
         public ItemComparer(System.Windows.Forms.SortOrder order) : this(order, 0) {
-            // Redundant with the chained constructor, which already sets eua.
-            eua = order;
+            // Redundant with the chained constructor, which already sets sortOrder.
+            sortOrder = order;
         }
 
         private System.Windows.Forms.SortOrder sortOrder = System.Windows.Forms.SortOrder.Ascending;
@@ -116,8 +129,24 @@ public partial class SortableItemCollection : System.Collections.CollectionBase 
         /// テキスト比較クラスを作成します。
         /// </summary>
         public ItemComparer(System.Windows.Forms.SortOrder order, int column) {
-            eua = order;
+            sortOrder = order;
             columnIndex = column;
+        }
+
+        /// <summary>
+        /// 並び順を取得・設定します。
+        /// </summary>
+        public System.Windows.Forms.SortOrder Order {
+            get { return sortOrder; }
+            set { sortOrder = value; }
+        }
+
+        /// <summary>
+        /// 比較する列を取得・設定します。
+        /// </summary>
+        public int Column {
+            get { return columnIndex; }
+            set { columnIndex = value; }
         }
 
         /// <summary>
@@ -130,10 +159,10 @@ public partial class SortableItemCollection : System.Collections.CollectionBase 
             // the end in Ascending order. Text is compared upper-cased by ordinal, so "abc" and
             // "ABC" are equal.
             int intReturn = 1;
-            if (eub < item1.SubItems.Count && eub < item2.SubItems.Count) {
-                intReturn = string.CompareOrdinal(item1.SubItems[eub].Text.ToUpper(), item2.SubItems[eub].Text.ToUpper());
+            if (columnIndex < item1.SubItems.Count && columnIndex < item2.SubItems.Count) {
+                intReturn = string.CompareOrdinal(item1.SubItems[columnIndex].Text.ToUpper(), item2.SubItems[columnIndex].Text.ToUpper());
             }
-            switch (eua) {
+            switch (sortOrder) {
                 case System.Windows.Forms.SortOrder.Ascending:
                     return intReturn;
                 case System.Windows.Forms.SortOrder.Descending:
@@ -200,7 +229,7 @@ public partial class SortableItemCollection : System.Collections.CollectionBase 
         if (View.InvokeRequired) {
             throw new Exception("Invoke required");
         }
-        ComboNotifier view = View;
+        ExtendedListView view = View;
         System.Windows.Forms.ListViewItem lvi = item;
         // Errors while enumerating view.Items are swallowed and the result is treated as not
         // found.
@@ -238,6 +267,46 @@ public partial class SortableItemCollection : System.Collections.CollectionBase 
     }
 
     /// <summary>
+    /// アイテムを並び順の位置に追加します。
+    /// </summary>
+    public virtual void Add(ListItem item) {
+        int intIndex = FindInsertIndex(item);
+        // -1: the item is here already.
+        if (intIndex == -1) {
+            return;
+        }
+        List.Insert(intIndex, item);
+        item.SetParent(ownerItem);
+        // The row is shown at once when the owner item shows its children.
+        if (ownerItem != null && ownerItem.IsExpanded && View != null) {
+            View.InsertChildRow(ownerItem, item);
+        }
+        OnItemAdded(new ChangedArgs(item, Status.Added));
+    }
+
+    /// <summary>
+    /// 並び順に並べ直します。true の場合は子のコレクションも並べ直します。
+    /// </summary>
+    private void ApplySort(bool recursive) {
+        if (sortSettings.Order != System.Windows.Forms.SortOrder.None) {
+            InnerList.Sort(sortSettings);
+        }
+        if (recursive) {
+            foreach (ListItem item in InnerList) {
+                item.Children.ApplySort(true);
+            }
+        }
+        // Shown rows follow the new order.
+        if (View != null && ownerItem != null && ownerItem.IsExpanded) {
+            View.RefreshTree(ownerItem);
+        }
+    }
+
+    private void ApplySortDirection(System.Windows.Forms.SortOrder value) {
+        SortDirection = value;
+    }
+
+    /// <summary>
     /// コレクションにアイテムを追加します。
     /// </summary>
     public void AddRange(SortableItemCollection items) {
@@ -264,7 +333,7 @@ public partial class SortableItemCollection : System.Collections.CollectionBase 
     /// </summary>
     public void ClearAll() {
         //描画関係の保留
-        ComboNotifier owner = View;
+        ExtendedListView owner = View;
         if (owner != null) {
             owner.frt();
         }
@@ -294,7 +363,7 @@ public partial class SortableItemCollection : System.Collections.CollectionBase 
     /// <param name="item">削除するアイテム</param>
     public virtual void Remove(ListItem item) {
         //描画関係の保留
-        ComboNotifier owner = View;
+        ExtendedListView owner = View;
         if (owner != null) {
             owner.frt();
         }
@@ -343,7 +412,7 @@ public partial class SortableItemCollection : System.Collections.CollectionBase 
     /// <param name="index">削除するアイテムのインデックス</param>
     public void RemoveAtWithRedraw(int index) {
         //描画関係の保留
-        ComboNotifier owner = View;
+        ExtendedListView owner = View;
         if (owner != null) {
             owner.frt();
         }

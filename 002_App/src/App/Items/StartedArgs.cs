@@ -15,6 +15,11 @@ namespace App.Items
 		private Control m_ctrlView;
 
 		/// <summary>
+		/// 編集する列
+		/// </summary>
+		private int m_column;
+
+		/// <summary>
 		/// 対象エントリの取得
 		/// </summary>
 		public int SelectedIndex
@@ -23,6 +28,15 @@ namespace App.Items
 			// agree.
 			set { index = value; }
 			get { return index;  }
+		}
+
+		/// <summary>
+		/// 編集する列の取得
+		/// </summary>
+		public int Column
+		{
+			set { m_column = value; }
+			get { return m_column;  }
 		}
 
 		/// <summary>

@@ -7,6 +7,22 @@ namespace App.Listing2
     {
         public class LocalEntryComparer : ComparerBase<System.IO.FileSystemInfo>, IComparer<System.IO.FileSystemInfo>
         {
+            public override int Compare(App.Items.ListItem x, App.Items.ListItem y)
+            {
+                return Compare(((App.Entries.FileEntryNode)x).Info, ((App.Entries.FileEntryNode)y).Info);
+            }
+
+            /// <summary>
+            /// Folders come before files; entries of one kind are ordered by the chosen comparison.
+            /// </summary>
+            public int Compare(System.IO.FileSystemInfo x, System.IO.FileSystemInfo y)
+            {
+                bool xIsDirectory = x is System.IO.DirectoryInfo;
+                if (xIsDirectory != (y is System.IO.DirectoryInfo))
+                    return xIsDirectory ? -1 : 1;
+                return Direction * Comparer(x, y);
+            }
+
             protected override int CompareByName(System.IO.FileSystemInfo left, System.IO.FileSystemInfo right)
             {
                 return left.Name.CompareTo(right.Name);
@@ -49,6 +65,19 @@ namespace App.Listing2
 
         public class RemoteEntryComparer : ComparerBase<MELVALOR.IO.FileSystemInfo>, IComparer<MELVALOR.IO.FileSystemInfo>
         {
+            public override int Compare(App.Items.ListItem x, App.Items.ListItem y)
+            {
+                return Compare(((App.Remote.RemoteFileNode)x).RemoteInfo, ((App.Remote.RemoteFileNode)y).RemoteInfo);
+            }
+
+            public int Compare(MELVALOR.IO.FileSystemInfo x, MELVALOR.IO.FileSystemInfo y)
+            {
+                bool xIsDirectory = x is MELVALOR.IO.DirectoryInfo;
+                if (xIsDirectory != (y is MELVALOR.IO.DirectoryInfo))
+                    return xIsDirectory ? -1 : 1;
+                return Direction * Comparer(x, y);
+            }
+
             protected override int CompareByName(MELVALOR.IO.FileSystemInfo left, MELVALOR.IO.FileSystemInfo right)
             {
                 return left.Name.CompareTo(right.Name);

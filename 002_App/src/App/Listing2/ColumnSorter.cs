@@ -6,9 +6,45 @@ namespace App.Listing2 {
   /// <summary>
   /// Comparers !
   /// </summary>
-  partial class ColumnSorter {
+  partial class ColumnSorter : ISortSettings {
     private SortOrder sortOrder;
     private SortKind sortKind;
+    private LocalEntryComparer localComparer;
+    private RemoteEntryComparer remoteComparer;
+
+    /// <summary>
+    /// The order of both comparers.
+    /// </summary>
+    public SortOrder Order {
+      get { return this.sortOrder; }
+      set {
+        this.sortOrder = value;
+        this.localComparer.Order = value;
+        this.remoteComparer.Order = value;
+      }
+    }
+
+    /// <summary>
+    /// The column to sort by, as a SortKind (0 name, 1 size, 2 date, 3 attribute).
+    /// </summary>
+    public int Column {
+      get { return (int)this.sortKind; }
+      set {
+        this.sortKind = (SortKind)value;
+        this.localComparer.SortBy = this.sortKind;
+        this.remoteComparer.SortBy = this.sortKind;
+      }
+    }
+
+    /// <summary>
+    /// Compares two rows: local rows with the local comparer, server rows with the remote one.
+    /// </summary>
+    public int Compare(object x, object y) {
+      if (x is App.Entries.FileEntryNode) {
+        return this.localComparer.Compare((ListItem)x, (ListItem)y);
+      }
+      return this.remoteComparer.Compare((ListItem)x, (ListItem)y);
+    }
 
     public ColumnSorter() {
       // The remote comparer starts out sorting by name; Direction starts at 1 (ascending).

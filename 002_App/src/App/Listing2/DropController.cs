@@ -44,7 +44,7 @@ internal partial class DropController {
     }
 
     /// <summary>
-    /// Remote to local drag. With a paired local node and the setting ane on, the transfer starts
+    /// Remote to local drag. With a paired local node and the setting AutoDualDrop on, the transfer starts
     /// without asking. Otherwise Yes transfers with both nodes, No transfers the remote side only,
     /// and any other answer cancels.
     /// </summary>
@@ -52,7 +52,7 @@ internal partial class DropController {
         App.Remote.RemoteFileNode remoteNode = (App.Remote.RemoteFileNode)args.Node;
         App.Entries.FileEntryNode localNode = ((FileNode)remoteNode).Parent2 as App.Entries.FileEntryNode;
         if (localNode != null) {
-            if (App.Config.AppContext.Sites.ane) {
+            if (App.Config.AppContext.Sites.AutoDualDrop) {
                 StartTransfer(args.Items, localNode, remoteNode, args.Target);
                 return;
             }
@@ -78,7 +78,7 @@ internal partial class DropController {
         App.Entries.FileEntryNode localNode = (App.Entries.FileEntryNode)args.Node;
         App.Remote.RemoteFileNode remoteNode = ((FileNode)localNode).Parent2 as App.Remote.RemoteFileNode;
         if (remoteNode != null) {
-            if (App.Config.AppContext.Sites.ane) {
+            if (App.Config.AppContext.Sites.AutoDualDrop) {
                 StartTransfer(args.Items, localNode, remoteNode, args.Target);
                 return;
             }
@@ -93,6 +93,30 @@ internal partial class DropController {
         } else {
             StartTransfer(args.Items, localNode, null, args.Target);
         }
+    }
+
+    /// <summary>
+    /// Starts the job list for dropped local entries: local copies into the folder of localNode and
+    /// uploads into the folder of remoteNode (a null node leaves that side out). A drop that comes
+    /// from the remote list waits until its files have arrived in the temporary folder.
+    /// </summary>
+    private void StartTransfer(System.IO.FileSystemInfo[] items, App.Entries.FileEntryNode localNode, App.Remote.RemoteFileNode remoteNode, App.Remote.DragOperation operation) {
+        if (operation != null) {
+            operation.Refresh();
+        }
+        string localPath = null;
+        if (localNode != null) {
+            System.IO.FileSystemInfo info = localNode.Info;
+            System.IO.DirectoryInfo folder = info as System.IO.DirectoryInfo ?? ((System.IO.FileInfo)info).Directory;
+            localPath = folder.FullName.TrimEnd(App.Config.AppConstants.SystemSeparator) + App.Config.AppConstants.SystemSeparator;
+        }
+        string remotePath = null;
+        if (remoteNode != null) {
+            MELVALOR.IO.FileSystemInfo info = remoteNode.RemoteInfo;
+            MELVALOR.IO.DirectoryInfo folder = info as MELVALOR.IO.DirectoryInfo ?? ((MELVALOR.IO.FileInfo)info).Directory;
+            remotePath = folder.FullName.TrimEnd(App.Config.AppConstants.RemoteSeparator) + App.Config.AppConstants.RemoteSeparator;
+        }
+        session.AddTask(new App.Listing.CombinedEntryBuilder(items, localPath, remotePath, session.Settings));
     }
 
     /// <summary>
@@ -111,7 +135,7 @@ internal partial class DropController {
         // The operation is finished once and then cleared, so a later mouse-up with no drag does
         // nothing.
         if (dragOperation != null) {
-            dragOperation.ful();
+            dragOperation.Refresh();
             dragOperation = null;
         }
     }

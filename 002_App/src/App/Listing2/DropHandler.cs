@@ -24,6 +24,19 @@ internal partial class DropHandler {
         session = syncSession;
         directoryListView = directoryView;
         fileListView = fileView;
+        // Every finished job list of the session is shown in both lists.
+        session.TransferFinished += new App.Session.SyncSession.SessionDataHandler(OnTransferFinished);
+    }
+
+    /// <summary>
+    /// The session finishes on its own thread; the lists are updated on the UI thread.
+    /// </summary>
+    private void OnTransferFinished(object sender, App.Session.SyncSession.FileListEventArgs e) {
+        if (directoryListView.InvokeRequired) {
+            directoryListView.Invoke(new App.Session.SyncSession.SessionDataHandler(OnTransferFinished), new object[] { sender, e });
+            return;
+        }
+        HandleDroppedItems(e.Files == null ? new App.Files2.FileNode[0] : e.Files);
     }
 
     private void HandleLocalItems(App.Files2.FileNode[] items) {
@@ -68,6 +81,61 @@ internal partial class DropHandler {
         fileListView.Focus();
     }
 
+    /// <summary>
+    /// Mirror of HandleLocalItems for the server side: deleted server entries leave the remote list,
+    /// the folder of the first other item is reloaded, and every item is selected afterwards.
+    /// </summary>
+    private void HandleRemoteItems(App.Files2.FileNode[] items) {
+        fileListView.IsSelectionSuspended = true;
+        MELVALOR.IO.FileSystemInfo target = null;
+        foreach (App.Files2.FileNode item in items) {
+            if (item is DirectoryItem || item is DeleteFileItem) {
+                if (!item.IsHidden) {
+                    fileListView.OpenEntry(item.RemoteInfo);
+                    continue;
+                }
+            }
+            if (target == null) {
+                if (item.IsHidden) {
+                    target = item.RemoteInfo;
+                } else {
+                    if (item.RemoteInfo is MELVALOR.IO.FileInfo) {
+                        target = ((MELVALOR.IO.FileInfo)item.RemoteInfo).Directory;
+                    } else {
+                        target = ((MELVALOR.IO.DirectoryInfo)item.RemoteInfo).Parent;
+                    }
+                }
+            }
+        }
+        if (target != null) {
+            fileListView.RefreshEntry(target);
+        }
+        fileListView.IsSelectionSuspended = false;
+        MELVALOR.IO.FileSystemInfo[] entries = new MELVALOR.IO.FileSystemInfo[items.Length];
+        for (int index = 0; index < items.Length; index++) {
+            entries[index] = items[index].RemoteInfo;
+        }
+        fileListView.SelectedEntries = entries;
+        directoryListView.RefreshRoot();
+        directoryListView.SyncTopItem();
+        directoryListView.Focus();
+    }
+
+    /// <summary>
+    /// Runs the jobs the session holds and returns when they are done (the session's transfer
+    /// blocks). The named lists stay disabled meanwhile; the session's finished event enables them
+    /// again (HandleDroppedItems).
+    /// </summary>
+    public void Execute(bool disableLocal, bool disableRemote) {
+        if (disableLocal) {
+            directoryListView.Enabled = false;
+        }
+        if (disableRemote) {
+            fileListView.Enabled = false;
+        }
+        session.StartTransfer();
+    }
+
     public void HandleDroppedItems(App.Files2.FileNode[] items) {
         try {
             // Both views are re-enabled first so that a drop never leaves them disabled, even when
@@ -76,8 +144,8 @@ internal partial class DropHandler {
             fileListView.Enabled = true;
             //空の場合
             if (items.Length == 0) {
-                directoryListView.acb();
-                fileListView.acb();
+                directoryListView.UpdateView();
+                fileListView.UpdateView();
                 return;
             }
             //二つのドロップ方式に対応する
@@ -100,12 +168,12 @@ internal partial class DropHandler {
                 //ファイル・フォルダが来た場合は、
                 HandleLocalItems((App.Files2.FileNode[])localItems.ToArray(typeof(App.Files2.FileNode)));
             }
-            directoryListView.acb();
-            fileListView.acb();
+            directoryListView.UpdateView();
+            fileListView.UpdateView();
         } catch (System.Exception ex) {
-            // Errors are logged and swallowed, so a failure after HandleRemoteItems skips the acb
-            // calls.
-            App.Config.ng.LogError(ex);
+            // Errors are logged and swallowed, so a failure after HandleRemoteItems skips the
+            // UpdateView calls.
+            App.Config.ExceptionStore.LogError(ex);
         }
     }
 }

@@ -128,6 +128,7 @@ namespace App.Listing2
 		public FileNode RootNode
 		{
 			get;
+			private set;
 		}
 
 		/// <summary>
@@ -136,7 +137,28 @@ namespace App.Listing2
 		[System.ComponentModel.Browsable( false )]
 		public FileNode[] RootNodes
 		{
-			get;
+			get
+			{
+				// The selected nodes, leaving out those under another selected node.
+				System.Collections.Generic.List<FileNode> nodes = new System.Collections.Generic.List<FileNode>();
+				foreach ( System.Windows.Forms.ListViewItem item in SelectedItems )
+				{
+					bool nested = false;
+					for ( App.Items.ListItem parent = ((FileNode)item).Parent; parent != null; parent = parent.Parent )
+					{
+						if ( parent.Selected )
+						{
+							nested = true;
+							break;
+						}
+					}
+					if ( ! nested )
+					{
+						nodes.Add( (FileNode)item );
+					}
+				}
+				return nodes.ToArray();
+			}
 		}
 
 		/// <summary>
@@ -379,7 +401,7 @@ namespace App.Listing2
 		{
 			Focus();
 			// スクロール用のタイマーを起動する
-			scrollTimer.Interval = App.Config.AppContext.Sites.ScrollInterval;
+			scrollTimer.Interval = App.Config.AppContext.Sites.DragDropAutoScrollInterval;
 			scrollTimer.Enabled = true;
 			base.OnDragEnter( e );
 		}
@@ -403,6 +425,126 @@ namespace App.Listing2
 		private void OnAccountChanged( object sender, System.EventArgs e )
 		{
 			ReloadView();
+		}
+
+		/// <summary>
+		/// ルートの項目を設定して表示する。対になる一覧にルートがあれば、それと組み合わせる。
+		/// </summary>
+		protected void SetRoot( FileNode root )
+		{
+			ResetView();
+			if ( RootNode != null )
+			{
+				RootNode.Detach();
+			}
+			RootNode = root;
+			if ( root == null )
+			{
+				return;
+			}
+			Items.Add( root );
+			if ( parentView != null && parentView.RootNode != null )
+			{
+				FileNode.SetCounterpart( root, parentView.RootNode );
+				FileNode.SetCounterpart( parentView.RootNode, root );
+			}
+			// Loads the root (and its partner) and pairs their children; the rows of an
+			// expanded root are shown below it.
+			root.PropagateChange();
+			RefreshTree( root );
+		}
+
+		/// <summary>
+		/// 表示している内容を読み込み直す。
+		/// </summary>
+		public void UpdateView()
+		{
+			if ( RootNode != null )
+			{
+				RootNode.Reload();
+			}
+		}
+
+		private void ReloadView()
+		{
+			UpdateView();
+		}
+
+		protected override void UpdateRow( App.Items.ListItem item )
+		{
+			((FileNode)item).UpdateLabel();
+		}
+
+		/// <summary>
+		/// ダブルクリックでフォルダを展開する・折りたたむ。
+		/// </summary>
+		protected override void OnDoubleClick( System.EventArgs e )
+		{
+			FileNode node = FocusedItem as FileNode;
+			if ( node != null && node.IsDirectory )
+			{
+				if ( node.IsExpanded )
+				{
+					node.Collapse();
+				}
+				else
+				{
+					node.Expand();
+				}
+			}
+			base.OnDoubleClick( e );
+		}
+
+		/// <summary>
+		/// この一覧の選択を外す。対になる一覧には伝えない。
+		/// </summary>
+		private void ClearHighlight()
+		{
+			bool active = isActive;
+			isActive = true;
+			ClearSelection();
+			isActive = active;
+		}
+
+		private void ResetScroll()
+		{
+			dropTarget = null;
+			lastScrollTime = System.DateTime.Now;
+		}
+
+		/// <summary>
+		/// ドラッグ中、端に近い時はスクロールし、同じフォルダの上に留まった時は展開する。
+		/// </summary>
+		private void OnScrollTimerTick( object sender, System.EventArgs e )
+		{
+			System.Drawing.Point point = PointToClient( System.Windows.Forms.Cursor.Position );
+			if ( TopItem != null )
+			{
+				int margin = TopItem.Bounds.Height;
+				if ( point.Y < TopItem.Bounds.Top + margin && TopItem.Index > 0 )
+				{
+					EnsureVisible( TopItem.Index - 1 );
+				}
+				else if ( point.Y > ClientSize.Height - margin )
+				{
+					System.Windows.Forms.ListViewItem last = GetItemAt( point.X, ClientSize.Height - margin );
+					if ( last != null && last.Index + 1 < Items.Count )
+					{
+						EnsureVisible( last.Index + 1 );
+					}
+				}
+			}
+			FileNode node = GetItemAt( point.X, point.Y ) as FileNode;
+			if ( node != dropTarget )
+			{
+				dropTarget = node;
+				lastScrollTime = System.DateTime.Now;
+			}
+			else if ( node != null && node.IsDirectory && ! node.IsExpanded
+				&& ( System.DateTime.Now - lastScrollTime ).TotalMilliseconds >= App.Config.AppContext.Sites.DragDropAutoExpandInterval )
+			{
+				node.Expand();
+			}
 		}
 
 		public class DragItemsArgs

@@ -67,6 +67,8 @@ namespace App.Listing2
 		protected FileNode( App.Encoding.FtpSiteSettings owner )
 		{
 			account = owner;
+			// Children are kept in the shared entry order (folders first, then by name).
+			Children.comparer = SharedEntries;
 			// New nodes take the site-wide highlight setting when they are created, and again
 			// whenever ResetState runs.
 			Highlighted = App.Config.AppContext.Sites.HighlightNewItems;
@@ -181,6 +183,181 @@ namespace App.Listing2
 			{
 				PairNodes( counterpart, this );
 				counterpart.isLinked = true;
+			}
+		}
+
+		/// <summary>
+		/// 属性の列に表示する文字列。
+		/// </summary>
+		protected virtual string AttributeText
+		{
+			get
+			{
+				return string.Empty;
+			}
+		}
+
+		/// <summary>
+		/// 名前を変更する。変更できない場合は false を返す。
+		/// </summary>
+		public virtual bool Rename( string name )
+		{
+			return false;
+		}
+
+		/// <summary>
+		/// 子を読み込んで（対になる項目と組み合わせて）展開する。
+		/// </summary>
+		public override void Expand()
+		{
+			if ( ! IsDirectory )
+			{
+				return;
+			}
+			PropagateChange();
+			base.Expand();
+		}
+
+		public override void Collapse()
+		{
+			base.Collapse();
+			ApplyNormalImage();
+		}
+
+		/// <summary>
+		/// この項目と、その下のフォルダをすべて展開する。
+		/// </summary>
+		public void ExpandAll()
+		{
+			Expand();
+			foreach ( FileNode child in Children )
+			{
+				if ( child.IsDirectory )
+				{
+					child.ExpandAll();
+				}
+			}
+		}
+
+		/// <summary>
+		/// この項目と、その下のフォルダをすべて折りたたむ。
+		/// </summary>
+		public void CollapseAll()
+		{
+			foreach ( FileNode child in Children )
+			{
+				child.CollapseAll();
+			}
+			Collapse();
+		}
+
+		/// <summary>
+		/// 一覧の列に合わせて表示する文字列を作る。
+		/// </summary>
+		public void UpdateLabel()
+		{
+			Text = DisplayName;
+			ExplorerListView view = ListView as ExplorerListView;
+			if ( view == null || view.ColumnKinds == null )
+			{
+				return;
+			}
+			Priority[] kinds = view.ColumnKinds;
+			while ( SubItems.Count < kinds.Length )
+			{
+				SubItems.Add( string.Empty );
+			}
+			while ( SubItems.Count > kinds.Length )
+			{
+				SubItems.RemoveAt( SubItems.Count - 1 );
+			}
+			for ( int index = 0; index < kinds.Length; index++ )
+			{
+				SubItems[index].Text = GetColumnText( kinds[index] );
+			}
+		}
+
+		/// <summary>
+		/// 列の種類ごとの文字列。サイズは "1,234KB" の形（SortableColumnHeader.CompareSizes が読む形）。
+		/// </summary>
+		protected string GetColumnText( Priority kind )
+		{
+			switch ( kind )
+			{
+				case Priority._name:
+					return DisplayName;
+				case Priority._size:
+					if ( IsDirectory )
+					{
+						return string.Empty;
+					}
+					return ( ( SizeBytes + 1023 ) / 1024 ).ToString( "#,0" ) + "KB";
+				case Priority._date:
+					return ModifiedAt.ToString( App.Config.AppConstants.DateTimeFormat );
+				case Priority._attr:
+					return AttributeText;
+				default:
+					return string.Empty;
+			}
+		}
+
+		/// <summary>
+		/// 一覧に表示している子の行を作り直す。
+		/// </summary>
+		protected static void UpdateItem( FileNode node )
+		{
+			ExplorerListView view = node.ListView as ExplorerListView;
+			if ( view != null )
+			{
+				view.RefreshTree( node );
+			}
+		}
+
+		/// <summary>
+		/// 指定したキーの項目の情報の更新を求める。
+		/// </summary>
+		protected void RequestUpdate( Priority priority, string key )
+		{
+			NotifyChanged( key );
+		}
+
+		/// <summary>
+		/// 子を、対になる項目の子と、名前（大文字小文字を区別）と種類が同じもの同士で組み合わせる。
+		/// </summary>
+		protected static void PairNodes( FileNode node, FileNode other )
+		{
+			if ( node == null )
+			{
+				return;
+			}
+			foreach ( FileNode child in node.Children )
+			{
+				FileNode match = null;
+				if ( other != null )
+				{
+					foreach ( FileNode candidate in other.Children )
+					{
+						if ( candidate.IsDirectory == child.IsDirectory && string.Equals( candidate.DisplayName, child.DisplayName ) )
+						{
+							match = candidate;
+							break;
+						}
+					}
+				}
+				SetCounterpart( child, match );
+			}
+		}
+
+		/// <summary>
+		/// 対になる項目を設定する。
+		/// </summary>
+		internal static void SetCounterpart( FileNode node, FileNode value )
+		{
+			if ( node != null && node.counterpart != value )
+			{
+				node.counterpart = value;
+				// The children of a re-paired node are paired again when it next propagates.
+				node.isLinked = false;
 			}
 		}
 

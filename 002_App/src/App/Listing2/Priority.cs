@@ -10,5 +10,12 @@ namespace App.Listing2
         Normal = 2,
         High = 3,
         Highest = 4,
+
+        // The same values name the list columns (SortableColumnHeader.ColumnKind).
+        _name = 0,
+        _size = 1,
+        _date = 2,
+        _attr = 3,
+        _auto = 4,
     }
 }

@@ -52,12 +52,12 @@ namespace App.Listing2 {
     }
     static SortableColumnHeader() {
       SortableColumnHeader.SelectColumnSets(
-          App.Config.AppContext.Sites.UsePartialDateTime
+          App.Config.AppContext.Sites.ForwardStatusColumn
       );
     }
 
     /// <summary>
-    /// Creates View Arrays from UsePartialDateTime variable.
+    /// Creates View Arrays from the ForwardStatusColumn setting.
     /// </summary>
     public static void SelectColumnSets(
         bool p_parttime) {

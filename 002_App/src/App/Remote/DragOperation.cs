@@ -20,7 +20,10 @@ namespace App.Remote
 
 		SyncSession _Session;
 
-		DropSession _DropSession;
+		/// <summary>
+		/// ドロップされたファイルを一時フォルダに受け取るセッション（接続は元のセッションとは別）。
+		/// </summary>
+		SyncSession _DropSession;
 
 		/// <summary>
 		/// 非同期実行のスレッドを格納するクラス。
@@ -66,6 +69,9 @@ namespace App.Remote
 		{
 			_FileSystemInfos = data;
 			_DropDirectoryInfo = dropDirectoryInfo;
+			_DropSession = new SyncSession();
+			_DropSession.Settings = _Session.Settings;
+			_DropSession.TransferFinished += new SyncSession.SessionDataHandler( EndProcess );
 			_DropProcessermous = new System.Threading.Thread( new System.Threading.ThreadStart( DropProcess ) );
 			_DropProcessermous.IsBackground = true;
 			_DropProcessermous.Name = "ドロップ非同期処理";
@@ -73,9 +79,26 @@ namespace App.Remote
 			_DropProcessermous.Start();
 		}
 
+		/// <summary>
+		/// ドロップ処理を実行します（準備した受け取りを行い、終わるまで待ちます）。
+		/// </summary>
 		public void Refresh()
 		{
-			_DropSession.Run();
+			// 受け取り済みの時は何もしない
+			if( _IsDropProcessSucceed )
+			{
+				return;
+			}
+			_DropProcessermous.Join();
+			_DropSession.StartTransfer();
+		}
+
+		/// <summary>
+		/// 非同期に、ドロップされたファイルを一時フォルダに受け取る処理を準備します。
+		/// </summary>
+		private void DropProcess()
+		{
+			_DropSession.AccountStore.Add( new App.Listing.ListingBuilder( _FileSystemInfos, _DropDirectoryInfo, _Session.Settings ) );
 		}
 
 		/// <summary>
@@ -85,7 +108,7 @@ namespace App.Remote
 		/// <param name="e"></param>
 		private void EndProcess( object sender, System.EventArgs e)
 		{
-			_DropSession.End -= new System.EventHandler( EndProcess );
+			_DropSession.TransferFinished -= new SyncSession.SessionDataHandler( EndProcess );
 			_IsDropProcessSucceed = true;
 		}
 	}

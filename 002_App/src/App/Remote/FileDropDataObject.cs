@@ -12,6 +12,15 @@ namespace App.Remote
 	// ローカル側の Windows 操作
 	partial class FileDropDataObject : System.Windows.Forms.IDataObject
 	{
+		// D&Dするファイルの情報
+		private MELVALOR.IO.FileSystemInfo[] items;
+		// 元のD&Dデータ
+		private System.Windows.Forms.IDataObject baseData;
+		// ファイルを受け取る一時フォルダ
+		private System.IO.DirectoryInfo tempDirectory;
+		// D&Dするファイルの転送情報
+		private DragOperation operation;
+
 		#region "public FileDropDataObject( MELVALOR.IO.FileSystemInfo[] _info, System.Windows.Forms.IDataObject _base_data_object, DragOperation _string )"
 		// コンストラクタ
 		/// <param name="_info">D&Dするファイルの情報</param>
@@ -45,9 +54,9 @@ namespace App.Remote
 
 			// 転送情報にコピー先を設定する
 			this.operation = _string;
-			// Prepare is given the temporary folder and later fills it. IsReady tells when it has
-			// finished.
-			this.operation.Prepare( this.items, tempDirectory );
+			// StartProcessing is given the temporary folder and later fills it. IsFinished tells when
+			// it has finished.
+			this.operation.StartProcessing( this.items, tempDirectory );
 
 			// 転送情報を保存データに設定する
 			this.baseData.SetData( typeof( DragOperation ), this.operation );
@@ -86,7 +95,7 @@ namespace App.Remote
 			{
 				// This blocks the calling thread, checking every 100 ms, until the transfer is
 				// ready. It has no time limit.
-				while( operation.IsReady == false )
+				while( operation.IsFinished == false )
 				{
 					System.Threading.Thread.Sleep( 100 );
 				}

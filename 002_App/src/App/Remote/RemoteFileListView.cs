@@ -9,7 +9,7 @@ namespace App.Remote {
 	/// サーバーのフォルダを表示するリストです。
 	/// </summary>
 	internal class RemoteFileListView : ExplorerListView {
-		private RemoteSorter sorter;
+		private ColumnSorter.RemoteEntryComparer sorter;
 
 		public event FileDropHandler FileDrop;
 
@@ -21,7 +21,7 @@ namespace App.Remote {
 			}
 		}
 
-		public RemoteSorter Sorter
+		public ColumnSorter.RemoteEntryComparer Sorter
 		{
 			get
 			{
@@ -44,6 +44,16 @@ namespace App.Remote {
 		[Browsable(false)]
 		public MELVALOR.IO.FileSystemInfo[] SelectedEntries
 		{
+			get
+			{
+				FileNode[] nodes = this.RootNodes;
+				MELVALOR.IO.FileSystemInfo[] entries = new MELVALOR.IO.FileSystemInfo[nodes.Length];
+				for (int index = 0; index < nodes.Length; index++)
+				{
+					entries[index] = ((RemoteFileNode)nodes[index]).RemoteInfo;
+				}
+				return entries;
+			}
 			set
 			{
 				if (value == null)
@@ -121,11 +131,15 @@ namespace App.Remote {
 		}
 
 		/// <summary>
-		/// Throws if the entry is not in the tree, because FindNode returns null.
+		/// Takes the entry's row out of the list; an entry that is not loaded has no row.
 		/// </summary>
 		public void OpenEntry(MELVALOR.IO.FileSystemInfo info)
 		{
 			RemoteFileNode node = this.FindNode(info);
+			if (node == null)
+			{
+				return;
+			}
 			node.Detach();
 			node.Remove();
 		}
@@ -147,7 +161,7 @@ namespace App.Remote {
 		/// <summary>
 		/// FileDrop handlers can replace DataObject before the drag data is built from it.
 		/// </summary>
-		protected override IDataObject GetDragData(IDataObject data)
+		protected override IDataObject CreateDragData(IDataObject data)
 		{
 			FileDropEventArgs args = new FileDropEventArgs(data);
 			this.OnFileDrop(args);

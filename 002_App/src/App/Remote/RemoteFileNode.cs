@@ -13,5 +13,26 @@ namespace App.Remote
 		public RemoteFileNode( App.Encoding.FtpSiteSettings owner ) : base( owner )
 		{
 		}
+
+		/// <summary>
+		/// 属性の列にはパーミッションの数字（"644" など）を表示する。
+		/// </summary>
+		protected override string AttributeText
+		{
+			get
+			{
+				MELVALOR.IO.Permission permission = RemoteInfo.Permission;
+				return permission == null ? string.Empty : permission.PermissionCode;
+			}
+		}
+
+		/// <summary>
+		/// サーバー上の属性を変更して（SITE CHMOD）、表示を更新する。
+		/// </summary>
+		public void SetPermission( MELVALOR.IO.Permission permission )
+		{
+			RemoteInfo.Permission = permission;
+			UpdateLabel();
+		}
 	}
 }

@@ -272,7 +272,28 @@ namespace App.Resources
 			Icon25 = 25,
 			Icon26 = 26,
 			Icon27 = 27,
-			Icon28 = 28
+			Icon28 = 28,
+
+			// メニューが使う名前。12～14 は転送状態のアイコンに、18 はヘルプメニューに使われる。
+			NewFile = 0,
+			OpenFile = 1,
+			SaveFile = 2,
+			Download = 3,
+			Upload = 4,
+			Binary = 5,
+			Ascii = 6,
+			Attributes = 7,
+			RegisterAttributes = 8,
+			TransferLog = 9,
+			Help = 10,
+			rem = 11,
+			non = 15,
+			ty1 = 16,
+			ty2 = 17,
+			ty3 = 19,
+			ty4 = 20,
+			all = 21,
+			bin = 22
 		}
 		#endregion
 

@@ -31,14 +31,17 @@ namespace App.Resources {
 			{
 				return this.session;
 			}
-			// Replacing the session stops the timer and detaches only the TransferFinished handler
-			// from the old session.
+			// Replacing the session stops the timer and detaches the handlers from the old session.
 			set
 			{
 				if (this.session != null)
 				{
 					this.refreshTimer.Enabled = false;
+					this.session.SessionStarted -= new EventHandler(this.ShowTransferRunning);
 					this.session.TransferFinished -= new SyncSession.SessionDataHandler(this.OnTransferFinished);
+					this.session.SessionChanged -= new SyncSession.SessionChangedHandler(this.OnSessionChanged);
+					this.session.SessionStopped -= new EventHandler(this.ShowConnected);
+					this.session.DataRefreshed -= new EventHandler(this.ShowDisconnected);
 				}
 				this.session = value;
 				if (this.session != null)
@@ -152,8 +155,81 @@ namespace App.Resources {
 			this.ResumeLayout(false);
 		}
 
+		/// <summary>
+		/// Reads the session's byte counters and job counts and shows the rates since the last
+		/// update, the bytes moved, and how many jobs are done.
+		/// </summary>
+		private void UpdateStatus()
+		{
+			DateTime now = DateTime.Now;
+			long sent = this.session == null ? 0L : this.session.TotalBytes;
+			long received = this.session == null ? 0L : this.session.TotalReceiveBytes;
+			if (this.lastUpdate != DateTime.MinValue)
+			{
+				double seconds = (now - this.lastUpdate).TotalSeconds;
+				if (seconds > 0)
+				{
+					// The counters start again from zero when the connections are released.
+					this.sendRate = sent < this.sentLength ? 0f : (float)((sent - this.sentLength) / seconds);
+					this.receiveRate = received < this.receivedLength ? 0f : (float)((received - this.receivedLength) / seconds);
+				}
+			}
+			this.sentLength = sent;
+			this.receivedLength = received;
+			this.lastUpdate = now;
+
+			this.sendRateLabel.Text = FormatRate(this.sendRate);
+			this.receiveRateLabel.Text = FormatRate(this.receiveRate);
+			this.forwardLengthLabel.Text = ((sent + received + 1023) / 1024).ToString("#,0") + "KB";
+
+			int total = 0;
+			int done = 0;
+			if (this.session != null && this.session.Statistics != null)
+			{
+				total = this.session.Statistics.ItemCount;
+				done = this.session.Statistics.Succeeded + this.session.Statistics.Failed + this.session.Statistics.Skipped;
+			}
+			this.forwardStatusLabel.Text = done.ToString() + "/" + total.ToString();
+			this.forwardProgressBar.Value = total == 0 ? 0 : Math.Min(100, done * 100 / total);
+		}
+
+		/// <summary>
+		/// Bytes per second as "12.3KB/s".
+		/// </summary>
+		private static string FormatRate(float bytesPerSecond)
+		{
+			return (bytesPerSecond / 1024f).ToString("#,0.0") + "KB/s";
+		}
+
+		private void OnTimerTick(object sender, EventArgs e)
+		{
+			this.UpdateStatus();
+		}
+
+		/// <summary>
+		/// A new site starts the counters and the message afresh.
+		/// </summary>
+		private void OnSessionChanged(object sender, SyncSession.AccountEventArgs e)
+		{
+			if (this.InvokeRequired)
+			{
+				this.Invoke(new SyncSession.SessionChangedHandler(this.OnSessionChanged), new object[] { sender, e });
+				return;
+			}
+			this.sendRate = 0f;
+			this.receiveRate = 0f;
+			this.lastUpdate = DateTime.MinValue;
+			this.messageLabel.Text = string.Empty;
+			this.UpdateStatus();
+		}
+
 		private void ShowTransferRunning(object sender, EventArgs e)
 		{
+			if (this.InvokeRequired)
+			{
+				this.Invoke(new EventHandler(this.ShowTransferRunning), new object[] { sender, e });
+				return;
+			}
 			this.messageLabel.Text = "ファイルの転送を実行しています";
 		}
 
@@ -173,11 +249,21 @@ namespace App.Resources {
 
 		private void ShowConnected(object sender, EventArgs e)
 		{
+			if (this.InvokeRequired)
+			{
+				this.Invoke(new EventHandler(this.ShowConnected), new object[] { sender, e });
+				return;
+			}
 			this.messageLabel.Text = "サーバーへの接続が確立しました";
 		}
 
 		private void ShowDisconnected(object sender, EventArgs e)
 		{
+			if (this.InvokeRequired)
+			{
+				this.Invoke(new EventHandler(this.ShowDisconnected), new object[] { sender, e });
+				return;
+			}
 			this.messageLabel.Text = "サーバーから切断しました";
 		}
 	}

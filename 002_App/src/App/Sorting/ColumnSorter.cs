@@ -28,6 +28,26 @@ namespace App.Sorting
 		}
 
 		/// <summary>
+		/// 列ヘッダーがクリックされた時、その列で並べ替えます。同じ列をもう一度クリックすると順序が逆になります。
+		/// </summary>
+		private void OnColumnClick( object sender, ColumnClickEventArgs e )
+		{
+			ListView listView = (ListView)sender;
+			if( _Column == e.Column && listView.ListViewItemSorter == this )
+			{
+				_Order = _Order == SortOrder.Ascending ? SortOrder.Descending : SortOrder.Ascending;
+			}
+			else
+			{
+				_Column = e.Column;
+				_Order = SortOrder.Ascending;
+			}
+			// 並べ替えは最初のクリックから始まる（それまでは追加した順）
+			listView.ListViewItemSorter = this;
+			listView.Sort();
+		}
+
+		/// <summary>
 		/// IComparer の実装です。列ヘッダーの比較方法で比較します。
 		/// </summary>
 		/// <param name="x"></param>

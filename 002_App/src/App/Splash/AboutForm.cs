@@ -39,6 +39,15 @@ namespace App.Splash
 		}
 
 		/// <summary>
+		/// スプラッシュとして表示する（OKボタンを出さない）
+		/// </summary>
+		public bool IsSplash
+		{
+			get { return !m_btnOK.Visible; }
+			set { m_btnOK.Visible = !value; }
+		}
+
+		/// <summary>
 		/// ライセンスキー文字列
 		/// </summary>
 		public string LicenseText

@@ -38,7 +38,89 @@ namespace Ftp.Ui
 		/// 排他用オブジェクト
 		/// </summary>
 		private object            Lock;
+
+		/// <summary>
+		/// ログの表示を休む（溜まったログは再開時に表示する）
+		/// </summary>
+		private bool              paused;
 		#endregion // Field
+
+		/// <summary>
+		/// ログソースとなるクライアント
+		/// </summary>
+		public FtpClient Client
+		{
+			get { return ftpClient; }
+		}
+
+		/// <summary>
+		/// true の間、ログはクライアントに溜めたままにして表示しない。false にすると溜まった分を表示する。
+		/// </summary>
+		public bool IsPaused
+		{
+			get { return paused; }
+			set
+			{
+				paused = value;
+				if(!paused)
+					RefreshPage();
+			}
+		}
+
+		/// <summary>
+		/// 画面を構築する
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.ctrlClientLog = new LogTextBox();
+			this.SuspendLayout();
+			// 
+			// ctrlClientLog
+			// 
+			this.ctrlClientLog.Dock = DockStyle.Fill;
+			this.ctrlClientLog.Name = "ctrlClientLog";
+			this.ctrlClientLog.BackColor = SystemColors.Window;
+			// 
+			// FtpLogTabPage
+			// 
+			this.Controls.Add(this.ctrlClientLog);
+			this.UseVisualStyleBackColor = true;
+			this.ResumeLayout(false);
+		}
+
+		/// <summary>
+		/// クライアントに溜まっているログを表示する。
+		/// </summary>
+		public void RefreshPage()
+		{
+			lock(Lock)
+			{
+				FtpLog_New();
+			}
+		}
+
+		/// <summary>
+		/// 接続Close時に、アイコンを未接続に戻す。
+		/// </summary>
+		private void FtpConnection_Closed(object sender, EventArgs e)
+		{
+			lock(Lock)
+			{
+				// GUIスレッドで実行するよ
+				if(InvokeRequired)
+					BeginInvoke(new StatusChangeDelegate(FtpConnection_Closed), new object [] {0});
+				else
+					FtpConnection_Closed(0);
+			}
+		}
+
+		/// <summary>
+		/// タブのアイコンを設定する（0 未接続、1 接続、2 暗号化した接続）。
+		/// </summary>
+		private void FtpConnection_Closed(int ImageIndex)
+		{
+			base.ImageIndex = ImageIndex;
+		}
 
 		/// <summary>
 		/// 新規TabPageを構築する
@@ -121,7 +203,12 @@ namespace Ftp.Ui
 
 		private void MessageLog_New(object sender, EventArgs e)
 		{
-			FtpLog_New();
+			if(paused)
+				return;
+			lock(Lock)
+			{
+				FtpLog_New();
+			}
 		}
 
 		/// <summary>
@@ -150,7 +237,7 @@ namespace Ftp.Ui
 							initial = false;
 						// The setting is read for every response, so changing it affects the next
 						// message shown.
-						if(App.Config.AppContext.Sites.ServerResponseHighLighting)
+						if(App.Config.AppContext.Sites.LogMessageColor)
 							ctrlClientLog.AppendText(message.Message, Color.Blue, message.Date);
 						else
 							ctrlClientLog.AppendText(message.Message, message.Date);

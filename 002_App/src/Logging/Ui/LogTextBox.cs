@@ -219,6 +219,36 @@ namespace Logging.Ui
 		}
 
 		/// <summary>
+		/// 時刻を添えて、文字色付きのログを書き込む。時刻は既定の文字色で、文字列の前に付く。
+		/// </summary>
+		public void AppendText(string text, Color color, DateTime date)
+		{
+			if(flagDate)
+				logContainer.Enqueue(this.ForeColor, "[" + date.ToString(strFormatDate) + "] ");
+			logContainer.Enqueue(color, text);
+			NotifyLogAdded();
+		}
+
+		/// <summary>
+		/// 時刻を添えて、既定の文字色でログを書き込む。
+		/// </summary>
+		public void AppendText(string text, DateTime date)
+		{
+			AppendText(text, this.ForeColor, date);
+		}
+
+		/// <summary>
+		/// ログが溜まったことを書き込み用サブスレッドに知らせる。
+		/// </summary>
+		private void NotifyLogAdded()
+		{
+			lock(logContainer)
+			{
+				Monitor.Pulse(logContainer);
+			}
+		}
+
+		/// <summary>
 		/// ScrollToBottom
 		/// </summary>
 		private void ScrollToBottom()
