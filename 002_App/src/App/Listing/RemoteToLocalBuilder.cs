@@ -77,8 +77,8 @@ namespace App.Listing
 		/// <returns></returns>
 		protected string ToLocalPath( string _path )
 		{
-			// FTPのフォルダからの相対位置を取得する
-			string relative = _path.Substring( this.Settings.RemoteFolder.Length );
+			// FTPのフォルダからの相対位置を取得する (フォルダ自身のパスは末尾の / がない)
+			string relative = _path.Length < this.Settings.RemoteFolder.Length ? string.Empty : _path.Substring( this.Settings.RemoteFolder.Length );
 
 			// path のパス区切り文字に戻す
 			relative = relative.Replace( Config.AppConstants.RemoteSeparator, Config.AppConstants.SystemSeparator );

@@ -242,12 +242,13 @@ namespace App.Session
 		{
 			foreach (ConnectionWorker worker in this.workers)
 			{
-				// Polls and pumps the message loop so the UI thread stays responsive while each
-				// connection closes, then releases all workers.
+				// Polls and pumps the message loop (when this thread runs one) so the UI thread stays
+				// responsive while each connection closes, then releases all workers.
 				while (worker.IsAlive)
 				{
 					Thread.Sleep(50);
-					Application.DoEvents();
+					if (Application.MessageLoop)
+						Application.DoEvents();
 				}
 			}
 			this.ReleaseClients();
