@@ -40,7 +40,8 @@ internal partial class ControlWatcher {
         int count = targets.Count;
         if (control is Form) {
             targets.Add(new FormTarget((Form)control));
-            ((Form)control).Closed += handler;
+            // Closing, since Mono raises no Closed when the program ends through Application.Exit.
+            ((Form)control).Closing += new System.ComponentModel.CancelEventHandler(handler);
         } else if (control is Splitter) {
             targets.Add(new SplitterTarget((Splitter)control));
         } else if (control is ListView) {
