@@ -1,9 +1,13 @@
 using System;
 using System.Windows.Forms;
 using App.Config;
+using App.Encoding;
 using App.Resources;
+using App.Session;
 using App.Splash;
+using Launcher;
 using Sessions;
+using Sync;
 
 namespace App
 {
@@ -36,7 +40,16 @@ namespace App
 				MessageDialogs.ShowCommandLineError();
 				return 1;
 			}
-			return 1;
+			MessageDialogs.QuietMode = options.SilentMode;
+			if (options.LogFile != null)
+			{
+				MessageDialogs.StatusLog = new LogWriter(options.LogFile);
+			}
+			FtpSiteSettings site = new FtpSiteSettings();
+			site.Load(options.ProgramPath);
+			SyncSession session = new SyncSession();
+			session.Settings = site;
+			return new TransferSession(session, options).Run() ? 0 : 1;
 		}
 	}
 }

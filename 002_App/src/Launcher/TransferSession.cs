@@ -1,15 +1,137 @@
 using Sessions;
+using System;
+using System.Threading;
+using System.Windows.Forms;
+using App.Config;
+using App.Listing;
 using App.Session;
 
 namespace Launcher
 {
     /// <summary>
-    /// Holds the session, its launch options and a started flag.
+    /// Holds the session, its launch options and a started flag; runs the mirror that the command line asks for.
     /// </summary>
     public class TransferSession
     {
         private SyncSession connection;
         private LaunchOptions options;
         private bool started;
+
+        internal TransferSession(SyncSession connection, LaunchOptions options)
+        {
+            this.connection = connection;
+            this.options = options;
+            this.connection.SessionStarted += delegate { started = true; };
+        }
+
+        /// <summary>
+        /// 表示モードに合わせて転送し、成功したかどうかを返す。
+        /// </summary>
+        public bool Run()
+        {
+            switch (options.DisplayMode)
+            {
+                case LaunchOptions.DisplayMode2.Console:
+                    connection.Statistics.Updated += delegate { Console.Write("\r{0}/{1}", connection.Statistics.Succeeded + connection.Statistics.Failed, connection.Statistics.ItemCount); };
+                    Mirror();
+                    Console.WriteLine();
+                    Console.WriteLine(Result());
+                    break;
+                case LaunchOptions.DisplayMode2.TaskTry:
+                    using (MagicMirrorTray tray = new MagicMirrorTray(connection, options))
+                    {
+                        RunLoop(new ApplicationContext());
+                    }
+                    break;
+                default:
+                    using (Form form = new Form())
+                    {
+                        Progress.LocalFileListView list = new Progress.LocalFileListView();
+                        list.Dock = DockStyle.Fill;
+                        list.Source = connection.Statistics;
+                        App.Resources.TransferStatusBar status = new App.Resources.TransferStatusBar();
+                        status.Session = connection;
+                        form.Controls.Add(list);
+                        form.Controls.Add(status);
+                        form.Size = new System.Drawing.Size(640, 400);
+                        form.Text = connection.Settings.AccountName;
+                        RunLoop(new ApplicationContext(form));
+                    }
+                    break;
+            }
+            MessageDialogs.StatusLog.WriteEntry(Result());
+            return Succeeded;
+        }
+
+        private bool Succeeded
+        {
+            get { return started && connection.Statistics.Failed == 0; }
+        }
+
+        private string Result()
+        {
+            if (!started)
+            {
+                return "ＦＴＰサーバーへの接続に失敗しました。";
+            }
+            return string.Format("ファイルの転送が終了しました。成功 {0}、失敗 {1}", connection.Statistics.Succeeded, connection.Statistics.Failed);
+        }
+
+        /// <summary>
+        /// メッセージループの中で転送し、終わったらループを抜ける。
+        /// </summary>
+        private void RunLoop(ApplicationContext context)
+        {
+            EventHandler start = null;
+            start = delegate
+            {
+                Application.Idle -= start;
+                Mirror();
+                context.ExitThread();
+            };
+            Application.Idle += start;
+            Application.Run(context);
+        }
+
+        /// <summary>
+        /// 指定された方向にミラーリングする。接続できなければ指定された回数だけ間をおいて繰り返す。
+        /// </summary>
+        private void Mirror()
+        {
+            for (int retry = 0; ; retry++)
+            {
+                started = false;
+                try
+                {
+                    connection.AddTask(CreateTask());
+                }
+                catch (Exception e)
+                {
+                    ExceptionStore.LogError(e);
+                }
+                if (started || !options.RetryEnabled || retry >= options.RetryCount)
+                {
+                    return;
+                }
+                Thread.Sleep(options.RetryDelay);
+            }
+        }
+
+        private TransferTask CreateTask()
+        {
+            App.Encoding.FtpSiteSettings settings = connection.Settings;
+            TransferTask task;
+            if (options.Direction == LaunchOptions.Direction2.Up)
+            {
+                task = new LocalToRemoteBuilder(new System.IO.DirectoryInfo(settings.LocalFolderFullPath), settings);
+            }
+            else
+            {
+                task = new RemoteToLocalBuilder(new MELVALOR.IO.DirectoryInfo(connection.Client, settings.RemoteFolder), settings);
+            }
+            // 確認は、応答する人がいる時だけ
+            task.Checker.Confirm = !options.SilentMode;
+            return task;
+        }
     }
 }

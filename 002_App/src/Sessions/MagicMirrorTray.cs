@@ -45,6 +45,29 @@ namespace Sessions
 		#endregion // Fields
 
 		/// <summary>
+		/// セッションの状態をアイコンで表示する
+		/// </summary>
+		internal MagicMirrorTray(SyncSession session, LaunchOptions options)
+		{
+			InitializeComponent();
+			this.session = session;
+			this.options = options;
+			waitingForFileList = true;
+			session.StateChanged += new EventHandler(OnStateChanged);
+			session.TransferFinished += new SyncSession.SessionDataHandler(OnFileList);
+			notifyIcon.Icon = GetIcon(IconIndex.Icon0);
+			notifyIcon.Visible = true;
+		}
+
+		/// <summary>
+		/// 転送の実行状態が変わった
+		/// </summary>
+		private void OnStateChanged(object sender, EventArgs e)
+		{
+			notifyIcon.Icon = GetIcon(session.IsRunning ? IconIndex.Icon1 : waitingForFileList ? IconIndex.Icon0 : IconIndex.Icon2);
+		}
+
+		/// <summary>
 		/// ファイル一覧が届いた
 		/// </summary>
 		private void OnFileList(object sender, SyncSession.FileListEventArgs e)
@@ -88,6 +111,8 @@ namespace Sessions
 		{
 			if (disposing && components != null)
 			{
+				session.StateChanged -= new EventHandler(OnStateChanged);
+				session.TransferFinished -= new SyncSession.SessionDataHandler(OnFileList);
 				components.Dispose();
 			}
 			base.Dispose(disposing);
