@@ -20,7 +20,7 @@ namespace Tests
 	/// </summary>
 	public class DialogTests
 	{
-		private static object Field(object owner, string name)
+		internal static object Field(object owner, string name)
 		{
 			for (Type type = owner.GetType(); type != null; type = type.BaseType)
 			{
@@ -40,7 +40,7 @@ namespace Tests
 			typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
 		}
 
-		private static void Click(object owner, string control)
+		internal static void Click(object owner, string control)
 		{
 			Click((Control)Field(owner, control));
 		}
@@ -340,7 +340,14 @@ namespace Tests
 			}
 			File.Delete(file);
 		}
+	}
 
+	/// <summary>
+	/// The options dialog, which shares the program settings (config.ini) with the menu tests.
+	/// </summary>
+	[Collection("config.ini")]
+	public class OptionsDialogTests
+	{
 		[Fact]
 		public void OptionsDialogSavesProgramSettingsAndTools()
 		{
@@ -351,14 +358,14 @@ namespace Tests
 				using (ViewOptionsPage page = new ViewOptionsPage())
 				{
 					page.Show();
-					Click(page, "presetButton1");
-					((NumericUpDown)Field(page, "accountHistoryCountBox")).Value = history + 1;
-					ExternalToolEditor tools = (ExternalToolEditor)Field(page, "externalToolEditor");
+					DialogTests.Click(page, "presetButton1");
+					((NumericUpDown)DialogTests.Field(page, "accountHistoryCountBox")).Value = history + 1;
+					ExternalToolEditor tools = (ExternalToolEditor)DialogTests.Field(page, "externalToolEditor");
 					tools.Tools = new App.Config.ToolEntry[0];
 					tools.NameBox.Text = "dlg-tool";
 					tools.ProgramPathBox.Text = "/bin/true";
-					Click(tools, "addButton");
-					Click(page, "okButton");
+					DialogTests.Click(tools, "addButton");
+					DialogTests.Click(page, "okButton");
 					Assert.Equal(DialogResult.OK, page.DialogResult);
 				}
 				Assert.Equal(750, sites.ListRefreshInterval);
