@@ -25,7 +25,6 @@ namespace Tests
 			server = Path.Combine(TestServer.Root, name);
 			account = local + ".mmd";
 			Directory.CreateDirectory(local);
-			Directory.CreateDirectory(server);
 			Account(TestServer.Port);
 		}
 
@@ -47,13 +46,18 @@ namespace Tests
 			site.SaveAs(account);
 		}
 
+		/// <summary>What the last run wrote to its error output.</summary>
+		private string output;
+
 		private int Run(string args)
 		{
 			ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FtpMirror.exe") + "\" " + args);
 			start.UseShellExecute = false;
 			start.WorkingDirectory = Path.GetTempPath();
+			start.RedirectStandardError = true;
 			using (Process p = Process.Start(start))
 			{
+				output = p.StandardError.ReadToEnd();
 				Assert.True(p.WaitForExit(60000));
 				return p.ExitCode;
 			}
@@ -67,12 +71,12 @@ namespace Tests
 			File.WriteAllText(Path.Combine(local, "sub", "b.txt"), "b");
 			string log = Path.Combine(Path.GetTempPath(), name + "-*.log");
 
-			Assert.Equal(0, Run("up \"" + account + "\" -c -s -l \"" + log + "\""));
+			Assert.True(0 == Run("up \"" + account + "\" -c -s -l \"" + log + "\""), output);
 
 			Assert.Equal("a", File.ReadAllText(Path.Combine(server, "a.txt")));
 			Assert.Equal("b", File.ReadAllText(Path.Combine(server, "sub", "b.txt")));
 			string written = log.Replace("*", DateTime.Now.ToString("yyyyMMdd"));
-			Assert.Contains("成功 3、失敗 0", File.ReadAllText(written));
+			Assert.Contains("成功 4、失敗 0", File.ReadAllText(written));
 			File.Delete(written);
 		}
 
@@ -81,10 +85,12 @@ namespace Tests
 		[InlineData("-t")]
 		public void DownInAWindowOrTheTray(string mode)
 		{
+			// made here (readable, not writable, for the server's user); the uploads make their folders themselves
+			Directory.CreateDirectory(server);
 			File.WriteAllText(Path.Combine(server, "c.txt"), "c");
 			File.WriteAllText(Path.Combine(local, "extra.txt"), "extra");
 
-			Assert.Equal(0, Run("down \"" + account + "\" -s " + mode));
+			Assert.True(0 == Run("down \"" + account + "\" -s " + mode), output);
 
 			Assert.Equal("c", File.ReadAllText(Path.Combine(local, "c.txt")));
 			Assert.False(File.Exists(Path.Combine(local, "extra.txt")));
@@ -104,7 +110,7 @@ namespace Tests
 			// the "server" comes up on that port three seconds after the start: a relay to the real one
 			Thread relay = new Thread(() => Relay(port, 3000)) { IsBackground = true };
 			relay.Start();
-			Assert.Equal(0, Run("up \"" + account + "\" -c -s -r 5:1"));
+			Assert.True(0 == Run("up \"" + account + "\" -c -s -r 5:1"), output);
 			Assert.Equal("d", File.ReadAllText(Path.Combine(server, "d.txt")));
 		}
 

@@ -65,7 +65,7 @@ namespace Launcher
 
         private bool Succeeded
         {
-            get { return started && connection.Statistics.Failed == 0; }
+            get { return started && connection.Statistics.Failed == 0 && connection.Statistics.Succeeded == connection.Statistics.ItemCount; }
         }
 
         private string Result()
@@ -94,26 +94,28 @@ namespace Launcher
         }
 
         /// <summary>
-        /// 指定された方向にミラーリングする。接続できなければ指定された回数だけ間をおいて繰り返す。
+        /// 指定された方向にミラーリングする。接続できなければ指定された回数だけ間をおいて繰り返し、その後は再接続を尋ねる。
         /// </summary>
         private void Mirror()
         {
-            for (int retry = 0; ; retry++)
+            for (int retry = 0; connection.Client == null; retry++)
             {
-                started = false;
-                try
+                if (options.RetryEnabled && retry < options.RetryCount)
                 {
-                    connection.AddTask(CreateTask());
+                    Thread.Sleep(options.RetryDelay);
                 }
-                catch (Exception e)
-                {
-                    ExceptionStore.LogError(e);
-                }
-                if (started || !options.RetryEnabled || retry >= options.RetryCount)
+                else if (MessageDialogs.ShowConnectFailedRetry() != DialogResult.OK)
                 {
                     return;
                 }
-                Thread.Sleep(options.RetryDelay);
+            }
+            try
+            {
+                connection.AddTask(CreateTask());
+            }
+            catch (Exception e)
+            {
+                ExceptionStore.LogError(e);
             }
         }
 
