@@ -222,7 +222,15 @@ namespace Tests
 				((CheckBox)Field(form, "checkBox7")).Checked = false;
 				((NumericUpDown)Field(form, "numericUpDown9")).Value = 3;
 				((CheckBox)Field(form, "deleteToTrashCheckBox")).Checked = true;
-				((TransferModeList)Field(form, "transferModeList")).Items = new FtpSettings[] { new FtpSettings("*.html", FtpSettings.AsciiName) };
+				// The selected row of a rule list shows the combo box that sets its mode.
+				TransferModeList modes = (TransferModeList)Field(form, "transferModeList");
+				((TabControl)Field(form, "pageTabControl")).SelectedTab = (TabPage)modes.Parent.Parent.Parent;
+				modes.Items = new FtpSettings[] { new FtpSettings("*.html", FtpSettings.AsciiName) };
+				ListView rows = (ListView)Field(modes, "_list");
+				rows.Items[0].Selected = true;
+				ComboBox mode = (ComboBox)Field(rows.Items[0], "_combo");
+				Assert.True(mode.Visible);
+				mode.SelectedItem = FtpSettings.BinaryName;
 
 				// Turning the time check off turns off and greys out its dependent check.
 				((CheckBox)Field(form, "dependentCheckBox")).Checked = true;
@@ -243,7 +251,7 @@ namespace Tests
 			Assert.Equal(3, settings.ServerTimeLag);
 			Assert.True(settings.DeleteToGarbagebox);
 			Assert.Equal(TextEncodingSetting.EncodingKind.EucJp, settings.ConfigWriter.UploadCharsets.Rules[0].SelectedEncoding);
-			Assert.Equal(TransferTypes.Ascii, settings.ConfigWriter.TransferTypes.Rules[0].TransferType);
+			Assert.Equal(TransferTypes.Binary, settings.ConfigWriter.TransferTypes.Rules[0].TransferType);
 			Assert.True(settings.IsDirty);
 		}
 

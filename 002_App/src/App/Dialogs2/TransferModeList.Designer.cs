@@ -184,12 +184,16 @@ namespace App.Dialogs2
 							}
 							if( ListView == null ) return;
 
+							// The combo sits beside the list, over the row's second column.
 							if( _combo.Parent == null ) {
-									ListView.Controls.Add( _combo );
+									ListView.Parent.Controls.Add( _combo );
 									_combo.SelectedIndexChanged += new EventHandler( OnComboSelectedIndexChanged );
 							}
-							_combo.Bounds = SubItems[ 1 ].Bounds;
+							System.Drawing.Rectangle __bounds_ = SubItems[ 1 ].Bounds;
+							__bounds_.Offset( ListView.Location );
+							_combo.Bounds = __bounds_;
 							_combo.Visible = true;
+							_combo.BringToFront();
 					}
 				}
 
