@@ -87,6 +87,7 @@ namespace App.ContextMenus
             // not add duplicates. A ToolStripItem belongs to one owner at a time, so registering
             // with another owner moves the items there.
             if (registeredOwner == owner) { return; }
+            ReleaseItems();
             owner.DropDownItems.AddRange(items);
             registeredOwner = owner;
         }
@@ -99,8 +100,19 @@ namespace App.ContextMenus
             // Same rule as RegisterDropDown; registeredOwner tracks the last holder across both
             // menu kinds, so switching between them adds the items again each time.
             if (registeredOwner == owner) { return; }
+            ReleaseItems();
             owner.Items.AddRange(items);
             registeredOwner = owner;
+        }
+        /// <summary>
+        /// 項目を今のメニューから外す（追加しても前のメニューから外れない環境があるため）
+        /// </summary>
+        private void ReleaseItems()
+        {
+            foreach (System.Windows.Forms.ToolStripItem item in items)
+            {
+                if (item.Owner != null) { item.Owner.Items.Remove(item); }
+            }
         }
         /// <summary>
         /// フックするメニューの指定
