@@ -134,6 +134,9 @@ namespace Tests
 			App.Remote.RemoteFileListView remote;
 			view = ShowPanes(site, out remote);
 			RemoteMenu menu = new RemoteMenu();
+			MenuStrip bar = new MenuStrip();
+			bar.Items.Add(menu);
+			window.Controls.Add(bar);
 			menu.BindView(view);
 			menu.Document = session;
 			view.SelectedEntries = new FileSystemInfo[] { new FileInfo(selected) };
@@ -162,6 +165,24 @@ namespace Tests
 			Assert.False(rules.FileFilter.Accepts(text));
 			Item<ConnectionMenuItem>(menu).DropDownItems[1].PerformClick();
 			Assert.True(rules.FileFilter.Accepts(text));
+		}
+
+		[Fact]
+		public void APaneMenusItemsMoveToTheListsContextMenuAndBack()
+		{
+			DirectoryListView view;
+			RemoteMenu menu = LocalPane(new SyncSession(), NewFile("a.txt", "text"), out view);
+			int count = menu.DropDownItems.Count;
+
+			view.ContextMenuStrip.Show(view, new System.Drawing.Point(0, 0));
+			Assert.Equal(count, view.ContextMenuStrip.Items.Count);
+			Assert.Equal(0, menu.DropDownItems.Count);
+			view.ContextMenuStrip.Close();
+
+			menu.ShowDropDown();
+			Assert.Equal(count, menu.DropDownItems.Count);
+			Assert.Equal(0, view.ContextMenuStrip.Items.Count);
+			menu.HideDropDown();
 		}
 
 		[Fact]
