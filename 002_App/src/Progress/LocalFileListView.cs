@@ -120,17 +120,28 @@ namespace Progress {
 						Monitor.Wait(this.syncRoot);
 					}
 				}
-				// Rows wait in the queues until the list has a window to add them to.
-				if (this.IsHandleCreated)
+				// Rows wait in the queues until there is a window to send them to the UI thread
+				// through.
+				Control owner = this.UiControl;
+				if (owner.IsHandleCreated)
 				{
 					try
 					{
-						this.Invoke(new MethodInvoker(this.AddPendingItems));
+						owner.Invoke(new MethodInvoker(this.AddPendingItems));
 					}
 					catch (InvalidOperationException) {}
 				}
 				Thread.Sleep(100);
 			}
+		}
+
+		/// <summary>
+		/// The control to send calls to the UI thread through: the window the list is in (the list
+		/// has no handle before its page is shown), else the list.
+		/// </summary>
+		internal Control UiControl
+		{
+			get { return this.TopLevelControl ?? this; }
 		}
 
 		private void AddPendingItems()
@@ -164,9 +175,9 @@ namespace Progress {
 		private void OnSourceCleared(object sender, EventArgs e)
 		{
 			// The queue is cleared on its own thread; the rows are removed on the UI thread.
-			if (this.InvokeRequired)
+			if (this.UiControl.InvokeRequired)
 			{
-				this.Invoke(new EventHandler(this.OnSourceCleared), new object[] { sender, e });
+				this.UiControl.Invoke(new EventHandler(this.OnSourceCleared), new object[] { sender, e });
 				return;
 			}
 			lock (this.syncRoot)
@@ -206,9 +217,9 @@ namespace Progress {
 		{
 			// Queue updates can arrive on other threads; this call returns to the UI thread before
 			// touching the items.
-			if (this.InvokeRequired)
+			if (this.UiControl.InvokeRequired)
 			{
-				this.Invoke(new EventHandler(this.OnSourceUpdated), new object[] { sender, e });
+				this.UiControl.Invoke(new EventHandler(this.OnSourceUpdated), new object[] { sender, e });
 				return;
 			}
 			foreach (TransferListItem item in this.Items)

@@ -49,13 +49,14 @@ namespace Progress
 		/// </summary>
 		public void UpdateState()
 		{
-			if( this.ListView != null && this.ListView.InvokeRequired )
+			LocalFileListView view = this.ListView as LocalFileListView;
+			if( view != null && view.UiControl.InvokeRequired )
 			{
-				this.ListView.Invoke( new MethodInvoker( UpdateState ) );
+				view.UiControl.Invoke( new MethodInvoker( UpdateState ) );
 				return;
 			}
 			string length = null;
-			if( _Element.HasStarted && ! _Element.IsDirectory && _preSize != _Element.Size )
+			if( _preSize != _Element.Size )
 			{
 				_preSize = _Element.Size;
 				length = _preSize.ToString( "#,0" );

@@ -36,12 +36,21 @@ namespace Sessions2 {
 			}
 		}
 
+		/// <summary>
+		/// The control to send calls to the UI thread through: the window this control is in (a
+		/// hidden control may have no handle yet), else this control.
+		/// </summary>
+		private Control UiControl
+		{
+			get { return this.TopLevelControl ?? this; }
+		}
+
 		private void OnClientConnected(object sender, FtpConnectionPool.ClientConnectedEventArgs e)
 		{
 			// The pool connects on its own threads; the page is made on the UI thread.
-			if (this.InvokeRequired)
+			if (this.UiControl.InvokeRequired)
 			{
-				this.Invoke(new FtpConnectionPool.ClientConnectedHandler(this.OnClientConnected), new object[] { sender, e });
+				this.UiControl.Invoke(new FtpConnectionPool.ClientConnectedHandler(this.OnClientConnected), new object[] { sender, e });
 				return;
 			}
 			FtpLogTabPage page = new FtpLogTabPage(e.Client, e.Host);
@@ -56,9 +65,9 @@ namespace Sessions2 {
 		/// </summary>
 		private void OnClientsReleased(object sender, FtpConnectionPool.ClientsReleasedEventArgs e)
 		{
-			if (this.InvokeRequired)
+			if (this.UiControl.InvokeRequired)
 			{
-				this.Invoke(new FtpConnectionPool.ClientsReleasedHandler(this.OnClientsReleased), new object[] { sender, e });
+				this.UiControl.Invoke(new FtpConnectionPool.ClientsReleasedHandler(this.OnClientsReleased), new object[] { sender, e });
 				return;
 			}
 			this.removingPages = true;
@@ -116,9 +125,9 @@ namespace Sessions2 {
 
 		private void OnSessionStarted(object sender, EventArgs e)
 		{
-			if (this.InvokeRequired)
+			if (this.UiControl.InvokeRequired)
 			{
-				this.Invoke(new EventHandler(this.OnSessionStarted), new object[] { sender, e });
+				this.UiControl.Invoke(new EventHandler(this.OnSessionStarted), new object[] { sender, e });
 				return;
 			}
 			this.transferRunning = true;
@@ -131,9 +140,9 @@ namespace Sessions2 {
 		/// </summary>
 		private void OnTransferFinished(object sender, SyncSession.FileListEventArgs e)
 		{
-			if (this.InvokeRequired)
+			if (this.UiControl.InvokeRequired)
 			{
-				this.Invoke(new SyncSession.SessionDataHandler(this.OnTransferFinished), new object[] { sender, e });
+				this.UiControl.Invoke(new SyncSession.SessionDataHandler(this.OnTransferFinished), new object[] { sender, e });
 				return;
 			}
 			try

@@ -32,8 +32,9 @@ internal partial class DropHandler {
     /// The session finishes on its own thread; the lists are updated on the UI thread.
     /// </summary>
     private void OnTransferFinished(object sender, App.Session.SyncSession.FileListEventArgs e) {
-        if (directoryListView.InvokeRequired) {
-            directoryListView.Invoke(new App.Session.SyncSession.SessionDataHandler(OnTransferFinished), new object[] { sender, e });
+        Control owner = directoryListView.TopLevelControl ?? directoryListView;
+        if (owner.InvokeRequired) {
+            owner.Invoke(new App.Session.SyncSession.SessionDataHandler(OnTransferFinished), new object[] { sender, e });
             return;
         }
         HandleDroppedItems(e.Files == null ? new App.Files2.FileNode[0] : e.Files);

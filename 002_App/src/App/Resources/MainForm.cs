@@ -247,6 +247,7 @@ namespace App.Resources {
 			// 
 			this.directoryListView.Dock = DockStyle.Fill;
 			this.directoryListView.Name = "directoryListView";
+			this.directoryListView.SmallImageList = ImageLists.Instance.ForwardStatusIcons;
 			// 
 			// splitter
 			// 
@@ -271,6 +272,7 @@ namespace App.Resources {
 			// 
 			this.remoteListView.Dock = DockStyle.Fill;
 			this.remoteListView.Name = "remoteListView";
+			this.remoteListView.SmallImageList = ImageLists.Instance.ForwardStatusIcons;
 			// 
 			// sessionsPage
 			// 

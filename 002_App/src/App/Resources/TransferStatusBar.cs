@@ -180,15 +180,18 @@ namespace App.Resources {
 
 			this.sendRateLabel.Text = FormatRate(this.sendRate);
 			this.receiveRateLabel.Text = FormatRate(this.receiveRate);
-			this.forwardLengthLabel.Text = ((sent + received + 1023) / 1024).ToString("#,0") + "KB";
 
+			// The job counts and the bytes of the finished jobs stay until the next run.
 			int total = 0;
 			int done = 0;
+			long bytes = 0L;
 			if (this.session != null && this.session.Statistics != null)
 			{
 				total = this.session.Statistics.ItemCount;
 				done = this.session.Statistics.Succeeded + this.session.Statistics.Failed + this.session.Statistics.Skipped;
+				bytes = this.session.Statistics.BytesDone;
 			}
+			this.forwardLengthLabel.Text = ((bytes + 1023) / 1024).ToString("#,0") + "KB";
 			this.forwardStatusLabel.Text = done.ToString() + "/" + total.ToString();
 			this.forwardProgressBar.Value = total == 0 ? 0 : Math.Min(100, done * 100 / total);
 		}
@@ -211,9 +214,9 @@ namespace App.Resources {
 		/// </summary>
 		private void OnSessionChanged(object sender, SyncSession.AccountEventArgs e)
 		{
-			if (this.InvokeRequired)
+			if (this.UiControl.InvokeRequired)
 			{
-				this.Invoke(new SyncSession.SessionChangedHandler(this.OnSessionChanged), new object[] { sender, e });
+				this.UiControl.Invoke(new SyncSession.SessionChangedHandler(this.OnSessionChanged), new object[] { sender, e });
 				return;
 			}
 			this.sendRate = 0f;
@@ -223,11 +226,20 @@ namespace App.Resources {
 			this.UpdateStatus();
 		}
 
+		/// <summary>
+		/// The control to send calls to the UI thread through: the window the bar is in, else the
+		/// bar.
+		/// </summary>
+		private Control UiControl
+		{
+			get { return this.TopLevelControl ?? this; }
+		}
+
 		private void ShowTransferRunning(object sender, EventArgs e)
 		{
-			if (this.InvokeRequired)
+			if (this.UiControl.InvokeRequired)
 			{
-				this.Invoke(new EventHandler(this.ShowTransferRunning), new object[] { sender, e });
+				this.UiControl.Invoke(new EventHandler(this.ShowTransferRunning), new object[] { sender, e });
 				return;
 			}
 			this.messageLabel.Text = "ファイルの転送を実行しています";
@@ -238,9 +250,9 @@ namespace App.Resources {
 		/// </summary>
 		private void OnTransferFinished(object sender, SyncSession.FileListEventArgs e)
 		{
-			if (this.InvokeRequired)
+			if (this.UiControl.InvokeRequired)
 			{
-				this.Invoke(new SyncSession.SessionDataHandler(this.OnTransferFinished), new object[] { sender, e });
+				this.UiControl.Invoke(new SyncSession.SessionDataHandler(this.OnTransferFinished), new object[] { sender, e });
 				return;
 			}
 			this.UpdateStatus();
@@ -249,9 +261,9 @@ namespace App.Resources {
 
 		private void ShowConnected(object sender, EventArgs e)
 		{
-			if (this.InvokeRequired)
+			if (this.UiControl.InvokeRequired)
 			{
-				this.Invoke(new EventHandler(this.ShowConnected), new object[] { sender, e });
+				this.UiControl.Invoke(new EventHandler(this.ShowConnected), new object[] { sender, e });
 				return;
 			}
 			this.messageLabel.Text = "サーバーへの接続が確立しました";
@@ -259,9 +271,9 @@ namespace App.Resources {
 
 		private void ShowDisconnected(object sender, EventArgs e)
 		{
-			if (this.InvokeRequired)
+			if (this.UiControl.InvokeRequired)
 			{
-				this.Invoke(new EventHandler(this.ShowDisconnected), new object[] { sender, e });
+				this.UiControl.Invoke(new EventHandler(this.ShowDisconnected), new object[] { sender, e });
 				return;
 			}
 			this.messageLabel.Text = "サーバーから切断しました";

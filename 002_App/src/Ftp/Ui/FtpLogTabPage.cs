@@ -107,8 +107,8 @@ namespace Ftp.Ui
 			lock(Lock)
 			{
 				// GUIスレッドで実行するよ
-				if(InvokeRequired)
-					BeginInvoke(new StatusChangeDelegate(FtpConnection_Closed), new object [] {0});
+				if((TopLevelControl ?? this).InvokeRequired)
+					(TopLevelControl ?? this).BeginInvoke(new StatusChangeDelegate(FtpConnection_Closed), new object [] {0});
 				else
 					FtpConnection_Closed(0);
 			}
@@ -177,8 +177,8 @@ namespace Ftp.Ui
 					ImageIndex	= 1;
 
 				// GUIスレッドで実行するよ
-				if(InvokeRequired)
-					BeginInvoke(new StatusChangeDelegate(FtpConnection_Closed), new object [] {ImageIndex});
+				if((TopLevelControl ?? this).InvokeRequired)
+					(TopLevelControl ?? this).BeginInvoke(new StatusChangeDelegate(FtpConnection_Closed), new object [] {ImageIndex});
 				else
 					FtpConnection_Closed(ImageIndex);
 			}

@@ -152,13 +152,15 @@ namespace Logging.Ui
 				// 文字色ログが存在する場合
 				if(logContainer.Count != 0)
 				{
-					// Invoke blocks until the UI thread has drained the queue. Exceptions thrown
-					// when the control has no usable handle are swallowed, and the loop retries
-					// after the sleep.
+					// Invoke blocks until the UI thread has drained the queue. Until the control has
+					// a handle there is no UI thread to send to (Mono would run the call on this
+					// thread), so the loop retries after the sleep; exceptions thrown when the
+					// handle goes away are swallowed the same way.
 					try
 					{
 						// サブスレッドではなく、メインスレッドでログを出力する。
-						Invoke(new MethodInvoker(WriteAllLog));
+						if(IsHandleCreated)
+							Invoke(new MethodInvoker(WriteAllLog));
 					}
 					catch(ThreadAbortException) {}
 					catch(InvalidOperationException) {}
