@@ -265,17 +265,21 @@ namespace Tests
 		/// </summary>
 		private static void Answer(DialogResult result, Action<Form> fill)
 		{
-			Timer timer = new Timer();
-			timer.Interval = 100;
-			timer.Tick += (s, e) =>
+			System.Threading.ThreadPool.QueueUserWorkItem(state =>
 			{
-				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Modal);
-				if (dialog == null) return;
-				timer.Dispose();
-				if (fill != null) fill(dialog);
-				dialog.DialogResult = result;
-			};
-			timer.Start();
+				for (int wait = 0; wait < 100; wait++)
+				{
+					System.Threading.Thread.Sleep(100);
+					Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Modal && form.Visible);
+					if (dialog == null) continue;
+					dialog.BeginInvoke((MethodInvoker)(() =>
+					{
+						if (fill != null) fill(dialog);
+						dialog.DialogResult = result;
+					}));
+					return;
+				}
+			});
 		}
 
 		[Fact]
@@ -365,6 +369,27 @@ namespace Tests
 			panes.Remote.SelectedEntries = new MELVALOR.IO.FileSystemInfo[] { new MELVALOR.IO.DirectoryInfo(panes.Session.Client, panes.Session.Settings.RemoteFolder) };
 			Item(panes.RemoteMenu, "新しいフォルダを作成(&M)").PerformClick();
 			Assert.True(Directory.Exists(Path.Combine(panes.RemoteRoot, "NewFolder")));
+		}
+
+		[Fact]
+		public void TheHomePageItemHandsTheAddressToTheBrowser()
+		{
+			string received = Path.Combine(folder, "address.txt");
+			string browser = NewFile("browser.sh", "#!/bin/sh\necho \"$1\" > \"" + received + "\"\n");
+			System.Diagnostics.Process.Start("chmod", "+x \"" + browser + "\"").WaitForExit();
+			Environment.SetEnvironmentVariable("BROWSER", browser);
+			HelpMenu menu = new HelpMenu();
+			MenuStrip bar = new MenuStrip();
+			bar.Items.Add(menu);
+			window.Controls.Add(bar);
+			window.Show();
+
+			Item(menu, "ホームページ(&S)").PerformClick();
+			for (int wait = 0; wait < 100 && !File.Exists(received); wait++)
+			{
+				System.Threading.Thread.Sleep(50);
+			}
+			Assert.Equal(new App.Config.AppInfo().HomePageUrl, File.ReadAllText(received).Trim());
 		}
 
 		[Fact]

@@ -184,7 +184,7 @@ namespace App.ContextMenus
 			// The cast assumes every root node is a FileEntryNode and throws otherwise.
 			FileEntryNode entry = (FileEntryNode)nodes[0];
 			FileSystemInfo info = entry.Info;
-			Process.Start(info.FullName);
+			Stubs.ShellOpen.Start(info.FullName);
 		}
 
 		private void ToolMenu_ToolOpened(object sender, ToolMenu.ToolOpenedEventArgs e)

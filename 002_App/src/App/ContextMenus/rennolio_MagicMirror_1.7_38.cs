@@ -276,7 +276,7 @@ namespace App.ContextMenus
 			ab.ShowDialog(this.Parent.TopLevelControl);
 		}
 
-		private void HomePageClicked(object sender, EventArgs e) { System.Diagnostics.Process.Start(((IAppInfo)new AppInfo()).HomePageUrl); }
+		private void HomePageClicked(object sender, EventArgs e) { Stubs.ShellOpen.Start(((IAppInfo)new AppInfo()).HomePageUrl); }
 
 		private void HelpClicked(object sender, EventArgs e)
 		{
