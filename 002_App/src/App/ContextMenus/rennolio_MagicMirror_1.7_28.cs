@@ -240,13 +240,14 @@ namespace App.ContextMenus
         }
 
         /// <summary>
-        /// File commands wait while the session runs; Save, Save As and Close need settings. The
-        /// recent files follow Open. stopped is true when the session has just stopped running.
+        /// File commands wait while the session is connected for a transfer (SessionStopped comes
+        /// with the connection, DataRefreshed with the disconnection); Save, Save As and Close need
+        /// settings. The recent files follow Open.
         /// </summary>
-        private void UpdateItemStates(bool stopped)
+        private void UpdateItemStates(bool connected)
         {
             FtpSiteSettings current = this.__PMR.Settings;
-            bool idle = stopped || !this.__PMR.IsRunning;
+            bool idle = !connected;
             this.__PNew.IsActionable = idle;
             this.__POpen.IsActionable = idle;
             this.__PFile.UpdateEnabled = idle;
