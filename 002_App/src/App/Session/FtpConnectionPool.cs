@@ -243,11 +243,12 @@ namespace App.Session
 			foreach (ConnectionWorker worker in this.workers)
 			{
 				// Polls and pumps the message loop (when this thread runs one) so the UI thread stays
-				// responsive while each connection closes, then releases all workers.
+				// responsive while each connection closes, then releases all workers. Mono clears
+				// MessageLoop once a modal dialog has closed, so the window's own thread is asked too.
 				while (worker.IsAlive)
 				{
 					Thread.Sleep(50);
-					if (Application.MessageLoop)
+					if (Application.MessageLoop || (Application.OpenForms.Count != 0 && !Application.OpenForms[0].InvokeRequired))
 						Application.DoEvents();
 				}
 			}
