@@ -97,13 +97,10 @@ internal partial class DropController {
 
     /// <summary>
     /// Starts the job list for dropped local entries: local copies into the folder of localNode and
-    /// uploads into the folder of remoteNode (a null node leaves that side out). A drop that comes
-    /// from the remote list waits until its files have arrived in the temporary folder.
+    /// uploads into the folder of remoteNode (a null node leaves that side out). Entries that came
+    /// from the remote list are in the operation's temporary folder by now.
     /// </summary>
     private void StartTransfer(System.IO.FileSystemInfo[] items, App.Entries.FileEntryNode localNode, App.Remote.RemoteFileNode remoteNode, App.Remote.DragOperation operation) {
-        if (operation != null) {
-            operation.Refresh();
-        }
         string localPath = null;
         if (localNode != null) {
             System.IO.FileSystemInfo info = localNode.Info;

@@ -374,10 +374,13 @@ namespace App.Listing2
 					// The list puts itself into the data under its own format, so the drop side
 					// can tell which list the drag came from.
 					data.SetData( DragFormat, this );
-					this.DoDragDrop( data, System.Windows.Forms.DragDropEffects.Copy );
-					// DoDragDrop blocks until the drop ends. Resetting afterwards stops a second
-					// drag from starting on the next move.
+					// DoDragDrop blocks until the drop ends, and moves that arrive meanwhile come here
+					// too. Resetting first stops a second drag from starting on them.
 					mouseDownPoint = System.Drawing.Point.Empty;
+					this.DoDragDrop( data, System.Windows.Forms.DragDropEffects.Copy );
+					// The drag takes the button release, so the list reports it when the drag ends;
+					// handlers of the release (the drop processing) run then.
+					OnMouseUp( new System.Windows.Forms.MouseEventArgs( System.Windows.Forms.MouseButtons.Left, 0, e.X, e.Y, 0 ) );
 				}
 			}
 
@@ -403,7 +406,49 @@ namespace App.Listing2
 			// スクロール用のタイマーを起動する
 			scrollTimer.Interval = App.Config.AppContext.Sites.DragDropAutoScrollInterval;
 			scrollTimer.Enabled = true;
+			OnDragOver( e );
 			base.OnDragEnter( e );
+		}
+
+		/// <summary>
+		/// ファイルのドロップだけを受け付ける
+		/// </summary>
+		protected override void OnDragOver( System.Windows.Forms.DragEventArgs e )
+		{
+			e.Effect = e.Data.GetDataPresent( System.Windows.Forms.DataFormats.FileDrop ) ? System.Windows.Forms.DragDropEffects.Copy : System.Windows.Forms.DragDropEffects.None;
+			base.OnDragOver( e );
+		}
+
+		/// <summary>
+		/// ドロップされたファイルを、落とされたフォルダ（ファイルの上ならそのファイルのあるフォルダ、項目の無い所ならルート）への
+		/// ドラッグの要求として知らせる。リモートの一覧から来たファイルは、一時フォルダに届いてから知らせる。
+		/// </summary>
+		protected override void OnDragDrop( System.Windows.Forms.DragEventArgs e )
+		{
+			scrollTimer.Enabled = false;
+			dropTarget = null;
+			string[] paths = e.Data.GetData( System.Windows.Forms.DataFormats.FileDrop ) as string[];
+			if ( paths != null && RootNode != null )
+			{
+				System.Drawing.Point point = PointToClient( new System.Drawing.Point( e.X, e.Y ) );
+				FileNode node = GetItemAt( point.X, point.Y ) as FileNode ?? RootNode;
+				if ( ! node.IsDirectory && node.Parent is FileNode )
+				{
+					node = (FileNode)node.Parent;
+				}
+				App.Remote.DragOperation operation = e.Data.GetData( typeof( App.Remote.DragOperation ) ) as App.Remote.DragOperation;
+				if ( operation != null )
+				{
+					operation.Refresh();
+				}
+				System.IO.FileSystemInfo[] items = new System.IO.FileSystemInfo[paths.Length];
+				for ( int index = 0; index < paths.Length; index++ )
+				{
+					items[index] = System.IO.Directory.Exists( paths[index] ) ? (System.IO.FileSystemInfo)new System.IO.DirectoryInfo( paths[index] ) : new System.IO.FileInfo( paths[index] );
+				}
+				RaiseItemDrag( new DragItemsArgs( node, items, false, operation ) );
+			}
+			base.OnDragDrop( e );
 		}
 
 		/// <summary>
