@@ -216,6 +216,54 @@ namespace Tests
 			Assert.Empty(tabs.TabPages);
 		}
 
+		/// <summary>A server list that can be handed a drop as the window hands it one.</summary>
+		private class DropTargetList : RemoteFileListView
+		{
+			public void Drop(IDataObject data, FileNode node)
+			{
+				System.Drawing.Rectangle bounds = node.Bounds;
+				System.Drawing.Point point = PointToScreen(new System.Drawing.Point(bounds.X + 2, bounds.Y + 2));
+				OnDragDrop(new DragEventArgs(data, 0, point.X, point.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+			}
+		}
+
+		[Fact]
+		public void LocalFilesDroppedOnAServerFolderAreUploadedIntoIt()
+		{
+			Local("a.txt", "dropped");
+			Remote("target/old.txt", "o");
+			DirectoryListView localList = new DirectoryListView();
+			DropTargetList remoteList = new DropTargetList();
+			localList.ParentView = remoteList;
+			window.Controls.Add(remoteList);
+			new DropController(session, localList, remoteList, window);
+			remoteList.ShowDirectory(new MELVALOR.IO.DirectoryInfo(session.Client, "/" + name), site);
+			DataObject data = new DataObject(DataFormats.FileDrop, new[] { Path.Combine(local, "a.txt") });
+
+			// "target" has no local counterpart, so nothing is asked and only the server side gets the file.
+			RunInWindow(() => remoteList.Drop(data, Row(remoteList, "target")));
+
+			Assert.Equal("dropped", File.ReadAllText(Path.Combine(TestServer.Root, name, "target", "a.txt")));
+		}
+
+		[Fact]
+		public void ServerEntriesDraggedOutArriveInTheFolderTheDragHandsOver()
+		{
+			Remote("out/in.txt", "i");
+			Remote("b.txt", "b");
+			MELVALOR.IO.DirectoryInfo folder = new MELVALOR.IO.DirectoryInfo(session.Client, "/" + name);
+			DragOperation operation = new DragOperation(session);
+			DataObject data = new DataObject();
+
+			new FileDropDataObject(folder.GetDirectories().Concat<MELVALOR.IO.FileSystemInfo>(folder.GetFiles()).ToArray(), data, operation);
+			string[] paths = (string[])data.GetData(DataFormats.FileDrop);
+			operation.Refresh();
+
+			Assert.Equal(new[] { "b.txt", "out" }, paths.Select(Path.GetFileName).OrderBy(path => path));
+			Assert.Equal("i", File.ReadAllText(Path.Combine(paths.First(path => path.EndsWith("out")), "in.txt")));
+			Assert.True(operation.IsFinished);
+		}
+
 		[Theory]
 		[InlineData(0, SortOrder.Ascending, "d1,d2,a.txt,b.txt,c.txt")]
 		[InlineData(0, SortOrder.Descending, "d2,d1,c.txt,b.txt,a.txt")]
