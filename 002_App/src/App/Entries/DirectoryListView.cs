@@ -179,7 +179,7 @@ namespace App.Entries {
 			{
 				if (info is FileInfo)
 				{
-					Process.Start(info.FullName);
+					Stubs.ShellOpen.Start(info.FullName);
 				}
 				if (!App.Config.AppContext.Sites.LocalFileOpneAll)
 				{

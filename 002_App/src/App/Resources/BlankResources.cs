@@ -1,5 +1,5 @@
 // Writes the .resources files beside this file: blank placeholder images of the sizes and counts
-// the code indexes (the image lists, the status bar panels, the version icon).
+// the code indexes (the image lists, the status bar panels, the tray icons, the version icon).
 // Not part of the program. Rebuild from this folder with:
 //   mcs -r:System.Drawing -r:System.Windows.Forms BlankResources.cs && mono BlankResources.exe && rm BlankResources.exe
 using System;
@@ -90,6 +90,12 @@ class BlankResources
 		{
 			foreach (string name in new string[] { "_SendRatePanel.Image", "_ReceiveRatePanel.Image", "_ForwardStatusPanel.Image", "_ForwardLengthPanel.Image" })
 				writer.AddResource(name, Blank(16, 16));
+		}
+		// The tray icon's images (the batch run's tray), 7 of each kind.
+		using (ResourceWriter writer = new ResourceWriter("TrayIcons.resources"))
+		{
+			AddImageList(writer, "_TryIcons16.ImageStream", 7);
+			AddImageList(writer, "_TryIcons256.ImageStream", 7);
 		}
 		using (ResourceWriter writer = new ResourceWriter("AppInfo.resources"))
 		{

@@ -165,7 +165,7 @@ namespace App.Splash
 		/// </summary>
 		private void OnUrlClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			System.Diagnostics.Process.Start(HomePageUrl);
+			Stubs.ShellOpen.Start(HomePageUrl);
 		}
 
 		/// <summary>
