@@ -62,28 +62,37 @@ namespace Tests
 
 			public Answerer(Func<Form, bool> match, Action<Form> answer)
 			{
+				int owner = Thread.CurrentThread.ManagedThreadId;
 				thread = new Thread(() =>
 				{
 					while (!stop)
 					{
 						Thread.Sleep(200);
-						Form dialog = null;
+						Form[] forms;
 						try
 						{
-							foreach (Form form in Application.OpenForms)
-								if (match(form) && form.Visible)
-									dialog = form;
+							forms = new Form[Application.OpenForms.Count];
+							for (int i = 0; i < forms.Length; i++)
+								forms[i] = Application.OpenForms[i];
 						}
-						catch (InvalidOperationException)
+						catch (Exception)
 						{
 							continue;
 						}
-						if (dialog == null)
-							continue;
-						Asked++;
-						dialog.Invoke((MethodInvoker)delegate { answer(dialog); });
-						while (dialog.Visible && !stop)
-							Thread.Sleep(50);
+						foreach (Form dialog in forms)
+						{
+							if (dialog == null || !match(dialog) || !dialog.Visible)
+								continue;
+							IAsyncResult done = dialog.BeginInvoke((MethodInvoker)delegate
+							{
+								// Only the test's own dialogs: the tests of other classes run beside it.
+								if (Thread.CurrentThread.ManagedThreadId != owner || !dialog.Visible)
+									return;
+								Asked++;
+								answer(dialog);
+							});
+							done.AsyncWaitHandle.WaitOne(1000);
+						}
 					}
 				});
 				thread.IsBackground = true;
@@ -263,7 +272,7 @@ namespace Tests
 			{
 				form.Show();
 				((TextBox)Field(form, "serverAddressTextBox")).Text = "";
-				using (Answerer answerer = new Answerer(box => box != form, box => box.Close()))
+				using (Answerer answerer = new Answerer(box => box != form && box.Modal, box => box.Close()))
 				{
 					Click(form, "okButton");
 					Assert.Equal(1, answerer.Asked);
