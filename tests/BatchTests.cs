@@ -51,10 +51,19 @@ namespace Tests
 
 		private int Run(string args)
 		{
+			return Run(args, true);
+		}
+
+		private int Run(string args, bool display)
+		{
 			ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FtpMirror.exe") + "\" " + args);
 			start.UseShellExecute = false;
 			start.WorkingDirectory = Path.GetTempPath();
 			start.RedirectStandardError = true;
+			if (!display)
+			{
+				start.EnvironmentVariables.Remove("DISPLAY");
+			}
 			using (Process p = Process.Start(start))
 			{
 				output = p.StandardError.ReadToEnd();
@@ -71,7 +80,7 @@ namespace Tests
 			File.WriteAllText(Path.Combine(local, "sub", "b.txt"), "b");
 			string log = Path.Combine(Path.GetTempPath(), name + "-*.log");
 
-			Assert.True(0 == Run("up \"" + account + "\" -c -s -l \"" + log + "\""), output);
+			Assert.True(0 == Run("up \"" + account + "\" -c -s -l \"" + log + "\"", false), output);
 
 			Assert.Equal("a", File.ReadAllText(Path.Combine(server, "a.txt")));
 			Assert.Equal("b", File.ReadAllText(Path.Combine(server, "sub", "b.txt")));

@@ -19,10 +19,15 @@ namespace App
 		[STAThread]
 		private static int Main(string[] args)
 		{
-			Application.EnableVisualStyles();
-			Application.SetCompatibleTextRenderingDefault(false);
+			LaunchOptions options = args.Length == 0 ? null : new LaunchOptions();
+			// コンソール表示では画面を使わない
+			if (options == null || options.HasError || options.DisplayMode != LaunchOptions.DisplayMode2.Console)
+			{
+				Application.EnableVisualStyles();
+				Application.SetCompatibleTextRenderingDefault(false);
+			}
 
-			if (args.Length == 0)
+			if (options == null)
 			{
 				SplashForm splash = new SplashForm(new AppInfo());
 				splash.Show();
@@ -34,7 +39,6 @@ namespace App
 				return 0;
 			}
 
-			LaunchOptions options = new LaunchOptions();
 			if (options.HasError)
 			{
 				MessageDialogs.ShowCommandLineError();
