@@ -208,6 +208,8 @@ namespace Tests
 			Assert.Same(client, page.Client);
 			LogTextBox box = page.Controls.OfType<LogTextBox>().Single();
 			Pump(() => box.Text.Contains("230 "));
+			// Writes what the log thread has not written yet.
+			box.IsActive = false;
 			Assert.Contains("> USER " + TestServer.User, box.Text);
 			Assert.Contains("230 ", box.Text);
 

@@ -215,11 +215,12 @@ namespace Progress {
 
 		private void OnSourceUpdated(object sender, EventArgs e)
 		{
-			// Queue updates can arrive on other threads; this call returns to the UI thread before
-			// touching the items.
+			// Queue updates can arrive on other threads; the update is handed to the UI thread
+			// without waiting, since the UI thread may itself be waiting for those threads to finish
+			// the transfer.
 			if (this.UiControl.InvokeRequired)
 			{
-				this.UiControl.Invoke(new EventHandler(this.OnSourceUpdated), new object[] { sender, e });
+				this.UiControl.BeginInvoke(new EventHandler(this.OnSourceUpdated), new object[] { sender, e });
 				return;
 			}
 			foreach (TransferListItem item in this.Items)

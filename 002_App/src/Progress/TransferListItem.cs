@@ -52,7 +52,7 @@ namespace Progress
 			LocalFileListView view = this.ListView as LocalFileListView;
 			if( view != null && view.UiControl.InvokeRequired )
 			{
-				view.UiControl.Invoke( new MethodInvoker( UpdateState ) );
+				view.UiControl.BeginInvoke( new MethodInvoker( UpdateState ) );
 				return;
 			}
 			string length = null;

@@ -50,7 +50,7 @@ namespace Sessions2 {
 			// The pool connects on its own threads; the page is made on the UI thread.
 			if (this.UiControl.InvokeRequired)
 			{
-				this.UiControl.Invoke(new FtpConnectionPool.ClientConnectedHandler(this.OnClientConnected), new object[] { sender, e });
+				this.UiControl.BeginInvoke(new FtpConnectionPool.ClientConnectedHandler(this.OnClientConnected), new object[] { sender, e });
 				return;
 			}
 			FtpLogTabPage page = new FtpLogTabPage(e.Client, e.Host);
@@ -67,7 +67,7 @@ namespace Sessions2 {
 		{
 			if (this.UiControl.InvokeRequired)
 			{
-				this.UiControl.Invoke(new FtpConnectionPool.ClientsReleasedHandler(this.OnClientsReleased), new object[] { sender, e });
+				this.UiControl.BeginInvoke(new FtpConnectionPool.ClientsReleasedHandler(this.OnClientsReleased), new object[] { sender, e });
 				return;
 			}
 			this.removingPages = true;
@@ -127,7 +127,7 @@ namespace Sessions2 {
 		{
 			if (this.UiControl.InvokeRequired)
 			{
-				this.UiControl.Invoke(new EventHandler(this.OnSessionStarted), new object[] { sender, e });
+				this.UiControl.BeginInvoke(new EventHandler(this.OnSessionStarted), new object[] { sender, e });
 				return;
 			}
 			this.transferRunning = true;
@@ -142,7 +142,7 @@ namespace Sessions2 {
 		{
 			if (this.UiControl.InvokeRequired)
 			{
-				this.UiControl.Invoke(new SyncSession.SessionDataHandler(this.OnTransferFinished), new object[] { sender, e });
+				this.UiControl.BeginInvoke(new SyncSession.SessionDataHandler(this.OnTransferFinished), new object[] { sender, e });
 				return;
 			}
 			try

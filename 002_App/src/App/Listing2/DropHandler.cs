@@ -34,7 +34,7 @@ internal partial class DropHandler {
     private void OnTransferFinished(object sender, App.Session.SyncSession.FileListEventArgs e) {
         Control owner = directoryListView.TopLevelControl ?? directoryListView;
         if (owner.InvokeRequired) {
-            owner.Invoke(new App.Session.SyncSession.SessionDataHandler(OnTransferFinished), new object[] { sender, e });
+            owner.BeginInvoke(new App.Session.SyncSession.SessionDataHandler(OnTransferFinished), new object[] { sender, e });
             return;
         }
         HandleDroppedItems(e.Files == null ? new App.Files2.FileNode[0] : e.Files);

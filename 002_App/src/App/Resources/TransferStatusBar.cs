@@ -216,7 +216,7 @@ namespace App.Resources {
 		{
 			if (this.UiControl.InvokeRequired)
 			{
-				this.UiControl.Invoke(new SyncSession.SessionChangedHandler(this.OnSessionChanged), new object[] { sender, e });
+				this.UiControl.BeginInvoke(new SyncSession.SessionChangedHandler(this.OnSessionChanged), new object[] { sender, e });
 				return;
 			}
 			this.sendRate = 0f;
@@ -239,7 +239,7 @@ namespace App.Resources {
 		{
 			if (this.UiControl.InvokeRequired)
 			{
-				this.UiControl.Invoke(new EventHandler(this.ShowTransferRunning), new object[] { sender, e });
+				this.UiControl.BeginInvoke(new EventHandler(this.ShowTransferRunning), new object[] { sender, e });
 				return;
 			}
 			this.messageLabel.Text = "ファイルの転送を実行しています";
@@ -252,7 +252,7 @@ namespace App.Resources {
 		{
 			if (this.UiControl.InvokeRequired)
 			{
-				this.UiControl.Invoke(new SyncSession.SessionDataHandler(this.OnTransferFinished), new object[] { sender, e });
+				this.UiControl.BeginInvoke(new SyncSession.SessionDataHandler(this.OnTransferFinished), new object[] { sender, e });
 				return;
 			}
 			this.UpdateStatus();
@@ -263,7 +263,7 @@ namespace App.Resources {
 		{
 			if (this.UiControl.InvokeRequired)
 			{
-				this.UiControl.Invoke(new EventHandler(this.ShowConnected), new object[] { sender, e });
+				this.UiControl.BeginInvoke(new EventHandler(this.ShowConnected), new object[] { sender, e });
 				return;
 			}
 			this.messageLabel.Text = "サーバーへの接続が確立しました";
@@ -273,7 +273,7 @@ namespace App.Resources {
 		{
 			if (this.UiControl.InvokeRequired)
 			{
-				this.UiControl.Invoke(new EventHandler(this.ShowDisconnected), new object[] { sender, e });
+				this.UiControl.BeginInvoke(new EventHandler(this.ShowDisconnected), new object[] { sender, e });
 				return;
 			}
 			this.messageLabel.Text = "サーバーから切断しました";
