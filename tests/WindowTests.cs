@@ -161,6 +161,25 @@ namespace Tests
 		}
 
 		[Fact]
+		public void RowsAreRenamedOnBothSidesAndARefusedNameKeepsTheOld()
+		{
+			Local("a.txt", "a");
+			Remote("b.txt", "b");
+			DirectoryListView localList = new DirectoryListView();
+			RemoteFileListView remoteList = new RemoteFileListView();
+			localList.ParentView = remoteList;
+			localList.ShowDirectory(new DirectoryInfo(local), site);
+			remoteList.ShowDirectory(new MELVALOR.IO.DirectoryInfo(session.Client, "/" + name), site);
+
+			Assert.True(Row(localList, "a.txt").Rename("a2.txt"));
+			Assert.True(Row(remoteList, "b.txt").Rename("b2.txt"));
+			Assert.True(File.Exists(Path.Combine(local, "a2.txt")));
+			Assert.True(File.Exists(Path.Combine(TestServer.Root, name, "b2.txt")));
+			Assert.False(Row(remoteList, "b.txt").Rename("no/such/b3.txt"));
+			Assert.True(File.Exists(Path.Combine(TestServer.Root, name, "b2.txt")));
+		}
+
+		[Fact]
 		public void ATransferListsEachJobWithItsResultAndTheStatusBarTellsTheEnd()
 		{
 			Local("a.txt", "a");

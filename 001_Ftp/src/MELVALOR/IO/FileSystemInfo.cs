@@ -66,6 +66,14 @@ namespace MELVALOR.IO
 			}
 		}
 
+		/// <summary>RNFR/RNTOコマンドで名前(パス)を変える</summary>
+		public void MoveTo(string destName)
+		{
+			client.Rename(this,destName);
+
+			fullName=Path.Normalize(destName);
+		}
+
 		internal FileSystemInfo(FtpClient client,string fullName)
 		{
 			this.client=client;

@@ -612,6 +612,17 @@ namespace MELVALOR.Net
 			}
 		}
 
+		internal void Rename(MELVALOR.IO.FileSystemInfo entry,string destName)
+		{
+			lock(sync)
+			{
+				Request("RNFR "+Argument(Target(entry.FullName)),ReplyCode.FileActionPending);
+				Request("RNTO "+Argument(Target(destName)),ReplyCode.FileActionOk);
+				ListCacheRefresh(MELVALOR.IO.Path.GetDirectoryName(entry.FullName));
+				ListCacheRefresh(MELVALOR.IO.Path.GetDirectoryName(destName));
+			}
+		}
+
 		internal void MakeDirectory(MELVALOR.IO.DirectoryInfo directory)
 		{
 			lock(sync)

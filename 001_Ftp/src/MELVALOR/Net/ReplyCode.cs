@@ -23,6 +23,7 @@ namespace MELVALOR.Net
 		Successful=250,
 		PathnameCreated=257,
 		NeedPassword=331,
+		FileActionPending=350,
 		ErrInvalidCommandSequence=503,
 		ErrFileExists=521,
 		NotLoggedIn=530,
