@@ -232,6 +232,12 @@ namespace Tests
 			Assert.Contains("> USER " + TestServer.User, box.Text);
 			Assert.Contains("230 ", box.Text);
 
+			// A transfer's connections have their tabs while they run, and lose them all when released.
+			Local("up.txt", "u");
+			session.AddTask(new LocalToRemoteBuilder(new DirectoryInfo(local), site));
+			Pump(() => tabs.TabPages.Count == 1);
+			Assert.Same(page, Assert.Single(tabs.TabPages.Cast<TabPage>()));
+
 			session.Settings = site;
 			Pump(() => tabs.TabPages.Count == 0);
 			Assert.Empty(tabs.TabPages);

@@ -71,7 +71,8 @@ namespace Sessions2 {
 				return;
 			}
 			this.removingPages = true;
-			foreach (FtpLogTabPage page in this.TabPages)
+			// Mono's page collection is enumerated live, so the pages are taken from a copy.
+			foreach (FtpLogTabPage page in new System.Collections.ArrayList(this.TabPages))
 			{
 				foreach (MELVALOR.Net.FtpClient client in e.Clients)
 				{
