@@ -62,7 +62,6 @@ namespace Tests
 
 			public Answerer(Func<Form, bool> match, Action<Form> answer)
 			{
-				int owner = Thread.CurrentThread.ManagedThreadId;
 				thread = new Thread(() =>
 				{
 					while (!stop)
@@ -85,8 +84,9 @@ namespace Tests
 								continue;
 							IAsyncResult done = dialog.BeginInvoke((MethodInvoker)delegate
 							{
-								// Only the test's own dialogs: the tests of other classes run beside it.
-								if (Thread.CurrentThread.ManagedThreadId != owner || !dialog.Visible)
+								// The tests run one at a time (AssemblyInfo.cs), so a dialog is the test's own whichever
+								// thread shows it: Mono checks a server's certificate on a pool thread.
+								if (!dialog.Visible)
 									return;
 								Asked++;
 								answer(dialog);
@@ -138,10 +138,11 @@ namespace Tests
 		public void WizardProbesReportWhatTheServerDoesAndFinishFillsTheAccount()
 		{
 			FtpSiteSettings settings = new FtpSiteSettings();
-			string local = Path.Combine(Path.GetTempPath(), "dlg-wizard-" + Guid.NewGuid().ToString("N"));
+			string name = "dlg-wizard-" + Guid.NewGuid().ToString("N");
+			string local = Path.Combine(Path.GetTempPath(), name);
 			Directory.CreateDirectory(local);
 			using (Answerer answerer = Answerer.Certificate("rbtnOk"))
-			using (FtpSettingsForm wizard = Wizard(settings, TestServer.Port, TestServer.Password, ServerFolder("dlg-wizard")))
+			using (FtpSettingsForm wizard = Wizard(settings, TestServer.Port, TestServer.Password, ServerFolder(name)))
 			{
 				((TextBox)Field(wizard, "localFolderTextBox")).Text = local;
 
@@ -167,7 +168,7 @@ namespace Tests
 			}
 			Assert.Equal(TestServer.Host, settings.ServerAddress);
 			Assert.Equal(TestServer.Port, settings.ServerPort);
-			Assert.Equal("/dlg-wizard", settings.RemoteFolder);
+			Assert.Equal("/" + name, settings.RemoteFolder);
 			Assert.Equal(local, settings.LocalFolder);
 			Assert.Equal(ListType.NListWithR, settings.ListType);
 			Assert.Equal(AuthenticationProtocols.ExplicitTLS, settings.AuthenticationProtocol);
@@ -175,7 +176,7 @@ namespace Tests
 			Assert.Equal(10, settings.UpForwardConnectionCount);
 			Assert.True(settings.IsDirty);
 			Directory.Delete(local);
-			Directory.Delete(Path.Combine(TestServer.Root, "dlg-wizard"), true);
+			Directory.Delete(Path.Combine(TestServer.Root, name), true);
 		}
 
 		[Theory]

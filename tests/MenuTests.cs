@@ -261,15 +261,16 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// Answers the next modal window (a message box or a dialog) as the user would, once it shows.
+		/// Clicks the item and answers the modal window (a message box or a dialog) that it opens as the user would,
+		/// once it shows. It looks only until the click returns, so it answers no window of a later test.
 		/// </summary>
-		private static void Answer(DialogResult result, Action<Form> fill)
+		private static void Answer(DialogResult result, Action<Form> fill, ToolStripItem item)
 		{
+			System.Threading.ManualResetEvent clicked = new System.Threading.ManualResetEvent(false);
 			System.Threading.ThreadPool.QueueUserWorkItem(state =>
 			{
-				for (int wait = 0; wait < 100; wait++)
+				while (!clicked.WaitOne(100))
 				{
-					System.Threading.Thread.Sleep(100);
 					Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Modal && form.Visible);
 					if (dialog == null) continue;
 					dialog.BeginInvoke((MethodInvoker)(() =>
@@ -280,6 +281,14 @@ namespace Tests
 					return;
 				}
 			});
+			try
+			{
+				item.PerformClick();
+			}
+			finally
+			{
+				clicked.Set();
+			}
 		}
 
 		[Fact]
@@ -329,23 +338,19 @@ namespace Tests
 			MELVALOR.IO.FileInfo page = new MELVALOR.IO.FileInfo(panes.Session.Client, panes.Session.Settings.RemoteFolder + "/page.html");
 			panes.Remote.SelectedEntries = new MELVALOR.IO.FileSystemInfo[] { page };
 
-			Answer(DialogResult.OK, dialog => ((App.Dialogs2.AttributeDialog)dialog).Permissions = new[] { new MELVALOR.IO.Permission("604") });
-			panes.RemoteMenu.ModeButtons[1].PerformClick();
+			Answer(DialogResult.OK, dialog => ((App.Dialogs2.AttributeDialog)dialog).Permissions = new[] { new MELVALOR.IO.Permission("604") }, panes.RemoteMenu.ModeButtons[1]);
 			Assert.Equal("604", Mode(Path.Combine(panes.RemoteRoot, "page.html")));
 
 			Item(panes.RemoteMenu, "属性を自動設定リストに登録(&L)").PerformClick();
 			Assert.Equal("604", panes.Session.Settings.ConfigWriter.Permissions.FindPermission(page).PermissionCode);
 
-			Answer(DialogResult.OK, null);
-			Item(panes.RemoteMenu, "削除(&K)").PerformClick();
+			Answer(DialogResult.OK, null, Item(panes.RemoteMenu, "削除(&K)"));
 			Assert.False(File.Exists(Path.Combine(panes.RemoteRoot, "page.html")));
 
 			panes.Local.SelectedEntries = new FileSystemInfo[] { new FileInfo(local) };
-			Answer(DialogResult.Cancel, null);
-			Item(panes.LocalMenu, "削除(&K)").PerformClick();
+			Answer(DialogResult.Cancel, null, Item(panes.LocalMenu, "削除(&K)"));
 			Assert.True(File.Exists(local));
-			Answer(DialogResult.OK, null);
-			Item(panes.LocalMenu, "削除(&K)").PerformClick();
+			Answer(DialogResult.OK, null, Item(panes.LocalMenu, "削除(&K)"));
 			Assert.False(File.Exists(local));
 		}
 
@@ -359,6 +364,7 @@ namespace Tests
 
 			Item(panes.LocalMenu, "新しいフォルダを作成(&M)").PerformClick();
 			Assert.True(Directory.Exists(Path.Combine(local, "NewFolder")));
+			EndRename(panes.Local);
 
 			panes.Local.SelectedEntries = new FileSystemInfo[] { new DirectoryInfo(Path.Combine(local, "sub")) };
 			Item(panes.LocalMenu, "全て展開(&E)").PerformClick();
@@ -369,6 +375,18 @@ namespace Tests
 			panes.Remote.SelectedEntries = new MELVALOR.IO.FileSystemInfo[] { new MELVALOR.IO.DirectoryInfo(panes.Session.Client, panes.Session.Settings.RemoteFolder) };
 			Item(panes.RemoteMenu, "新しいフォルダを作成(&M)").PerformClick();
 			Assert.True(Directory.Exists(Path.Combine(panes.RemoteRoot, "NewFolder")));
+			EndRename(panes.Remote);
+		}
+
+		/// <summary>
+		/// Ends the rename that a new folder starts, as a click into the list does: the edit box loses the focus and
+		/// keeps the name. Left open, Mono ends it later for a row that the list no longer holds, fails inside its
+		/// ListView, and its handler for such failures ends the thread's message loop (Application.Exit), so that the
+		/// next modal dialog of the thread closes as soon as it opens.
+		/// </summary>
+		private static void EndRename(ListView list)
+		{
+			Assert.True(list.Focus());
 		}
 
 		[Fact]
