@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Runtime.InteropServices;
 namespace App.Icons
 {
 	/// <summary>
