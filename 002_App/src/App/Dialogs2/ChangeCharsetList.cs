@@ -352,8 +352,8 @@ namespace App.Dialogs2
 																	"EUC",
 																	"UTF-8",
 																	"変換しない"} );
-						// The combo is hidden and never added to a control here; it only mirrors
-						// the row's current charset.
+						// The combo starts hidden; IsActive shows it over the second column while
+						// the row is selected.
 						_combo.Font = new System.Drawing.Font( Font.FontFamily , 9F );
 						_combo.Visible = false;
 

@@ -284,8 +284,8 @@ namespace App.Dialogs2 {
         /// Resets only the colours; the checkboxes, intervals and tools keep their current values.
         /// </summary>
         private void DefaultColorsButton_Click(object sender, System.EventArgs args) {
-            // all supplies the default text colour of the normal entry, the counterpart of the
-            // other Default... values.
+            // DefaultNormalColor supplies the default text colour of the normal entry, the
+            // counterpart of the other Default... values.
             this.normalColorEntry.TextColor = App.Config.AppSettings.DefaultNormalColor;
             this.timeColorEntry.TextColor = App.Config.AppSettings.DefaultTimeColor;
             this.folderTimeColorEntry.TextColor = App.Config.AppSettings.DefaultFolderTimeColor;
