@@ -36,14 +36,6 @@ namespace Progress
 		}
 
 		/// <summary>
-		/// 項目が表す処理。
-		/// </summary>
-		public FileNode Element
-		{
-			get { return _Element; }
-		}
-
-		/// <summary>
 		/// 処理の状態（待機中・実行中・終了・失敗）を表示に反映します。結果の列は、終了した処理ではその処理の
 		/// 結果、失敗した処理では失敗の理由です。
 		/// </summary>

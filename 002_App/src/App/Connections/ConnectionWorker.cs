@@ -184,7 +184,6 @@ namespace App.Connections
 						TransferJob job = _queue.Dequeue();
 						if( job != null ) return job;
 						if( _queue.IsEmpty ) return null;
-						_signaled = false;
 						Monitor.Wait( _queue.AddLock );
 					}
 				}

@@ -9,8 +9,6 @@ namespace App.Remote
 	{
 		private MELVALOR.IO.FileInfo file;
 
-		public MELVALOR.IO.FileInfo File { get { return file; } }
-
 		public override MELVALOR.IO.FileSystemInfo RemoteInfo { get { return file; } }
 
 		protected override string DisplayName { get { return file.Name; } }
