@@ -23,7 +23,7 @@ namespace App.Files2
 		// サブフォルダの情報を取得したときのイベントを発行する
 		private void OnChildAdded( ChildAddedEventArgs e )
 		{
-			// Only a DirectoryItem created as a child inside Run has a subscriber, namely its
+			// Only a DirectoryItem created as a child inside Execute has a subscriber, namely its
 			// parent's HandleChildAdded. A top-level item raises nothing.
 			if( ChildAdded != null )
 			{

@@ -30,8 +30,8 @@ namespace App.Listing2
 
             protected override int CompareBySize(System.IO.FileSystemInfo left, System.IO.FileSystemInfo right)
             {
-                // Folders are ordered by name only; a mix of file and folder would fail on the
-                // cast below.
+                // Folders are ordered by name only; Compare puts folders before files, so both
+                // are folders here.
                 if (left is System.IO.DirectoryInfo)
                     return left.Name.CompareTo(right.Name);
 
