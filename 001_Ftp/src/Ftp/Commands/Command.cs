@@ -60,9 +60,6 @@ namespace MELVALOR.Net
 		/// <summary>応答の全ての行(Text)</summary>
 		public string mr { get { return Text; } }
 
-		/// <summary>応答コードを除いた本文(GetMessage)</summary>
-		public string gm(int code) { return GetMessage(code); }
-
 		/// <summary>応答を読み終えたものとし、本文を捨てる</summary>
 		public void ou() { text = null; }
 	}

@@ -15,16 +15,6 @@ namespace MELVALOR.IO
 	}
 
 	/// <summary>
-	/// 許可の各ビット
-	/// </summary>
-	public static class FilePermissions
-	{
-		public const PermissionFlag Read=PermissionFlag.Read;
-		public const PermissionFlag Write=PermissionFlag.Write;
-		public const PermissionFlag Execute=PermissionFlag.Execute;
-	}
-
-	/// <summary>
 	/// UNIX形式のファイルのパーミッション
 	/// </summary>
 	public class Permission

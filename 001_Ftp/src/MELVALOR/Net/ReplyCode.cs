@@ -13,7 +13,6 @@ namespace MELVALOR.Net
 		FileStatus=213,
 		HelpMessage=214,
 		SystemName=215,
-		SystemType=215,
 		ServiceReady=220,
 		ClosingDataConnection=226,
 		EnteringPassiveMode=227,
@@ -26,7 +25,6 @@ namespace MELVALOR.Net
 		FileActionPending=350,
 		ErrInvalidCommandSequence=503,
 		ErrFileExists=521,
-		NotLoggedIn=530,
 		FileUnavailable=550,
 		ErrFileNotFound=550
 	}

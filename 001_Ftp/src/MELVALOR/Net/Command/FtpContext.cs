@@ -31,11 +31,6 @@ namespace MELVALOR.Net.Command
 		private long sendDataLength;
 		private long receiveDataLength;
 
-		public FtpClient Client
-		{
-			get{return	client;}
-		}
-
 		/// <summary>フォルダを1つずつ移動するか</summary>
 		public bool NoFullPathAccess
 		{
@@ -80,7 +75,7 @@ namespace MELVALOR.Net.Command
 		{
 			this.client=client;
 			fileDates=new FileDates(client);
-			encoding=Encoding.GetEncoding(client.FileNameCharset);
+			encoding=client.FileNameEncoding;
 
 			control=new TcpClient(endPoint.AddressFamily);
 
