@@ -648,7 +648,6 @@ namespace App.Binding
 			public bool IsEnabled
 			{
 				get { return _enabled; }
-				set { _enabled = value; }
 			}
 
 			//

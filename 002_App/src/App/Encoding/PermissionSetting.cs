@@ -15,10 +15,6 @@ namespace App.Encoding
 			{
 				return this.permission;
 			}
-			set
-			{
-				this.permission = value;
-			}
 		}
 
 		/// <param name="name">ルールの名前</param>

@@ -34,10 +34,6 @@ namespace App.Encoding
             /// 不定（ルールがない、または無効）
             /// </summary>
             Undetermined = None,
-            /// <summary>
-            /// 変換しない（新しい行の既定値）
-            /// </summary>
-            Ascii = None,
         }
         /// <summary>
         /// 日本語文字コードを文字列に変換する
