@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using DirectoryInfo = MELVALOR.IO.DirectoryInfo;
 using FileInfo = MELVALOR.IO.FileInfo;
-using FileSystemInfo = MELVALOR.IO.FileSystemInfo;
 using System.Linq;
 using System.Net;
 using System.Text;

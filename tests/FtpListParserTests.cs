@@ -14,9 +14,9 @@ namespace Tests
 	/// </summary>
 	public class FtpListParserTests
 	{
-		private static ArrayList Load(ListDataLoader loader, string text, string folder = "/d")
+		private static ArrayList Load(ListDataLoader loader, string text)
 		{
-			return (ArrayList)loader.Load(null, "/d", new StringReader(text))[folder];
+			return (ArrayList)loader.Load(null, "/d", new StringReader(text))["/d"];
 		}
 
 		[Fact]
