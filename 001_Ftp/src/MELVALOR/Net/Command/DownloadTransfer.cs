@@ -1,7 +1,5 @@
-using System;
 using System.IO;
 using MELVALOR.PathString;
-using MELVALOR.Net.DataConnection;
 
 namespace MELVALOR.Net.Command
 {
@@ -51,43 +49,7 @@ namespace MELVALOR.Net.Command
 
 			if(remotePath!=null)request+=" "+(remotePath.Kind==PathKind.Relative?remotePath.Name:remotePath.FullName);
 
-			DataChannel channel=context.OpenData(connectionMode,out error);
-
-			if(channel==null)return false;
-
-			try
-			{
-				Receive(request);
-
-				if(response.Code!=ReplyCode.FileStatusOk&&response.Code!=ReplyCode.DataConnectionAlreadyOpen)
-				{
-					error=new FtpError(response,request);
-					return false;
-				}
-
-				context.Copy(context.AcceptData(channel),buffer,false);
-			}
-			catch(Exception exception)
-			{
-				if(!(exception is IOException||exception is System.Net.Sockets.SocketException||exception is ObjectDisposedException||exception is System.Security.Authentication.AuthenticationException))throw;
-
-				context.CloseData();
-				Receive(null);
-				error=new FtpError(response,request,"データの受信に失敗しました。"+exception.Message);
-				return false;
-			}
-			finally
-			{
-				context.CloseData();
-			}
-
-			Receive(null);
-
-			if(response.Code!=ReplyCode.ClosingDataConnection&&response.Code!=ReplyCode.FileActionOk)
-			{
-				error=new FtpError(response,request);
-				return false;
-			}
+			if(!TransferData(request,connectionMode,buffer,false,"データの受信に失敗しました。"))return false;
 
 			buffer.Position=0;
 

@@ -1,7 +1,5 @@
-using System;
 using System.IO;
 using MELVALOR.PathString;
-using MELVALOR.Net.DataConnection;
 
 namespace MELVALOR.Net.Command
 {
@@ -57,45 +55,7 @@ namespace MELVALOR.Net.Command
 			}
 			buffer.Position=0;
 
-			DataChannel channel=context.OpenData(connectionMode,out error);
-
-			if(channel==null)return false;
-
-			try
-			{
-				Receive(request);
-
-				if(response.Code!=ReplyCode.FileStatusOk&&response.Code!=ReplyCode.DataConnectionAlreadyOpen)
-				{
-					error=new FtpError(response,request);
-					return false;
-				}
-
-				context.Copy(buffer,context.AcceptData(channel),true);
-			}
-			catch(Exception exception)
-			{
-				if(!(exception is IOException||exception is System.Net.Sockets.SocketException||exception is ObjectDisposedException||exception is System.Security.Authentication.AuthenticationException))throw;
-
-				context.CloseData();
-				Receive(null);
-				error=new FtpError(response,request,"データの送信に失敗しました。"+exception.Message);
-				return false;
-			}
-			finally
-			{
-				context.CloseData();
-			}
-
-			Receive(null);
-
-			if(response.Code!=ReplyCode.ClosingDataConnection&&response.Code!=ReplyCode.FileActionOk)
-			{
-				error=new FtpError(response,request);
-				return false;
-			}
-
-			return true;
+			return TransferData(request,connectionMode,buffer,true,"データの送信に失敗しました。");
 		}
 	}
 }
