@@ -47,9 +47,6 @@ namespace Tests
 			client.CertificateValidation += (sender, e) => certificates++;
 			client.ConnectionMode = mode;
 			client.NoFullPathAccess = noFullPathAccess;
-			// Mono's SslStream ends a TLS data upload without close_notify, which vsftpd on OpenSSL 3 refuses (426):
-			// uploads go over PROT C here, and EncryptedDataListsAndDownloads covers PROT P.
-			client.IsDataTransferEncrypted = false;
 			Assert.True(client.Connect());
 			Assert.Equal(protocol != AuthenticationProtocols.NoAuthentication, client.IsEncrypted);
 			Assert.Equal(client.IsEncrypted ? 1 : 0, certificates);
@@ -120,6 +117,22 @@ namespace Tests
 			MemoryStream downloaded = new MemoryStream();
 			file.WriteTo(downloaded);
 			Assert.Equal(bytes, downloaded.ToArray());
+			client.Close();
+		}
+
+		[Fact]
+		public void AnUploadWhoseReplyComesAfterTheTimeOutSucceedsAndTheNextCommandReadsItsOwnReply()
+		{
+			byte[] bytes = Enumerable.Range(0, 600000).Select(i => (byte)(i * 3)).ToArray();
+			FtpClient client = new FtpClient(IPAddress.Loopback, TestServer.SlowPort);
+			client.UserId = TestServer.User;
+			client.Password = TestServer.Password;
+			client.TimeOutInterval = 1;
+			Assert.True(client.Connect());
+
+			new FileInfo(client, "/slow.bin").ReadFrom(new MemoryStream(bytes));
+			Assert.Equal(bytes, File.ReadAllBytes(System.IO.Path.Combine(TestServer.Root, "slow.bin")));
+			Assert.Equal(bytes.Length, new DirectoryInfo(client, "/").GetFiles().Single(f => f.Name == "slow.bin").Length);
 			client.Close();
 		}
 

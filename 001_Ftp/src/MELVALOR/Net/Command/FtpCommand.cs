@@ -81,7 +81,7 @@ namespace MELVALOR.Net.Command
 				context.CloseData();
 			}
 
-			Receive(null);
+			response=context.ReceiveTransferEnd();
 
 			if(response.Code!=ReplyCode.ClosingDataConnection&&response.Code!=ReplyCode.FileActionOk)
 			{

@@ -137,6 +137,21 @@ namespace MELVALOR.Net.Command
 			}
 		}
 
+		/// <summary>転送の終わりの応答を受け取る。サーバーはデータをすべて受け取るまで応答しないので、時間切れにしない。</summary>
+		public FtpResponse ReceiveTransferEnd()
+		{
+			control.ReceiveTimeout=0;
+
+			try
+			{
+				return Send(null);
+			}
+			finally
+			{
+				control.ReceiveTimeout=client.TimeOutInterval*1000;
+			}
+		}
+
 		private string ReadLine()
 		{
 			MemoryStream line=new MemoryStream();
