@@ -318,6 +318,41 @@ namespace Tests
 			}
 		}
 
+		[Theory]
+		[InlineData(true, "転送終了")]
+		[InlineData(false, null)]
+		public void TheWindowTellsTheEndOfATransferOnlyWhenTheOptionAsksForIt(bool endMessage, string shown)
+		{
+			bool end = AppContext.Sites.ForwardEndMessage;
+			AppContext.Sites.ForwardEndMessage = endMessage;
+			try
+			{
+				using (App.Resources.MainForm form = new App.Resources.MainForm())
+				{
+					SyncSession session = (SyncSession)typeof(App.Resources.MainForm).GetField("syncSession", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+					FtpSiteSettings site = new FtpSiteSettings();
+					site.ServerAddress = TestServer.Host;
+					site.ServerPort = TestServer.Port;
+					site.UserId = TestServer.User;
+					site.Password = TestServer.Password;
+					site.RemoteFolder = "/" + Path.GetFileName(folder);
+					site.LocalFolder = folder;
+					NewFile("up.txt", "up");
+					new MELVALOR.IO.DirectoryInfo(new SyncSession { Settings = site }.Client, site.RemoteFolder).Create();
+					session.Settings = site;
+
+					string caption = null;
+					Answer(DialogResult.OK, box => caption = box.Text, Item((ToolStripDropDownItem)form.MainMenuStrip.Items[4], "クイックアップロード(&M)"));
+					Assert.Equal("up", File.ReadAllText(Path.Combine(TestServer.Root, Path.GetFileName(folder), "up.txt")));
+					Assert.Equal(shown, caption);
+				}
+			}
+			finally
+			{
+				AppContext.Sites.ForwardEndMessage = end;
+			}
+		}
+
 		private static string Mode(string path)
 		{
 			System.Diagnostics.Process stat = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("stat", "-c %a \"" + path + "\"") { UseShellExecute = false, RedirectStandardOutput = true });

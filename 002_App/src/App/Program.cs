@@ -32,6 +32,7 @@ namespace App
 				SplashForm splash = new SplashForm(new AppInfo());
 				splash.Show();
 				splash.ShowMessage("config.ini");
+				Application.DoEvents();
 				AppSettings settings = App.Config.AppContext.Sites;
 				MainForm form = new MainForm();
 				splash.Close();

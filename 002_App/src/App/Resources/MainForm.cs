@@ -92,6 +92,7 @@ namespace App.Resources {
 			this.settingsMenu.AutoChangeViewChanged += new EventHandler(this.settings_Changed);
 			this.splitPanel.SubPanelVisibleChanged += new EventHandler(this.splitPanel_SubPanelVisibleChanged);
 			this.syncSession.SessionChanged += new SyncSession.SessionChangedHandler(this.OnSessionChanged);
+			this.syncSession.TransferFinished += new SyncSession.SessionDataHandler(this.OnTransferFinished);
 			this.Load += new EventHandler(this.LinkViews);
 			this.Load += new EventHandler(this.RestoreLayout);
 		}
@@ -341,6 +342,17 @@ namespace App.Resources {
 				return;
 			}
 			this.ApplySession();
+		}
+
+		/// <summary>
+		/// 転送が終わった時に、オプションで選ばれていれば終了のメッセージを出す。
+		/// </summary>
+		private void OnTransferFinished(object sender, SyncSession.FileListEventArgs e)
+		{
+			if (App.Config.AppContext.Sites.ForwardEndMessage)
+			{
+				App.Config.MessageDialogs.ShowTransferFinished(this);
+			}
 		}
 
 		/// <summary>
