@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # Starts Debian's vsftpd on 127.0.0.1 for tries and tests: a local user whose root is a temporary folder,
 # plain FTP and explicit TLS (AUTH TLS) on one port, implicit TLS on a second, with a self-signed pair; and, when
-# a third port is given, a server like the first that takes data at 150 kB a second (a slow link).
+# a third port is given, a server like the first that takes data at 150 kB a second and at most 4 connections from
+# one address (a slow, small link).
 # Usage: scripts/ftp-server.sh [port] [implicit-port] [slow-port]   (defaults 2121 and 2990); prints where it listens.
 # Environment: FTP_USER (ftptest), FTP_PASS (ftptest), FTP_ROOT (a new temporary folder).
 set -e
@@ -23,7 +24,7 @@ $sudo mkdir -p /var/run/vsftpd/empty
 openssl req -x509 -newkey rsa:2048 -nodes -days 365 -subj "/CN=127.0.0.1" \
     -keyout "$conf/key.pem" -out "$conf/cert.pem" >/dev/null 2>&1
 
-write_conf() { # $1 file, $2 port, $3 implicit, $4 bytes a second (0: no limit)
+write_conf() { # $1 file, $2 port, $3 implicit, $4 bytes a second (0: no limit), $5 connections from one address (0: no limit)
     cat > "$1" <<CONF
 listen=YES
 listen_address=127.0.0.1
@@ -34,6 +35,7 @@ local_enable=YES
 write_enable=YES
 local_umask=022
 local_max_rate=${4:-0}
+max_per_ip=${5:-0}
 chroot_local_user=YES
 local_root=$root
 allow_writeable_chroot=YES
@@ -68,7 +70,7 @@ write_conf "$conf/implicit.conf" "$iport" YES
 $sudo vsftpd "$conf/plain.conf" >"$conf/plain.log" 2>&1 &
 $sudo vsftpd "$conf/implicit.conf" >"$conf/implicit.log" 2>&1 &
 if [ -n "$sport" ]; then
-    write_conf "$conf/slow.conf" "$sport" NO 150000
+    write_conf "$conf/slow.conf" "$sport" NO 150000 4
     $sudo vsftpd "$conf/slow.conf" >"$conf/slow.log" 2>&1 &
 fi
 for i in $(seq 50); do

@@ -161,6 +161,10 @@ namespace Tests
 				Click(wizard, "connectionCountCheckButton");
 				Assert.Equal("同時に接続可能なコネクションは 10 でした", Text(wizard, "connectionCountResultLabel"));
 
+				// Each page gives its first input the focus, not the text above it.
+				Click(wizard, "nextButton");
+				Application.DoEvents();
+				Assert.True(((TextBox)Field(wizard, "accountNameTextBox")).Focused);
 				// Finish: Next on the last page raises the wizard's Closing, which writes the input.
 				for (int i = 0; i < wizard.Pages.Length && wizard.Visible; i++)
 					Click(wizard, "nextButton");
@@ -189,6 +193,17 @@ namespace Tests
 			{
 				Click(wizard, "logonTestButton");
 				Assert.Equal(message, Text(wizard, "logonTestResultLabel"));
+			}
+		}
+
+		[Fact]
+		public void WizardConnectionCountStopsWhereTheServerRefuses()
+		{
+			// The slow server takes at most 4 connections from one address and refuses one more with 421.
+			using (FtpSettingsForm wizard = Wizard(new FtpSiteSettings(), TestServer.SlowPort, TestServer.Password, "/"))
+			{
+				Click(wizard, "connectionCountCheckButton");
+				Assert.Matches("^同時に接続可能なコネクションは [1-4] でした$", Text(wizard, "connectionCountResultLabel"));
 			}
 		}
 

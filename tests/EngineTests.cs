@@ -135,6 +135,9 @@ namespace Tests
 		{
 			string text = "日本語のテキスト\n";
 			File.WriteAllText(Local("doc.txt"), text, new UTF8Encoding(false));
+			// A file of one byte, and a short one that ends in a two-byte EUC-JP character, are detected too.
+			Local("one.txt", "x");
+			File.WriteAllBytes(Local("euc.txt"), Encoding.GetEncoding("euc-jp").GetBytes("字"));
 			Local("data.bin", "binary");
 			site.ConfigWriter.UploadCharsets.Rules = new[] { new TextEncodingSetting("*.txt", TextEncodingSetting.EncodingKind.ShiftJis) };
 			site.ConfigWriter.TransferTypes.Rules = new[] { new FtpSettings("*.txt", TransferTypes.Ascii) };
@@ -142,6 +145,8 @@ namespace Tests
 			Upload();
 
 			Assert.Equal(Encoding.GetEncoding("shift_jis").GetBytes(text), File.ReadAllBytes(Path.Combine(server, "doc.txt")));
+			Assert.Equal("x", OnServer("one.txt"));
+			Assert.Equal(Encoding.GetEncoding("shift_jis").GetBytes("字"), File.ReadAllBytes(Path.Combine(server, "euc.txt")));
 			// Each connection's commands in a row, one connection after the other.
 			List<string> commands = new List<string>();
 			foreach (FtpClient client in clients)

@@ -353,6 +353,16 @@ namespace Tests
 			}
 		}
 
+		[Fact]
+		public void TheViewMenusTransferWaitsForAnAccount()
+		{
+			using (App.Resources.MainForm form = new App.Resources.MainForm())
+			{
+				Item((ToolStripDropDownItem)form.MainMenuStrip.Items[5], "転送を実行(&E)").PerformClick();
+				Assert.True(((Control)typeof(App.Resources.MainForm).GetField("directoryListView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form)).Enabled);
+			}
+		}
+
 		private static string Mode(string path)
 		{
 			System.Diagnostics.Process stat = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("stat", "-c %a \"" + path + "\"") { UseShellExecute = false, RedirectStandardOutput = true });

@@ -10,7 +10,7 @@ namespace Tests
 		public static string Host { get { return "127.0.0.1"; } }
 		public static int Port { get { return Get("FTP_PORT", 2121); } }
 		public static int ImplicitTlsPort { get { return Get("FTP_TLS_PORT", 2990); } }
-		/// <summary>A server that takes data at 150 kB a second.</summary>
+		/// <summary>A server that takes data at 150 kB a second and at most 4 connections from one address.</summary>
 		public static int SlowPort { get { return Get("FTP_SLOW_PORT", 2221); } }
 		public static string User { get { return Environment.GetEnvironmentVariable("FTP_USER") ?? "ftptest"; } }
 		public static string Password { get { return Environment.GetEnvironmentVariable("FTP_PASS") ?? "ftptest"; } }

@@ -88,9 +88,13 @@ namespace FtpItems {
                 }
                 // FileMode.Create overwrites any existing local file.
                 FileStream fileStream = new FileStream(this.localFile.FullName, FileMode.Create, FileAccess.Write);
-                memoryStream.WriteTo(fileStream);
-                memoryStream.Close();
-                fileStream.Close();
+                try {
+                    memoryStream.WriteTo(fileStream);
+                }
+                finally {
+                    memoryStream.Close();
+                    fileStream.Close();
+                }
                 this.message = message;
             }
             else {

@@ -25,10 +25,10 @@ namespace IniFiles {
 			int start = 0;
 			// The buffer holds "key=value" strings, each ended by a zero byte; the walk cuts at
 			// zeros and skips empty runs.
-			while (start < BufferSize) {
+			while (start < buffer.Length) {
 				int end = start;
 				while (buffer[end] != 0) {
-					if (end == BufferSize) {
+					if (end == buffer.Length) {
 						break;
 					}
 					end++;
@@ -37,8 +37,11 @@ namespace IniFiles {
 					// Each entry is decoded as Shift_JIS bytes.
 					string line = Encoding.GetEncoding("sjis").GetString(buffer, start, end - start);
 					int separator = line.IndexOf('=');
-					// Split at the first '=', so a value may itself contain '='.
-					entries.Add(new SettingsEntry(section, line.Substring(0, separator), line.Substring(separator + 1)));
+					// Split at the first '=', so a value may itself contain '='; a line without '=' is
+					// no entry and is skipped.
+					if (separator >= 0) {
+						entries.Add(new SettingsEntry(section, line.Substring(0, separator), line.Substring(separator + 1)));
+					}
 				}
 				start = end + 1;
 			}
@@ -62,7 +65,11 @@ namespace IniFiles {
 		/// <returns>項目のリスト</returns>
 		protected override SettingsEntryList ReadSection(string section) {
 			byte[] buffer = new byte[BufferSize];
-			GetPrivateProfileSection(section, buffer, BufferSize, filePath);
+			// A result of size - 2 means the section was cut off, so it is read again into a
+			// buffer twice as large.
+			while (GetPrivateProfileSection(section, buffer, buffer.Length, filePath) == buffer.Length - 2) {
+				buffer = new byte[buffer.Length * 2];
+			}
 			SettingsEntryList entries = ParseSection(buffer, section);
 			return entries;
 		}

@@ -24,17 +24,17 @@ namespace IniFiles
 			IniSection data = new IniSection();
 
 			int start = 0;
-			// The section buffer holds NUL-separated "key=value" lines in a 4096-byte buffer; the
-			// scan stops at the buffer end rather than at a double NUL.
-			while (start < 4096)
+			// The section buffer holds NUL-separated "key=value" lines; the scan stops at the
+			// buffer end rather than at a double NUL.
+			while (start < value.Length)
 			{
 				int end = start;
 				while (value[end] != 0)
 				{
 					end++;
-					// The stop at 4096 prevents an overrun when the buffer is full with no
-					// terminator.
-					if (end == 4096) break;
+					// The stop at the buffer end prevents an overrun when the buffer is full with
+					// no terminator.
+					if (end == value.Length) break;
 				}
 				if (start != end)
 				{
@@ -42,10 +42,11 @@ namespace IniFiles
 						Encoding.GetEncoding("sjis").GetString(
 						value, start, end - start);
 
-					// A line without '=' makes IndexOf return -1 and Substring throw.
-					data.Add(new IniEntry(key,
-						dataLine.Substring(0, dataLine.IndexOf('=')),
-						dataLine.Substring(dataLine.IndexOf('=') + 1)));
+					// A line without '=' is no entry and is skipped.
+					if (dataLine.IndexOf('=') >= 0)
+						data.Add(new IniEntry(key,
+							dataLine.Substring(0, dataLine.IndexOf('=')),
+							dataLine.Substring(dataLine.IndexOf('=') + 1)));
 				}
 				start = end+1;
 			}
@@ -88,8 +89,11 @@ namespace IniFiles
 		protected override IniSection ReadSection(string section)
 		{
 			byte[] buffer = new byte[4096];
-			GetPrivateProfileSection(
-				section, buffer, 4096, listFullpath);
+			// A result of size - 2 means the section was cut off, so it is read again into a
+			// buffer twice as large.
+			while (GetPrivateProfileSection(
+				section, buffer, buffer.Length, listFullpath) == buffer.Length - 2)
+				buffer = new byte[buffer.Length * 2];
 
 			IniSection data = CreateListData(buffer, section);
 

@@ -35,16 +35,16 @@ namespace IniFiles
         {
             IniSection result = new IniSection();
             int start = 0;
-            // The section data ends in a double NUL, with entries separated by single NULs; at
-            // most 4096 bytes are read.
-            while (start < 4096)
+            // The section data ends in a double NUL, with entries separated by single NULs; the
+            // whole buffer is walked.
+            while (start < buffer.Length)
             {
                 int end = start;
-                // buffer[end] is read before the check for 4096, so an unterminated full buffer
-                // reads one past its end.
+                // buffer[end] is read before the check for the buffer's length, so an unterminated
+                // full buffer reads one past its end.
                 for (; buffer[end] != 0; end++)
                 {
-                    if (end == 4096)
+                    if (end == buffer.Length)
                     {
                         break;
                     }
@@ -52,9 +52,12 @@ namespace IniFiles
                 if (start != end)
                 {
                     string line = Encoding.GetEncoding("sjis").GetString(buffer, start, end - start);
-                    // Each line is split at its first '='; a line without '=' makes Substring
-                    // throw.
-                    result.Add(new IniEntry(section, line.Substring(0, line.IndexOf('=')), line.Substring(line.IndexOf('=') + 1)));
+                    // Each line is split at its first '='; a line without '=', such as a comment,
+                    // is no entry and is skipped.
+                    if (line.IndexOf('=') >= 0)
+                    {
+                        result.Add(new IniEntry(section, line.Substring(0, line.IndexOf('=')), line.Substring(line.IndexOf('=') + 1)));
+                    }
                 }
                 start = end + 1;
             }
@@ -72,7 +75,12 @@ namespace IniFiles
         protected override IniSection ReadSection(string section)
         {
             byte[] buffer = new byte[4096];
-            GetPrivateProfileSection(section, buffer, 4096, filePath);
+            // A result of size - 2 means the section was cut off, so it is read again into a
+            // buffer twice as large.
+            while (GetPrivateProfileSection(section, buffer, buffer.Length, filePath) == buffer.Length - 2)
+            {
+                buffer = new byte[buffer.Length * 2];
+            }
             IniSection result = ParseSection(buffer, section);
             return result;
         }

@@ -57,9 +57,9 @@ namespace NativeInterop
                     {
                         // The range is the top nibble of the low 16 bits, true when it is neither
                         // 0 nor 1; for 0x3000 the nibble is 3, so the result is true, while 0x1000
-                        // gives 1 and false. Below 0x1000 the nibble is 0 and the subtraction is
-                        // skipped, so it never wraps.
-                        return FirstState >= 0x1000u ? ((FirstState & 0xF000u) >> 12) - 1u != 0u : false;
+                        // gives 1 and false. A nibble of 0 skips the subtraction, so it never
+                        // wraps.
+                        return (FirstState & 0xF000u) >= 0x1000u ? ((FirstState & 0xF000u) >> 12) - 1u != 0u : false;
                     }
                     catch
                     {
@@ -73,7 +73,7 @@ namespace NativeInterop
                 {
                     try
                     {
-                        return SecondState >= 0x1000u ? ((SecondState & 0xF000u) >> 12) - 1u != 0u : false;
+                        return (SecondState & 0xF000u) >= 0x1000u ? ((SecondState & 0xF000u) >> 12) - 1u != 0u : false;
                     }
                     catch
                     {

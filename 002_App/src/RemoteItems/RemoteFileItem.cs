@@ -19,7 +19,7 @@ namespace RemoteItems {
 		///<summary>最終更新時間</summary>
 		protected override DateTime LastModified { get { return file.LastWriteTime; } }
 		///<summary>ローカルのアイテムか</summary>
-		public override bool IsLocal { get { return true; } }
+		public override bool IsLocal { get { return false; } }
 		///<summary>フォルダか</summary>
 		public override bool IsFolder { get { return false; } }
 

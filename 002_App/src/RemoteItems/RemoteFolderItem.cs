@@ -20,7 +20,7 @@ namespace RemoteItems {
 		///<summary>最終更新時間</summary>
 		protected override DateTime LastModified { get { return folder.LastWriteTime; } }
 		///<summary>ローカルのアイテムか</summary>
-		public override bool IsLocal { get { return true; } }
+		public override bool IsLocal { get { return false; } }
 		///<summary>格納先</summary>
 		public override Controllers.ItemContainer Container { get { return this; } }
 		///<summary>フォルダか</summary>

@@ -261,14 +261,15 @@ namespace Ui
 
 			PermissionListItem select = (PermissionListItem)(this.list.SelectedItems[0]);
 
-			PermissionDialog dlg = new PermissionDialog();
+			using (PermissionDialog dlg = new PermissionDialog())
+			{
+				dlg.Permissions = new MELVALOR.IO.Permission[] { select.permission.Permission };
+				if (dlg.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
 
-			dlg.Permissions = new MELVALOR.IO.Permission[] { select.permission.Permission };
-			if (dlg.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
-
-			// The dialog result is written back into the shared entry, then the row text is
-			// redrawn.
-			select.permission.Permission = dlg.Permissions[0];
+				// The dialog result is written back into the shared entry, then the row text is
+				// redrawn.
+				select.permission.Permission = dlg.Permissions[0];
+			}
 			select.RefreshSubItems();
 		}
 		private void OnRemoveClick(object _s, System.EventArgs _e)

@@ -257,7 +257,9 @@ namespace Wizard
 
 			public void						SetPages(WizardPage[] e)
 			{
-				Controls.Clear();
+				// Old rows are disposed, which also takes them off the panel and off their pages.
+				while (Controls.Count != 0)
+					Controls[0].Dispose();
 
 				// Rows are docked Top, and a control added later is docked earlier. Adding in
 				// reverse therefore puts page 0 at the top of the panel.
@@ -316,6 +318,16 @@ namespace Wizard
 				BackColor = System.Drawing.SystemColors.Control;
 
 				InitializeComponent();
+			}
+
+			protected override void Dispose(bool disposing)
+			{
+				if (disposing)
+				{
+					page.Changed -= new System.EventHandler(OnPageChanged);
+					page.VisibleChanged -= new System.EventHandler(OnPageChanged);
+				}
+				base.Dispose(disposing);
 			}
 
 			protected override void OnPaint(PaintEventArgs e)
@@ -481,14 +493,14 @@ namespace Wizard
 		}
 
 		/// <summary>
-		/// Returns the result of Focus. With no child controls, the page itself takes focus.
+		/// Returns the result of Focus. With no tab-stop child control, the page itself takes focus.
 		/// </summary>
 		public bool						FocusFirstControl()
 		{
 			Control				top_tab = null;
 
 			foreach (Control c in Controls)
-				if (top_tab == null || (c.TabStop && c.TabIndex < top_tab.TabIndex))
+				if (c.TabStop && (top_tab == null || c.TabIndex < top_tab.TabIndex))
 					top_tab = c;
 
 			if (top_tab != null)

@@ -347,14 +347,14 @@ namespace App.Binding
 			{
 				if( value.GetType() == typeof( int ) ) {
 					// divide scales the stored value down for display, so with divide 1000 a
-					// stored 5000 shows 5. Integer division truncates 5500 to 5, and saving then
-					// writes back 5000.
-					_numeric.Value = (decimal) ( (int) value / _divide );
+					// stored 5000 shows 5. The division is decimal, so 5500 is held as 5.5 and
+					// saving writes back 5500.
+					_numeric.Value = (decimal) (int) value / _divide;
 					return;
 				}
 
 				if( value.GetType() == typeof( long ) ) {
-					_numeric.Value = (decimal) ( (long) value / _divide );
+					_numeric.Value = (decimal) (long) value / _divide;
 					return;
 				}
 

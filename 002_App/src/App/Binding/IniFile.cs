@@ -56,11 +56,14 @@ namespace App.Binding
 					// The INI data is decoded as Shift_JIS.
 					String line = encoding.GetString( _data, start, end - start );
 
-					// VALUEを取得する
-					result.Add( new FileInfoRecord(
-						_section_name, line.Substring( 0, line.IndexOf( '=' ) ),
-						line.Substring( line.IndexOf( '=' ) + 1 )
-					) );
+					// VALUEを取得する (a line without '=' is no entry and is skipped)
+					if( line.IndexOf( '=' ) >= 0 )
+					{
+						result.Add( new FileInfoRecord(
+							_section_name, line.Substring( 0, line.IndexOf( '=' ) ),
+							line.Substring( line.IndexOf( '=' ) + 1 )
+						) );
+					}
 				}
 				// The next entry starts just after the terminating NUL byte.
 				start = end + 1;

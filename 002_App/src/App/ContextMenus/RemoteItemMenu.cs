@@ -163,14 +163,15 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
         for (int index = 0; index < permissions.Length; index++) {
             permissions[index] = ((RemoteFileNode)nodes[index]).RemoteInfo.Permission;
         }
-        AttributeDialog dialog = new AttributeDialog();
-        dialog.Permissions = permissions;
-        System.Windows.Forms.DialogResult result = dialog.ShowDialog();
-        // On Cancel or any other result, nothing is written back to the nodes.
-        if (result != System.Windows.Forms.DialogResult.OK) {
-            return;
+        using (AttributeDialog dialog = new AttributeDialog()) {
+            dialog.Permissions = permissions;
+            System.Windows.Forms.DialogResult result = dialog.ShowDialog();
+            // On Cancel or any other result, nothing is written back to the nodes.
+            if (result != System.Windows.Forms.DialogResult.OK) {
+                return;
+            }
+            permissions = dialog.Permissions;
         }
-        permissions = dialog.Permissions;
         for (int index = 0; index < permissions.Length; index++) {
             ((RemoteFileNode)nodes[index]).SetPermission(permissions[index]);
         }

@@ -169,10 +169,12 @@ namespace App.ContextMenus
             // off, or when it disables validation.
             if (!Config.AppContext.Sites.NewAccountFromWizard || oa.IsValidationDisabled)
             {
-                AccountSettingsForm mf = new AccountSettingsForm(ra);
-                mf.IsNew = true;
-                DialogResult r = mf.ShowDialog();
-                if (r != DialogResult.OK) return;
+                using (AccountSettingsForm mf = new AccountSettingsForm(ra))
+                {
+                    mf.IsNew = true;
+                    DialogResult r = mf.ShowDialog();
+                    if (r != DialogResult.OK) return;
+                }
             }
 
             // The new settings reach the session only after every dialog shown returned OK.

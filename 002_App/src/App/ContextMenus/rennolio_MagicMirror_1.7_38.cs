@@ -200,10 +200,12 @@ namespace App.ContextMenus
 
 		private void SettingsItemClicked(object sender, EventArgs e)
 		{
-			ViewOptionsPage dlg = new ViewOptionsPage();
-			DialogResult r = dlg.ShowDialog();
-			// Listeners are told only when the dialog returns OK.
-			if (r != DialogResult.OK) return;
+			using (ViewOptionsPage dlg = new ViewOptionsPage())
+			{
+				DialogResult r = dlg.ShowDialog();
+				// Listeners are told only when the dialog returns OK.
+				if (r != DialogResult.OK) return;
+			}
 
 			this.OnSettingsChanged(EventArgs.Empty);
 		}
@@ -270,10 +272,12 @@ namespace App.ContextMenus
 		private void VersionClicked(object sender, EventArgs e)
 		{
 			AppInfo info = new AppInfo();
-			AboutForm ab = new AboutForm(info);
-			ab.IsSplash = false;
-			// Uses the top-level form as owner, so it needs a Parent when clicked.
-			ab.ShowDialog(this.Parent.TopLevelControl);
+			using (AboutForm ab = new AboutForm(info))
+			{
+				ab.IsSplash = false;
+				// Uses the top-level form as owner, so it needs a Parent when clicked.
+				ab.ShowDialog(this.Parent.TopLevelControl);
+			}
 		}
 
 		private void HomePageClicked(object sender, EventArgs e) { Stubs.ShellOpen.Start(((IAppInfo)new AppInfo()).HomePageUrl); }

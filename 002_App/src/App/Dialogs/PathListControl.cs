@@ -82,22 +82,24 @@ namespace App.Dialogs {
 
       // The edit dialog starts with the selected text and is given this control's title and
       // prompt; m_validator is not passed to it.
-      NewStringDialog nsdialog = new NewStringDialog(
+      using (NewStringDialog nsdialog = new NewStringDialog(
         (string)this.m_InnerListBox.SelectedItem
-        );
-      nsdialog.Title = this.DialogTitle;
-      nsdialog.Prompt = this.DialogPrompt;
-      System.Windows.Forms.DialogResult RESULT =
-          nsdialog.ShowDialog();
-
-      // On cancel the list entry stays as it was.
-      if (RESULT != DialogResult.OK)
+        ))
       {
-		    return;
-      }
+        nsdialog.Title = this.DialogTitle;
+        nsdialog.Prompt = this.DialogPrompt;
+        System.Windows.Forms.DialogResult RESULT =
+            nsdialog.ShowDialog();
 
-      m_InnerListBox.Items[m_InnerListBox.SelectedIndex]
-          = nsdialog.Input;
+        // On cancel the list entry stays as it was.
+        if (RESULT != DialogResult.OK)
+        {
+		      return;
+        }
+
+        m_InnerListBox.Items[m_InnerListBox.SelectedIndex]
+            = nsdialog.Input;
+      }
     }
 	}
 }

@@ -352,38 +352,41 @@ namespace App.Dialogs2
 		/// </summary>
 		private void ShowFtpSettings()
 		{
-			FtpSettingsForm subPage = new FtpSettingsForm( settings );
-			System.Windows.Forms.DialogResult result = subPage.ShowDialog( this );
-			if ( result != System.Windows.Forms.DialogResult.OK )
+			using ( FtpSettingsForm subPage = new FtpSettingsForm( settings ) )
 			{
-				return;
+				System.Windows.Forms.DialogResult result = subPage.ShowDialog( this );
+				if ( result != System.Windows.Forms.DialogResult.OK )
+				{
+					return;
+				}
+				// When the sub page has validation turned off, this form stays open even though the
+				// sub page returned OK.
+				if ( subPage.IsValidationDisabled )
+				{
+					return;
+				}
+				DialogResult = System.Windows.Forms.DialogResult.OK;
+				Close();
 			}
-			// When the sub page has validation turned off, this form stays open even though the
-			// sub page returned OK.
-			if ( subPage.IsValidationDisabled )
-			{
-				return;
-			}
-			DialogResult = System.Windows.Forms.DialogResult.OK;
-			Close();
 		}
 
 		private void OnBrowseLocalFolderClick( object sender, System.EventArgs e )
 		{
-			System.Windows.Forms.FolderBrowserDialog fbd = new System.Windows.Forms.FolderBrowserDialog();
-
-			// An empty or invalid starting path just opens the browser at its default location.
-			fbd.SelectedPath = localFolderTextBox.Text;
-
-			System.Windows.Forms.DialogResult result;
-			result = fbd.ShowDialog( this );
-
-			if ( result != System.Windows.Forms.DialogResult.OK )
+			using ( System.Windows.Forms.FolderBrowserDialog fbd = new System.Windows.Forms.FolderBrowserDialog() )
 			{
-				return;
-			}
+				// An empty or invalid starting path just opens the browser at its default location.
+				fbd.SelectedPath = localFolderTextBox.Text;
 
-			localFolderTextBox.Text = fbd.SelectedPath;
+				System.Windows.Forms.DialogResult result;
+				result = fbd.ShowDialog( this );
+
+				if ( result != System.Windows.Forms.DialogResult.OK )
+				{
+					return;
+				}
+
+				localFolderTextBox.Text = fbd.SelectedPath;
+			}
 		}
 
 		/// <summary>

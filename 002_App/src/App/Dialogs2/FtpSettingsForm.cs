@@ -343,6 +343,7 @@ namespace App.Dialogs2
 				DirectoryInfo directory = new DirectoryInfo(client, remotePath);
 				if(directory.Exists == false)
 				{
+					client.Close();
 					return ConnectionResult.FolderNotFound;
 				}
 			}
@@ -666,6 +667,7 @@ namespace App.Dialogs2
                             this.commandCheckResultLabel.Text = "データコネクションが確立できません\r\nネットワークの設定を確認してください";
                             this.commandCheckResultLabel.ForeColor = Color.Red;
                             this.commandCheckButton.Enabled = true;
+                            client.Close();
                             return;
                         }
                     }
@@ -923,7 +925,16 @@ namespace App.Dialogs2
 					for(int i = 0;i < clients.Length;i++)
 					{
 						clients[i] = site.CreateClient();
-						if(clients[i].Connect() == false)
+						// A server that refuses one more connection by throwing ends the count, as a
+						// refused logon does.
+						try
+						{
+							if(clients[i].Connect() == false)
+							{
+								break;
+							}
+						}
+						catch(ServerConnectException)
 						{
 							break;
 						}
@@ -1093,12 +1104,12 @@ namespace App.Dialogs2
 		/// </summary>
 		private void ValidateLocalFolder(object sender, CancelEventArgs e)
 		{
-			string path = System.IO.Path.Combine(App.Config.AppContext.WorkingDirectory, this.localFolderTextBox.Text);
 			try
 			{
+				string path = System.IO.Path.Combine(App.Config.AppContext.WorkingDirectory, this.localFolderTextBox.Text);
 				new System.IO.DirectoryInfo(path);
 			}
-			catch(System.NotSupportedException)
+			catch(System.Exception ex) when (ex is System.NotSupportedException || ex is System.ArgumentException)
 			{
 				MessageBox.Show("ローカルフォルダの入力形式が不正です。", "入力確認", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				e.Cancel = true;

@@ -133,10 +133,9 @@ namespace App.Files {
 				return this.CharsetName;
 			}
 			set {
-				// The conversion runs only when a source charset is recorded. Before any Detect
-				// call CharsetName is null, which is not string.Empty, so GetEncoding is given
-				// null.
-				if(this.CharsetName!=string.Empty){
+				// The conversion runs only when a source charset is recorded; before any Detect
+				// call CharsetName is null and nothing is converted.
+				if(!string.IsNullOrEmpty(this.CharsetName)){
 					this.RawBytes = System.Text.Encoding.Convert( System.Text.Encoding.GetEncoding(this.CharsetName), System.Text.Encoding.GetEncoding(value), this.RawBytes );
 					this.CharsetName = value;
 					this.DecodedText = System.Text.Encoding.GetEncoding(this.CharsetName).GetString(this.RawBytes);
@@ -149,8 +148,8 @@ namespace App.Files {
 		/// 解析対象ファイルの解析
 		/// </summary>
 		public void Detect( byte[]data ) {
-			// lastIndex is the index of the final byte, so a one-byte array returns here with no
-			// charset chosen, while an empty array makes it -1 and scanning is skipped.
+			// lastIndex is the index of the final byte; for one byte or none the scan is skipped
+			// and the scores below still choose a charset.
 			int lastIndex = data.Length-1;
 			int position = 0;
 			int limit = this.ScanLimit;
@@ -161,9 +160,6 @@ namespace App.Files {
 			int mode = -1;
 
 			this.RawBytes = data;
-			if(lastIndex==0) {
-				return;
-			}
 			// A ScanLimit of zero means scan the whole buffer; any limit is clamped to lastIndex
 			// so the lookahead reads in the Try methods stay inside the array.
 			if(limit==0) {
@@ -318,7 +314,7 @@ namespace App.Files {
 				else if((data[position]&0xe0)==0xe0) {
 					length = 2;
 					// 念のためBOM判定を入れておく
-					if(data[position]==0xef && data[position+1]==0xbb && data[position+2]==0xbf) {
+					if(position+2<=lastIndex && data[position]==0xef && data[position+1]==0xbb && data[position+2]==0xbf) {
 						// ここはUTF-8フラグ有りデータ
 						states[KindUtf8] |= 2; //0x00000010;
 						scores[KindUtf8] = scores[KindUtf8]+3; // バイト数3 を足しておく
@@ -586,9 +582,8 @@ namespace App.Files {
 								else if(data[position+1]>0xdf&&data[position+1]<0xff&&scores[KindEucJp]!=-1) {
 									scores[KindEucJp] = scores[KindEucJp]+1;
 									mode = -2;
-									// position+2 is read without the bounds check that guards
-									// position+1, so this relies on at least two bytes following.
-									if(data[position+1]==0xfd|data[position+1]==0xfe|data[position+2]==0xfd|data[position+2]==0xfe) {
+									// position+2 is read only when it is inside the data.
+									if(data[position+1]==0xfd|data[position+1]==0xfe||position+2<=lastIndex&&(data[position+2]==0xfd|data[position+2]==0xfe)) {
 										position=position+2;
 										// SJISその他のその他(IBM外字、NEC特殊文字、NEC選定IBM拡張文字)
 										current = KindEucJp;

@@ -104,9 +104,13 @@ namespace App.Files2
                 // FileMode.Create truncates any existing file, so a shorter converted result
                 // leaves no trailing old bytes.
                 System.IO.FileStream output = new System.IO.FileStream(this.localFile.FullName, System.IO.FileMode.Create, System.IO.FileAccess.Write);
-                buffer.WriteTo(output);
-                buffer.Close();
-                output.Close();
+                try {
+                    buffer.WriteTo(output);
+                }
+                finally {
+                    buffer.Close();
+                    output.Close();
+                }
                 this.Prefix = message;
             }
             // All three local times are set to the one remote timestamp, because the listing gives

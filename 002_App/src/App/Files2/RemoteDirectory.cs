@@ -67,7 +67,7 @@ namespace App.Files2
         public override bool IsPaused { get { return false; } }
         public override long TotalBytes { get { return 0; } }
 
-        public override bool IsHidden { get { return Session.IsIncluded(remoteInfo); } }
+        public override bool IsHidden { get { return Session.KeepsDirectory(remoteInfo); } }
 
         public RemoteDirectory(DirectoryInfo remote, System.IO.DirectoryInfo local, OverwriteChecker session)
             : base(session)

@@ -302,13 +302,15 @@ namespace App.Icons
 			cszRegSubPath
 				= cszRegSubPath.Substring(0, cszRegSubPath.LastIndexOf('\\'));
 
-			// Get Friendry
-			if(null != objKey.OpenSubKey(cszRegSubPath))
+			// Get Friendry (the key is opened once and closed after the read)
+			RegistryKey objSubKey = objKey.OpenSubKey(cszRegSubPath);
+			if(null != objSubKey)
 			{
 				// A missing value, or one that is not a string, falls through to the default
 				// below.
 				objIconPath
-					= objKey.OpenSubKey(cszRegSubPath).GetValue(cszRegName);
+					= objSubKey.GetValue(cszRegName);
+				objSubKey.Close();
 
 				// Get formated value
 				if(objIconPath is string)

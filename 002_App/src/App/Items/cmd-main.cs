@@ -35,6 +35,7 @@ namespace App.Items
                     break;
                 }
             }
+            base.WndProc (ref m);
         }
     }
 

@@ -103,10 +103,10 @@ namespace App.Listing
 			}
 
 			// UNC の場合は先頭を2つに戻す
-			if( isUnc )
+			if( isUnc && !relative.StartsWith( twice ) )
 			{
-				// The second leading backslash of a UNC path is restored. For example,
-				// "\\srv\share\\a" becomes "\srv\share\a" and then "\\srv\share\a".
+				// The second leading backslash of a UNC path is restored when Replace took it. For
+				// example, "\\srv\share\\a" becomes "\srv\share\a" and then "\\srv\share\a".
 				relative = single + relative;
 			}
 

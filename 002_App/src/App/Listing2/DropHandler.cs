@@ -173,7 +173,9 @@ internal partial class DropHandler {
             fileListView.UpdateView();
         } catch (System.Exception ex) {
             // Errors are logged and swallowed, so a failure after HandleRemoteItems skips the
-            // UpdateView calls.
+            // UpdateView calls; a list whose handling failed takes selections again.
+            directoryListView.IsSelectionSuspended = false;
+            fileListView.IsSelectionSuspended = false;
             App.Config.ExceptionStore.LogError(ex);
         }
     }

@@ -203,6 +203,9 @@ namespace App.Listing2
 					parentView = null;
 					return;
 				}
+				// A former partner is unlinked, so it no longer points back here.
+				if ( parentView != null )
+					parentView.parentView = null;
 				parentView = value;
 				value.parentView = this;
 			}
@@ -225,11 +228,11 @@ namespace App.Listing2
 		protected override void OnSelectedIndexChanged( System.EventArgs e )
 		{
 			base.OnSelectedIndexChanged( e );
-			// Unlike IsActive, this dereferences parentView without a null check, so an inactive
-			// list is expected to have a partner.
+			// As in IsActive, an inactive list clears its partner's highlight when it has one.
 			if ( !isActive )
 			{
-				parentView.ClearHighlight();
+				if ( parentView != null )
+					parentView.ClearHighlight();
 				ResetScroll();
 			}
 		}

@@ -114,6 +114,14 @@ namespace App.Menus
             Enabled = (this.DropDownItems.Count != 0);
         }
         /// <summary>
+        /// The shared tool list outlives the menu, so its handler is detached when the menu goes.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) App.Config.AppContext.Sites.SettingsChanged -= new System.EventHandler(Tools_Changed);
+            base.Dispose(disposing);
+        }
+        /// <summary>
         /// ツール一覧更新要求を受けた
         /// </summary>
         private void Tools_Changed(object sender, System.EventArgs e)

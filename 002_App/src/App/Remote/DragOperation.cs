@@ -56,7 +56,10 @@ namespace App.Remote
 		{
 			if( _DropDirectoryInfo != null )
 			{
-				_DropDirectoryInfo.Delete( true );
+				// A folder already removed, or a file in it still open, is left as it is: a
+				// finalizer must not throw.
+				try { _DropDirectoryInfo.Delete( true ); }
+				catch( System.IO.IOException ) { }
 			}
 		}
 

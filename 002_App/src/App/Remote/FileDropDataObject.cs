@@ -34,7 +34,7 @@ namespace App.Remote
 			this.baseData = _base_data_object;
 
 			// 一時ディレクトリの名前を作る
-			string tempName = "mm" + System.DateTime.Now.ToString( "yyyyMmddHHmmss" ) + System.Environment.TickCount.ToString();
+			string tempName = "mm" + System.DateTime.Now.ToString( "yyyyMMddHHmmss" ) + System.Environment.TickCount.ToString();
 
 			// 指定ファイルをコピーするディレクトリを作成する
 			this.tempDirectory = new System.IO.DirectoryInfo( System.IO.Path.GetTempPath() + Config.AppConstants.SystemSeparator + tempName );

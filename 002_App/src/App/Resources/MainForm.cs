@@ -423,14 +423,24 @@ namespace App.Resources {
 		}
 
 		/// <summary>
-		/// The busy label is shown before the blocking Execute call and hidden after it; if Execute
-		/// throws, the label stays visible.
+		/// The busy label is shown before the blocking Execute call and hidden after it, also when
+		/// Execute throws. With no account open there is nothing to transfer.
 		/// </summary>
 		private void transferItem_Click(object sender, EventArgs e)
 		{
+			if (this.syncSession.Settings == null)
+			{
+				return;
+			}
 			this.ShowBusyLabel();
-			this.dropHandler.Execute(true, true);
-			this.HideBusyLabel();
+			try
+			{
+				this.dropHandler.Execute(true, true);
+			}
+			finally
+			{
+				this.HideBusyLabel();
+			}
 		}
 
 		private void clearItem_Click(object sender, EventArgs e)

@@ -38,21 +38,20 @@ namespace App.Toolbar
         }
 
         /// <summary>
-        /// Changing this does not clear the cache; the new count shows only after another setter or
-        /// change clears it.
+        /// Changing this clears the cache, like the other layout setters.
         /// </summary>
         private int visibleCount;
         public int VisibleCount
         {
             get { return visibleCount; }
-            set { visibleCount = value; }
+            set { visibleCount = value; cachedItems = null; }
         }
 
         private bool showSeparator;
         public bool ShowSeparator
         {
             get { return showSeparator; }
-            set { showSeparator = value; }
+            set { showSeparator = value; cachedItems = null; }
         }
 
         private bool onlyExisting;

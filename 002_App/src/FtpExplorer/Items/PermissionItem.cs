@@ -98,8 +98,8 @@ namespace FtpExplorer.Items
 
         public override ItemStatus Status
         {
-            // It stays Pending because no shown member changes it after Run.
-            get { return ItemStatus.Pending; }
+            // The state after processing; InitialStatus gives the Pending state before Run.
+            get { return ItemStatus.Completed; }
         }
 
         public override ItemStatus InitialStatus

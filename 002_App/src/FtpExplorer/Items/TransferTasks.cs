@@ -776,10 +776,15 @@ namespace FtpExplorer.Items
 				System.IO.Stream s2 = new System.IO.FileStream(
 					this.cig.FullName, System.IO.FileMode.Create, System.IO.FileAccess.Write);
 				
-				s1.WriteTo(s2);
-				
-				s1.Close();
-				s2.Close();
+				try
+				{
+					s1.WriteTo(s2);
+				}
+				finally
+				{
+					s1.Close();
+					s2.Close();
+				}
 				
 				this.chf = message;
 			}

@@ -260,7 +260,8 @@ namespace Logging.Ui
 			msg.Msg		= WM_VSCROLL;
 			// The high word is the scroll position, and the low word is the scroll code. For
 			// example, 50 lines at font size 9 give 50*9*2 = 900, so WParam = 4 + (900 << 16).
-			int WParama = SB_THUMBPOSITION + ((int)(long)(Lines.Length * Font.Size * 2) << 16);
+			// The position has 16 bits, so a larger one is held at 0xFFFF, past the end.
+			int WParama = SB_THUMBPOSITION + ((int)Math.Min((long)(Lines.Length * Font.Size * 2), 0xFFFF) << 16);
 			msg.WParam	= (IntPtr)WParama;
 			DefWndProc(ref msg);
 
