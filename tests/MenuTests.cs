@@ -359,7 +359,7 @@ namespace Tests
 			using (App.Resources.MainForm form = new App.Resources.MainForm())
 			{
 				Item((ToolStripDropDownItem)form.MainMenuStrip.Items[5], "転送を実行(&E)").PerformClick();
-				Assert.True(((Control)typeof(App.Resources.MainForm).GetField("directoryListView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form)).Enabled);
+				Assert.True(((Control)DialogTests.Field(form, "directoryListView")).Enabled);
 			}
 		}
 
