@@ -1,25 +1,27 @@
 using System;
 using MELVALOR.Net;
+using MELVALOR.Net.Command;
+using MELVALOR.PathString;
 using System.Collections;
 
 namespace Ftp.Commands
 {
-	internal class ChangeDirectoryCommand : Command
+	internal class ChangeDirectoryCommand : FtpCommand
 	{
-		private readonly d.DirectoryPath targetPath;
+		private readonly DirectoryPath targetPath;
 
-		public ChangeDirectoryCommand(d.DirectoryPath path) : base()
+		public ChangeDirectoryCommand(DirectoryPath path) : base()
 		{
 			targetPath = path;
 		}
 
-		protected override bool __n32ebb1abcc1c601ceb9c4e3c()
+		protected override bool Execute()
         {
-            // Walks the path one segment at a time; each successful step updates SessionState.jl
-            // so the tracked directory matches the server after every reply.
-            if(SessionState.jm)
+            // Walks the path one segment at a time; each successful step updates the context's
+            // CurrentDirectory so the tracked directory matches the server after every reply.
+            if(context.NoFullPathAccess)
             {
-                Queue pending = new Queue(SessionState.jl.__n32ebb1abcc1c601ceb9c4e3c(targetPath));
+                Queue pending = new Queue(context.CurrentDirectory.GetStepsTo(targetPath));
                 bool retryFromRoot = true;
 
                 while(pending.Count != 0)
@@ -29,34 +31,34 @@ namespace Ftp.Commands
                     // If a relative step is not found, the walk restarts once from the root
                     // separator; a second not-found reply, or any other failure, returns false.
                     if(!ChangeWorkingDirectory(segment))
-                        if(df.ms == ReplyCode.ErrFileNotFound && retryFromRoot)
+                        if(response.Code == ReplyCode.FileUnavailable && retryFromRoot)
                         {
                             retryFromRoot = false;
                             pending = new Queue();
                             pending.Enqueue(MELVALOR.IO.Path.DirectorySeparatorChar.ToString());
 
-                            foreach(string part in new d.DirectoryPath().__n32ebb1abcc1c601ceb9c4e3c(targetPath))
+                            foreach(string part in new DirectoryPath().GetStepsTo(targetPath))
                                 pending.Enqueue(part);
                         }
                         else
                             return false;
                     else if(segment.Equals(".."))
-                        SessionState.jl = SessionState.jl.oh;
+                        context.CurrentDirectory = context.CurrentDirectory.Parent;
                     else
-                        SessionState.jl = new d.DirectoryPath(SessionState.jl, segment);
+                        context.CurrentDirectory = new DirectoryPath(context.CurrentDirectory, segment);
 
-                    df.ou();
+                    response.ClearText();
                 }
 
                 return true;
             }
 
             // Already in the target directory, so no command is sent.
-            if(SessionState.jl.Equals(targetPath)) return true;
+            if(context.CurrentDirectory.Equals(targetPath)) return true;
 
-            else if(ChangeWorkingDirectory(targetPath.oe))
+            else if(ChangeWorkingDirectory(targetPath.FullName))
             {
-                SessionState.jl = targetPath;
+                context.CurrentDirectory = targetPath;
                 return true;
             }
             else return false;
@@ -73,27 +75,27 @@ namespace Ftp.Commands
 			else
 				command = "CWD " + directory;
 
-			base.__n32ebb1abcc1c601ceb9c4e3c(command);
+			Receive(command);
 
-			switch(df.ms)
+			switch(response.Code)
 			{
-				case ReplyCode.Successful:
+				case ReplyCode.FileActionOk:
 					return true;
 				// A bad-sequence reply is reported with the same missing-directory message as
 				// not-found.
-				case ReplyCode.ErrFileNotFound:
+				case ReplyCode.FileUnavailable:
 				case ReplyCode.ErrInvalidCommandSequence:
-					de = new
-						FtpReplyException(df, command,
-							"存在しないディレクトリを参照しようとしました。\r\n" + targetPath.oe);
+					error = new
+						FtpError(response, command,
+							"存在しないディレクトリを参照しようとしました。\r\n" + targetPath.FullName);
 					return false;
 				case ReplyCode.Timeout:
-					de = new
-						FtpReplyException(df, command, "サーバーからのレスポンスがありませんでした。\r\n通信はタイムアウトしました。");
+					error = new
+						FtpError(response, command, "サーバーからのレスポンスがありませんでした。\r\n通信はタイムアウトしました。");
 					return false;
 				default:
-					de = new
-						FtpReplyException(df, command);
+					error = new
+						FtpError(response, command);
 					return false;
 			}
 		}

@@ -1,15 +1,16 @@
 using MELVALOR.Net;
+using MELVALOR.Net.Command;
 
 namespace Ftp.Commands
 {
-	internal class LogoffCommand : Command
+	internal class LogoffCommand : FtpCommand
 	{
 		private MELVALOR.Net.IFtpLogon logon;
 
 		public override bool IsAuthenticationRequired { get { return true; } }
 		public LogoffCommand(MELVALOR.Net.IFtpLogon ftpLogon) : base() { logon = ftpLogon; }
 
-		protected override bool __n32ebb1abcc1c601ceb9c4e3c()
+		protected override bool Execute()
 		{
 			string reply = null;
 			string command;
@@ -21,11 +22,11 @@ namespace Ftp.Commands
 				// result whether another command follows.
 				more = logon.Exit(reply, out command);
 
-				if(__n32ebb1abcc1c601ceb9c4e3c(command)) reply = df.mr;
+				if(Receive(command)) reply = response.Text;
 				else
 				{
-					de = new
-						FtpReplyException(df, string.Empty, "サーバーからのレスポンスがありませんでした。\r\n通信はタイムアウトしました。");
+					error = new
+						FtpError(response, string.Empty, "サーバーからのレスポンスがありませんでした。\r\n通信はタイムアウトしました。");
 					return false;
 				}
 				// A null reply ends the logoff as failed, with no exception set.

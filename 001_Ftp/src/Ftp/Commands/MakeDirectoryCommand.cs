@@ -1,53 +1,55 @@
 using System;
 using MELVALOR.Net;
+using MELVALOR.Net.Command;
+using MELVALOR.PathString;
 
 namespace Ftp.Commands
 {
-	internal class MakeDirectoryCommand : Command
+	internal class MakeDirectoryCommand : FtpCommand
 	{
-		private readonly d.DirectoryPath directoryPath;
+		private readonly DirectoryPath directoryPath;
 
-		public MakeDirectoryCommand(d.DirectoryPath path) : base()
+		public MakeDirectoryCommand(DirectoryPath path) : base()
 		{
 			directoryPath = path;
 		}
 
-		protected override bool __n32ebb1abcc1c601ceb9c4e3c()
+		protected override bool Execute()
 		{
 			string command;
 
 			// When the new folder's parent is the current directory, only the last name is sent;
 			// otherwise the full path is sent.
-			if(directoryPath.oh.Equals(SessionState.jl))
-				command = "MKD " + directoryPath.oi;
+			if(directoryPath.Parent.Equals(context.CurrentDirectory))
+				command = "MKD " + directoryPath.Name;
 			else
-				command = "MKD " + directoryPath.oe;
+				command = "MKD " + directoryPath.FullName;
 
-			__n32ebb1abcc1c601ceb9c4e3c(command);
+			Receive(command);
 
-			switch(df.ms)
+			switch(response.Code)
 			{
 				// Both the created reply and the plain success reply count as success.
 				case ReplyCode.PathnameCreated:
-				case ReplyCode.Successful:
+				case ReplyCode.FileActionOk:
 					return true;
-				case ReplyCode.ErrFileNotFound:
-					de = new
-						FtpReplyException(df, command,
-							"存在しないディレクトリを参照しようとしました。\r\n" + directoryPath.oe);
+				case ReplyCode.FileUnavailable:
+					error = new
+						FtpError(response, command,
+							"存在しないディレクトリを参照しようとしました。\r\n" + directoryPath.FullName);
 					return false;
 				case ReplyCode.ErrFileExists:
-					de = new
-						FtpReplyException(df, command,
-							"ディレクトリを作成できません。ディレクトリはすでに存在します。\r\n" + directoryPath.oe);
+					error = new
+						FtpError(response, command,
+							"ディレクトリを作成できません。ディレクトリはすでに存在します。\r\n" + directoryPath.FullName);
 					return false;
 				case ReplyCode.Timeout:
-					de = new
-						FtpReplyException(df, command, "サーバーからのレスポンスがありませんでした。\r\n通信はタイムアウトしました。");
+					error = new
+						FtpError(response, command, "サーバーからのレスポンスがありませんでした。\r\n通信はタイムアウトしました。");
 					return false;
 				default:
-					de = new
-						FtpReplyException(df, command);
+					error = new
+						FtpError(response, command);
 					return false;
 			}
 		}

@@ -1,8 +1,9 @@
 using MELVALOR.Net;
+using MELVALOR.Net.Command;
 
 namespace Ftp.Commands
 {
-	internal class SetTransferTypeCommand : Command
+	internal class SetTransferTypeCommand : FtpCommand
 	{
 		private readonly TransferTypes transferType;
 
@@ -11,7 +12,7 @@ namespace Ftp.Commands
 			transferType = type;
 		}
 
-		protected override bool __n32ebb1abcc1c601ceb9c4e3c()
+		protected override bool Execute()
 		{
 			// A transfer type other than ASCII or BINARY leaves the command empty, and it is sent
 			// as it is.
@@ -27,21 +28,21 @@ namespace Ftp.Commands
 					break;
 			}
 
-			__n32ebb1abcc1c601ceb9c4e3c(command);
+			Receive(command);
 
-			switch(df.ms)
+			switch(response.Code)
 			{
 				// Only the command-ok reply counts as success here; any other code becomes an
 				// exception.
 				case ReplyCode.CommandOk:
 					return true;
 				case ReplyCode.Timeout:
-					de = new
-						FtpReplyException(df, command, "サーバーからのレスポンスがありませんでした。\r\n通信はタイムアウトしました。");
+					error = new
+						FtpError(response, command, "サーバーからのレスポンスがありませんでした。\r\n通信はタイムアウトしました。");
 					return false;
 				default:
-					de = new
-						FtpReplyException(df, command);
+					error = new
+						FtpError(response, command);
 					return false;
 			}
 		}

@@ -557,7 +557,7 @@ namespace MELVALOR.Net
 				FtpResponse response=context.Send("MDTM "+(noFullPathAccess?entry.Name:entry.FullName));
 				DateTime time;
 
-				if(response.Code==ReplyCode.FileStatus&&DateTime.TryParseExact(response.GetMessage(213).Trim(),"yyyyMMddHHmmss",
+				if(response.Code==ReplyCode.FileStatus&&DateTime.TryParseExact(response.GetMessage(ReplyCode.FileStatus).Trim(),"yyyyMMddHHmmss",
 					CultureInfo.InvariantCulture,DateTimeStyles.None,out time))
 					entry.SetTime(time+timeDifference);
 			}
@@ -629,7 +629,7 @@ namespace MELVALOR.Net
 			{
 				if(noFullPathAccess)ChangeDirectory(MELVALOR.IO.Path.GetDirectoryName(directory.FullName));
 
-				Run(new MakeDirectoryCommand(new d.DirectoryPath(directory.FullName,PathKind.Absolute)));
+				Run(new MakeDirectoryCommand(new DirectoryPath(directory.FullName,PathKind.Absolute)));
 				ListCacheRefresh(MELVALOR.IO.Path.GetDirectoryName(directory.FullName));
 			}
 		}
@@ -683,7 +683,7 @@ namespace MELVALOR.Net
 
 		private void ChangeDirectory(string directory)
 		{
-			Run(new ChangeDirectoryCommand(new d.DirectoryPath(directory,PathKind.Absolute)));
+			Run(new ChangeDirectoryCommand(new DirectoryPath(directory,PathKind.Absolute)));
 		}
 
 		/// <exception cref="FtpError">コマンドが失敗した</exception>

@@ -5,7 +5,7 @@ namespace MELVALOR.Net
 	/// <summary>
 	/// サーバーからの1つの応答
 	/// </summary>
-	internal partial class FtpResponse
+	internal class FtpResponse
 	{
 		private ReplyCode code;
 		private string text;
@@ -27,13 +27,19 @@ namespace MELVALOR.Net
 			this.text=text;
 		}
 
+		/// <summary>応答を読み終えたものとし、本文を捨てる</summary>
+		public void ClearText()
+		{
+			text=null;
+		}
+
 		/// <summary>応答コードを除いた本文</summary>
-		public string GetMessage(int code)
+		public string GetMessage(ReplyCode code)
 		{
 			if(text==null)return string.Empty;
 
 			StringReader reader=new StringReader(text);
-			string prefix=code.ToString();
+			string prefix=((int)code).ToString();
 			string message=string.Empty;
 			string line;
 

@@ -19,13 +19,11 @@ namespace MELVALOR.Net
 		LoggedIn=230,
 		SecurityDataExchangeComplete=234,
 		FileActionOk=250,
-		Successful=250,
 		PathnameCreated=257,
 		NeedPassword=331,
 		FileActionPending=350,
 		ErrInvalidCommandSequence=503,
 		ErrFileExists=521,
-		FileUnavailable=550,
-		ErrFileNotFound=550
+		FileUnavailable=550
 	}
 }

@@ -9,6 +9,12 @@ namespace MELVALOR.Net.Command
 		protected FtpResponse response;
 		protected FtpError error;
 
+		/// <summary>ログオンしていないと送れないコマンドか</summary>
+		public virtual bool IsAuthenticationRequired
+		{
+			get{return	false;}
+		}
+
 		/// <summary>失敗したときの例外</summary>
 		public FtpError Error
 		{

@@ -9,13 +9,14 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using MELVALOR.Net.DataConnection;
+using MELVALOR.PathString;
 
 namespace MELVALOR.Net.Command
 {
 	/// <summary>
 	/// 制御コネクションと、その上で続くセッションの状態
 	/// </summary>
-	internal partial class FtpContext
+	internal class FtpContext
 	{
 		private FtpClient client;
 		private TcpClient control;
@@ -24,7 +25,7 @@ namespace MELVALOR.Net.Command
 		private X509Certificate certificate;
 		private bool dataEncrypted;
 		private FileDates fileDates;
-		private d.DirectoryPath currentDirectory=new d.DirectoryPath();
+		private DirectoryPath currentDirectory=new DirectoryPath();
 
 		private DataChannel dataChannel;
 		private Stream dataStream;
@@ -38,7 +39,7 @@ namespace MELVALOR.Net.Command
 		}
 
 		/// <summary>サーバー上の現在のフォルダ</summary>
-		public d.DirectoryPath CurrentDirectory
+		public DirectoryPath CurrentDirectory
 		{
 			get{return	currentDirectory;}
 			set{currentDirectory=value;}

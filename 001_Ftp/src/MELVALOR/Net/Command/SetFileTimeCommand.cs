@@ -41,9 +41,6 @@ namespace MELVALOR.Net.Command
 					return false;
 				case ReplyCode.FileActionOk:
 				case ReplyCode.FileStatus:
-					// The trimmed message is discarded; only the reply code decides success.
-					response.GetMessage(213).Trim();
-					
 					// The cached date is updated only after the server accepts the change.
 					FileDates.Set(path,time);
 					

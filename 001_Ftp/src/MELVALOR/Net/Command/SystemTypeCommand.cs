@@ -49,7 +49,7 @@ namespace MELVALOR.Net.Command
 			}
 				
 			// Only the text of the 215 reply is kept, trimmed of surrounding whitespace.
-			systemType=response.GetMessage(215).Trim();
+			systemType=response.GetMessage(ReplyCode.SystemName).Trim();
 			
 			return true;
 		}

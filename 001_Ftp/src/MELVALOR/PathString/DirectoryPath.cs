@@ -1,11 +1,10 @@
 using System.Collections;
 using MELVALOR.IO;
-using MELVALOR.PathString;
 
-namespace d
+namespace MELVALOR.PathString
 {
 	/// <summary>
-	/// サーバー上のフォルダのパス(RemotePath)を、Ftp.Commandsのコマンドが使う名前で扱うクラス
+	/// サーバー上のフォルダのパス
 	/// </summary>
 	internal class DirectoryPath : RemotePath
 	{
@@ -17,14 +16,8 @@ namespace d
 
 		public DirectoryPath(string fullName, PathKind kind) : base(fullName, kind) {}
 
-		/// <summary>ルートからのパス(FullName)</summary>
-		public string oe { get { return FullName; } }
-
-		/// <summary>最後の名前(Name)</summary>
-		public string oi { get { return Name; } }
-
 		/// <summary>親フォルダ。ルートならルート。</summary>
-		public DirectoryPath oh
+		public DirectoryPath Parent
 		{
 			get
 			{
@@ -35,7 +28,7 @@ namespace d
 		}
 
 		/// <summary>このフォルダからtargetへ移る手順。".."と名前の並び。</summary>
-		public ICollection __n32ebb1abcc1c601ceb9c4e3c(DirectoryPath target)
+		public ICollection GetStepsTo(DirectoryPath target)
 		{
 			string[] from = Segments(FullName);
 			string[] to = Segments(target.FullName);
