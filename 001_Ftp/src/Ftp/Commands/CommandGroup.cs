@@ -1,21 +1,22 @@
 using MELVALOR.Net;
+using MELVALOR.Net.Command;
 using System.Collections;
 
 namespace Ftp.Commands
 {
-	internal partial class CommandGroup : Command
+	internal partial class CommandGroup : FtpCommand
 	{
 		/// <summary>
 		/// Child commands are kept in the given order, and AddCommand appends after them.
 		/// </summary>
-		public CommandGroup(params Command[] commands) : base()
+		public CommandGroup(params FtpCommand[] commands) : base()
 		{
-			dm = new ArrayList(commands);
+			this.commands = new ArrayList(commands);
 		}
 
-		protected void AddCommand(Command command)
+		protected void AddCommand(FtpCommand command)
 		{
-			dm.Add(command);
+			commands.Add(command);
 		}
 
 		/// <summary>
@@ -23,12 +24,12 @@ namespace Ftp.Commands
 		/// </summary>
 		private void OnChildMessage(object sender, MessageArgs args)
 		{
-			dj(args);
+			OnMessage(args);
 		}
 
 		private void OnChildReply(object sender, MessageArgs args)
 		{
-			__n32ebb1abcc1c601ceb9c4e3c(args);
+			OnReply(args);
 		}
 	}
 }

@@ -1,15 +1,17 @@
+using MELVALOR.Net.Command;
+
 namespace Ftp.Commands
 {
-	internal partial class DataStreamHolder : Command
+	internal partial class DataStreamHolder : FtpCommand
 	{
 		/// <summary>
 		/// Each holder buffers its data in its own new memory stream.
 		/// </summary>
 		public DataStreamHolder(FtpConnection connection, d.FileEntry entry) : base()
 		{
-			fc = connection;
-			fd = new System.IO.MemoryStream();
-			fb = entry;
+			this.connection = connection;
+			buffer = new System.IO.MemoryStream();
+			this.entry = entry;
 		}
 	}
 }

@@ -1,25 +1,26 @@
 using MELVALOR.Net;
+using MELVALOR.Net.Command;
 
 namespace Ftp.Commands
 {
-	internal partial class ResponseTextCommand : Command
+	internal partial class ResponseTextCommand : FtpCommand
 	{
-		public string ResponseText { get{return ds;} }
+		public string ResponseText { get{return responseText;} }
 
 		public ResponseTextCommand() : base() {}
 
 		protected override bool Execute()
 		{
 			// Sends no command and only reads the next reply, for example the server greeting.
-			if(base.__n32ebb1abcc1c601ceb9c4e3c((string)null))
+			if(base.Receive((string)null))
 			{
-				ds = df.mr;
+				responseText = response.Text;
 				// A read that yields no text counts as failure, with no exception set.
-				return ds != null;
+				return responseText != null;
 			}
 
-			de = new
-				FtpReplyException(df, string.Empty, "サーバーからのレスポンスがありませんでした。\r\n通信はタイムアウトしました。");
+			error = new
+				FtpError(response, string.Empty, "サーバーからのレスポンスがありませんでした。\r\n通信はタイムアウトしました。");
 			return false;
 		}
 	}

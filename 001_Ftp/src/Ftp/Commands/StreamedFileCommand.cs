@@ -7,13 +7,13 @@ namespace Ftp.Commands
 		public StreamedFileCommand(FtpConnection connection, d.FileEntry entry, FileStore store, DataConnectionMode mode) : base(entry, store, mode)
 		{
 			FtpConnection conn = connection;
-			fs = new
+			dataStream = new
 				DataStreamHolder(conn, entry);
 			// The connection is added before the data stream, so the children run in that order.
 			AddCommand(conn);
-			AddCommand(this.fs);
+			AddCommand(this.dataStream);
 		}
 
-		protected override string GetStoredFileName() { return this.fs.ml; }
+		protected override string GetStoredFileName() { return this.dataStream.ml; }
 	}
 }

@@ -13,17 +13,17 @@ namespace Ftp.Commands
 			FtpConnection conn = connection;
 
 			// With appendSuffix, "R" is appended to the name, so "log" becomes "logR".
-			if(appendSuffix) gb = new
+			if(appendSuffix) namedStream = new
 				NamedDataStream(conn, name + "R", entry);
-			else gb = new
+			else namedStream = new
 				NamedDataStream(conn, name, entry);
 
 			// The connection is added before the named stream, so the children run in that order.
 			AddCommand(conn);
-			AddCommand(gb);
+			AddCommand(namedStream);
 		}
 
 		protected override string GetStoredFileName()
-			{return gb.mo;}
+			{return namedStream.mo;}
 	}
 }

@@ -1,11 +1,12 @@
 using System;
 using MELVALOR.Net;
+using MELVALOR.Net.Command;
 
 namespace Ftp.Commands
 {
-	internal partial class SystemTypeCommand : Command
+	internal partial class SystemTypeCommand : FtpCommand
 	{
-		public string ServerSystemType { get{return hb;} }
+		public string ServerSystemType { get{return serverSystemType;} }
 
 		public SystemTypeCommand() : base() {}
 
@@ -13,21 +14,21 @@ namespace Ftp.Commands
 		{
 			string command = "SYST";
 
-			__n32ebb1abcc1c601ceb9c4e3c(command);
+			Receive(command);
 
-			switch(df.ms)
+			switch(response.Code)
 			{
-				case ReplyCode.SystemType:
+				case ReplyCode.SystemName:
 					// Takes the text after reply code 215, trimmed.
-					hb = df.gm(215).Trim();
+					serverSystemType = response.GetMessage(ReplyCode.SystemName).Trim();
 					return true;
 				case ReplyCode.Timeout:
-					de = new
-						FtpReplyException(df, command, "サーバーからのレスポンスがありませんでした。\r\n通信はタイムアウトしました。");
+					error = new
+						FtpError(response, command, "サーバーからのレスポンスがありませんでした。\r\n通信はタイムアウトしました。");
 					return false;
 				default:
-					de = new
-						FtpReplyException(df, command);
+					error = new
+						FtpError(response, command);
 					return false;
 			}
 		}

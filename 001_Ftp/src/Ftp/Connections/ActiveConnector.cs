@@ -1,41 +1,42 @@
 using System.Net;
 using System.Net.Sockets;
+using MELVALOR.Net.DataConnection;
 
 namespace Ftp.Connections
 {
-	internal partial class ActiveConnector : ConnectionBase
+	internal partial class ActiveConnector : DataChannel
 	{
 		public ActiveConnector(IPEndPoint endPoint) : base()
 		{
-			hw = endPoint;
-			hg = false;
-			hh = true;
+			this.endPoint = endPoint;
+			connected = false;
+			ready = true;
 		}
 
 		/// <summary>
-		/// Any exception while connecting makes TryOpen return false.
+		/// Any exception while connecting makes OpenConnection return false.
 		/// </summary>
-		public override bool TryOpen()
+		public override bool OpenConnection()
 		{
-			hl = new TcpClient();
+			client = new TcpClient();
 			try
 			{
-				hl.Connect(hw);
+				client.Connect(endPoint);
 			}
 			catch
 			{
 				return false;
 			}
-			hm = hl.GetStream();
+			stream = client.GetStream();
 			return true;
 		}
 
 		/// <summary>
-		/// The connection already exists after TryOpen, so accepting only marks it.
+		/// The connection already exists after OpenConnection, so accepting only marks it.
 		/// </summary>
-		protected override bool TryAccept()
+		protected override bool AcceptConnection()
 		{
-			hg = true;
+			connected = true;
 			return true;
 		}
 	}

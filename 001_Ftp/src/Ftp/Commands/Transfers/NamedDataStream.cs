@@ -1,14 +1,16 @@
+using MELVALOR.Net.Command;
+
 namespace Ftp.Commands.Transfers
 {
-	internal partial class NamedDataStream : Command
+	internal partial class NamedDataStream : FtpCommand
 	{
 		public NamedDataStream
 			(FtpConnection connection, string name, d.FileEntry entry) : base()
 		{
-			fx = connection;
-			fy = new System.IO.MemoryStream();
-			fw = entry;
-			fz = name;
+			this.connection = connection;
+			buffer = new System.IO.MemoryStream();
+			this.entry = entry;
+			this.name = name;
 		}
 	}
 }
