@@ -81,8 +81,7 @@ namespace IniFiles
             {
                 buffer = new byte[buffer.Length * 2];
             }
-            IniSection result = ParseSection(buffer, section);
-            return result;
+            return ParseSection(buffer, section);
         }
 
         /// <summary>

@@ -70,8 +70,7 @@ namespace IniFiles {
 			while (GetPrivateProfileSection(section, buffer, buffer.Length, filePath) == buffer.Length - 2) {
 				buffer = new byte[buffer.Length * 2];
 			}
-			SettingsEntryList entries = ParseSection(buffer, section);
-			return entries;
+			return ParseSection(buffer, section);
 		}
 
 		/// <summary>キーを削除する（キーがnullの場合はセクションごと削除する）</summary>

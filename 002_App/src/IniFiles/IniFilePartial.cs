@@ -95,9 +95,7 @@ namespace IniFiles
 				section, buffer, buffer.Length, listFullpath) == buffer.Length - 2)
 				buffer = new byte[buffer.Length * 2];
 
-			IniSection data = CreateListData(buffer, section);
-
-			return data;
+			return CreateListData(buffer, section);
 		}
 		/// <summary>
 		/// セクションを書き直す処理です。
