@@ -42,7 +42,7 @@ namespace FtpExplorer.Listings
         {
             // For the remote side the local sources are uploaded into remoteDir, overwriting only
             // when compared by date.
-            ItemListing listing = new FtpListing2(sources, remoteDir, Profile);
+            ItemListing listing = new UploadListing(sources, remoteDir, Profile);
             listing.OverwriteMode = ProcessContext.OverwritePolicy.Overwrite;
             listing.CompareMode = ProcessContext.ComparePolicy.ByDate;
             return listing.BuildItems(client);

@@ -38,12 +38,12 @@ namespace FtpExplorer.Listings
                 FileSystemItem item = null;
                 if (entry is MELVALOR.IO.DirectoryInfo)
                 {
-                    System.IO.DirectoryInfo localDirectory = new System.IO.DirectoryInfo(ToRemotePath(entry.FullName));
+                    System.IO.DirectoryInfo localDirectory = new System.IO.DirectoryInfo(ToLocalPath(entry.FullName));
                     item = new DownloadDirectoryTask((MELVALOR.IO.DirectoryInfo)entry, localDirectory, Context);
                 }
                 if (entry is MELVALOR.IO.FileInfo)
                 {
-                    System.IO.FileInfo localFile = new System.IO.FileInfo(ToRemotePath(entry.FullName));
+                    System.IO.FileInfo localFile = new System.IO.FileInfo(ToLocalPath(entry.FullName));
                     item = new DownloadFileTask((MELVALOR.IO.FileInfo)entry, localFile, entry.CreationTime, Context);
                 }
                 items.Add(item);
@@ -72,7 +72,7 @@ namespace FtpExplorer.Listings
         /// <summary>
         /// サーバー上のパスを対応するローカルのパスに変換します。
         /// </summary>
-        protected string ToRemotePath(string remotePath)
+        protected string ToLocalPath(string remotePath)
         {
             // Example: RemoteRoot "/pub", remote "/pub/a/b.txt", LocalRoot "C:\m" gives
             // "C:\m\\a\b.txt", which is then collapsed to "C:\m\a\b.txt".

@@ -8,27 +8,27 @@ namespace FtpExplorer.Listings
     /// <summary>
     /// ローカルの項目を FTP サーバーへアップロードする一覧を作成します。
     /// </summary>
-    public class FtpListing2 : ItemListing
+    public class UploadListing : ItemListing
     {
         private System.IO.FileSystemInfo[] sources;
         private string remoteDirectory;
 
-        public FtpListing2(System.IO.FileSystemInfo source, TransferProfile profile)
+        public UploadListing(System.IO.FileSystemInfo source, TransferProfile profile)
             : this(new System.IO.FileSystemInfo[] { source }, (string)null, profile)
         {
         }
 
-        public FtpListing2(System.IO.FileSystemInfo source, string remoteDirectory, TransferProfile profile)
+        public UploadListing(System.IO.FileSystemInfo source, string remoteDirectory, TransferProfile profile)
             : this(new System.IO.FileSystemInfo[] { source }, remoteDirectory, profile)
         {
         }
 
-        public FtpListing2(System.IO.FileSystemInfo[] sources, TransferProfile profile)
+        public UploadListing(System.IO.FileSystemInfo[] sources, TransferProfile profile)
             : this(sources, (string)null, profile)
         {
         }
 
-        public FtpListing2(System.IO.FileSystemInfo[] sources, string remoteDirectory, TransferProfile profile)
+        public UploadListing(System.IO.FileSystemInfo[] sources, string remoteDirectory, TransferProfile profile)
             : base(profile)
         {
             this.sources = sources;
@@ -46,7 +46,7 @@ namespace FtpExplorer.Listings
                 // trailing separator.
                 if (remoteDirectory == null)
                 {
-                    remotePath = ToLocalPath(source.FullName);
+                    remotePath = ToRemotePath(source.FullName);
                 }
                 else
                 {
@@ -71,7 +71,7 @@ namespace FtpExplorer.Listings
         /// <summary>
         /// ローカルのパスを対応するサーバー上のパスに変換します。
         /// </summary>
-        protected string ToLocalPath(string localPath)
+        protected string ToRemotePath(string localPath)
         {
             // This assumes localPath begins with LocalRoot. Example: LocalRoot "C:\m",
             // "C:\m\a\b.txt", RemoteRoot "/pub" gives "/pub//a/b.txt", collapsed to
