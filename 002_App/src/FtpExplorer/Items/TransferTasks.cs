@@ -298,9 +298,7 @@ namespace FtpExplorer.Items
 				
 				// The remote creation time is carried along so it can be stamped on the downloaded
 				// file.
-				FileSystemItem fi2 = new DownloadFileTask(ri, fi, ri.CreationTime, this.chg);
-				
-				list.Add(fi2);
+				list.Add(new DownloadFileTask(ri, fi, ri.CreationTime, this.chg));
 			}
 			
 			for (int i = 0; i < arl.Count; i++)
@@ -703,7 +701,7 @@ namespace FtpExplorer.Items
 			this.cif.TransferType = this.chg.cjv(this.cif);
 			this.cif.ConnectionMode = this.chg.cjv(this.erx);
 			
-			string cnta = String.Empty;
+			string note = String.Empty;
 			
 			// The mode is mentioned in the message only when it differs both from Default and from
 			// the configured mode.
@@ -713,25 +711,25 @@ namespace FtpExplorer.Items
 				switch(this.cif.ConnectionMode)
 				{
 				case ConnectionModes.Active:
-					cnta = "(Activeモードで処理しました)";
+					note = "(Activeモードで処理しました)";
 					break;
 				case ConnectionModes.Passive:
-					cnta = "(Passiveモードで処理しました)";
+					note = "(Passiveモードで処理しました)";
 					break;
 				}
 			}
 			
 			// A null encoding means a plain binary copy; otherwise the file is buffered in memory
 			// so it can be re-encoded.
-			System.Text.Encoding cctfp1 = this.chg.fnl(this.cif);
+			System.Text.Encoding encoding = this.chg.fnl(this.cif);
 			
-			if(cctfp1 == null)
+			if(encoding == null)
 			{
 				// 文字コード指定なし
 				
 				this.cif.CopyTo(this.cig.FullName, true);
 				
-				this.chf = "ファイルをダウンロードしました。" + cnta;
+				this.chf = "ファイルをダウンロードしました。" + note;
 			}
 			else
 			{
@@ -743,25 +741,25 @@ namespace FtpExplorer.Items
 				// The buffer is rewound so the converter reads from the start of the downloaded
 				// bytes.
 				s1.Position = 0;
-				ak.mo he =
-					new ak.mo(s1, cctfp1);
+				ak.mo converter =
+					new ak.mo(s1, encoding);
 				
 				string message;
 				
 				// Conversion happens only when the detected encoding differs from the target one;
 				// equal encodings are written byte for byte.
-				if(System.Text.Encoding.GetEncoding(he.dcs) != cctfp1)
+				if(System.Text.Encoding.GetEncoding(converter.dcs) != encoding)
 				{
 					// ダウンロードした文字コードと処理文字コードに
 					// 差がある場合だけ処理文字コードに変換して
 					// ローカルファイルに転送する
 					
-					s1 = (System.IO.MemoryStream)he.dct;
+					s1 = (System.IO.MemoryStream)converter.dct;
 					
-					message = "ファイルをダウンロードしました。" + cnta
+					message = "ファイルをダウンロードしました。" + note
 						+ "[ " + System.Text.Encoding.GetEncoding(
-							he.dcs).EncodingName + " -> "
-						+ cctfp1.EncodingName + " ]";
+							converter.dcs).EncodingName + " -> "
+						+ encoding.EncodingName + " ]";
 				}
 				else
 				{
@@ -769,7 +767,7 @@ namespace FtpExplorer.Items
 					// 差がない場合はそのままローカルファイルに転送する
 					
 					message =
-						"ファイルをダウンロードしました。" + cnta;
+						"ファイルをダウンロードしました。" + note;
 				}
 				
 				// FileMode.Create truncates an existing local file before the buffer is written.
@@ -1112,7 +1110,7 @@ namespace FtpExplorer.Items
 			this.cim.TransferType = this.chg.cjv(this.cim);
 			this.cim.ConnectionMode = this.chg.cjv(this.erx);
 			
-			string cnta = String.Empty;
+			string note = String.Empty;
 			
 			if(this.cim.ConnectionMode != ConnectionModes.Default &&
 				this.cim.ConnectionMode != this.chg.ezc.ru)
@@ -1120,17 +1118,17 @@ namespace FtpExplorer.Items
 				switch(this.cim.ConnectionMode)
 				{
 				case ConnectionModes.Active:
-					cnta = "(Activeモードで処理しました)";
+					note = "(Activeモードで処理しました)";
 					break;
 				case ConnectionModes.Passive:
-					cnta = "(Passiveモードで処理しました)";
+					note = "(Passiveモードで処理しました)";
 					break;
 				}
 			}
 			
-			System.Text.Encoding cctfp2 = this.chg.cjw(this.cim);
+			System.Text.Encoding encoding = this.chg.cjw(this.cim);
 			
-			if(cctfp2 == null)
+			if(encoding == null)
 			{
 				// 文字コード指定なし
 				
@@ -1140,21 +1138,21 @@ namespace FtpExplorer.Items
 			{
 				// 文字コード指定あり
 				
-				ak.mo qe = new ak.mo(this.cin.FullName, cctfp2);
+				ak.mo converter = new ak.mo(this.cin.FullName, encoding);
 				
 				// The text is sent converted only when its detected encoding differs from the
 				// target; otherwise the file is sent unchanged from disk.
-				if(System.Text.Encoding.GetEncoding(qe.dcs) != cctfp2)
+				if(System.Text.Encoding.GetEncoding(converter.dcs) != encoding)
 				{
 					// アップロードする文字コードと処理文字コードに
 					// 差がある場合だけ処理文字コードに変換して
 					// サーバーに転送する
 					
-					this.cim.ReadFrom(qe.dct);
+					this.cim.ReadFrom(converter.dct);
 					
-					cnta += "[ " + System.Text.Encoding.GetEncoding(
-							qe.dcs).EncodingName + " -> "
-						+ cctfp2.EncodingName + " ]";
+					note += "[ " + System.Text.Encoding.GetEncoding(
+							converter.dcs).EncodingName + " -> "
+						+ encoding.EncodingName + " ]";
 				}
 				else
 				{
@@ -1165,13 +1163,13 @@ namespace FtpExplorer.Items
 				}
 			}
 			
-			Permission dr = this.chg.fnk(this.cim);
+			Permission permission = this.chg.fnk(this.cim);
 			// The permission is applied by a separate child item after the upload, and only when a
 			// rule matches.
-			if(dr != null)
+			if(permission != null)
 			{
 				this.chh = new FileSystemItem[] {
-					new PermissionItem(this.cim, dr, this.chg)};
+					new PermissionItem(this.cim, permission, this.chg)};
 			}
 			
 			if(this.chg.ezc.ss)
@@ -1184,11 +1182,11 @@ namespace FtpExplorer.Items
 				}
 				catch
 				{
-					cnta = "タイムスタンプの変更は出来ませんでした。" + cnta;
+					note = "タイムスタンプの変更は出来ませんでした。" + note;
 				}
 			}
 			
-			this.chf = "ファイルをアップロードしました。" + cnta;
+			this.chf = "ファイルをアップロードしました。" + note;
 		}
 		
 		/// <summary>
