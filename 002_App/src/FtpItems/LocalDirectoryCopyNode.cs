@@ -88,7 +88,7 @@ namespace FtpItems {
         private FileNode[] GetDirectoryNodes() {
             // Unlike the mirror nodes, every source entry is copied: there is no name matching, no
             // target filter and no deletion of extra target entries.
-            ArrayList message = new ArrayList();
+            ArrayList nodes = new ArrayList();
             string path = this.targetDirectory.FullName;
             // Appends a separator only when missing, so a root such as "C:\" does not become
             // "C:\\".
@@ -98,9 +98,9 @@ namespace FtpItems {
             foreach (System.IO.DirectoryInfo directoryInfo in this.sourceDirectory.GetDirectories()) {
                 System.IO.DirectoryInfo targetDirectory = new System.IO.DirectoryInfo(path + directoryInfo.Name);
                 FileNode proc = new LocalDirectoryCopyNode(directoryInfo, targetDirectory, this.field);
-                message.Add(proc);
+                nodes.Add(proc);
             }
-            return (FileNode[])message.ToArray(typeof(FileNode));
+            return (FileNode[])nodes.ToArray(typeof(FileNode));
         }
         /// <summary>
         ///     指定したディレクトリのファイル情報を取得し、
@@ -108,7 +108,7 @@ namespace FtpItems {
         /// </summary>
         /// <returns>処理対象となる処理オブジェクトのコレクション</returns>
         private FileNode[] GetFileNodes() {
-            ArrayList message = new ArrayList();
+            ArrayList nodes = new ArrayList();
             // Same separator normalisation as for directories so file paths join correctly.
             string path = this.targetDirectory.FullName;
             if (!path.EndsWith(PathConstants.LocalSeparator.ToString())) {
@@ -117,9 +117,9 @@ namespace FtpItems {
             foreach (System.IO.FileInfo fileInfo in this.sourceDirectory.GetFiles()) {
                 System.IO.FileInfo targetFile = new System.IO.FileInfo(path + fileInfo.Name);
                 FileNode proc = new LocalFileCopyNode(fileInfo, targetFile, this.field);
-                message.Add(proc);
+                nodes.Add(proc);
             }
-            return (FileNode[])message.ToArray(typeof(FileNode));
+            return (FileNode[])nodes.ToArray(typeof(FileNode));
         }
     }
 }

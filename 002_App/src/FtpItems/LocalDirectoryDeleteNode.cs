@@ -50,14 +50,14 @@ namespace FtpItems {
             // With permission the folder is only expanded into delete nodes for its contents;
             // without it the whole tree is removed in one recursive call.
             if (this.HasPermission) {
-                ArrayList message = new ArrayList();
+                ArrayList nodes = new ArrayList();
                 foreach (System.IO.DirectoryInfo directoryInfo in this.directory.GetDirectories()) {
-                    message.Add(new LocalDirectoryDeleteNode(directoryInfo, this.field));
+                    nodes.Add(new LocalDirectoryDeleteNode(directoryInfo, this.field));
                 }
                 foreach (System.IO.FileInfo fileInfo in this.directory.GetFiles()) {
-                    message.Add(new LocalFileDeleteNode(fileInfo, this.field));
+                    nodes.Add(new LocalFileDeleteNode(fileInfo, this.field));
                 }
-                this.children = (FileNode[])message.ToArray(typeof(FileNode));
+                this.children = (FileNode[])nodes.ToArray(typeof(FileNode));
                 this.status = NodeStatus.Listed;
                 this.message = "ディレクトリ情報を読み込みました。";
             }

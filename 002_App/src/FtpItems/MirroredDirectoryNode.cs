@@ -97,7 +97,7 @@ namespace FtpItems {
         private FileNode[] GetDirectoryNodes() {
             // Works on a copy of the local list: each name matched on the server is removed, so
             // what remains afterwards exists only locally.
-            ArrayList message = new ArrayList();
+            ArrayList nodes = new ArrayList();
             ArrayList dest = new ArrayList();
             dest.AddRange(this.localDirectory.GetDirectories());
             foreach (MELVALOR.IO.DirectoryInfo directoryInfoSrc in this.remoteDirectory.GetDirectories()) {
@@ -116,17 +116,17 @@ namespace FtpItems {
                     // rather than a file of that name.
                     string path = this.localDirectory.FullName + PathConstants.LocalSeparator + directoryInfoSrc.Name + "\\";
                     System.IO.DirectoryInfo targetDirectory = new System.IO.DirectoryInfo(path);
-                    message.Add(new MirroredDirectoryNode(directoryInfoSrc, targetDirectory, this.field));
+                    nodes.Add(new MirroredDirectoryNode(directoryInfoSrc, targetDirectory, this.field));
                 }
             }
             // Local folders with no server counterpart are deleted only when deletion is not
             // suppressed and the folder passes the target filter.
             foreach (System.IO.DirectoryInfo directoryInfo in dest) {
                 if (!this.field.Settings.SkipDelete && this.field.IsTarget(directoryInfo)) {
-                    message.Add(new LocalDirectoryDeleteNode(directoryInfo, this.field));
+                    nodes.Add(new LocalDirectoryDeleteNode(directoryInfo, this.field));
                 }
             }
-            return (FileNode[])message.ToArray(typeof(FileNode));
+            return (FileNode[])nodes.ToArray(typeof(FileNode));
         }
         /// <summary>
         ///     指定したディレクトリのファイル情報を取得し、
@@ -134,7 +134,7 @@ namespace FtpItems {
         /// </summary>
         /// <returns>処理対象となる処理オブジェクトのコレクション</returns>
         private FileNode[] GetFileNodes() {
-            ArrayList message = new ArrayList();
+            ArrayList nodes = new ArrayList();
             ArrayList dest = new ArrayList();
             dest.AddRange(this.localDirectory.GetFiles());
             foreach (MELVALOR.IO.FileInfo srcFile in this.remoteDirectory.GetFiles()) {
@@ -158,16 +158,16 @@ namespace FtpItems {
                     System.IO.FileInfo targetFile = new System.IO.FileInfo(path);
                     // The server's creation time is passed on so the downloaded copy gets it as
                     // its local timestamps.
-                    message.Add(new DownloadFileNode(srcFile, targetFile, srcFile.CreationTime, this.field));
+                    nodes.Add(new DownloadFileNode(srcFile, targetFile, srcFile.CreationTime, this.field));
                 }
             }
             // Leftover local files are removed unless deletion is suppressed in the settings.
             foreach (System.IO.FileInfo fileInfo in dest) {
                 if (!this.field.Settings.SkipDelete && this.field.IsTarget(fileInfo)) {
-                    message.Add(new LocalFileDeleteNode(fileInfo, this.field));
+                    nodes.Add(new LocalFileDeleteNode(fileInfo, this.field));
                 }
             }
-            return (FileNode[])message.ToArray(typeof(FileNode));
+            return (FileNode[])nodes.ToArray(typeof(FileNode));
         }
         /// <summary>名前がディレクトリ内の単一の要素を表すかを判断します。</summary>
         /// <param name="name">サーバー上の名前</param>

@@ -121,14 +121,14 @@ namespace FtpItems {
                 else {
                     // A second node for the same folder is queued after the children; sharing
                     // childNodes makes it wait until they all complete before deleting.
-                    RemoteDirectoryNode path = new RemoteDirectoryNode(this.directory, this.field);
-                    path.childNodes = this.childNodes;
-                    procTemp.Add(path);
+                    RemoteDirectoryNode followUp = new RemoteDirectoryNode(this.directory, this.field);
+                    followUp.childNodes = this.childNodes;
+                    procTemp.Add(followUp);
                     this.children = (FileNode[])procTemp.ToArray(typeof(FileNode));
                     this.message = "ディレクトリ情報を取得しました。";
                     this.status = NodeStatus.Listed;
                     // Tells the parent about the follow-up node so the parent also waits for it.
-                    this.OnStatusChanged(new ChildAddedArgs(path));
+                    this.OnStatusChanged(new ChildAddedArgs(followUp));
                 }
             }
             else {

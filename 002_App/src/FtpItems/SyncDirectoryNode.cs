@@ -39,11 +39,11 @@ namespace FtpItems {
         public override string RemoteParentPath {get{
             // A server folder without a parent is shown as "[root]" instead of asking the settings
             // for a path.
-            MELVALOR.IO.DirectoryInfo fullName = this.remoteDirectory.Parent;
-            if (fullName == null) {
+            MELVALOR.IO.DirectoryInfo parent = this.remoteDirectory.Parent;
+            if (parent == null) {
                 return "[root]";
             }
-            return this.field.Settings.GetPath(fullName);
+            return this.field.Settings.GetPath(parent);
         }}
         /// <summary>実行先フォルダのパスを取得します。</summary>
         public override string LocalParentPath {get{
@@ -106,7 +106,7 @@ namespace FtpItems {
         /// </summary>
         /// <returns>処理対象となる処理オブジェクトのコレクション</returns>
         private FileNode[] GetDirectoryNodes() {
-            ArrayList message = new ArrayList();
+            ArrayList nodes = new ArrayList();
             ArrayList dest = new ArrayList();
             // Copy of the server list; matched names are removed so the remainder exists only on
             // the server.
@@ -131,17 +131,17 @@ namespace FtpItems {
                     }
                     // A matched or new server folder is passed as the remote side so the child
                     // node can create it if needed.
-                    message.Add(new SyncDirectoryNode(targetDirectory, directoryInfoSrc, this.field));
+                    nodes.Add(new SyncDirectoryNode(targetDirectory, directoryInfoSrc, this.field));
                 }
             }
             // Server-only folders go to RemoteDirectoryNode, which empties them before deletion,
             // unless deletion is suppressed.
             foreach (MELVALOR.IO.DirectoryInfo directoryInfo in dest) {
                 if (!this.field.Settings.SkipDelete && this.field.IsTarget(directoryInfo)) {
-                    message.Add(new RemoteDirectoryNode(directoryInfo, this.field));
+                    nodes.Add(new RemoteDirectoryNode(directoryInfo, this.field));
                 }
             }
-            return (FileNode[])message.ToArray(typeof(FileNode));
+            return (FileNode[])nodes.ToArray(typeof(FileNode));
         }
         /// <summary>
         ///     指定したディレクトリのファイル情報を取得し、
@@ -149,39 +149,39 @@ namespace FtpItems {
         /// </summary>
         /// <returns>処理対象となる処理オブジェクトのコレクション</returns>
         private FileNode[] GetFileNodes() {
-            ArrayList message = new ArrayList();
+            ArrayList nodes = new ArrayList();
             ArrayList dest = new ArrayList();
             dest.AddRange(this.remoteDirectory.GetFiles());
             foreach (System.IO.FileInfo localFile in this.localDirectory.GetFiles()) {
                 MELVALOR.IO.FileInfo targetFile = null;
                 // A local file absent on the server is always uploaded; for one on both sides
                 // ShouldUpload decides.
-                bool isReceive = true;
+                bool isSend = true;
                 foreach (MELVALOR.IO.FileInfo fileTarget in dest) {
                     if (fileTarget.Name.Equals(localFile.Name)) {
                         targetFile = fileTarget;
-                        isReceive = this.field.ShouldUpload(localFile, fileTarget);
+                        isSend = this.field.ShouldUpload(localFile, fileTarget);
                         dest.Remove(fileTarget);
                         break;
                     }
                 }
-                if (isReceive && this.field.IsTarget(localFile)) {
+                if (isSend && this.field.IsTarget(localFile)) {
                     if (targetFile == null) {
                         // New server files get a path of folder FullName plus name, on the same
                         // client as this folder.
                         targetFile = new MELVALOR.IO.FileInfo(this.remoteDirectory.FtpClient, this.remoteDirectory.FullName + localFile.Name);
                     }
-                    message.Add(new UploadFileNode(targetFile, localFile, this.field));
+                    nodes.Add(new UploadFileNode(targetFile, localFile, this.field));
                 }
             }
             // Server files with no local counterpart are deleted unless deletion is suppressed or
             // they fail the target filter.
             foreach (MELVALOR.IO.FileInfo fileInfo in dest) {
                 if (!this.field.Settings.SkipDelete && this.field.IsTarget(fileInfo)) {
-                    message.Add(new RemoteFileDeleteNode(fileInfo, this.field));
+                    nodes.Add(new RemoteFileDeleteNode(fileInfo, this.field));
                 }
             }
-            return (FileNode[])message.ToArray(typeof(FileNode));
+            return (FileNode[])nodes.ToArray(typeof(FileNode));
         }
     }
 }
