@@ -64,7 +64,7 @@ namespace EntryBuilders
 			ArrayList list = new ArrayList();
 			string ftpSubPath;
 			FtpEntry insertInfo;//FTP送信対象
-			MELVALOR.IO.DirectoryInfo parentDir;
+			MELVALOR.IO.DirectoryInfo remoteDir;
 			MELVALOR.IO.FileInfo file;
 
 			foreach (FileSystemInfo sendInfo in fsiList)
@@ -78,9 +78,9 @@ namespace EntryBuilders
 				insertInfo = null;
 				if (sendInfo is DirectoryInfo)
 				{
-					parentDir = new MELVALOR.IO.DirectoryInfo(client, ftpSubPath);
+					remoteDir = new MELVALOR.IO.DirectoryInfo(client, ftpSubPath);
 					insertInfo = new DirectoryUpload(
-						parentDir, (DirectoryInfo)sendInfo, transferOptions);
+						remoteDir, (DirectoryInfo)sendInfo, transferOptions);
 				}
 				if (sendInfo is FileInfo)
 				{
