@@ -10,7 +10,7 @@ namespace App.Items
         private ComboBoxWindow                comboWindow;
         private TimedEntry                          entry;
         private Control                   watchingControl;
-        private ComboNotifier                    urObject;
+        private ComboNotifier                    notifier;
         public  new IntPtr                            Handle
         {   get { return base.Handle; }
         }
@@ -20,14 +20,14 @@ namespace App.Items
 
         protected override void WndProc (ref Message m)
         {
-            bool foFocus;
+            bool shown;
             switch (m.Msg)
             {
                 // Message 0x018 carries a show flag in WParam: non-zero starts the side behaviour,
                 // zero stops it.
                 case 0x018:
-                {   foFocus =  m.WParam != IntPtr.Zero;
-                    if (foFocus)
+                {   shown =  m.WParam != IntPtr.Zero;
+                    if (shown)
                     {   StartSideBehavior ();
                         break;
                     }
@@ -43,16 +43,16 @@ namespace App.Items
     {
         private VisibilityWindow               eventDetectObject;
         private Control                         watchingControl;
-        private ComboNotifier                           urObject;
+        private ComboNotifier                           notifier;
         public  new IntPtr                                 Handle
         {   get { return base.Handle; }
         }
-        public ComboBoxWindow (ComboNotifier              urObject, 
+        public ComboBoxWindow (ComboNotifier              notifier, 
                                Control                   watching, 
                                VisibilityWindow       eventDetect)
         {
             this.watchingControl =  watching;
-            this.urObject        =  urObject;
+            this.notifier        =  notifier;
             this.eventDetectObject   =  eventDetect;
             // The native handle exists only once the control is created, so creation is forced
             // before the handle is attached.
@@ -65,9 +65,9 @@ namespace App.Items
         {
             // Without caption logging enabled nothing is recorded, and the control text is never
             // read.
-            if (!urObject.HaveCaptionLog)
+            if (!notifier.HaveCaptionLog)
             {   return; }
-            urObject.LogCaption (start, watchingControl.Text);
+            notifier.LogCaption (start, watchingControl.Text);
         }
 
         private bool Initializing (Message message)
