@@ -67,9 +67,9 @@ namespace Rules
 		/// <summary>
 		/// 指定したファイルの文字コードを返す。
 		/// </summary>
-		/// <param name="_remote">対象のローカル ファイル。</param>
+		/// <param name="_local">対象のローカル ファイル。</param>
 		/// <returns>文字コード。</returns>
-		public CharsetSetting.Charset2 GetCharset(System.IO.FileSystemInfo _remote)
+		public CharsetSetting.Charset2 GetCharset(System.IO.FileSystemInfo _local)
 		{
 			// The local overload returns the Charset value rather than an Encoding; Unknown stands
 			// for no conversion.
@@ -83,7 +83,7 @@ namespace Rules
 			}
 
 
-			RuleEntry value = Find(_remote);
+			RuleEntry value = Find(_local);
 			if (value == null) return CharsetSetting.Charset2.Unknown;
 			return ((CharsetSetting)value).Charset;
 		}
@@ -121,11 +121,11 @@ namespace Rules
 		/// <summary>
 		/// 指定したファイルに対する設定を返す。
 		/// </summary>
-		/// <param name="_remote">対象のローカル ファイル。</param>
+		/// <param name="_local">対象のローカル ファイル。</param>
 		/// <returns>設定。</returns>
-		public CharsetSetting GetEntry2(System.IO.FileSystemInfo _remote)
+		public CharsetSetting GetEntry2(System.IO.FileSystemInfo _local)
 		{
-			return (CharsetSetting)(FindEntry(_remote));
+			return (CharsetSetting)(FindEntry(_local));
 		}
 		/// <summary>
 		/// 指定したファイルの文字コードを設定します。

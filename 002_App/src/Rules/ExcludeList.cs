@@ -44,12 +44,12 @@ namespace Rules
 		/// <summary>
 		/// 指定したファイルを確認なしで処理できるかを判定します。
 		/// </summary>
-		/// <param name="_remote">判定するファイル。</param>
+		/// <param name="_local">判定するファイル。</param>
 		/// <returns>確認が不要な場合は true。</returns>
-		public bool IsAllowed(System.IO.FileSystemInfo _remote)
+		public bool IsAllowed(System.IO.FileSystemInfo _local)
 		{
 			if (Store.ExcludeDisabled) return true;
-			RuleEntry value = Find(_remote);
+			RuleEntry value = Find(_local);
 			if (value == null) return true;
 			return !((ExcludeEntry)value).Confirm;
 		}

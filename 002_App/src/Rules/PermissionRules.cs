@@ -40,13 +40,13 @@ namespace Rules
 		/// <summary>
 		/// 指定したファイルに設定するアクセス権を返す。
 		/// </summary>
-		/// <param name="_remote">対象のローカル ファイル。</param>
+		/// <param name="_local">対象のローカル ファイル。</param>
 		/// <returns>アクセス権。</returns>
-		public MELVALOR.IO.Permission GetPermission(System.IO.FileSystemInfo _remote)
+		public MELVALOR.IO.Permission GetPermission(System.IO.FileSystemInfo _local)
 		{
 			if (Store.PermissionsDisabled) return null;
 
-			RuleEntry value = Find(_remote);
+			RuleEntry value = Find(_local);
 			if (value == null) return null;
 			return ((PermissionEntry)value).Permission;
 		}

@@ -43,13 +43,13 @@ namespace Rules
 		/// <summary>
 		/// 指定したファイルの転送方法を返します。
 		/// </summary>
-		/// <param name="_remote">転送するファイル。</param>
+		/// <param name="_local">転送するファイル。</param>
 		/// <returns>転送方法。</returns>
-		public MELVALOR.Net.TransferTypes GetTransferType(System.IO.FileSystemInfo _remote)
+		public MELVALOR.Net.TransferTypes GetTransferType(System.IO.FileSystemInfo _local)
 		{
 			if (Store.TransferTypeDisabled) return MELVALOR.Net.TransferTypes.Binary;
 
-			RuleEntry value = Find(_remote);
+			RuleEntry value = Find(_local);
 			if (value == null) return MELVALOR.Net.TransferTypes.Binary;
 			return ((TransferEntry)value).TransferType;
 		}
@@ -65,11 +65,11 @@ namespace Rules
 		/// <summary>
 		/// 指定したファイルに対する設定を返す。
 		/// </summary>
-		/// <param name="_remote">対象のローカル ファイル。</param>
+		/// <param name="_local">対象のローカル ファイル。</param>
 		/// <returns>設定。</returns>
-		public TransferEntry GetEntry2(System.IO.FileSystemInfo _remote)
+		public TransferEntry GetEntry2(System.IO.FileSystemInfo _local)
 		{
-			return (TransferEntry)FindEntry(_remote);
+			return (TransferEntry)FindEntry(_local);
 		}
 		/// <summary>
 		/// 指定したファイルの転送方法を設定します。
