@@ -37,8 +37,8 @@ namespace Rules
 		{
 			get
 			{
-				System.Collections.ArrayList file = new System.Collections.ArrayList(this.Items);
-				return (CharsetSetting[])(file.ToArray(typeof(CharsetSetting)));
+				System.Collections.ArrayList list = new System.Collections.ArrayList(this.Items);
+				return (CharsetSetting[])(list.ToArray(typeof(CharsetSetting)));
 			}
 			set { this.Items = value; }
 		}

@@ -21,8 +21,8 @@ namespace Rules
 		{
 			get
 			{
-				System.Collections.ArrayList file = new System.Collections.ArrayList(this.Items);
-				return (ExcludeEntry[])(file.ToArray(typeof(ExcludeEntry)));
+				System.Collections.ArrayList list = new System.Collections.ArrayList(this.Items);
+				return (ExcludeEntry[])(list.ToArray(typeof(ExcludeEntry)));
 			}
 			set { this.Items = value; }
 		}

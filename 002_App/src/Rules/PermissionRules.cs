@@ -18,8 +18,8 @@ namespace Rules
 		{
 			get
 			{
-				System.Collections.ArrayList file = new System.Collections.ArrayList(this.Items);
-				return (PermissionEntry[])(file.ToArray(typeof(PermissionEntry)));
+				System.Collections.ArrayList list = new System.Collections.ArrayList(this.Items);
+				return (PermissionEntry[])(list.ToArray(typeof(PermissionEntry)));
 			}
 			set { this.Items = value; }
 		}

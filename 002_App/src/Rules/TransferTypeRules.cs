@@ -21,8 +21,8 @@ namespace Rules
 		{
 			get
 			{
-				System.Collections.ArrayList file = new System.Collections.ArrayList(this.Items);
-				return (TransferEntry[])(file.ToArray(typeof(TransferEntry)));
+				System.Collections.ArrayList list = new System.Collections.ArrayList(this.Items);
+				return (TransferEntry[])(list.ToArray(typeof(TransferEntry)));
 			}
 			set { this.Items = value; }
 		}
