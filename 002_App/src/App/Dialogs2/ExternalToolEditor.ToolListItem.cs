@@ -10,7 +10,7 @@ namespace App.Dialogs2 {
             /// <summary>
             /// プログラムに渡すオプションを取得します。
             /// </summary>
-            public string fou {
+            public string Arguments {
                 get {
                     return this.arguments;
                 }
@@ -20,7 +20,7 @@ namespace App.Dialogs2 {
             /// プログラムのアイコンを一覧のイメージリストに加えて、この項目に表示します。
             /// 一覧に加えた後で呼びます。
             /// </summary>
-            public void fvr() {
+            public void ShowProgramIcon() {
                 if (((this.ListView == null) 
                             || (System.IO.File.Exists(this.programPath) == false))) {
                     return;

@@ -352,7 +352,7 @@ namespace App.Dialogs2 {
                     ExternalToolEditor.ToolListItem item = ((ExternalToolEditor.ToolListItem)(this.toolListView.Items[i]));
                     // The list item's text is used as the tool name, so a name renamed in place is
                     // kept.
-                    tools[i] = new App.Config.ToolEntry(item.Text, item.ProgramPath, item.fou);
+                    tools[i] = new App.Config.ToolEntry(item.Text, item.ProgramPath, item.Arguments);
                 }
                 return tools;
             }
@@ -368,8 +368,8 @@ namespace App.Dialogs2 {
                 {
                     item = new ExternalToolEditor.ToolListItem(tool.Name, tool.ProgramPath, tool.Arguments);
                     this.toolListView.Items.Add(item);
-                    // fvr runs after Add, once the item belongs to the list view.
-                    item.fvr();
+                    // ShowProgramIcon runs after Add, once the item belongs to the list view.
+                    item.ShowProgramIcon();
                 }
             }
         }
@@ -381,8 +381,7 @@ namespace App.Dialogs2 {
                 // a file rather than a folder.
                 dialog.InitialDirectory = this.ProgramPathBox.Text;
                 dialog.Filter = "プログラムファイル(*.exe)|*.exe";
-                System.Windows.Forms.DialogResult result = dialog.ShowDialog();
-                if ((result != System.Windows.Forms.DialogResult.OK)) {
+                if ((dialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)) {
                     return;
                 }
                 this.ProgramPathBox.Text = dialog.FileName;
@@ -407,7 +406,7 @@ namespace App.Dialogs2 {
             ExternalToolEditor.ToolListItem item = ((ExternalToolEditor.ToolListItem)(this.toolListView.SelectedItems[0]));
             this.NameBox.Text = item.Text;
             this.ProgramPathBox.Text = item.ProgramPath;
-            this.ArgumentsBox.Text = item.fou;
+            this.ArgumentsBox.Text = item.Arguments;
         }
         
         private void AddButton_Click(object sender, System.EventArgs args) {
@@ -418,7 +417,7 @@ namespace App.Dialogs2 {
             }
             ExternalToolEditor.ToolListItem item = new ExternalToolEditor.ToolListItem(this.NameBox.Text, this.ProgramPathBox.Text, this.ArgumentsBox.Text);
             this.toolListView.Items.Add(item);
-            item.fvr();
+            item.ShowProgramIcon();
         }
         
         private void RemoveButton_Click(object sender, System.EventArgs args) {
