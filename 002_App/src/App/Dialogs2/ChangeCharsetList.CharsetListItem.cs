@@ -43,9 +43,9 @@ namespace App.Dialogs2
 									ListView.Parent.Controls.Add( _combo );
 									_combo.SelectedIndexChanged += new EventHandler( OnComboSelectedIndexChanged );
 							}
-							System.Drawing.Rectangle __bounds_ = SubItems[ 1 ].Bounds;
-							__bounds_.Offset( ListView.Location );
-							_combo.Bounds = __bounds_;
+							System.Drawing.Rectangle bounds = SubItems[ 1 ].Bounds;
+							bounds.Offset( ListView.Location );
+							_combo.Bounds = bounds;
 							_combo.Visible = true;
 							_combo.BringToFront();
 					}

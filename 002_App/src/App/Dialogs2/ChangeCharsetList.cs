@@ -35,13 +35,13 @@ namespace App.Dialogs2
 						RefreshItems();
 				}
 				get {
-						List<TextEncodingSetting> __list_ = new List<TextEncodingSetting>();
+						List<TextEncodingSetting> list = new List<TextEncodingSetting>();
 						// Reads from the rows, not from _entries, so the result reflects edits,
 						// removals and reordering made in the control since Items was set.
-						foreach( CharsetListItem __li_ in _list.Items ) {
-								__list_.Add( new TextEncodingSetting( __li_.Text , __li_.Kind ) );
+						foreach( CharsetListItem item in _list.Items ) {
+								list.Add( new TextEncodingSetting( item.Text , item.Kind ) );
 						}
-						return __list_.ToArray();
+						return list.ToArray();
 				}
 		}
 
@@ -191,8 +191,8 @@ namespace App.Dialogs2
 		{
 				_list.Items.Clear();
 
-				foreach( TextEncodingSetting __li_ in _entries ) {
-						_list.Items.Add( new CharsetListItem( __li_ ) );
+				foreach( TextEncodingSetting entry in _entries ) {
+						_list.Items.Add( new CharsetListItem( entry ) );
 				}
 		}
 
@@ -212,10 +212,10 @@ namespace App.Dialogs2
 		{
 				// New rows start as the pattern "*.*" with no conversion and go straight into label edit,
 				// so the user types the pattern at once.
-				CharsetListItem __item_ = new CharsetListItem( new TextEncodingSetting( "*.*" , TextEncodingSetting.EncodingKind.None ) );
-				_list.Items.Add( __item_ );
-				__item_.Selected = true;
-				__item_.BeginEdit();
+				CharsetListItem item = new CharsetListItem( new TextEncodingSetting( "*.*" , TextEncodingSetting.EncodingKind.None ) );
+				_list.Items.Add( item );
+				item.Selected = true;
+				item.BeginEdit();
 		}
 
 		private void OnListDoubleClick( object sender , System.EventArgs e )
@@ -229,14 +229,13 @@ namespace App.Dialogs2
 
 				// The prompt is shown once for the whole selection; any answer but Yes leaves the
 				// list untouched.
-				DialogResult __rt_ = MessageBox.Show( this , "選択している情報を削除します。" , "削除の確認" , MessageBoxButtons.YesNo , MessageBoxIcon.Information );
-				if( __rt_ != DialogResult.Yes ) return;
+				if( MessageBox.Show( this , "選択している情報を削除します。" , "削除の確認" , MessageBoxButtons.YesNo , MessageBoxIcon.Information ) != DialogResult.Yes ) return;
 
 				// Items are removed while the selection is iterated, and the selection shrinks
 				// with each removal.
-				foreach( CharsetListItem __li_ in _list.SelectedItems ) {
-						__li_.IsActive = false;
-						_list.Items.Remove( __li_ );
+				foreach( CharsetListItem item in _list.SelectedItems ) {
+						item.IsActive = false;
+						_list.Items.Remove( item );
 				}
 		}
 
@@ -252,20 +251,20 @@ namespace App.Dialogs2
 				}
 
 				//ここで変換
-				string __label_ = e.Label.Replace( AppConstants.SystemSeparator , AppConstants.RemoteSeparator );
+				string label = e.Label.Replace( AppConstants.SystemSeparator , AppConstants.RemoteSeparator );
 
 				//先頭にCutDirがなければ、足しておく。
-				if( __label_.IndexOf( AppConstants.RemoteSeparator ) != -1 && __label_[0] != AppConstants.RemoteSeparator ) {
+				if( label.IndexOf( AppConstants.RemoteSeparator ) != -1 && label[0] != AppConstants.RemoteSeparator ) {
 						// Any pattern that contains a separator but does not start with one gets
 						// one prepended, so "dir/a.txt" becomes "/dir/a.txt".
-						__label_ = AppConstants.RemoteSeparator.ToString() + __label_;
+						label = AppConstants.RemoteSeparator.ToString() + label;
 				}
 
 				// When conversion changed the text it is written to the row directly and the edit
 				// is cancelled, since otherwise the ListView would store the unconverted label.
-				if( !e.Label.Equals( __label_ ) ) {
+				if( !e.Label.Equals( label ) ) {
 						//ラベルを文字列変換したものに変更する。
-						_list.Items[ e.Item ].Text = __label_;
+						_list.Items[ e.Item ].Text = label;
 
 						//編集は中止し、表示だけを文字列変換したものにしている。
 						e.CancelEdit = true;
@@ -279,18 +278,18 @@ namespace App.Dialogs2
 
 				// Walks top-down so that with several selected rows each moves up once; if the top
 				// row is selected the whole move stops, keeping their relative order.
-				for( int __i_ = 0 ; __i_ < _list.Items.Count ; __i_++ ) {
+				for( int i = 0 ; i < _list.Items.Count ; i++ ) {
 
-						CharsetListItem __data_ = ( CharsetListItem )_list.Items[ __i_ ];
-						if( !__data_.Selected ) continue;
-						if( __data_.Index == 0 ) return;//一番上の行のとき
+						CharsetListItem item = ( CharsetListItem )_list.Items[ i ];
+						if( !item.Selected ) continue;
+						if( item.Index == 0 ) return;//一番上の行のとき
 
-						int __ind_ = __data_.Index - 1;
+						int newIndex = item.Index - 1;
 						// Remove then Insert at Index - 1 swaps the row with its upper neighbour;
 						// the selection is lost by Remove and restored afterwards.
-						__data_.Remove();
-						_list.Items.Insert( __ind_ , __data_ );
-						__data_.Selected = true;
+						item.Remove();
+						_list.Items.Insert( newIndex , item );
+						item.Selected = true;
 
 				}
 		}
@@ -302,16 +301,16 @@ namespace App.Dialogs2
 
 				// Walks bottom-up for the same reason as the upward move; a selected last row
 				// aborts the whole move.
-				for( int __i_ = _list.Items.Count - 1 ; 0 <= __i_ ; __i_-- ) {
+				for( int i = _list.Items.Count - 1 ; 0 <= i ; i-- ) {
 
-						CharsetListItem __data_ = ( CharsetListItem )_list.Items[ __i_ ];
-						if( !__data_.Selected ) continue;
-						if( __data_.Index == _list.Items.Count - 1 ) return;//一番下の行のとき
+						CharsetListItem item = ( CharsetListItem )_list.Items[ i ];
+						if( !item.Selected ) continue;
+						if( item.Index == _list.Items.Count - 1 ) return;//一番下の行のとき
 
-						int __ind_ = __data_.Index + 1;
-						__data_.Remove();
-						_list.Items.Insert( __ind_ , __data_ );
-						__data_.Selected = true;
+						int newIndex = item.Index + 1;
+						item.Remove();
+						_list.Items.Insert( newIndex , item );
+						item.Selected = true;
 
 				}
 		}
@@ -323,10 +322,10 @@ namespace App.Dialogs2
 
 				// Only the first selected row becomes active; every other row, including other
 				// selected ones, is marked inactive.
-				CharsetListItem __item_ = ( CharsetListItem )_list.SelectedItems[ 0 ];
+				CharsetListItem selected = ( CharsetListItem )_list.SelectedItems[ 0 ];
 
-				foreach( CharsetListItem __di_ in _list.Items ) {
-						__di_.IsActive = __di_ == __item_;
+				foreach( CharsetListItem item in _list.Items ) {
+						item.IsActive = item == selected;
 				}
 		}
 
@@ -342,34 +341,34 @@ namespace App.Dialogs2
 				public readonly TextEncodingSetting Entry;
 				private System.Windows.Forms.ComboBox _combo;
 
-				public CharsetListItem( TextEncodingSetting data_ )
+				public CharsetListItem( TextEncodingSetting entry )
 				{
 						_combo = new ComboBox();
 						_combo.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 						_combo.Items.AddRange( new object[] {
-																	"Shift-JIS",
-																	"JIS",
-																	"EUC",
-																	"UTF-8",
-																	"変換しない"} );
+																	ShiftJisText,
+																	JisText,
+																	EucText,
+																	Utf8Text,
+																	NoConversionText} );
 						// The combo starts hidden; IsActive shows it over the second column while
 						// the row is selected.
 						_combo.Font = new System.Drawing.Font( Font.FontFamily , 9F );
 						_combo.Visible = false;
 
-						Entry = data_;
-						Text = data_.Pattern;
+						Entry = entry;
+						Text = entry.Pattern;
 						SubItems.Add( GetCharsetText() );
 						SelectCurrentCharset();
 				}
 
 				private void SelectCurrentCharset()
 				{
-						for( int __i_ = 0 ; __i_ < _combo.Items.Count ; ++__i_ ) {
+						for( int i = 0 ; i < _combo.Items.Count ; ++i ) {
 								// Matches the combo entry whose text equals the second column; if
 								// none matches, the first entry is selected.
-								if( ( ( string )_combo.Items[ __i_ ] ).Equals( SubItems[ 1 ].Text ) ) {
-										_combo.SelectedIndex = __i_;
+								if( ( ( string )_combo.Items[ i ] ).Equals( SubItems[ 1 ].Text ) ) {
+										_combo.SelectedIndex = i;
 										return;
 								}
 						}

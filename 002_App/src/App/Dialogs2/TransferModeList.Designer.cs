@@ -17,11 +17,11 @@ namespace App.Dialogs2
 						RefreshItems();
 				}
 				get {
-						List<FtpSettings> __list_ = new List<FtpSettings>();
-						foreach( TransferModeListItem __li_ in _list.Items ) {
-								__list_.Add( new FtpSettings( __li_.Text , __li_.SubItems[ 1 ].Text ) );
+						List<FtpSettings> list = new List<FtpSettings>();
+						foreach( TransferModeListItem item in _list.Items ) {
+								list.Add( new FtpSettings( item.Text , item.SubItems[ 1 ].Text ) );
 						}
-						return __list_.ToArray();
+						return list.ToArray();
 				}
 		}
 
@@ -144,10 +144,10 @@ namespace App.Dialogs2
 		//新設した項目を編集状態にしておく。
 		private void OnAddClick( object sender , System.EventArgs e )
 		{
-				TransferModeListItem __item_ = new TransferModeListItem( new FtpSettings( "*.*" , FtpSettings.AsciiName ) );
-				_list.Items.Add( __item_ );
-				__item_.Selected = true;
-				__item_.BeginEdit();
+				TransferModeListItem item = new TransferModeListItem( new FtpSettings( "*.*" , FtpSettings.AsciiName ) );
+				_list.Items.Add( item );
+				item.Selected = true;
+				item.BeginEdit();
 		}
 
 		//ラベル編集終了時に
@@ -158,13 +158,13 @@ namespace App.Dialogs2
 						return;
 				}
 
-				string __label_ = e.Label.Replace( AppConstants.SystemSeparator , AppConstants.RemoteSeparator );
-				if( __label_.IndexOf( AppConstants.RemoteSeparator ) != -1 && __label_[0] != AppConstants.RemoteSeparator ) {
-						__label_ = AppConstants.RemoteSeparator.ToString() + __label_;
+				string label = e.Label.Replace( AppConstants.SystemSeparator , AppConstants.RemoteSeparator );
+				if( label.IndexOf( AppConstants.RemoteSeparator ) != -1 && label[0] != AppConstants.RemoteSeparator ) {
+						label = AppConstants.RemoteSeparator.ToString() + label;
 				}
 
-				if( !e.Label.Equals( __label_ ) ) {
-						_list.Items[ e.Item ].Text = __label_;
+				if( !e.Label.Equals( label ) ) {
+						_list.Items[ e.Item ].Text = label;
 						e.CancelEdit = true;
 				}
 		}
@@ -189,9 +189,9 @@ namespace App.Dialogs2
 									ListView.Parent.Controls.Add( _combo );
 									_combo.SelectedIndexChanged += new EventHandler( OnComboSelectedIndexChanged );
 							}
-							System.Drawing.Rectangle __bounds_ = SubItems[ 1 ].Bounds;
-							__bounds_.Offset( ListView.Location );
-							_combo.Bounds = __bounds_;
+							System.Drawing.Rectangle bounds = SubItems[ 1 ].Bounds;
+							bounds.Offset( ListView.Location );
+							_combo.Bounds = bounds;
 							_combo.Visible = true;
 							_combo.BringToFront();
 					}

@@ -56,8 +56,8 @@ namespace App.Dialogs2
 		{
 				_list.Items.Clear();
 
-				foreach( FtpSettings __li_ in _entries ) {
-						_list.Items.Add( new TransferModeListItem( __li_ ) );
+				foreach( FtpSettings entry in _entries ) {
+						_list.Items.Add( new TransferModeListItem( entry ) );
 				}
 		}
 
@@ -76,12 +76,11 @@ namespace App.Dialogs2
 
 				// One confirmation covers all selected rows; anything but Yes leaves the list
 				// untouched.
-				DialogResult __rt_ = MessageBox.Show( this , "選択している情報を削除します。" , "削除の確認" , MessageBoxButtons.YesNo , MessageBoxIcon.Information );
-				if( __rt_ != DialogResult.Yes ) return;
+				if( MessageBox.Show( this , "選択している情報を削除します。" , "削除の確認" , MessageBoxButtons.YesNo , MessageBoxIcon.Information ) != DialogResult.Yes ) return;
 
-				foreach( TransferModeListItem __li_ in _list.SelectedItems ) {
-						__li_.IsActive = false;
-						_list.Items.Remove( __li_ );
+				foreach( TransferModeListItem item in _list.SelectedItems ) {
+						item.IsActive = false;
+						_list.Items.Remove( item );
 				}
 		}
 
@@ -92,16 +91,16 @@ namespace App.Dialogs2
 
 				// Top-down walk moves each selected row up once; a selected top row stops the move
 				// for all.
-				for( int __i_ = 0 ; __i_ < _list.Items.Count ; ++__i_ ) {
+				for( int i = 0 ; i < _list.Items.Count ; ++i ) {
 
-						TransferModeListItem __data_ = ( TransferModeListItem )_list.Items[ __i_ ];
-						if( !__data_.Selected ) continue;
-						if( __data_.Index == 0 ) return;//一番上の行のとき
+						TransferModeListItem item = ( TransferModeListItem )_list.Items[ i ];
+						if( !item.Selected ) continue;
+						if( item.Index == 0 ) return;//一番上の行のとき
 
-						int __ind_ = __data_.Index - 1;
-						__data_.Remove();
-						_list.Items.Insert( __ind_ , __data_ );
-						__data_.Selected = true;
+						int newIndex = item.Index - 1;
+						item.Remove();
+						_list.Items.Insert( newIndex , item );
+						item.Selected = true;
 
 				}
 		}
@@ -113,16 +112,16 @@ namespace App.Dialogs2
 
 				// Bottom-up walk moves each selected row down once; a selected last row stops the
 				// move for all.
-				for( int __i_ = _list.Items.Count - 1 ; 0 <= __i_ ; __i_-- ) {
+				for( int i = _list.Items.Count - 1 ; 0 <= i ; i-- ) {
 
-						TransferModeListItem __data_ = ( TransferModeListItem )_list.Items[ __i_ ];
-						if( !__data_.Selected ) continue;
-						if( __data_.Index == _list.Items.Count - 1 ) return;//一番下の行のとき
+						TransferModeListItem item = ( TransferModeListItem )_list.Items[ i ];
+						if( !item.Selected ) continue;
+						if( item.Index == _list.Items.Count - 1 ) return;//一番下の行のとき
 
-						int __ind_ = __data_.Index + 1;
-						__data_.Remove();
-						_list.Items.Insert( __ind_ , __data_ );
-						__data_.Selected = true;
+						int newIndex = item.Index + 1;
+						item.Remove();
+						_list.Items.Insert( newIndex , item );
+						item.Selected = true;
 
 				}
 		}
@@ -133,10 +132,10 @@ namespace App.Dialogs2
 				if( _list.SelectedItems.Count == 0 ) return;//何も選択されていないと戻る
 
 				// The first selected row becomes the only active row.
-				TransferModeListItem __item_ = ( TransferModeListItem )_list.SelectedItems[ 0 ];
+				TransferModeListItem selected = ( TransferModeListItem )_list.SelectedItems[ 0 ];
 
-				foreach( TransferModeListItem __di_ in _list.Items ) {
-						__di_.IsActive = __di_ == __item_;
+				foreach( TransferModeListItem item in _list.Items ) {
+						item.IsActive = item == selected;
 				}
 		}
 
@@ -148,29 +147,29 @@ namespace App.Dialogs2
 				public readonly FtpSettings Entry;
 				private System.Windows.Forms.ComboBox _combo;
 
-				public TransferModeListItem( FtpSettings data_ )
+				public TransferModeListItem( FtpSettings entry )
 				{
 						_combo = new ComboBox();
 						_combo.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 						_combo.Items.AddRange( new object[] {
-																	"Ascii",
-																	"Binary"} );
+																	FtpSettings.AsciiName,
+																	FtpSettings.BinaryName} );
 						_combo.Font = new System.Drawing.Font( Font.FontFamily , 9F );
 						_combo.Visible = false;
 
-						Entry = data_;
-						Text = data_.Pattern;
-						SubItems.Add( data_.TransferName );
+						Entry = entry;
+						Text = entry.Pattern;
+						SubItems.Add( entry.TransferName );
 						SelectCurrentMode();
 				}
 
 				private void SelectCurrentMode()
 				{
-						for( int __i_ = 0 ; __i_ < _combo.Items.Count ; ++__i_ ) {
+						for( int i = 0 ; i < _combo.Items.Count ; ++i ) {
 								// The second column holds the entry's TransferName; if it matches
 								// neither "Ascii" nor "Binary", the first entry is selected.
-								if( ( ( string )_combo.Items[ __i_ ] ).Equals( SubItems[ 1 ].Text ) ) {
-										_combo.SelectedIndex = __i_;
+								if( ( ( string )_combo.Items[ i ] ).Equals( SubItems[ 1 ].Text ) ) {
+										_combo.SelectedIndex = i;
 										return;
 								}
 						}
