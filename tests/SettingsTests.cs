@@ -97,7 +97,7 @@ namespace Tests
 			site.ConfigWriter.DownloadCharsets.Rules = new[] { new TextEncodingSetting("*.csv", TextEncodingSetting.EncodingKind.ShiftJis) };
 			site.ConfigWriter.Permissions.Rules = new[] { new PermissionSetting("/cgi-bin/*.cgi", "755") };
 			site.ConfigWriter.FileFilter.Rules = new[] { new BooleanRule("*.bak", true), new BooleanRule("/keep", false) };
-			site.ConfigWriter.TransferTypes.Rules = new[] { new FtpSettings("*.html", TransferTypes.Ascii) };
+			site.ConfigWriter.TransferTypes.Rules = new[] { new TransferTypeSetting("*.html", TransferTypes.Ascii) };
 			site.Save();
 
 			string text = File.ReadAllText(file, System.Text.Encoding.GetEncoding("sjis"));
@@ -162,7 +162,7 @@ namespace Tests
 			SyncActionSet rules = site.ConfigWriter;
 			rules.UploadCharsets.AddConversions(new MELVALOR.IO.FileSystemInfo[] { Remote("/site/docs/a.txt") }, TextEncodingSetting.EncodingKind.Jis);
 			rules.Permissions.Rules = new[] { new PermissionSetting("*.cgi", "755") };
-			rules.TransferTypes.QueueItems(new System.IO.FileSystemInfo[] { new DirectoryInfo(Path.Combine(folder, "docs")) }, TransferTypes.Ascii);
+			rules.TransferTypes.AddTransferTypes(new System.IO.FileSystemInfo[] { new DirectoryInfo(Path.Combine(folder, "docs")) }, TransferTypes.Ascii);
 			rules.FileFilter.AddFile(Remote("/site/cache"));
 
 			Assert.Equal(System.Text.Encoding.GetEncoding("iso-2022-jp").CodePage, rules.UploadCharsets.FindEncoding(Remote("/site/docs/a.txt")).CodePage);

@@ -33,7 +33,7 @@ namespace App.Dialogs2
 				InitializeComponent();
 
 				// Starts empty so RefreshItems works before any entries are supplied.
-				_entries = new List<FtpSettings>();
+				_entries = new List<TransferTypeSetting>();
 		}
 
 		/// <summary> 
@@ -56,7 +56,7 @@ namespace App.Dialogs2
 		{
 				_list.Items.Clear();
 
-				foreach( FtpSettings entry in _entries ) {
+				foreach( TransferTypeSetting entry in _entries ) {
 						_list.Items.Add( new TransferModeListItem( entry ) );
 				}
 		}
@@ -139,21 +139,21 @@ namespace App.Dialogs2
 				}
 		}
 
-		private List<FtpSettings> _entries;
+		private List<TransferTypeSetting> _entries;
 
 		//リスト項目クラス
 		private partial class TransferModeListItem : System.Windows.Forms.ListViewItem
 		{
-				public readonly FtpSettings Entry;
+				public readonly TransferTypeSetting Entry;
 				private System.Windows.Forms.ComboBox _combo;
 
-				public TransferModeListItem( FtpSettings entry )
+				public TransferModeListItem( TransferTypeSetting entry )
 				{
 						_combo = new ComboBox();
 						_combo.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 						_combo.Items.AddRange( new object[] {
-																	FtpSettings.AsciiName,
-																	FtpSettings.BinaryName} );
+																	TransferTypeSetting.AsciiName,
+																	TransferTypeSetting.BinaryName} );
 						_combo.Font = new System.Drawing.Font( Font.FontFamily , 9F );
 						_combo.Visible = false;
 

@@ -3,7 +3,7 @@ using MELVALOR.Net;
 
 namespace App.Encoding
 {
-    internal class TransferTypeResolver : RuleCollection<FtpSettings>
+    internal class TransferTypeResolver : RuleCollection<TransferTypeSetting>
     {
         // Keys of the rule paths and their transfer names, in the style of the AutoTransferTypeDisable flag.
         private const string PathsKey = "AutoTransferTypePaths";
@@ -19,12 +19,12 @@ namespace App.Encoding
             if (context.AutoTransferTypeDisable)
                 return TransferTypes.Binary;
 
-            GlobMatcher rule = FindRule(entry);
+            TransferTypeSetting rule = FindRule(entry);
 
             if (rule == null)
                 return TransferTypes.Binary;
 
-            return ((FtpSettings)rule).TransferType;
+            return rule.TransferType;
         }
 
         public TransferTypes GetTransferType(System.IO.FileSystemInfo entry)
@@ -32,25 +32,25 @@ namespace App.Encoding
             if (context.AutoTransferTypeDisable)
                 return TransferTypes.Binary;
 
-            GlobMatcher rule = FindRule(entry);
+            TransferTypeSetting rule = FindRule(entry);
 
             if (rule == null)
                 return TransferTypes.Binary;
 
-            return ((FtpSettings)rule).TransferType;
+            return rule.TransferType;
         }
 
-        public FtpSettings GetEntry(MELVALOR.IO.FileSystemInfo entry)
+        public TransferTypeSetting GetEntry(MELVALOR.IO.FileSystemInfo entry)
         {
             return FindRootRule(entry);
         }
 
-        public FtpSettings GetEntry2(System.IO.FileSystemInfo entry)
+        public TransferTypeSetting GetEntry2(System.IO.FileSystemInfo entry)
         {
             return FindRootRule(entry);
         }
 
-        public void QueueItems(MELVALOR.IO.FileSystemInfo[] entries, TransferTypes type)
+        public void AddTransferTypes(MELVALOR.IO.FileSystemInfo[] entries, TransferTypes type)
         {
             // Walks backward and inserts each at the front, so the rules end up in array order
             // ahead of older ones, e.g. [a,b] gives a,b,...
@@ -59,25 +59,25 @@ namespace App.Encoding
                 // The old rule is removed first so one path never has two rules.
                 RemoveRule(entries[i]);
 
-                FtpSettings rule = new FtpSettings(context.ToLocalPath(entries[i]), type);
+                TransferTypeSetting rule = new TransferTypeSetting(context.ToLocalPath(entries[i]), type);
                 InsertRule(0, rule);
             }
         }
 
-        public void QueueItems(System.IO.FileSystemInfo[] entries, TransferTypes type)
+        public void AddTransferTypes(System.IO.FileSystemInfo[] entries, TransferTypes type)
         {
             for (int i = entries.Length - 1; 0 <= i; i--)
             {
                 RemoveRule2(entries[i]);
 
-                FtpSettings rule = new FtpSettings(context.ToLocalPath(entries[i]).Replace(App.Config.AppConstants.SystemSeparator, App.Config.AppConstants.RemoteSeparator), type);
+                TransferTypeSetting rule = new TransferTypeSetting(context.ToLocalPath(entries[i]).Replace(App.Config.AppConstants.SystemSeparator, App.Config.AppConstants.RemoteSeparator), type);
                 InsertRule(0, rule);
             }
         }
 
         public override void Apply(App.Binding.SettingsBinder item, int index)
         {
-            ReadRules(item, PathsKey, CodesKey, (path, code) => new FtpSettings(path, code));
+            ReadRules(item, PathsKey, CodesKey, (path, code) => new TransferTypeSetting(path, code));
         }
 
         public override void Evaluate(App.Binding.SettingsBinder item, int index)

@@ -96,11 +96,11 @@ namespace App.Menus
             App.Entries.DirectoryListView local = state.Tree as App.Entries.DirectoryListView;
             if (local != null)
             {
-                rules.QueueItems(local.SelectedEntries, type);
+                rules.AddTransferTypes(local.SelectedEntries, type);
             }
             else
             {
-                rules.QueueItems(((App.Remote.RemoteFileListView)state.Tree).SelectedEntries, type);
+                rules.AddTransferTypes(((App.Remote.RemoteFileListView)state.Tree).SelectedEntries, type);
             }
             state.Rule.Settings.MarkDirty();
         }
@@ -133,7 +133,7 @@ namespace App.Menus
         private void Menu_DropDownOpening(object sender, System.EventArgs e)
         {
             App.Encoding.TransferTypeResolver rules = state.Rule.Settings.ConfigWriter.TransferTypes;
-            System.Collections.Generic.List<App.Encoding.FtpSettings> found = new System.Collections.Generic.List<App.Encoding.FtpSettings>();
+            System.Collections.Generic.List<App.Encoding.TransferTypeSetting> found = new System.Collections.Generic.List<App.Encoding.TransferTypeSetting>();
             App.Entries.DirectoryListView local = state.Tree as App.Entries.DirectoryListView;
             if (local != null)
             {

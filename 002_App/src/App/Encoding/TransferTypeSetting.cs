@@ -1,18 +1,18 @@
 using MELVALOR.Net;
 namespace App.Encoding {
-  public class FtpSettings : GlobMatcher {
+  public class TransferTypeSetting : GlobMatcher {
     public const string AsciiName = "Ascii",
         BinaryName = "Binary";
-    TransferTypes TR_TYPE;
+    TransferTypes transferType;
     public TransferTypes TransferType
     {
       get
       {
-        return this.TR_TYPE;
+        return this.transferType;
       }
       set
       {
-        this.TR_TYPE = value;
+        this.transferType = value;
       }
     }
 
@@ -21,7 +21,7 @@ namespace App.Encoding {
       get
       {
         // Transfer types other than Ascii and Binary give null.
-        switch (TR_TYPE)
+        switch (transferType)
         {
         case TransferTypes.Ascii:
           return AsciiName;
@@ -37,25 +37,25 @@ namespace App.Encoding {
         switch (value)
         {
         case AsciiName:
-          TR_TYPE = TransferTypes.Ascii;
+          transferType = TransferTypes.Ascii;
           break;
         case BinaryName:
-          TR_TYPE = TransferTypes.Binary;
+          transferType = TransferTypes.Binary;
           break;
         }
       }
     }
 
-    public FtpSettings(string wildcard, string transfer) : base(wildcard, true)
+    public TransferTypeSetting(string wildcard, string transfer) : base(wildcard, true)
     {
       // Binary is set first so that an unrecognised transfer name falls back to binary mode.
-      this.TR_TYPE = TransferTypes.Binary;
+      this.transferType = TransferTypes.Binary;
       this.TransferName = transfer;
     }
-    public FtpSettings(string wildcard, MELVALOR.Net.TransferTypes transfer) :
+    public TransferTypeSetting(string wildcard, MELVALOR.Net.TransferTypes transfer) :
         base(wildcard, true)
     {
-      this.TR_TYPE = transfer;
+      this.transferType = transfer;
     }
   }
 }
