@@ -63,13 +63,13 @@ namespace App.Encoding
 			}
 
 			// 同じデータを探す
-			GlobMatcher rule = this.FindRule( _info );
+			TextEncodingSetting rule = this.FindRule( _info );
 			if( rule == null )
 			{
 				return null;
 			}
 			// A null result means no rule matched this path, and the file is sent unchanged.
-			return ((TextEncodingSetting)rule).CurrentEncoding;
+			return rule.CurrentEncoding;
 		}
 		#endregion
 		#region "public TextEncodingSetting.EncodingKind FindEncoding( System.IO.FileSystemInfo _info )"
@@ -96,12 +96,12 @@ namespace App.Encoding
 			}
 
 			// 同じデータを探す
-			GlobMatcher rule = this.FindRule( _info );
+			TextEncodingSetting rule = this.FindRule( _info );
 			if( rule == null )
 			{
 				return TextEncodingSetting.EncodingKind.Undetermined;
 			}
-			return ((TextEncodingSetting)rule).SelectedEncoding;
+			return rule.SelectedEncoding;
 		}
 		#endregion
 		#region "public TextEncodingSetting.EncodingKind LookupEncodingType( MELVALOR.IO.FileSystemInfo _info )"
@@ -127,12 +127,12 @@ namespace App.Encoding
 			}
 
 			// 同じデータを探す
-			GlobMatcher rule = this.FindRule(_info);
+			TextEncodingSetting rule = this.FindRule(_info);
 			if (rule == null)
 			{
 				return TextEncodingSetting.EncodingKind.Undetermined;
 			}
-			return ((TextEncodingSetting)rule).SelectedEncoding;
+			return rule.SelectedEncoding;
 		}
 		#endregion
 		#region "public TextEncodingSetting FindConversion( MELVALOR.IO.FileSystemInfo _info )"

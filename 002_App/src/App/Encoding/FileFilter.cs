@@ -26,13 +26,13 @@ namespace App.Encoding
             if (context.AsyncPathDisable)
                 return true;
 
-            GlobMatcher rule = FindRule(entry);
+            BooleanRule rule = FindRule(entry);
 
             if (rule == null)
                 return true;
 
             // A rule with Value true excludes the entry, so no matching rule means include.
-            return !((BooleanRule)rule).Value;
+            return !rule.Value;
         }
 
         public bool Accepts(System.IO.FileSystemInfo entry)
@@ -46,12 +46,12 @@ namespace App.Encoding
             if (context.AsyncPathDisable)
                 return true;
 
-            GlobMatcher rule = FindRule(entry);
+            BooleanRule rule = FindRule(entry);
 
             if (rule == null)
                 return true;
 
-            return !((BooleanRule)rule).Value;
+            return !rule.Value;
         }
 
         public void AddFile(MELVALOR.IO.FileSystemInfo entry)

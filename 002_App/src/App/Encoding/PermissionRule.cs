@@ -33,12 +33,12 @@ namespace App.Encoding
 			else
 			{
 				// 同じデータを探す
-				GlobMatcher rule = this.FindRule( _info );
+				PermissionSetting rule = this.FindRule( _info );
 				if( rule == null )
 				{
 					return null;
 				}
-				return ((PermissionSetting)rule).Permission;
+				return rule.Permission;
 			}
 		}
 		#endregion
@@ -55,12 +55,12 @@ namespace App.Encoding
 			else
 			{
 				// 同じデータを探す
-				GlobMatcher rule = this.FindRule( _info );
+				PermissionSetting rule = this.FindRule( _info );
 				if( rule == null )
 				{
 					return null;
 				}
-				return ((PermissionSetting)rule).Permission;
+				return rule.Permission;
 			}
 		}
 		#endregion
