@@ -233,7 +233,7 @@ namespace Tests
 		public void AccountSettingsWritesTheControlsAndRuleListsBack()
 		{
 			FtpSiteSettings settings = new FtpSiteSettings();
-			settings.ConfigWriter.UploadCharsets.Rules = new TextEncodingSetting[] { new TextEncodingSetting("*.txt", TextEncodingSetting.EncodingKind.EucJp) };
+			settings.FileRules.UploadCharsets.Rules = new TextEncodingSetting[] { new TextEncodingSetting("*.txt", TextEncodingSetting.EncodingKind.EucJp) };
 			using (AccountSettingsForm form = new AccountSettingsForm(settings))
 			{
 				form.IsNew = true;
@@ -275,8 +275,8 @@ namespace Tests
 			Assert.False(settings.FileUpDownTimeStampCheck);
 			Assert.Equal(3, settings.ServerTimeLag);
 			Assert.True(settings.DeleteToGarbagebox);
-			Assert.Equal(TextEncodingSetting.EncodingKind.EucJp, settings.ConfigWriter.UploadCharsets.Rules[0].SelectedEncoding);
-			Assert.Equal(TransferTypes.Binary, settings.ConfigWriter.TransferTypes.Rules[0].TransferType);
+			Assert.Equal(TextEncodingSetting.EncodingKind.EucJp, settings.FileRules.UploadCharsets.Rules[0].SelectedEncoding);
+			Assert.Equal(TransferTypes.Binary, settings.FileRules.TransferTypes.Rules[0].TransferType);
 			Assert.True(settings.IsDirty);
 		}
 

@@ -109,7 +109,7 @@ namespace Tests
 			Local("older.txt", "local", recent.AddMinutes(-5));
 			Local("sub/deep.txt", "deep", recent.AddMinutes(-30));
 			site.SyncFileTimeStampUp = true;
-			site.ConfigWriter.Permissions.Rules = new[] { new PermissionSetting("/new.txt", "600") };
+			site.FileRules.Permissions.Rules = new[] { new PermissionSetting("/new.txt", "600") };
 
 			Upload();
 
@@ -139,8 +139,8 @@ namespace Tests
 			Local("one.txt", "x");
 			File.WriteAllBytes(Local("euc.txt"), Encoding.GetEncoding("euc-jp").GetBytes("字"));
 			Local("data.bin", "binary");
-			site.ConfigWriter.UploadCharsets.Rules = new[] { new TextEncodingSetting("*.txt", TextEncodingSetting.EncodingKind.ShiftJis) };
-			site.ConfigWriter.TransferTypes.Rules = new[] { new TransferTypeSetting("*.txt", TransferTypes.Ascii) };
+			site.FileRules.UploadCharsets.Rules = new[] { new TextEncodingSetting("*.txt", TextEncodingSetting.EncodingKind.ShiftJis) };
+			site.FileRules.TransferTypes.Rules = new[] { new TransferTypeSetting("*.txt", TransferTypes.Ascii) };
 
 			Upload();
 
@@ -179,7 +179,7 @@ namespace Tests
 			Local("kept.txt", "local", recent.AddMinutes(5));
 			Local("z.txt", "only here");
 			Local("old/w.txt", "only here");
-			site.ConfigWriter.DownloadCharsets.Rules = new[] { new TextEncodingSetting("/x.txt", TextEncodingSetting.EncodingKind.Utf8) };
+			site.FileRules.DownloadCharsets.Rules = new[] { new TextEncodingSetting("/x.txt", TextEncodingSetting.EncodingKind.Utf8) };
 
 			session.AddTask(new RemoteToLocalBuilder(new MELVALOR.IO.DirectoryInfo(session.Client, "/" + name), site));
 
@@ -266,7 +266,7 @@ namespace Tests
 			Remote("extras/x.txt", "x");
 			Local("skip.txt", "skip");
 			site.MirrorDeleteProtected = protect;
-			if (exclude) site.ConfigWriter.FileFilter.Rules = new[] { new BooleanRule("/extra.txt", true), new BooleanRule("/extras", true), new BooleanRule("/skip.txt", true) };
+			if (exclude) site.FileRules.FileFilter.Rules = new[] { new BooleanRule("/extra.txt", true), new BooleanRule("/extras", true), new BooleanRule("/skip.txt", true) };
 
 			Upload();
 

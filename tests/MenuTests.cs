@@ -150,7 +150,7 @@ namespace Tests
 			DirectoryListView view;
 			SyncSession session = new SyncSession();
 			RemoteMenu menu = LocalPane(session, text.FullName, out view);
-			SyncActionSet rules = session.Settings.ConfigWriter;
+			SyncActionSet rules = session.Settings.FileRules;
 
 			Item<TransferModeMenu>(menu).DropDownItems[0].PerformClick();
 			Assert.Equal(TransferTypes.Ascii, rules.TransferTypes.GetTransferType(text));
@@ -387,7 +387,7 @@ namespace Tests
 			Assert.Equal("604", Mode(Path.Combine(panes.RemoteRoot, "page.html")));
 
 			Item(panes.RemoteMenu, "属性を自動設定リストに登録(&L)").PerformClick();
-			Assert.Equal("604", panes.Session.Settings.ConfigWriter.Permissions.FindPermission(page).PermissionCode);
+			Assert.Equal("604", panes.Session.Settings.FileRules.Permissions.FindPermission(page).PermissionCode);
 
 			Answer(DialogResult.OK, null, Item(panes.RemoteMenu, "削除(&K)"));
 			Assert.False(File.Exists(Path.Combine(panes.RemoteRoot, "page.html")));

@@ -90,14 +90,14 @@ namespace Tests
 			site.RemoteFolder = "/pub";
 			site.LocalFolder = folder;
 			// Enough rules to take the section past the 4096 bytes that one section read holds.
-			site.ConfigWriter.FileFilter.Rules = Enumerable.Range(0, 100).Select(i => new BooleanRule("/folder-" + i + "/*.bak", true)).ToArray();
+			site.FileRules.FileFilter.Rules = Enumerable.Range(0, 100).Select(i => new BooleanRule("/folder-" + i + "/*.bak", true)).ToArray();
 			site.SaveAs(file);
 
-			site.ConfigWriter.UploadCharsets.Rules = new[] { new TextEncodingSetting("/docs/*.txt", TextEncodingSetting.EncodingKind.EucJp) };
-			site.ConfigWriter.DownloadCharsets.Rules = new[] { new TextEncodingSetting("*.csv", TextEncodingSetting.EncodingKind.ShiftJis) };
-			site.ConfigWriter.Permissions.Rules = new[] { new PermissionSetting("/cgi-bin/*.cgi", "755") };
-			site.ConfigWriter.FileFilter.Rules = new[] { new BooleanRule("*.bak", true), new BooleanRule("/keep", false) };
-			site.ConfigWriter.TransferTypes.Rules = new[] { new TransferTypeSetting("*.html", TransferTypes.Ascii) };
+			site.FileRules.UploadCharsets.Rules = new[] { new TextEncodingSetting("/docs/*.txt", TextEncodingSetting.EncodingKind.EucJp) };
+			site.FileRules.DownloadCharsets.Rules = new[] { new TextEncodingSetting("*.csv", TextEncodingSetting.EncodingKind.ShiftJis) };
+			site.FileRules.Permissions.Rules = new[] { new PermissionSetting("/cgi-bin/*.cgi", "755") };
+			site.FileRules.FileFilter.Rules = new[] { new BooleanRule("*.bak", true), new BooleanRule("/keep", false) };
+			site.FileRules.TransferTypes.Rules = new[] { new TransferTypeSetting("*.html", TransferTypes.Ascii) };
 			site.Save();
 
 			string text = File.ReadAllText(file, System.Text.Encoding.GetEncoding("sjis"));
@@ -111,13 +111,13 @@ namespace Tests
 			Assert.Equal(SettingValues(site), SettingValues(opened));
 			Assert.Equal("pässwörd", opened.Password);
 			Assert.Equal(2, opened.SettingVersion);
-			Assert.Equal(new[] { "/docs/*.txt" }, opened.ConfigWriter.UploadCharsets.Rules.Select(r => r.Pattern));
-			Assert.Equal(TextEncodingSetting.EncodingKind.EucJp, opened.ConfigWriter.UploadCharsets.Rules[0].SelectedEncoding);
-			Assert.Equal(TextEncodingSetting.EncodingKind.ShiftJis, opened.ConfigWriter.DownloadCharsets.Rules[0].SelectedEncoding);
-			Assert.Equal("755", opened.ConfigWriter.Permissions.Rules[0].Permission.PermissionCode);
-			Assert.Equal(new[] { true, false }, opened.ConfigWriter.FileFilter.Rules.Select(r => r.Value));
-			Assert.Equal("/keep", opened.ConfigWriter.FileFilter.Rules[1].Pattern);
-			Assert.Equal(TransferTypes.Ascii, opened.ConfigWriter.TransferTypes.Rules[0].TransferType);
+			Assert.Equal(new[] { "/docs/*.txt" }, opened.FileRules.UploadCharsets.Rules.Select(r => r.Pattern));
+			Assert.Equal(TextEncodingSetting.EncodingKind.EucJp, opened.FileRules.UploadCharsets.Rules[0].SelectedEncoding);
+			Assert.Equal(TextEncodingSetting.EncodingKind.ShiftJis, opened.FileRules.DownloadCharsets.Rules[0].SelectedEncoding);
+			Assert.Equal("755", opened.FileRules.Permissions.Rules[0].Permission.PermissionCode);
+			Assert.Equal(new[] { true, false }, opened.FileRules.FileFilter.Rules.Select(r => r.Value));
+			Assert.Equal("/keep", opened.FileRules.FileFilter.Rules[1].Pattern);
+			Assert.Equal(TransferTypes.Ascii, opened.FileRules.TransferTypes.Rules[0].TransferType);
 		}
 
 		[Theory]
@@ -159,7 +159,7 @@ namespace Tests
 			FtpSiteSettings site = new FtpSiteSettings();
 			site.RemoteFolder = "/site/";
 			site.LocalFolder = folder;
-			SyncActionSet rules = site.ConfigWriter;
+			SyncActionSet rules = site.FileRules;
 			rules.UploadCharsets.AddConversions(new MELVALOR.IO.FileSystemInfo[] { Remote("/site/docs/a.txt") }, TextEncodingSetting.EncodingKind.Jis);
 			rules.Permissions.Rules = new[] { new PermissionSetting("*.cgi", "755") };
 			rules.TransferTypes.AddTransferTypes(new System.IO.FileSystemInfo[] { new DirectoryInfo(Path.Combine(folder, "docs")) }, TransferTypes.Ascii);
@@ -247,7 +247,7 @@ namespace Tests
 			File.AppendAllText(file, "ServerCertificate=" + Convert.ToBase64String(certificate.GetRawCertData()) + "\r\n");
 			FtpSiteSettings opened = new FtpSiteSettings();
 			opened.Load(file);
-			Assert.True(opened.ProfileWriter.HasCertificate);
+			Assert.True(opened.CertificateValidator.HasCertificate);
 			client = opened.ToFtpClient();
 			client.CertificateValidation += opened.ValidateCertificate;
 			Assert.True(client.Connect());

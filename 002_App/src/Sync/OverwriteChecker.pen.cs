@@ -196,14 +196,14 @@ namespace Sync {
         /// 同期の対象 (除外されていない) かどうかを判定します。
         /// </summary>
         public bool IsIncluded(MELVALOR.IO.FileSystemInfo remote) {
-            return this.settings.ConfigWriter.FileFilter.Accepts(remote);
+            return this.settings.FileRules.FileFilter.Accepts(remote);
         }
         
         /// <summary>
         /// 同期の対象 (除外されていない) かどうかを判定します。
         /// </summary>
         public bool IsIncluded(System.IO.FileSystemInfo local) {
-            return this.settings.ConfigWriter.FileFilter.Accepts(local);
+            return this.settings.FileRules.FileFilter.Accepts(local);
         }
         
         /// <summary>
@@ -240,7 +240,7 @@ namespace Sync {
                 case OverwriteChecker.SyncMode.Ascii:
                     return MELVALOR.Net.TransferTypes.Ascii;
                 default:
-                    return this.settings.ConfigWriter.TransferTypes.GetTransferType(remote);
+                    return this.settings.FileRules.TransferTypes.GetTransferType(remote);
             }
         }
         
@@ -258,21 +258,21 @@ namespace Sync {
         /// アップロードするときに変換する文字コードを取得します。変換しないときは null です。
         /// </summary>
         public System.Text.Encoding GetEncoding(MELVALOR.IO.FileInfo remote) {
-            return this.settings.ConfigWriter.UploadCharsets.FindEncoding(remote);
+            return this.settings.FileRules.UploadCharsets.FindEncoding(remote);
         }
         
         /// <summary>
         /// ダウンロードするときに変換する文字コードを取得します。変換しないときは null です。
         /// </summary>
         public System.Text.Encoding GetConvertEncoding(MELVALOR.IO.FileInfo remote) {
-            return this.settings.ConfigWriter.DownloadCharsets.FindEncoding(remote);
+            return this.settings.FileRules.DownloadCharsets.FindEncoding(remote);
         }
         
         /// <summary>
         /// 設定するパーミッションを取得します。設定しないときは null です。
         /// </summary>
         public MELVALOR.IO.Permission GetPermission(MELVALOR.IO.FileSystemInfo remote) {
-            return this.settings.ConfigWriter.Permissions.FindPermission(remote);
+            return this.settings.FileRules.Permissions.FindPermission(remote);
         }
         
         /// <summary>

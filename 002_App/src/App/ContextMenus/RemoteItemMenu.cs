@@ -212,7 +212,7 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
     /// Adds the current permission of each selected entry to the automatic-attribute rules.
     /// </summary>
     private void RegisterAttributes(object sender, System.EventArgs er) {
-        session.Settings.ConfigWriter.Permissions.AddPermissions(fileListView.SelectedEntries);
+        session.Settings.FileRules.Permissions.AddPermissions(fileListView.SelectedEntries);
         session.Settings.MarkDirty();
     }
 

@@ -96,9 +96,9 @@ namespace App.Dialogs2
 		{
 			binder.LoadValues( settings );
 			OnEnablingCheckedChanged( enablingCheckBox, System.EventArgs.Empty );
-			charsetList1.Items = settings.ConfigWriter.UploadCharsets.Rules;
-			charsetList2.Items = settings.ConfigWriter.DownloadCharsets.Rules;
-			transferModeList.Items = settings.ConfigWriter.TransferTypes.Rules;
+			charsetList1.Items = settings.FileRules.UploadCharsets.Rules;
+			charsetList2.Items = settings.FileRules.DownloadCharsets.Rules;
+			transferModeList.Items = settings.FileRules.TransferTypes.Rules;
 			copyTextBox.Text = "ftp://" + settings.ServerAddress + ":" + settings.ServerPort + settings.RemoteFolder;
 		}
 
@@ -108,9 +108,9 @@ namespace App.Dialogs2
 		private void ApplyControls()
 		{
 			binder.SaveValues( settings );
-			settings.ConfigWriter.UploadCharsets.Rules = charsetList1.Items;
-			settings.ConfigWriter.DownloadCharsets.Rules = charsetList2.Items;
-			settings.ConfigWriter.TransferTypes.Rules = transferModeList.Items;
+			settings.FileRules.UploadCharsets.Rules = charsetList1.Items;
+			settings.FileRules.DownloadCharsets.Rules = charsetList2.Items;
+			settings.FileRules.TransferTypes.Rules = transferModeList.Items;
 			settings.MarkDirty();
 		}
 

@@ -13,7 +13,7 @@ namespace App.Encoding
   internal class CertificateValidator
   {
 	  private X509Certificate ServerCertificate;
-	  private bool ValidFlag;
+	  private bool Remembered;
 	  private object locker;
 
 	  public bool HasCertificate{
@@ -26,7 +26,7 @@ namespace App.Encoding
       /// </summary>
       public CertificateValidator()
       {
-		  this.ValidFlag = false;
+		  this.Remembered = false;
 		  this.locker = new object();
       }
 
@@ -54,14 +54,14 @@ namespace App.Encoding
 					switch (cf.Answer)
 					{
 						case CertificateDialog.CertificateDecision.Accept:
-							// A copy of the certificate is kept, and ValidFlag records whether the
+							// A copy of the certificate is kept, and Remembered records whether the
 							// user asked to remember it.
 							this.ServerCertificate = new System.Security.Cryptography.X509Certificates.X509Certificate(certificate);							
-							this.ValidFlag = false;
+							this.Remembered = false;
 							return true;
 						case CertificateDialog.CertificateDecision.AcceptAndRemember:
 							this.ServerCertificate = new System.Security.Cryptography.X509Certificates.X509Certificate(certificate);							
-							this.ValidFlag = true;
+							this.Remembered = true;
 							return true;
 						default:
 							return false;
@@ -92,7 +92,7 @@ namespace App.Encoding
 	  {
 		  lock (this.locker)
 		  {
-			  if (this.ServerCertificate != null && this.ValidFlag)
+			  if (this.ServerCertificate != null && this.Remembered)
 				  settings.WriteValueS<string>(CertificateKey, Convert.ToBase64String(this.ServerCertificate.GetRawCertData()), null);
 			  else
 				  settings.ClearValue(CertificateKey);
@@ -110,7 +110,7 @@ namespace App.Encoding
 			  if (data.Length == 0)
 				  return;
 			  this.ServerCertificate = new X509Certificate(Convert.FromBase64String(data));
-			  this.ValidFlag = true;
+			  this.Remembered = true;
 		  }
 	  }
 

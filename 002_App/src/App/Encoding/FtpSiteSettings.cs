@@ -47,10 +47,10 @@ namespace App.Encoding
 		#region アクセスの利便性のためのフィールド
 			private bool isDirty;
 			private PortEntry localPortEntry;
-			private SettingsBinder myFileOwner;
+			private SettingsBinder store;
 			private string statusText;
-			private SyncActionSet class_MyBookMark;
-			private CertificateValidator class_LocalFavolitesFolder;
+			private SyncActionSet fileRules;
+			private CertificateValidator certificateValidator;
 			public string LocalFolderName;
 			public string LocalFolderFullPath;
 		#endregion
@@ -216,8 +216,8 @@ namespace App.Encoding
 				FileInfo executable = new FileInfo(Assembly.GetExecutingAssembly().Location);
 				this.LocalFolder = executable.Directory.FullName;
 
-				class_MyBookMark = new SyncActionSet(this);
-				class_LocalFavolitesFolder = new CertificateValidator();
+				fileRules = new SyncActionSet(this);
+				certificateValidator = new CertificateValidator();
 
 			//エラー対応
 				ChangePermissionDisable = false;
@@ -243,9 +243,9 @@ namespace App.Encoding
 			public void Load(string file)
 			{
 				OpenStore(file);
-				myFileOwner.LoadObject(this, "Config");
-				class_MyBookMark.ApplyAll(myFileOwner, SettingVersion);
-				class_LocalFavolitesFolder.LoadFromIni(myFileOwner, SettingVersion);
+				store.LoadObject(this, "Config");
+				fileRules.ApplyAll(store, SettingVersion);
+				certificateValidator.LoadFromIni(store, SettingVersion);
 				isDirty = false;
 			}
 
@@ -255,9 +255,9 @@ namespace App.Encoding
 			/// </summary>
 			private void OpenStore(string file)
 			{
-				myFileOwner = new IniFile(file);
-				myFileOwner.Codec = new StringProtector(AppConstants.AppName);
-				myFileOwner.Value = "Config";
+				store = new IniFile(file);
+				store.Codec = new StringProtector(AppConstants.AppName);
+				store.Value = "Config";
 			}
 			#endregion
 
@@ -272,18 +272,18 @@ namespace App.Encoding
 			}
 
 			/// <summary>
-			/// The writer and validator are saved with the version read from the store before
+			/// The file rules and validator are saved with the version read from the store before
 			/// SettingVersion is raised to 2, so they can still see what format they loaded. Throws
-			/// if no store is attached, since myFileOwner is then null.
+			/// if no store is attached, since store is then null.
 			/// </summary>
 			public void Save()
 			{
-				class_MyBookMark.EvaluateAll(myFileOwner, SettingVersion);
-				class_LocalFavolitesFolder.SaveToIni(myFileOwner, SettingVersion);
+				fileRules.EvaluateAll(store, SettingVersion);
+				certificateValidator.SaveToIni(store, SettingVersion);
 
 
 				SettingVersion = 2;
-				myFileOwner.SaveObject(this, "Config");
+				store.SaveObject(this, "Config");
 				isDirty = false;
 				OnChanged(EventArgs.Empty);
 			}
@@ -344,7 +344,7 @@ namespace App.Encoding
 				{
 					get
 					{
-						return myFileOwner != null;
+						return store != null;
 					}
 				}
 				#endregion
@@ -380,25 +380,25 @@ namespace App.Encoding
 				#endregion
 			#endregion
 
-			#region 設定書き込みのプロパティ
+			#region ファイルのルールのプロパティ
 				#region 読み取り
-				public SyncActionSet ConfigWriter
+				public SyncActionSet FileRules
 				{
 					get
 					{
-						return class_MyBookMark;
+						return fileRules;
 					}
 				}
 			#endregion
 
 			#endregion
 
-			#region プロファイル書き込みのプロパティ
-			public CertificateValidator ProfileWriter
+			#region 証明書の検証のプロパティ
+			public CertificateValidator CertificateValidator
 			{
 				get
 				{
-					return class_LocalFavolitesFolder;
+					return certificateValidator;
 				}
 			}
 			#endregion
@@ -487,7 +487,7 @@ namespace App.Encoding
 		/// </summary>
 		public void ValidateCertificate(object sender, CertificateValidationArgs e)
 		{
-			e.Cancel = !class_LocalFavolitesFolder.Validate(e.Certificate);
+			e.Cancel = !certificateValidator.Validate(e.Certificate);
 		}
 		#endregion
 
@@ -604,9 +604,7 @@ namespace App.Encoding
 				{
 					arrySegs[i] = byte.Parse(arryStrings[i]);
 				}
-				long arrySegsINT64 = BitConverter.ToInt64(arrySegs, 0);
-
-				return new IPAddress(arrySegsINT64);
+				return new IPAddress(BitConverter.ToInt64(arrySegs, 0));
 			}
 
 			IPAddress result;

@@ -59,7 +59,7 @@ namespace App.Menus
 
 		private void AddItem_Click( object sender, System.EventArgs e )
 		{
-			App.Encoding.FileFilter filter = Document.Settings.ConfigWriter.FileFilter;
+			App.Encoding.FileFilter filter = Document.Settings.FileRules.FileFilter;
 			App.Entries.DirectoryListView local = Tree as App.Entries.DirectoryListView;
 			if ( local != null )
 			{
@@ -80,7 +80,7 @@ namespace App.Menus
 
 		private void RemoveItem_Click( object sender, System.EventArgs e )
 		{
-			App.Encoding.FileFilter filter = Document.Settings.ConfigWriter.FileFilter;
+			App.Encoding.FileFilter filter = Document.Settings.FileRules.FileFilter;
 			App.Entries.DirectoryListView local = Tree as App.Entries.DirectoryListView;
 			if ( local != null )
 			{
@@ -104,7 +104,7 @@ namespace App.Menus
 		/// </summary>
 		private void Menu_DropDownOpening( object sender, System.EventArgs e )
 		{
-			App.Encoding.FileFilter filter = Document.Settings.ConfigWriter.FileFilter;
+			App.Encoding.FileFilter filter = Document.Settings.FileRules.FileFilter;
 			int count = 0;
 			int registered = 0;
 			App.Entries.DirectoryListView local = Tree as App.Entries.DirectoryListView;

@@ -140,11 +140,11 @@ namespace App.Menus
             App.Entries.DirectoryListView local = state.Tree as App.Entries.DirectoryListView;
             if (local != null)
             {
-                state.Rule.Settings.ConfigWriter.UploadCharsets.AddConversions(local.SelectedEntries, kind);
+                state.Rule.Settings.FileRules.UploadCharsets.AddConversions(local.SelectedEntries, kind);
             }
             else
             {
-                state.Rule.Settings.ConfigWriter.DownloadCharsets.AddConversions(((App.Remote.RemoteFileListView)state.Tree).SelectedEntries, kind);
+                state.Rule.Settings.FileRules.DownloadCharsets.AddConversions(((App.Remote.RemoteFileListView)state.Tree).SelectedEntries, kind);
             }
             state.Rule.Settings.MarkDirty();
         }
@@ -158,14 +158,14 @@ namespace App.Menus
             {
                 foreach (System.IO.FileSystemInfo entry in local.SelectedEntries)
                 {
-                    state.Rule.Settings.ConfigWriter.UploadCharsets.RemoveRule2(entry);
+                    state.Rule.Settings.FileRules.UploadCharsets.RemoveRule2(entry);
                 }
             }
             else
             {
                 foreach (MELVALOR.IO.FileSystemInfo entry in ((App.Remote.RemoteFileListView)state.Tree).SelectedEntries)
                 {
-                    state.Rule.Settings.ConfigWriter.DownloadCharsets.RemoveRule(entry);
+                    state.Rule.Settings.FileRules.DownloadCharsets.RemoveRule(entry);
                 }
             }
             state.Rule.Settings.MarkDirty();
@@ -181,14 +181,14 @@ namespace App.Menus
             {
                 foreach (System.IO.FileSystemInfo entry in local.SelectedEntries)
                 {
-                    found.Add(state.Rule.Settings.ConfigWriter.UploadCharsets.FindConversionOf(entry));
+                    found.Add(state.Rule.Settings.FileRules.UploadCharsets.FindConversionOf(entry));
                 }
             }
             else
             {
                 foreach (MELVALOR.IO.FileSystemInfo entry in ((App.Remote.RemoteFileListView)state.Tree).SelectedEntries)
                 {
-                    found.Add(state.Rule.Settings.ConfigWriter.DownloadCharsets.FindConversion(entry));
+                    found.Add(state.Rule.Settings.FileRules.DownloadCharsets.FindConversion(entry));
                 }
             }
             App.ContextMenus.IconMenuItem[] kinds = new App.ContextMenus.IconMenuItem[] { noConvertItem, jisItem, shiftJisItem, eucItem, utf8Item };

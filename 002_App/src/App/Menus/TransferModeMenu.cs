@@ -92,7 +92,7 @@ namespace App.Menus
         /// </summary>
         private void SetTransferType(MELVALOR.Net.TransferTypes type)
         {
-            App.Encoding.TransferTypeResolver rules = state.Rule.Settings.ConfigWriter.TransferTypes;
+            App.Encoding.TransferTypeResolver rules = state.Rule.Settings.FileRules.TransferTypes;
             App.Entries.DirectoryListView local = state.Tree as App.Entries.DirectoryListView;
             if (local != null)
             {
@@ -109,7 +109,7 @@ namespace App.Menus
         /// </summary>
         private void ClearItem_Click(object sender, System.EventArgs e)
         {
-            App.Encoding.TransferTypeResolver rules = state.Rule.Settings.ConfigWriter.TransferTypes;
+            App.Encoding.TransferTypeResolver rules = state.Rule.Settings.FileRules.TransferTypes;
             App.Entries.DirectoryListView local = state.Tree as App.Entries.DirectoryListView;
             if (local != null)
             {
@@ -132,7 +132,7 @@ namespace App.Menus
         /// </summary>
         private void Menu_DropDownOpening(object sender, System.EventArgs e)
         {
-            App.Encoding.TransferTypeResolver rules = state.Rule.Settings.ConfigWriter.TransferTypes;
+            App.Encoding.TransferTypeResolver rules = state.Rule.Settings.FileRules.TransferTypes;
             System.Collections.Generic.List<App.Encoding.TransferTypeSetting> found = new System.Collections.Generic.List<App.Encoding.TransferTypeSetting>();
             App.Entries.DirectoryListView local = state.Tree as App.Entries.DirectoryListView;
             if (local != null)
