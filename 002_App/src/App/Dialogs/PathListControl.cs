@@ -88,11 +88,8 @@ namespace App.Dialogs {
       {
         nsdialog.Title = this.DialogTitle;
         nsdialog.Prompt = this.DialogPrompt;
-        System.Windows.Forms.DialogResult RESULT =
-            nsdialog.ShowDialog();
-
         // On cancel the list entry stays as it was.
-        if (RESULT != DialogResult.OK)
+        if (nsdialog.ShowDialog() != DialogResult.OK)
         {
 		      return;
         }

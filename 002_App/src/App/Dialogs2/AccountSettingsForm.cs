@@ -354,8 +354,7 @@ namespace App.Dialogs2
 		{
 			using ( FtpSettingsForm subPage = new FtpSettingsForm( settings ) )
 			{
-				System.Windows.Forms.DialogResult result = subPage.ShowDialog( this );
-				if ( result != System.Windows.Forms.DialogResult.OK )
+				if ( subPage.ShowDialog( this ) != System.Windows.Forms.DialogResult.OK )
 				{
 					return;
 				}
@@ -377,10 +376,7 @@ namespace App.Dialogs2
 				// An empty or invalid starting path just opens the browser at its default location.
 				fbd.SelectedPath = localFolderTextBox.Text;
 
-				System.Windows.Forms.DialogResult result;
-				result = fbd.ShowDialog( this );
-
-				if ( result != System.Windows.Forms.DialogResult.OK )
+				if ( fbd.ShowDialog( this ) != System.Windows.Forms.DialogResult.OK )
 				{
 					return;
 				}
@@ -471,7 +467,7 @@ namespace App.Dialogs2
 				// and absolute paths replace it. Building a DirectoryInfo only checks the path
 				// format, not whether the folder exists.
 				string path = System.IO.Path.Combine( App.Config.AppContext.WorkingDirectory, localFolderTextBox.Text );
-				System.IO.DirectoryInfo dummy = new System.IO.DirectoryInfo( path );
+				new System.IO.DirectoryInfo( path );
 			}
 			catch ( System.NotSupportedException )
 			{

@@ -275,7 +275,7 @@ namespace App.Dialogs2
 
 			this.Refresh();			// ラベルのテキスト更新が遅いので
 
-			switch(this.TestConnection((string)null) )
+			switch(this.TestConnection(null) )
 			{
 				// サーバーアドレスの解決に失敗した場合
 				case ConnectionResult.HostResolveFailed:
@@ -323,8 +323,7 @@ namespace App.Dialogs2
 
 			try
 			{
-				bool isConnected = client.Connect();
-				if((!isConnected))
+				if((!client.Connect()))
 				{
 					return ConnectionResult.LogonFailed;
 				}
@@ -395,7 +394,7 @@ namespace App.Dialogs2
 
 			this.Refresh();			// ラベルのテキスト更新が遅いので
 
-			switch(this.TestConnection((string)null) )
+			switch(this.TestConnection(null) )
 			{
 				// サーバーアドレスの解決に失敗した場合
 				case ConnectionResult.HostResolveFailed:
@@ -468,8 +467,7 @@ namespace App.Dialogs2
 			{
 				dialog.Description = "ローカルフォルダの場所を選択してください";
 
-				DialogResult result = dialog.ShowDialog(this);
-				if(result != DialogResult.OK)
+				if(dialog.ShowDialog(this) != DialogResult.OK)
 				{
 					return;
 				}
@@ -492,8 +490,7 @@ namespace App.Dialogs2
 
 			if(System.IO.Directory.Exists(this.localFolderTextBox.Text) == false)
 			{
-				DialogResult result = MessageDialogs.ConfirmCreateLocalFolder(this);
-				if(result == DialogResult.Yes)
+				if(MessageDialogs.ConfirmCreateLocalFolder(this) == DialogResult.Yes)
 				{
 					try
 					{
@@ -860,8 +857,7 @@ namespace App.Dialogs2
 
 			try
 			{
-				bool isConnected = client.Connect();
-				if((!isConnected))
+				if((!client.Connect()))
 				{
 					return ConnectionResult.LogonFailed;
 				}
@@ -886,7 +882,7 @@ namespace App.Dialogs2
 
 			this.Refresh();			// ラベルのテキスト更新が遅いので
 
-			switch(this.TestConnection((string)null) )
+			switch(this.TestConnection(null) )
 			{
 				// サーバーアドレスの解決に失敗した場合
 				case ConnectionResult.HostResolveFailed:
@@ -1152,9 +1148,7 @@ namespace App.Resources
                 string text = base.Text.Replace("\r\n", "\n");
 				char[] separators = new char[1];
 				separators[0] = '\n';
-				string[] lines = text.Split(separators);
-
-				return lines;
+				return text.Split(separators);
 			}
 			set
 			{

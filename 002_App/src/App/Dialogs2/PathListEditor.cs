@@ -105,8 +105,7 @@ namespace App.Dialogs2
 			}
 
 			//削除の確認
-			DialogResult result = MessageBox.Show( this, "選択している情報を削除します。", "削除の確認", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk );
-			if( result != System.Windows.Forms.DialogResult.Yes )
+			if( MessageBox.Show( this, "選択している情報を削除します。", "削除の確認", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk ) != System.Windows.Forms.DialogResult.Yes )
 			{
 				return;
 			}
