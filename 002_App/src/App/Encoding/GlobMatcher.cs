@@ -1,10 +1,9 @@
-using RGXREX = System.Text.RegularExpressions.Regex;
 using System.Text.RegularExpressions;
 using App.Config;
 
 namespace App.Encoding {
   public class GlobMatcher {
-    private RGXREX regexcache, regex_chache_slash;
+    private Regex regex, rootRegex;
 
     string wildcard = string.Empty;
     public string Pattern
@@ -33,14 +32,14 @@ namespace App.Encoding {
           this.wildcard = ".";
         }
         
-        this.regexcache = makeRegex(this.wildcard, this.m_use_subtree);
+        this.regex = makeRegex(this.wildcard, this.m_use_subtree);
         if (this.m_use_subtree)
         {
-          this.regex_chache_slash = makeRegex(this.wildcard, false);
+          this.rootRegex = makeRegex(this.wildcard, false);
         }
         else
         {
-          this.regex_chache_slash = this.regexcache;
+          this.rootRegex = this.regex;
         }
       }
     }
@@ -55,7 +54,7 @@ namespace App.Encoding {
 
     public bool IsMatch(string str)
     {
-      return this.regexcache.IsMatch(str);
+      return this.regex.IsMatch(str);
     }
 
     public bool IsRootMatch(string str)
@@ -65,10 +64,10 @@ namespace App.Encoding {
       return this.wildcard[0] == AppConstants.RemoteSeparator
           && -1 == this.wildcard.IndexOf('*')
           && -1 == this.wildcard.IndexOf('?')
-          && this.regex_chache_slash.IsMatch(str);
+          && this.rootRegex.IsMatch(str);
     }
 
-    RGXREX makeRegex(string wc, bool use_subtree)
+    Regex makeRegex(string wc, bool use_subtree)
     {
       string pattern = string.Empty;
 
@@ -141,7 +140,7 @@ namespace App.Encoding {
         }
       }
 
-      return new RGXREX(pattern, RegexOptions.Compiled);
+      return new Regex(pattern, RegexOptions.Compiled);
     }
   }
 }

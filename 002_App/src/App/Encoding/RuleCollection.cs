@@ -3,7 +3,7 @@ namespace App.Encoding
 	/// <summary>
 	/// ファイルに対するルールの一覧を管理するクラス。
 	/// </summary>
-	internal abstract class RuleCollection<T0> where T0 : GlobMatcher
+	internal abstract class RuleCollection<TRule> where TRule : GlobMatcher
 	{
 		/// <summary>
 		/// 接続先の設定。
@@ -12,7 +12,7 @@ namespace App.Encoding
 		/// <summary>
 		/// 各ルールの実データ
 		/// </summary>
-		private System.Collections.Generic.List<T0> ruleList;
+		private System.Collections.Generic.List<TRule> ruleList;
 
 		/// <summary>
 		/// Implementations move rule data between the settings and the binder at the given index.
@@ -24,14 +24,14 @@ namespace App.Encoding
 		public RuleCollection( FtpSiteSettings owner )
 		{
 			context = owner;
-			ruleList = new System.Collections.Generic.List<T0>();
+			ruleList = new System.Collections.Generic.List<TRule>();
 		}
 
 		/// <summary>
 		/// 各ルールの実データ
 		/// 配列に変換して取得。配列の値を編集しても元のデータは書き換えられない。
 		/// </summary>
-		public T0[] Rules
+		public TRule[] Rules
 		{
 			get
 			{
@@ -39,21 +39,21 @@ namespace App.Encoding
 			}
 			set
 			{
-				ruleList = new System.Collections.Generic.List<T0>( value );
+				ruleList = new System.Collections.Generic.List<TRule>( value );
 			}
 		}
 
 		/// <summary>
 		/// Itemの名前から一致するルールを探して返す。
 		/// </summary>
-		protected T0 FindRule( MELVALOR.IO.FileSystemInfo item )
+		protected TRule FindRule( MELVALOR.IO.FileSystemInfo item )
 		{
 			return FindRule( context.ToLocalPath( item ) );
 		}
 		/// <summary>
 		/// Itemの名前から一致するルールを探して返す。
 		/// </summary>
-		protected T0 FindRule( System.IO.FileSystemInfo item )
+		protected TRule FindRule( System.IO.FileSystemInfo item )
 		{
 			// Local paths have their system separators replaced with the remote separator, so
 			// local and remote items match the same rule text.
@@ -64,25 +64,25 @@ namespace App.Encoding
 		/// 追加済みのルールに一致したものがあるか調べる。もしなければnull
 		/// </summary>
 		/// <param name="name"></param>
-		private T0 FindRule( string name )
+		private TRule FindRule( string name )
 		{
 			// Rules are checked in list order and the first match wins, so InsertRule position is
 			// rule priority.
-			foreach ( T0 value in ruleList )
+			foreach ( TRule value in ruleList )
 			{
 				if ( value.IsMatch( name ) )
 				{
 					return value;
 				}
 			}
-			// No match gives null. The constraint ensures T0 is a reference type.
-			return default(T0);
+			// No match gives null. The constraint ensures TRule is a reference type.
+			return default(TRule);
 		}
 
 		/// <summary>
 		/// ルールをindex番目に挿入。
 		/// </summary>
-		protected void InsertRule( int index, T0 value )
+		protected void InsertRule( int index, TRule value )
 		{
 			ruleList.Insert( index, value );
 		}
@@ -90,7 +90,7 @@ namespace App.Encoding
 		/// <summary>
 		/// ルールを末尾に追加。
 		/// </summary>
-		protected void AddRule(T0 value)
+		protected void AddRule(TRule value)
 		{
 			ruleList.Add(value);
 		}
@@ -117,7 +117,7 @@ namespace App.Encoding
 		{
 			// Only the first rule whose root matches is removed. Returning straight away also
 			// avoids changing the list while the foreach is still running over it.
-			foreach ( T0 value in ruleList )
+			foreach ( TRule value in ruleList )
 			{
 				if ( value.IsRootMatch( name ) )
 				{
@@ -145,14 +145,14 @@ namespace App.Encoding
 		/// <summary>
 		/// Itemの名前に適合するルール。存在しない場合はnull
 		/// </summary>
-		protected T0 FindRootRule( MELVALOR.IO.FileSystemInfo item )
+		protected TRule FindRootRule( MELVALOR.IO.FileSystemInfo item )
 		{
 			return FindRootRule( context.ToLocalPath( item ) );
 		}
 		/// <summary>
 		/// Itemの名前に適合するルール。存在しない場合はnull
 		/// </summary>
-		protected T0 FindRootRule( System.IO.FileSystemInfo item )
+		protected TRule FindRootRule( System.IO.FileSystemInfo item )
 		{
 			return FindRootRule( context.ToLocalPath( item ).Replace( App.Config.AppConstants.SystemSeparator, App.Config.AppConstants.RemoteSeparator ) );
 		}
@@ -161,28 +161,28 @@ namespace App.Encoding
 		/// </summary>
 		/// <param name="name"></param>
 		/// <returns>見つからなかった場合はnull</returns>
-		protected T0 FindRootRule( string name )
+		protected TRule FindRootRule( string name )
 		{
 			// Uses IsRootMatch instead of IsMatch, so HasRule and RemoveRule work on the rule's
 			// own name, not on everything the pattern covers.
-			foreach ( T0 value in ruleList )
+			foreach ( TRule value in ruleList )
 			{
 				if ( value.IsRootMatch( name ) )
 				{
 					return value;
 				}
 			}
-			return default(T0);
+			return default(TRule);
 		}
 
 		/// <summary>
 		/// ルールをパスの一覧と値の一覧の二つのキーから読み込む。
 		/// </summary>
-		protected void ReadRules( App.Binding.SettingsBinder item, string pathsKey, string codesKey, System.Func<string, string, T0> create )
+		protected void ReadRules( App.Binding.SettingsBinder item, string pathsKey, string codesKey, System.Func<string, string, TRule> create )
 		{
 			string[] paths = item.ReadValueS<string[]>( pathsKey, new string[ 0 ] );
 			string[] codes = item.ReadValueS<string[]>( codesKey, new string[ 0 ] );
-			ruleList = new System.Collections.Generic.List<T0>();
+			ruleList = new System.Collections.Generic.List<TRule>();
 			for ( int i = 0; i < paths.Length && i < codes.Length; i++ )
 			{
 				ruleList.Add( create( paths[ i ], codes[ i ] ) );
@@ -192,7 +192,7 @@ namespace App.Encoding
 		/// <summary>
 		/// ルールをパスの一覧と値の一覧の二つのキーに、順番どおりに書き込む。
 		/// </summary>
-		protected void WriteRules( App.Binding.SettingsBinder item, string pathsKey, string codesKey, System.Converter<T0, string> code )
+		protected void WriteRules( App.Binding.SettingsBinder item, string pathsKey, string codesKey, System.Converter<TRule, string> code )
 		{
 			string[] paths = new string[ ruleList.Count ];
 			string[] codes = new string[ ruleList.Count ];

@@ -44,8 +44,7 @@ namespace App.Encoding
         {
             // Any kind without a mapping, None included, yields an empty name, which the
             // SelectedEncoding setter treats as "no .NET encoding".
-            TextEncodingSetting.EncodingKind value = kind;
-            switch (value)
+            switch (kind)
             {
                 case EncodingKind.Jis: return "iso-2022-jp";
                 // The names returned here must match the cases in FromEncodingName exactly, or a
@@ -63,11 +62,10 @@ namespace App.Encoding
         /// <returns>日本語文字コード</returns>
         public static TextEncodingSetting.EncodingKind FromEncodingName(string name)
         {
-            string value;
             // A null name skips the switch and ends as None, the same as any unrecognised name.
-            if ((value = name) != null)
+            if (name != null)
             {
-                switch (value)
+                switch (name)
                 {
                     // Matching is exact and case-sensitive, so "UTF-8" or "Shift_JIS" map to None.
                     case "iso-2022-jp": return EncodingKind.Jis;
