@@ -61,7 +61,7 @@ namespace App.Encoding
 			[Setting("ServerAddress")]			public string ServerAddress;
 			[Setting("ServerPort")]			public int ServerPort;
 			[Setting("UserID")]				public string UserId;
-			[Setting("ConnectionMode", 1)]		public ConnectionModes ConnectionMode;
+			[Setting("ConnectionMode", ConnectionModes.Passive)]		public ConnectionModes ConnectionMode;
 			[Setting("NLSTCommandOption")]		public string NlstCommandOption;
 			[Setting("ListType")]				public ListType ListType;
 			[Setting("FileNameCharset")]		public string FileNameCharset;
