@@ -233,7 +233,7 @@ namespace Tests
 		public void AccountSettingsWritesTheControlsAndRuleListsBack()
 		{
 			FtpSiteSettings settings = new FtpSiteSettings();
-			settings.ConfigWriter.UploadCharsets.Rules = new TextEncodingSetting[] { new TextEncodingSetting("*.txt", TextEncodingSetting.EncodingKind.EucJp) };
+			settings.FileRules.UploadCharsets.Rules = new TextEncodingSetting[] { new TextEncodingSetting("*.txt", TextEncodingSetting.EncodingKind.EucJp) };
 			using (AccountSettingsForm form = new AccountSettingsForm(settings))
 			{
 				form.IsNew = true;
@@ -250,12 +250,12 @@ namespace Tests
 				// The selected row of a rule list shows the combo box that sets its mode.
 				TransferModeList modes = (TransferModeList)Field(form, "transferModeList");
 				((TabControl)Field(form, "pageTabControl")).SelectedTab = (TabPage)modes.Parent.Parent.Parent;
-				modes.Items = new FtpSettings[] { new FtpSettings("*.html", FtpSettings.AsciiName) };
+				modes.Items = new TransferTypeSetting[] { new TransferTypeSetting("*.html", TransferTypeSetting.AsciiName) };
 				ListView rows = (ListView)Field(modes, "_list");
 				rows.Items[0].Selected = true;
 				ComboBox mode = (ComboBox)Field(rows.Items[0], "_combo");
 				Assert.True(mode.Visible);
-				mode.SelectedItem = FtpSettings.BinaryName;
+				mode.SelectedItem = TransferTypeSetting.BinaryName;
 
 				// Turning the time check off turns off and greys out its dependent check.
 				((CheckBox)Field(form, "dependentCheckBox")).Checked = true;
@@ -275,8 +275,8 @@ namespace Tests
 			Assert.False(settings.FileUpDownTimeStampCheck);
 			Assert.Equal(3, settings.ServerTimeLag);
 			Assert.True(settings.DeleteToGarbagebox);
-			Assert.Equal(TextEncodingSetting.EncodingKind.EucJp, settings.ConfigWriter.UploadCharsets.Rules[0].SelectedEncoding);
-			Assert.Equal(TransferTypes.Binary, settings.ConfigWriter.TransferTypes.Rules[0].TransferType);
+			Assert.Equal(TextEncodingSetting.EncodingKind.EucJp, settings.FileRules.UploadCharsets.Rules[0].SelectedEncoding);
+			Assert.Equal(TransferTypes.Binary, settings.FileRules.TransferTypes.Rules[0].TransferType);
 			Assert.True(settings.IsDirty);
 		}
 
