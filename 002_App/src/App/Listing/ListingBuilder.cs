@@ -12,10 +12,10 @@ namespace App.Listing
         private MELVALOR.IO.FileSystemInfo[] remoteItems;
         private System.IO.DirectoryInfo localDirectory;
 
-        public ListingBuilder(MELVALOR.IO.FileSystemInfo[] ftpInfos, System.IO.DirectoryInfo localFile, App.Encoding.FtpSiteSettings vChar) : base(vChar)
+        public ListingBuilder(MELVALOR.IO.FileSystemInfo[] ftpInfos, System.IO.DirectoryInfo localDirectory, App.Encoding.FtpSiteSettings settings) : base(settings)
         {
             this.remoteItems = ftpInfos;
-            this.localDirectory = localFile;
+            this.localDirectory = localDirectory;
 
             // Answer is preset to Yes and Confirm is off, so replacements go ahead without a
             // prompt, limited to newer remote files.
@@ -25,10 +25,10 @@ namespace App.Listing
         }
         public override App.Files2.FileNode[] BuildItems(MELVALOR.Net.FtpClient ftpClient)
         {
-            System.Collections.Generic.List<App.Files2.FileNode> fields = new System.Collections.Generic.List<App.Files2.FileNode>();
+            System.Collections.Generic.List<App.Files2.FileNode> items = new System.Collections.Generic.List<App.Files2.FileNode>();
 
             foreach (MELVALOR.IO.FileSystemInfo tmp in remoteItems) {
-                App.Files2.FileNode ftmp = null;
+                App.Files2.FileNode item = null;
 
                 // Invalid Windows names and the "." and ".." entries are skipped, matching the
                 // rules used inside FtpDirectoryItem.
@@ -36,18 +36,18 @@ namespace App.Listing
 
                 if (tmp is MELVALOR.IO.DirectoryInfo) {
                     System.IO.DirectoryInfo sDir = new System.IO.DirectoryInfo(localDirectory.FullName + AppConstants.SystemSeparator + tmp.Name);
-                    ftmp = new App.Files2.FtpDirectoryItem((MELVALOR.IO.DirectoryInfo)tmp, sDir, this.Checker);
+                    item = new App.Files2.FtpDirectoryItem((MELVALOR.IO.DirectoryInfo)tmp, sDir, this.Checker);
                 }
                 if (tmp is MELVALOR.IO.FileInfo) {
                     System.IO.FileInfo sFile = new System.IO.FileInfo(localDirectory.FullName + AppConstants.SystemSeparator + tmp.Name);
-                    ftmp = new App.Files2.FtpFileItem((MELVALOR.IO.FileInfo)tmp, sFile, tmp.CreationTime, this.Checker);
+                    item = new App.Files2.FtpFileItem((MELVALOR.IO.FileInfo)tmp, sFile, tmp.CreationTime, this.Checker);
                 }
 
                 // An entry that is neither a file nor a folder is still added, as null.
-                fields.Add(ftmp);
+                items.Add(item);
             }
 
-            return fields.ToArray();
+            return items.ToArray();
         }
     }
 }
