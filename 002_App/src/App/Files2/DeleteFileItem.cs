@@ -92,11 +92,11 @@ namespace App.Files2
 		}
 		#endregion
 
-		#region "public DeleteFileItem( FileInfo _file, Sync.OverwriteChecker _info )"
+		#region "public DeleteFileItem( FileInfo _file, Sync.OverwriteChecker _checker )"
 		// コンストラクタ
 		/// <param name="_file">ファイル情報</param>
-		/// <param name="_info">送受信情報</param>
-		public DeleteFileItem( FileInfo _file, Sync.OverwriteChecker _info ) : base( _info )
+		/// <param name="_checker">送受信情報</param>
+		public DeleteFileItem( FileInfo _file, Sync.OverwriteChecker _checker ) : base( _checker )
 		{
 			// Only the remote side is kept, and LocalInfo is always null.
 			remoteFile = _file;
@@ -124,7 +124,7 @@ namespace App.Files2
 			get
 			{
 				// 指定されたファイルの親ディレクトリを取得する
-				return this.Session.Settings.ToLocalPath( this.remoteFile.Directory );
+				return this.Checker.Settings.ToLocalPath( this.remoteFile.Directory );
 			}
 		}
 		#endregion

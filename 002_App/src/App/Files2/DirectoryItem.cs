@@ -139,11 +139,11 @@ namespace App.Files2
 		}
 		#endregion
 
-		#region "public DirectoryItem( DirectoryInfo _dir, Sync.OverwriteChecker _info )"
+		#region "public DirectoryItem( DirectoryInfo _dir, Sync.OverwriteChecker _checker )"
 		// コンストラクタ
 		/// <param name="_dir">ディレクトリ情報</param>
-		/// <param name="_info">情報</param>
-		public DirectoryItem( DirectoryInfo _dir, Sync.OverwriteChecker _info ) : base( _info )
+		/// <param name="_checker">情報</param>
+		public DirectoryItem( DirectoryInfo _dir, Sync.OverwriteChecker _checker ) : base( _checker )
 		{
 			// 情報を設定する
 			directory = _dir;
@@ -163,7 +163,7 @@ namespace App.Files2
 			get
 			{
 				// 親ディレクトリを表示する
-				return base.Session.Settings.ToLocalPath( directory.Parent );
+				return base.Checker.Settings.ToLocalPath( directory.Parent );
 			}
 		}
 		#endregion
@@ -253,9 +253,9 @@ namespace App.Files2
 		{
 			get
 			{
-				// The session decides from its settings whether this directory is kept. False
+				// The checker decides from its settings whether this directory is kept. False
 				// means an empty directory is removed from the server.
-				return base.Session.KeepsDirectory( this.directory );
+				return base.Checker.KeepsDirectory( this.directory );
 			}
 		}
 		#endregion
@@ -301,7 +301,7 @@ namespace App.Files2
 				foreach( FileInfo file in this.directory.GetFiles() )
 				{
 					// MELVALOR.FileInfo の情報が取れた
-					list.Add( new DeleteFileItem( file, base.Session ) );
+					list.Add( new DeleteFileItem( file, base.Checker ) );
 				}
 
 				// このディレクトリにいるサブフォルダを列挙する
@@ -311,7 +311,7 @@ namespace App.Files2
 				foreach( DirectoryInfo subdirectory in this.directory.GetDirectories() )
 				{
 					// MELVALOR.DirectoryInfo の情報が取れた
-					child = new DirectoryItem( subdirectory, base.Session );
+					child = new DirectoryItem( subdirectory, base.Checker );
 					// Subdirectory items go after the file delete items in the same list.
 					list.Add( child );
 
@@ -348,7 +348,7 @@ namespace App.Files2
 				else
 				{
 					// 中身を処理した後にこのディレクトリを処理する情報を作成する
-					DirectoryItem self = new DirectoryItem( this.directory, base.Session );
+					DirectoryItem self = new DirectoryItem( this.directory, base.Checker );
 					// The follow-up item gets a non-null entries list, so when it runs it takes
 					// the second branch and only deletes or keeps the directory. It is added last,
 					// after all contents.

@@ -21,8 +21,8 @@ namespace App.Files2
         public override bool IsPaused { get { return false; } }
         public override long TotalBytes { get { return 0; } }
 
-        public FileItem(System.IO.DirectoryInfo systemDirectoryInfo, Sync.OverwriteChecker fConfig)
-            :base(fConfig)
+        public FileItem(System.IO.DirectoryInfo systemDirectoryInfo, Sync.OverwriteChecker checker)
+            :base(checker)
         {
             this.directory = systemDirectoryInfo;
         }
@@ -47,20 +47,20 @@ namespace App.Files2
         public override ItemKind Kind { get { return ItemKind.Directory; } }
         public override ItemStatus Status { get { return this.status; } }
         public override ItemStatus Access { get { return ItemStatus.Removed; } }
-        public override bool IsHidden { get { return this.Session.KeepsDirectory(this.directory); } }
+        public override bool IsHidden { get { return this.Checker.KeepsDirectory(this.directory); } }
 
         protected override void Execute(MELVALOR.Net.FtpClient ftpClient)
         {
             if (this.IsHidden) {
                 List<FileNode> fields = new List<FileNode>();
-                foreach (System.IO.DirectoryInfo tmp in this.directory.GetDirectories()) fields.Add(new FileItem(tmp, this.Session));
-                foreach (System.IO.FileInfo tmp in this.directory.GetFiles()) fields.Add(new FolderItem(tmp, this.Session));
+                foreach (System.IO.DirectoryInfo tmp in this.directory.GetDirectories()) fields.Add(new FileItem(tmp, this.Checker));
+                foreach (System.IO.FileInfo tmp in this.directory.GetFiles()) fields.Add(new FolderItem(tmp, this.Checker));
                 this.Children = fields.ToArray();
                 this.status = ItemStatus.Listed;
                 this.Prefix = "ディレクトリ情報を読み込みました。";
             }
             else {
-                if (this.Session.ShouldRecycle(this.Access)) App.Shell.FileOperations.Recycle(this.directory.FullName, IntPtr.Zero);
+                if (this.Checker.ShouldRecycle(this.Access)) App.Shell.FileOperations.Recycle(this.directory.FullName, IntPtr.Zero);
                 else this.directory.Delete(true);
                 this.status = ItemStatus.Removed;
                 this.Prefix = "ディレクトリを削除しました。";

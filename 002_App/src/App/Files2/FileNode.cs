@@ -9,7 +9,7 @@ namespace App.Files2 {
     }
     private PathEventHandler change_event;
 
-    protected Sync.OverwriteChecker Session;
+    protected Sync.OverwriteChecker Checker;
     // 実行した後に続けて処理する項目 (the store queues them after this node has run)
     protected internal FileNode[] Children;
     private int m_index;
@@ -72,7 +72,7 @@ namespace App.Files2 {
     /// unchanged.
     /// </summary>
     public FileNode(Sync.OverwriteChecker checker) : base(3, 0) {
-      this.Session = checker;
+      this.Checker = checker;
       this.Children = new FileNode[0];
       this.m_index = 0;
     }

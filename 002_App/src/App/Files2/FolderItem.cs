@@ -18,8 +18,8 @@ namespace App.Files2
         public override bool IsPaused { get { return false; } }
         public override long TotalBytes { get { return 0; } }
 
-        public FolderItem(System.IO.FileInfo systemFileInfo, Sync.OverwriteChecker fConfig)
-            :base(fConfig)
+        public FolderItem(System.IO.FileInfo systemFileInfo, Sync.OverwriteChecker checker)
+            :base(checker)
         {
             this.file = systemFileInfo;
         }
@@ -41,7 +41,7 @@ namespace App.Files2
 
         protected override void Execute(MELVALOR.Net.FtpClient ftpClient)
         {
-            if (this.Session.ShouldRecycle(this.Access)) App.Shell.FileOperations.Recycle(this.file.FullName, IntPtr.Zero);
+            if (this.Checker.ShouldRecycle(this.Access)) App.Shell.FileOperations.Recycle(this.file.FullName, IntPtr.Zero);
             else this.file.Delete();
             this.Prefix = "ファイルを削除しました。";
         }

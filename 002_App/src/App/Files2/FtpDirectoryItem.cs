@@ -25,8 +25,8 @@ namespace App.Files2
         public override bool IsPaused { get { return false; } }
         public override long TotalBytes { get { return 0; } }
 
-        public FtpDirectoryItem(DirectoryInfo ftpDirectory, System.IO.DirectoryInfo systemDirectoryInfo, Sync.OverwriteChecker fConfig) 
-            :base(fConfig) 
+        public FtpDirectoryItem(DirectoryInfo ftpDirectory, System.IO.DirectoryInfo systemDirectoryInfo, Sync.OverwriteChecker checker) 
+            :base(checker) 
         {
             this.remoteDirectory = ftpDirectory;
             this.localDirectory = systemDirectoryInfo;
@@ -34,7 +34,7 @@ namespace App.Files2
 
         #region 各種ファイルシステム情報の表現内容
         public override bool IsRunning { get { return true; } }
-        public override string FullPath { get { return this.Session.Settings.ToLocalPath(this.remoteDirectory.Parent); } }
+        public override string FullPath { get { return this.Checker.Settings.ToLocalPath(this.remoteDirectory.Parent); } }
         public override string Name
         {
             get
@@ -54,7 +54,7 @@ namespace App.Files2
         public override ItemStatus Access { get { return ItemStatus.Downloaded; } }
         public override bool IsHidden
         {
-            get { return this.Session.KeepsDirectory(this.remoteDirectory); }
+            get { return this.Checker.KeepsDirectory(this.remoteDirectory); }
         }
         protected override void Execute(FtpClient ftpClient)
         {
@@ -105,16 +105,16 @@ namespace App.Files2
                 }
                 // Names that are invalid on Windows, or the "." and ".." entries, can't be
                 // mirrored and are skipped.
-                if (this.Session.IsIncluded(ftmp) && ftmp.Name.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) == -1 && ftmp.Name != "." && ftmp.Name != "..") {
+                if (this.Checker.IsIncluded(ftmp) && ftmp.Name.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) == -1 && ftmp.Name != "." && ftmp.Name != "..") {
                     string stmp = this.localDirectory.FullName + AppConstants.SystemSeparator + ftmp.Name + "\\";
                     System.IO.DirectoryInfo tmpExist = new System.IO.DirectoryInfo(stmp);
-                    masks.Add(new FtpDirectoryItem(ftmp, tmpExist, this.Session));
+                    masks.Add(new FtpDirectoryItem(ftmp, tmpExist, this.Checker));
                 }
             }
             foreach (System.IO.DirectoryInfo stmp in localDirectories) {
                 // Delete protection keeps every unmatched local folder out of the item list.
-                if (this.Session.Settings.MirrorDeleteProtected || !this.Session.IsIncluded(stmp)) continue;
-                masks.Add(new FileItem(stmp, this.Session));
+                if (this.Checker.Settings.MirrorDeleteProtected || !this.Checker.IsIncluded(stmp)) continue;
+                masks.Add(new FileItem(stmp, this.Checker));
             }
             return masks.ToArray();
         }
@@ -133,21 +133,21 @@ namespace App.Files2
                 bool transfer = true;
                 foreach (System.IO.FileInfo stmp in localFiles) {
                     if (ftmp.Name.Equals(stmp.Name)) {
-                        transfer = this.Session.ShouldTransfer(stmp, ftmp);
+                        transfer = this.Checker.ShouldTransfer(stmp, ftmp);
                         // The matched local file is removed even when no transfer is needed, so it
                         // is never treated as left over.
                         localFiles.Remove(stmp);
                         break;
                     }
                 }
-                if (!transfer || !this.Session.IsIncluded(ftmp) || ftmp.Name.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) != -1 || ftmp.Name == "." || ftmp.Name == "..") continue;
+                if (!transfer || !this.Checker.IsIncluded(ftmp) || ftmp.Name.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) != -1 || ftmp.Name == "." || ftmp.Name == "..") continue;
                 string fpath = this.localDirectory.FullName + AppConstants.SystemSeparator + ftmp.Name;
                 System.IO.FileInfo tmpExist = new System.IO.FileInfo(fpath);
-                masks.Add(new FtpFileItem(ftmp, tmpExist, ftmp.CreationTime, this.Session));
+                masks.Add(new FtpFileItem(ftmp, tmpExist, ftmp.CreationTime, this.Checker));
             }
             foreach (System.IO.FileInfo stmp in localFiles) {
-                if(this.Session.Settings.MirrorDeleteProtected || !this.Session.IsIncluded(stmp)) continue;
-                masks.Add(new FolderItem(stmp, this.Session));
+                if(this.Checker.Settings.MirrorDeleteProtected || !this.Checker.IsIncluded(stmp)) continue;
+                masks.Add(new FolderItem(stmp, this.Checker));
             }
             return masks.ToArray();
         }

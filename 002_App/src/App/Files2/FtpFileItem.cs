@@ -9,7 +9,7 @@ namespace App.Files2
 {
     /// <summary>
     /// Download item for one remote file; the local path comes from the parent listing, and Execute
-    /// overwrites it, recycling the old copy first when the session asks for that.
+    /// overwrites it, recycling the old copy first when the checker asks for that.
     /// </summary>
     class FtpFileItem : FileNode
     {
@@ -26,8 +26,8 @@ namespace App.Files2
         public override bool IsPaused { get { return true; } }
         public override long TotalBytes { get { return remoteFile.Length; } }
 
-        public FtpFileItem(FileInfo ftpFile, System.IO.FileInfo systemFileInfo, DateTime ftpFileCreatedTime, Sync.OverwriteChecker fConfig)
-            :base(fConfig)
+        public FtpFileItem(FileInfo ftpFile, System.IO.FileInfo systemFileInfo, DateTime ftpFileCreatedTime, Sync.OverwriteChecker checker)
+            :base(checker)
         {
             this.remoteFile = ftpFile;
             this.localFile = systemFileInfo;
@@ -36,7 +36,7 @@ namespace App.Files2
 
         #region 各種ファイルシステム情報の表現内容
         public override bool IsRunning { get { return true; } }
-        public override string FullPath { get { return Session.Settings.ToLocalPath(remoteFile.Directory); } }
+        public override string FullPath { get { return Checker.Settings.ToLocalPath(remoteFile.Directory); } }
         public override string Name { get { return localFile.Directory.FullName; } }
         public override FileSystemInfo RemoteInfo { get { return remoteFile; } }
         public override System.IO.FileSystemInfo LocalInfo { get { return localFile; } }
@@ -57,12 +57,12 @@ namespace App.Files2
             // Size is captured here, at run time, so it reports the remote length seen at transfer
             // time rather than at listing.
             this.size = this.remoteFile.Length;
-            this.remoteFile.TransferType = Session.GetTransferType(this.remoteFile);
-            this.remoteFile.ConnectionMode = Session.GetConnectionMode(this.ConnectionSetting);
+            this.remoteFile.TransferType = Checker.GetTransferType(this.remoteFile);
+            this.remoteFile.ConnectionMode = Checker.GetConnectionMode(this.ConnectionSetting);
             string modeMessage = string.Empty;
             // A note is added only when an explicit mode overrides the configured default; Auto or
             // the default leaves modeMessage empty.
-            if (this.remoteFile.ConnectionMode != ConnectionModes.Auto && this.remoteFile.ConnectionMode != Session.Settings.ConnectionMode) {
+            if (this.remoteFile.ConnectionMode != ConnectionModes.Auto && this.remoteFile.ConnectionMode != Checker.Settings.ConnectionMode) {
                 switch (this.remoteFile.ConnectionMode) {
                     case ConnectionModes.Active: modeMessage = "(Activeモードで処理しました)"; break;
                     case ConnectionModes.Passive: modeMessage = "(Passiveモードで処理しました)"; break;
@@ -70,8 +70,8 @@ namespace App.Files2
             }
             // Recycling happens before the copy so that the replaced file can still be recovered
             // if the download then fails.
-            if (this.localFile.Exists && Session.ShouldRecycle(this.Access)) App.Shell.FileOperations.Recycle(this.localFile.FullName, IntPtr.Zero);
-            System.Text.Encoding encoding = Session.GetConvertEncoding(remoteFile);
+            if (this.localFile.Exists && Checker.ShouldRecycle(this.Access)) App.Shell.FileOperations.Recycle(this.localFile.FullName, IntPtr.Zero);
+            System.Text.Encoding encoding = Checker.GetConvertEncoding(remoteFile);
             // A null encoding means no conversion, so the file is copied byte for byte with
             // overwrite allowed.
             if (encoding == null) {
@@ -115,7 +115,7 @@ namespace App.Files2
             }
             // All three local times are set to the one remote timestamp, because the listing gives
             // only that single value.
-            if (Session.Settings.SyncFileTimeStampDown) {
+            if (Checker.Settings.SyncFileTimeStampDown) {
                 System.IO.File.SetCreationTime(localFile.FullName, this.remoteCreationTime);
                 System.IO.File.SetLastAccessTime(localFile.FullName, this.remoteCreationTime);
                 System.IO.File.SetLastWriteTime(localFile.FullName, this.remoteCreationTime);

@@ -22,8 +22,8 @@ namespace App.Files2
         public override bool IsPaused { get { return false; } }
         public override long TotalBytes { get { return 0; } }
 
-        public LocalDirectoryItem(DirectoryInfo systemDirectoryInfo, DirectoryInfo systemDirInfo2, Sync.OverwriteChecker fConfig)
-            :base(fConfig)
+        public LocalDirectoryItem(DirectoryInfo systemDirectoryInfo, DirectoryInfo systemDirInfo2, Sync.OverwriteChecker checker)
+            :base(checker)
         {
             this.source = systemDirectoryInfo;
             this.target = systemDirInfo2;
@@ -83,7 +83,7 @@ namespace App.Files2
             // filtering.
             foreach (DirectoryInfo tmp in this.source.GetDirectories()) {
                 DirectoryInfo targetDirectory = new DirectoryInfo(stmp + tmp.Name);
-                FileNode item = new LocalDirectoryItem(tmp, targetDirectory, this.Session);
+                FileNode item = new LocalDirectoryItem(tmp, targetDirectory, this.Checker);
                 masks.Add(item);
             }
             return masks.ToArray();
@@ -95,7 +95,7 @@ namespace App.Files2
                 this.target.FullName + AppConstants.SystemSeparator : this.target.FullName;
             foreach (FileInfo tmp in this.source.GetFiles()) {
                 FileInfo targetFile = new FileInfo(stmp + tmp.Name);
-                FileNode item = new LocalFileItem(tmp, targetFile, this.Session);
+                FileNode item = new LocalFileItem(tmp, targetFile, this.Checker);
                 masks.Add(item);
             }
             return masks.ToArray();

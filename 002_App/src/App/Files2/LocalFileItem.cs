@@ -22,8 +22,8 @@ namespace App.Files2
         public override bool IsPaused { get { return true; } }
         public override long TotalBytes { get { return 0; } }
 
-        public LocalFileItem(FileInfo systemFileInfo, FileInfo systemFileInfo2, Sync.OverwriteChecker fConfig)
-            :base(fConfig)
+        public LocalFileItem(FileInfo systemFileInfo, FileInfo systemFileInfo2, Sync.OverwriteChecker checker)
+            :base(checker)
         {
             this.source = systemFileInfo;
             this.target = systemFileInfo2;

@@ -29,9 +29,9 @@ namespace App.Files2
                 // Files show their folder's path and folders their parent's; a root folder would
                 // pass a null parent.
                 if (target is FileInfo)
-                    return Session.Settings.ToLocalPath(((FileInfo)target).Directory);
+                    return Checker.Settings.ToLocalPath(((FileInfo)target).Directory);
 
-                return Session.Settings.ToLocalPath(((DirectoryInfo)target).Parent);
+                return Checker.Settings.ToLocalPath(((DirectoryInfo)target).Parent);
             }
         }
 
@@ -56,8 +56,8 @@ namespace App.Files2
 
         public override bool IsHidden { get { return false; } }
 
-        public PermissionEntry(FileSystemInfo entry, Permission perm, OverwriteChecker session)
-            : base(session)
+        public PermissionEntry(FileSystemInfo entry, Permission perm, OverwriteChecker checker)
+            : base(checker)
         {
             target = entry;
 

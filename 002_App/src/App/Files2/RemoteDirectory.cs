@@ -39,7 +39,7 @@ namespace App.Files2
                 // Null parent means the root; a fixed marker is shown.
                 if (parent == null) return "[root]";
 
-                return Session.Settings.ToLocalPath(parent);
+                return Checker.Settings.ToLocalPath(parent);
             }
         }
 
@@ -67,10 +67,10 @@ namespace App.Files2
         public override bool IsPaused { get { return false; } }
         public override long TotalBytes { get { return 0; } }
 
-        public override bool IsHidden { get { return Session.KeepsDirectory(remoteInfo); } }
+        public override bool IsHidden { get { return Checker.KeepsDirectory(remoteInfo); } }
 
-        public RemoteDirectory(DirectoryInfo remote, System.IO.DirectoryInfo local, OverwriteChecker session)
-            : base(session)
+        public RemoteDirectory(DirectoryInfo remote, System.IO.DirectoryInfo local, OverwriteChecker checker)
+            : base(checker)
         {
             remoteInfo = remote;
             localInfo = local;
@@ -106,8 +106,8 @@ namespace App.Files2
             children.AddRange(CollectFiles());
             children.AddRange(CollectDirectories());
 
-            Permission permission = Session.GetPermission(remoteInfo);
-            if (permission != null) children.Add(new PermissionEntry(remoteInfo, permission, Session));
+            Permission permission = Checker.GetPermission(remoteInfo);
+            if (permission != null) children.Add(new PermissionEntry(remoteInfo, permission, Checker));
 
             Children = children.ToArray();
         }
@@ -141,12 +141,12 @@ namespace App.Files2
 
                 // The filter is checked after matching, so an excluded local folder still removes
                 // its remote twin from the remote-only list.
-                if (Session.IsIncluded(local))
+                if (Checker.IsIncluded(local))
                 {
                     if (match == null)
                         match = new DirectoryInfo(remoteInfo.FtpClient, remoteInfo.FullName + App.Config.AppConstants.RemoteSeparator + local.Name + App.Config.AppConstants.RemoteSeparator);
 
-                    items.Add(new RemoteDirectory(match, local, Session));
+                    items.Add(new RemoteDirectory(match, local, Checker));
                 }
             }
 
@@ -154,10 +154,10 @@ namespace App.Files2
             {
                 // Remote-only entries are listed for deletion only when MirrorDeleteProtected is
                 // off.
-                if (!Session.Settings.MirrorDeleteProtected)
+                if (!Checker.Settings.MirrorDeleteProtected)
                 {
-                    if (Session.IsIncluded(remote))
-                        items.Add(new DirectoryItem(remote, Session));
+                    if (Checker.IsIncluded(remote))
+                        items.Add(new DirectoryItem(remote, Checker));
                 }
             }
 
@@ -187,28 +187,28 @@ namespace App.Files2
 
                         // A remote file with the same name is uploaded only if ShouldOverwrite
                         // allows it; otherwise it is skipped and not deleted.
-                        include = Session.ShouldOverwrite(local, remote);
+                        include = Checker.ShouldOverwrite(local, remote);
 
                         remoteFiles.Remove(remote);
                         break;
                     }
                 }
 
-                if (include && Session.IsIncluded(local))
+                if (include && Checker.IsIncluded(local))
                 {
                     if (match == null)
                         match = new FileInfo(remoteInfo.FtpClient, remoteInfo.FullName + App.Config.AppConstants.RemoteSeparator + local.Name);
 
-                    items.Add(new UploadFileItem(match, local, Session));
+                    items.Add(new UploadFileItem(match, local, Checker));
                 }
             }
 
             foreach (FileInfo remote in remoteFiles)
             {
-                if (!Session.Settings.MirrorDeleteProtected)
+                if (!Checker.Settings.MirrorDeleteProtected)
                 {
-                    if (Session.IsIncluded(remote))
-                        items.Add(new DeleteFileItem(remote, Session));
+                    if (Checker.IsIncluded(remote))
+                        items.Add(new DeleteFileItem(remote, Checker));
                 }
             }
 

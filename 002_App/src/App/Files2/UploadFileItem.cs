@@ -83,12 +83,12 @@ namespace App.Files2
 		}
 		#endregion
 
-		#region "public UploadFileItem( FileInfo _ftp, System.IO.FileInfo _file, Sync.OverwriteChecker _info )"
+		#region "public UploadFileItem( FileInfo _ftp, System.IO.FileInfo _file, Sync.OverwriteChecker _checker )"
 		// コンストラクタ
 		/// <param name="_ftp">FTPのファイル名</param>
 		/// <param name="_file">ローカルファイル名</param>
-		/// <param name="_info">情報</param>
-		public UploadFileItem( FileInfo _ftp, System.IO.FileInfo _file, Sync.OverwriteChecker _info ) : base( _info )
+		/// <param name="_checker">情報</param>
+		public UploadFileItem( FileInfo _ftp, System.IO.FileInfo _file, Sync.OverwriteChecker _checker ) : base( _checker )
 		{
 			// 情報を設定する
 			this.remoteFile = _ftp;
@@ -119,7 +119,7 @@ namespace App.Files2
 			get
 			{
 				// 指定されたファイルの親ディレクトリの情報を返す
-				return base.Session.Settings.ToLocalPath( this.remoteFile.Directory );
+				return base.Checker.Settings.ToLocalPath( this.remoteFile.Directory );
 			}
 		}
 		#endregion
@@ -245,17 +245,17 @@ namespace App.Files2
 			this.sourceSize = this.localFile.Length;
 
 			// 転送モード
-			this.remoteFile.TransferType = this.Session.GetTransferType( this.remoteFile );
+			this.remoteFile.TransferType = this.Checker.GetTransferType( this.remoteFile );
 
 			// 送受信モード
-			this.remoteFile.ConnectionMode = this.Session.GetConnectionMode( this.ConnectionSetting );
+			this.remoteFile.ConnectionMode = this.Checker.GetConnectionMode( this.ConnectionSetting );
 
 			// 注記
 			string note = "";
 
 			// 設定と違う送受信モードで処理した場合は注記する
 			if( this.remoteFile.ConnectionMode != ConnectionModes.Default
-				&& this.remoteFile.ConnectionMode != this.Session.Settings.ConnectionMode )
+				&& this.remoteFile.ConnectionMode != this.Checker.Settings.ConnectionMode )
 			{
 				// A note is added only when the mode actually used is not Default and differs from
 				// the site setting, for example Passive used while the site is set to Active.
@@ -277,7 +277,7 @@ namespace App.Files2
 			}
 
 			// 文字コード
-			System.Text.Encoding encoding = this.Session.GetEncoding( this.remoteFile );
+			System.Text.Encoding encoding = this.Checker.GetEncoding( this.remoteFile );
 
 			// ファイルを転送する
 			// 文字コードの指定がない
@@ -310,16 +310,16 @@ namespace App.Files2
 			}
 
 			// パーミッションを設定する
-			MELVALOR.IO.Permission permission = this.Session.GetPermission( this.remoteFile );
+			MELVALOR.IO.Permission permission = this.Checker.GetPermission( this.remoteFile );
 			// A null permission means no rule matched. Otherwise a permission job is queued as
 			// this item's child, so it runs after the upload.
 			if( permission != null )
 			{
-				this.Children = new FileNode[] { new PermissionEntry( this.remoteFile, permission, this.Session ) };
+				this.Children = new FileNode[] { new PermissionEntry( this.remoteFile, permission, this.Checker ) };
 			}
 
 			// 送信したファイルのタイムスタンプを変更する
-			if( this.Session.Settings.SyncFileTimeStampUp )
+			if( this.Checker.Settings.SyncFileTimeStampUp )
 			{
 				// A failure to set the timestamp never fails the upload. It only puts a message in
 				// front of the note.
