@@ -114,7 +114,7 @@ namespace App.Files2
             foreach (System.IO.DirectoryInfo stmp in localDirectories) {
                 // Delete protection keeps every unmatched local folder out of the item list.
                 if (this.Checker.Settings.MirrorDeleteProtected || !this.Checker.IsIncluded(stmp)) continue;
-                masks.Add(new FileItem(stmp, this.Checker));
+                masks.Add(new FolderItem(stmp, this.Checker));
             }
             return masks.ToArray();
         }
@@ -147,7 +147,7 @@ namespace App.Files2
             }
             foreach (System.IO.FileInfo stmp in localFiles) {
                 if(this.Checker.Settings.MirrorDeleteProtected || !this.Checker.IsIncluded(stmp)) continue;
-                masks.Add(new FolderItem(stmp, this.Checker));
+                masks.Add(new FileItem(stmp, this.Checker));
             }
             return masks.ToArray();
         }
