@@ -52,10 +52,10 @@ namespace App.Files2
         protected override void Execute(MELVALOR.Net.FtpClient ftpClient)
         {
             if (this.IsHidden) {
-                List<FileNode> fields = new List<FileNode>();
-                foreach (System.IO.DirectoryInfo tmp in this.directory.GetDirectories()) fields.Add(new FolderItem(tmp, this.Checker));
-                foreach (System.IO.FileInfo tmp in this.directory.GetFiles()) fields.Add(new FileItem(tmp, this.Checker));
-                this.Children = fields.ToArray();
+                List<FileNode> items = new List<FileNode>();
+                foreach (System.IO.DirectoryInfo tmp in this.directory.GetDirectories()) items.Add(new FolderItem(tmp, this.Checker));
+                foreach (System.IO.FileInfo tmp in this.directory.GetFiles()) items.Add(new FileItem(tmp, this.Checker));
+                this.Children = items.ToArray();
                 this.status = ItemStatus.Listed;
                 this.Prefix = "ディレクトリ情報を読み込みました。";
             }

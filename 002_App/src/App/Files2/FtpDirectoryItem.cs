@@ -77,10 +77,10 @@ namespace App.Files2
 
             // Files are queued before subfolders, so a folder's own files are handled before
             // deeper levels.
-            List<FileNode> fields = new List<FileNode>();
-            fields.AddRange(this.GetFileItems());
-            fields.AddRange(this.GetDirectoryItems());
-            this.Children = fields.ToArray();
+            List<FileNode> items = new List<FileNode>();
+            items.AddRange(this.GetFileItems());
+            items.AddRange(this.GetDirectoryItems());
+            this.Children = items.ToArray();
         }
         /// <summary>
         /// Builds child items for subfolders; a local folder with no remote match of the same name
@@ -88,35 +88,35 @@ namespace App.Files2
         /// </summary>
         private FileNode[] GetDirectoryItems()
         {
-            List<FileNode> masks = new List<FileNode>();
+            List<FileNode> items = new List<FileNode>();
             List<System.IO.DirectoryInfo> localDirectories = new List<System.IO.DirectoryInfo>();
             localDirectories.AddRange(this.localDirectory.GetDirectories());
 
-            foreach (DirectoryInfo ftmp in this.remoteDirectory.GetDirectories())
+            foreach (DirectoryInfo remote in this.remoteDirectory.GetDirectories())
             {
-                foreach (System.IO.DirectoryInfo stmp in localDirectories) {
+                foreach (System.IO.DirectoryInfo local in localDirectories) {
                     // Names match case-sensitively, so folders differing only in case are treated
                     // as distinct.
-                    if (ftmp.Name.Equals(stmp.Name)) {
+                    if (remote.Name.Equals(local.Name)) {
                         // Removing inside foreach is safe only because the loop breaks right away.
-                        localDirectories.Remove(stmp);
+                        localDirectories.Remove(local);
                         break;
                     }
                 }
                 // Names that are invalid on Windows, or the "." and ".." entries, can't be
                 // mirrored and are skipped.
-                if (this.Checker.IsIncluded(ftmp) && ftmp.Name.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) == -1 && ftmp.Name != "." && ftmp.Name != "..") {
-                    string stmp = this.localDirectory.FullName + AppConstants.SystemSeparator + ftmp.Name + "\\";
-                    System.IO.DirectoryInfo tmpExist = new System.IO.DirectoryInfo(stmp);
-                    masks.Add(new FtpDirectoryItem(ftmp, tmpExist, this.Checker));
+                if (this.Checker.IsIncluded(remote) && remote.Name.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) == -1 && remote.Name != "." && remote.Name != "..") {
+                    string localPath = this.localDirectory.FullName + AppConstants.SystemSeparator + remote.Name + "\\";
+                    System.IO.DirectoryInfo target = new System.IO.DirectoryInfo(localPath);
+                    items.Add(new FtpDirectoryItem(remote, target, this.Checker));
                 }
             }
-            foreach (System.IO.DirectoryInfo stmp in localDirectories) {
+            foreach (System.IO.DirectoryInfo local in localDirectories) {
                 // Delete protection keeps every unmatched local folder out of the item list.
-                if (this.Checker.Settings.MirrorDeleteProtected || !this.Checker.IsIncluded(stmp)) continue;
-                masks.Add(new FolderItem(stmp, this.Checker));
+                if (this.Checker.Settings.MirrorDeleteProtected || !this.Checker.IsIncluded(local)) continue;
+                items.Add(new FolderItem(local, this.Checker));
             }
-            return masks.ToArray();
+            return items.ToArray();
         }
         /// <summary>
         /// Builds child items for files; a matched name is transferred only when ShouldTransfer
@@ -124,32 +124,32 @@ namespace App.Files2
         /// </summary>
         private FileNode[] GetFileItems()
         {
-            List<FileNode> masks = new List<FileNode>();
+            List<FileNode> items = new List<FileNode>();
             List<System.IO.FileInfo> localFiles = new List<System.IO.FileInfo>();
             localFiles.AddRange(this.localDirectory.GetFiles());
 
-            foreach (FileInfo ftmp in this.remoteDirectory.GetFiles())
+            foreach (FileInfo remote in this.remoteDirectory.GetFiles())
             {
                 bool transfer = true;
-                foreach (System.IO.FileInfo stmp in localFiles) {
-                    if (ftmp.Name.Equals(stmp.Name)) {
-                        transfer = this.Checker.ShouldTransfer(stmp, ftmp);
+                foreach (System.IO.FileInfo local in localFiles) {
+                    if (remote.Name.Equals(local.Name)) {
+                        transfer = this.Checker.ShouldTransfer(local, remote);
                         // The matched local file is removed even when no transfer is needed, so it
                         // is never treated as left over.
-                        localFiles.Remove(stmp);
+                        localFiles.Remove(local);
                         break;
                     }
                 }
-                if (!transfer || !this.Checker.IsIncluded(ftmp) || ftmp.Name.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) != -1 || ftmp.Name == "." || ftmp.Name == "..") continue;
-                string fpath = this.localDirectory.FullName + AppConstants.SystemSeparator + ftmp.Name;
-                System.IO.FileInfo tmpExist = new System.IO.FileInfo(fpath);
-                masks.Add(new FtpFileItem(ftmp, tmpExist, ftmp.CreationTime, this.Checker));
+                if (!transfer || !this.Checker.IsIncluded(remote) || remote.Name.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) != -1 || remote.Name == "." || remote.Name == "..") continue;
+                string localPath = this.localDirectory.FullName + AppConstants.SystemSeparator + remote.Name;
+                System.IO.FileInfo target = new System.IO.FileInfo(localPath);
+                items.Add(new FtpFileItem(remote, target, remote.CreationTime, this.Checker));
             }
-            foreach (System.IO.FileInfo stmp in localFiles) {
-                if(this.Checker.Settings.MirrorDeleteProtected || !this.Checker.IsIncluded(stmp)) continue;
-                masks.Add(new FileItem(stmp, this.Checker));
+            foreach (System.IO.FileInfo local in localFiles) {
+                if(this.Checker.Settings.MirrorDeleteProtected || !this.Checker.IsIncluded(local)) continue;
+                items.Add(new FileItem(local, this.Checker));
             }
-            return masks.ToArray();
+            return items.ToArray();
         }
         #endregion
 

@@ -22,11 +22,11 @@ namespace App.Files2
         public override bool IsPaused { get { return false; } }
         public override long TotalBytes { get { return 0; } }
 
-        public LocalDirectoryItem(DirectoryInfo systemDirectoryInfo, DirectoryInfo systemDirInfo2, Sync.OverwriteChecker checker)
+        public LocalDirectoryItem(DirectoryInfo source, DirectoryInfo target, Sync.OverwriteChecker checker)
             :base(checker)
         {
-            this.source = systemDirectoryInfo;
-            this.target = systemDirInfo2;
+            this.source = source;
+            this.target = target;
         }
 
         #region 各種ファイルシステム情報の表現内容
@@ -66,39 +66,37 @@ namespace App.Files2
                 this.Prefix = "ディレクトリ情報を読み出しました。";
             }
 
-            System.Collections.Generic.List<FileNode> fields = new System.Collections.Generic.List<FileNode>();
-            fields.AddRange(this.GetFileItems());
-            fields.AddRange(this.GetDirectoryItems());
+            System.Collections.Generic.List<FileNode> items = new System.Collections.Generic.List<FileNode>();
+            items.AddRange(this.GetFileItems());
+            items.AddRange(this.GetDirectoryItems());
 
-            this.Children = fields.ToArray();
+            this.Children = items.ToArray();
         }
         private FileNode[] GetDirectoryItems()
         {
-            System.Collections.Generic.List<FileNode> masks = new System.Collections.Generic.List<FileNode>();
+            System.Collections.Generic.List<FileNode> items = new System.Collections.Generic.List<FileNode>();
             // A separator is added only when missing, so a root such as C:\ doesn't get a doubled
             // separator.
-            string stmp = (this.target.FullName.EndsWith(AppConstants.SystemSeparator.ToString()) == false) ?
+            string targetPath = (this.target.FullName.EndsWith(AppConstants.SystemSeparator.ToString()) == false) ?
                 this.target.FullName + AppConstants.SystemSeparator : this.target.FullName;
             // Every subfolder is copied; unlike the remote path there is no target or name
             // filtering.
             foreach (DirectoryInfo tmp in this.source.GetDirectories()) {
-                DirectoryInfo targetDirectory = new DirectoryInfo(stmp + tmp.Name);
-                FileNode item = new LocalDirectoryItem(tmp, targetDirectory, this.Checker);
-                masks.Add(item);
+                DirectoryInfo targetDirectory = new DirectoryInfo(targetPath + tmp.Name);
+                items.Add(new LocalDirectoryItem(tmp, targetDirectory, this.Checker));
             }
-            return masks.ToArray();
+            return items.ToArray();
         }
         private FileNode[] GetFileItems()
         {
-            System.Collections.Generic.List<FileNode> masks = new System.Collections.Generic.List<FileNode>();
-            string stmp = (this.target.FullName.EndsWith(AppConstants.SystemSeparator.ToString()) == false) ?
+            System.Collections.Generic.List<FileNode> items = new System.Collections.Generic.List<FileNode>();
+            string targetPath = (this.target.FullName.EndsWith(AppConstants.SystemSeparator.ToString()) == false) ?
                 this.target.FullName + AppConstants.SystemSeparator : this.target.FullName;
             foreach (FileInfo tmp in this.source.GetFiles()) {
-                FileInfo targetFile = new FileInfo(stmp + tmp.Name);
-                FileNode item = new LocalFileItem(tmp, targetFile, this.Checker);
-                masks.Add(item);
+                FileInfo targetFile = new FileInfo(targetPath + tmp.Name);
+                items.Add(new LocalFileItem(tmp, targetFile, this.Checker));
             }
-            return masks.ToArray();
+            return items.ToArray();
         }
         #endregion
 

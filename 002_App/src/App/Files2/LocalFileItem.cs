@@ -22,11 +22,11 @@ namespace App.Files2
         public override bool IsPaused { get { return true; } }
         public override long TotalBytes { get { return 0; } }
 
-        public LocalFileItem(FileInfo systemFileInfo, FileInfo systemFileInfo2, Sync.OverwriteChecker checker)
+        public LocalFileItem(FileInfo source, FileInfo target, Sync.OverwriteChecker checker)
             :base(checker)
         {
-            this.source = systemFileInfo;
-            this.target = systemFileInfo2;
+            this.source = source;
+            this.target = target;
         }
 
         #region 各種ファイルシステム情報の表現内容
