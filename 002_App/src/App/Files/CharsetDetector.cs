@@ -254,16 +254,16 @@ namespace App.Files {
 			// Indexes follow the Kind constants, and anything unexpected falls back to
 			// iso-2022-jp.
 			switch(best) {
-				case 0:
+				case KindIso2022Jp:
 					this.CharsetName = "iso-2022-jp";
 					break;
-				case 1:
+				case KindShiftJis:
 					this.CharsetName = "shift_jis";
 					break;
-				case 2:
+				case KindEucJp:
 					this.CharsetName = "euc-jp";
 					break;
-				case 3:
+				case KindUtf8:
 					this.CharsetName = "utf-8";
 					break;
 				default:
@@ -352,7 +352,7 @@ namespace App.Files {
 				// バイトチェックなので顕在コードとは相謝る
 				if(invalid) {
 					states[KindUtf8] |= 1;
-					mode = 3;
+					mode = KindUtf8;
 				}
 				else {
 					scores[KindUtf8]++;
