@@ -33,13 +33,13 @@ namespace App.Files {
 
 		#region 解析用変数
 		/// <summary>ファイル内の日本語エンコード部分のバイト数評価値配列</summary>
-		protected int[] EscapeScores;
+		protected int[] escapeScores;
 		/// <summary>エンコードルール違反判定配列</summary>
-		protected int[] ScoreStates;
+		protected int[] scoreStates;
 		/// <summary>バッファ長</summary>
-		protected int ScanLimit;
+		protected int scanLimit;
 		/// <summary>厳正試験</summary>
-		protected bool StrictDetection;
+		protected bool strictDetection;
 		#endregion
 		#endregion
 
@@ -48,8 +48,8 @@ namespace App.Files {
 		/// コンストラクタ
 		/// </summary>
 		public CharsetDetector() {
-			ScanLimit = 2048;
-			StrictDetection = true;
+			scanLimit = 2048;
+			strictDetection = true;
 		}
 
 
@@ -81,28 +81,28 @@ namespace App.Files {
 		/// <summary>
 		/// ファイル内の日本語エンコード部分のバイト数評価値配列
 		/// </summary>
-		public int[] EscapeScores2 {
+		public int[] EscapeScores {
 			get {
-				return this.EscapeScores;
+				return this.escapeScores;
 			}
 		}
 		/// <summary>
 		/// エンコードルール違反判定配列
 		/// </summary>
-		public int[] ScoreStates2 {
+		public int[] ScoreStates {
 			get {
-				return this.ScoreStates;
+				return this.scoreStates;
 			}
 		}
 		/// <summary>
 		/// バッファ長
 		/// </summary>
-		public int ScanLimit2 {
+		public int ScanLimit {
 			get {
-				return this.ScanLimit;
+				return this.scanLimit;
 			}
 			set {
-				this.ScanLimit = value;
+				this.scanLimit = value;
 			}
 		}
 		/// <summary>
@@ -110,19 +110,19 @@ namespace App.Files {
 		/// </summary>
 		public int BestScore {
 			get {
-				// Valid only after Detect has stored ScoreStates, otherwise the array is null.
-				return this.ScoreStates[this.BestIndex];
+				// Valid only after Detect has stored scoreStates, otherwise the array is null.
+				return this.scoreStates[this.BestIndex];
 			}
 		}
 		/// <summary>
 		/// 厳正解析、不正なエンコード発生時に自信の解析を放棄するかどうか
 		/// </summary>
-		public bool StrictDetection2 {
+		public bool StrictDetection {
 			get {
-				return this.StrictDetection;
+				return this.strictDetection;
 			}
 			set {
-				this.StrictDetection = value;
+				this.strictDetection = value;
 			}
 		}
 		/// <summary>
@@ -152,7 +152,7 @@ namespace App.Files {
 			// and the scores below still choose a charset.
 			int lastIndex = data.Length-1;
 			int position = 0;
-			int limit = this.ScanLimit;
+			int limit = this.scanLimit;
 			int index = 0;
 			int[] scores = new Int32[4];
 			int[] states = new Int32[4];
@@ -160,7 +160,7 @@ namespace App.Files {
 			int mode = -1;
 
 			this.RawBytes = data;
-			// A ScanLimit of zero means scan the whole buffer; any limit is clamped to lastIndex
+			// A scanLimit of zero means scan the whole buffer; any limit is clamped to lastIndex
 			// so the lookahead reads in the Try methods stay inside the array.
 			if(limit==0) {
 				limit = lastIndex;
@@ -183,7 +183,7 @@ namespace App.Files {
 					else {	// 中断する場合も結果は変わらない
 						// In strict mode the scan stops as soon as one encoding has been locked in
 						// through best.
-						if(this.StrictDetection==true&&best!=-1) {
+						if(this.strictDetection==true&&best!=-1) {
 							break;
 						}
 					}
@@ -201,13 +201,13 @@ namespace App.Files {
 									position++;
 								}
 								else { // 中断する場合も結果は変わらない
-									if(this.StrictDetection==true&&best!=-1) {
+									if(this.strictDetection==true&&best!=-1) {
 										break;
 									}
 								}
 							}
 							else { // 中断する場合も結果は変わらない
-								if(this.StrictDetection==true&&best!=-1) {
+								if(this.strictDetection==true&&best!=-1) {
 									break;
 								}
 							}
@@ -219,7 +219,7 @@ namespace App.Files {
 								position++;
 							}
 							else { // 中断する場合も結果は変わらない
-								if(this.StrictDetection==true&&best!=-1) {
+								if(this.strictDetection==true&&best!=-1) {
 									break;
 								}
 							}
@@ -248,8 +248,8 @@ namespace App.Files {
 			}
 
 
-			this.ScoreStates = states;
-			this.EscapeScores = scores;
+			this.scoreStates = states;
+			this.escapeScores = scores;
 			this.BestIndex = best;
 			// Indexes follow the Kind constants, and anything unexpected falls back to
 			// iso-2022-jp.
