@@ -3,7 +3,7 @@ using App.Connections;
 namespace App.Session
 {
     /// <summary>
-    /// Job that carries a target folder path; transactionResultResponse is accepted but not stored.
+    /// Job that carries a target folder path; retryCount is accepted but not stored.
     /// </summary>
     public class ChangeDirectoryTask : App.Tasks.TransferJob
     {
@@ -17,9 +17,9 @@ namespace App.Session
         public override long TotalBytes { get { return 0; } }
 
         /// <summary>
-        /// Base is given the phase and a fixed 10000.
+        /// Base is given the index and a fixed 10000.
         /// </summary>
-        public ChangeDirectoryTask(string folderPath, int transactionResultPhase, int transactionResultResponse) : base(transactionResultPhase, 10000)
+        public ChangeDirectoryTask(string folderPath, int index, int retryCount) : base(index, 10000)
         {
             this.targetPath = folderPath;
         }

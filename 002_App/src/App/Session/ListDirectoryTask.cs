@@ -19,7 +19,7 @@ namespace App.Session
         public override Attributes Options { get { return Attributes.ListDirectory; } }
         public override bool IsPaused { get { return false; } }
         public override long TotalBytes { get { return 0; } }
-        public ListDirectoryTask(string targetRelativePath, int transactionResultPhase, int transactionResultResponse) : base(transactionResultPhase, 10000)
+        public ListDirectoryTask(string targetRelativePath, int index, int retryCount) : base(index, 10000)
         {
             this.directoryPath = targetRelativePath;
         }
@@ -28,9 +28,9 @@ namespace App.Session
         /// </summary>
         protected override void Execute(MELVALOR.Net.FtpClient ftpClient)
         {
-            MELVALOR.IO.DirectoryInfo ftmp = new MELVALOR.IO.DirectoryInfo(ftpClient, this.directoryPath);
-            this.directories = ftmp.GetDirectories();
-            this.files = ftmp.GetFiles();
+            MELVALOR.IO.DirectoryInfo directory = new MELVALOR.IO.DirectoryInfo(ftpClient, this.directoryPath);
+            this.directories = directory.GetDirectories();
+            this.files = directory.GetFiles();
         }
         public override void Discard() { }
     }
