@@ -162,7 +162,7 @@ namespace App.Resources {
 		private void UpdateStatus()
 		{
 			DateTime now = DateTime.Now;
-			long sent = this.session == null ? 0L : this.session.TotalBytes;
+			long sent = this.session == null ? 0L : this.session.TotalSendBytes;
 			long received = this.session == null ? 0L : this.session.TotalReceiveBytes;
 			if (this.lastUpdate != DateTime.MinValue)
 			{

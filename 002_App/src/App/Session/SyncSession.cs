@@ -57,8 +57,8 @@ namespace App.Session
 		/// </summary>
 		public event System.EventHandler StateChanged
 		{
-			add { closedHandler += value; }
-			remove { closedHandler -= value; }
+			add { stateChangedHandler += value; }
+			remove { stateChangedHandler -= value; }
 		}
 
 		/// <summary>
@@ -142,7 +142,7 @@ namespace App.Session
 			}
 		}
 
-		public long TotalBytes
+		public long TotalSendBytes
 		{
 			get
 			{
@@ -174,7 +174,7 @@ namespace App.Session
 		private FtpConnectionPool.ClientConnectedHandler connectedHandler;
 		private FtpConnectionPool.ClientsReleasedHandler releasedHandler;
 		private SessionDataHandler dataHandler;
-		private System.EventHandler closedHandler;
+		private System.EventHandler stateChangedHandler;
 		private App.Encoding.FtpSiteSettings account;
 		private MELVALOR.Net.FtpClient client;
 		private readonly App.Connections.WorkQueue queue;
@@ -196,9 +196,9 @@ namespace App.Session
 			store = new Sync.SyncStore( queue );
 			store.Failed += new System.EventHandler( OnStoreFailed );
 			store.Succeeded += new System.EventHandler( OnStoreSucceeded );
-			// The pool's connect and release events both go through UpdateState.
-			pool.Connected += new FtpConnectionPool.ClientConnectedHandler( UpdateState );
-			pool.Released += new FtpConnectionPool.ClientsReleasedHandler( UpdateState );
+			// The pool's connect and release events both go through OnClientConnected and OnClientsReleased.
+			pool.Connected += new FtpConnectionPool.ClientConnectedHandler( OnClientConnected );
+			pool.Released += new FtpConnectionPool.ClientsReleasedHandler( OnClientsReleased );
 		}
 
 		/// <summary>
@@ -283,7 +283,7 @@ namespace App.Session
 			// On failure the current file list is passed to the state update without raising
 			// SessionStarted.
 			isConnected = false;
-			UpdateState( new FileListEventArgs( this.store.Files ) );
+			OnTransferFinished( new FileListEventArgs( this.store.Files ) );
 		}
 
 		private void OnStoreSucceeded( object sender, System.EventArgs e )
@@ -300,13 +300,13 @@ namespace App.Session
 
 		private void OnStateChanged( System.EventArgs e )
 		{
-			if ( closedHandler != null )
+			if ( stateChangedHandler != null )
 			{
-				closedHandler( this, e );
+				stateChangedHandler( this, e );
 			}
 		}
 
-		private void UpdateState( object sender, FtpConnectionPool.ClientConnectedEventArgs e )
+		private void OnClientConnected( object sender, FtpConnectionPool.ClientConnectedEventArgs e )
 		{
 			if ( connectedHandler != null )
 			{
@@ -314,7 +314,7 @@ namespace App.Session
 			}
 		}
 
-		private void UpdateState( object sender, FtpConnectionPool.ClientsReleasedEventArgs e )
+		private void OnClientsReleased( object sender, FtpConnectionPool.ClientsReleasedEventArgs e )
 		{
 			if ( releasedHandler != null )
 			{
@@ -322,7 +322,7 @@ namespace App.Session
 			}
 		}
 
-		private void UpdateState( FileListEventArgs e )
+		private void OnTransferFinished( FileListEventArgs e )
 		{
 			if ( dataHandler != null )
 			{
@@ -335,9 +335,9 @@ namespace App.Session
 		public class AccountEventArgs : System.EventArgs
 		{
 			public readonly App.Encoding.FtpSiteSettings Account;
-			public AccountEventArgs( App.Encoding.FtpSiteSettings newEnv )
+			public AccountEventArgs( App.Encoding.FtpSiteSettings account )
 			{
-				Account = newEnv;
+				Account = account;
 			}
 		}
 		public delegate void SessionChangedHandler( object sender, AccountEventArgs e );
