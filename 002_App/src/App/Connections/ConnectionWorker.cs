@@ -53,14 +53,14 @@ namespace App.Connections
 			//
 			private int _retryCount;
 
-			private bool _isFrom;
+			private bool _isMain;
 
 			public MELVALOR.Net.FtpClient Client { get { return _client; } }
 
 			// 
 			//				同期名を返す。
 			// 
-			public string Path { get { return _name; } }
+			public string Name { get { return _name; } }
 
 			//
 			//	エラーの番号のアクセス
@@ -71,9 +71,9 @@ namespace App.Connections
 				set { _retryCount = value; }
 			}
 
-			public ConnectionWorker( WorkQueue queue , MELVALOR.Net.FtpClient client , Attributes syncOption , string name , bool isFrom )
+			public ConnectionWorker( WorkQueue queue , MELVALOR.Net.FtpClient client , Attributes syncOption , string name , bool isMain )
 			{
-				_isFrom = isFrom;
+				_isMain = isMain;
 
 				_client = client;
 				_queue = queue;

@@ -32,7 +32,7 @@ namespace App.Connections
 		/// <summary>
 		/// 保持しているすべてのジョブのリトライ回数を増やします
 		/// </summary>
-		public void ProcessAll()
+		public void IncrementRetries()
 		{
 			// Every access to jobs locks the list itself; AddLock is used only for wait and pulse
 			// signalling.
