@@ -214,14 +214,14 @@ namespace App.Session
 			this.HandleDelete(deleteClients.ToArray());
 			this.workers.Clear();
 		}
-		public void Suspend()
+		public void StartWorkers()
 		{
 			foreach (ConnectionWorker worker in this.workers)
 			{
 				worker.EnsureStarted();
 			}
 		}
-		public void Resume()
+		public void SignalWorkers()
 		{
 			foreach (ConnectionWorker worker in this.workers)
 			{
