@@ -250,12 +250,12 @@ namespace Tests
 				// The selected row of a rule list shows the combo box that sets its mode.
 				TransferModeList modes = (TransferModeList)Field(form, "transferModeList");
 				((TabControl)Field(form, "pageTabControl")).SelectedTab = (TabPage)modes.Parent.Parent.Parent;
-				modes.Items = new TransferTypeSetting[] { new TransferTypeSetting("*.html", TransferTypeSetting.AsciiName) };
+				modes.Items = new FtpSettings[] { new FtpSettings("*.html", FtpSettings.AsciiName) };
 				ListView rows = (ListView)Field(modes, "_list");
 				rows.Items[0].Selected = true;
 				ComboBox mode = (ComboBox)Field(rows.Items[0], "_combo");
 				Assert.True(mode.Visible);
-				mode.SelectedItem = TransferTypeSetting.BinaryName;
+				mode.SelectedItem = FtpSettings.BinaryName;
 
 				// Turning the time check off turns off and greys out its dependent check.
 				((CheckBox)Field(form, "dependentCheckBox")).Checked = true;

@@ -140,7 +140,7 @@ namespace Tests
 			File.WriteAllBytes(Local("euc.txt"), Encoding.GetEncoding("euc-jp").GetBytes("字"));
 			Local("data.bin", "binary");
 			site.FileRules.UploadCharsets.Rules = new[] { new TextEncodingSetting("*.txt", TextEncodingSetting.EncodingKind.ShiftJis) };
-			site.FileRules.TransferTypes.Rules = new[] { new TransferTypeSetting("*.txt", TransferTypes.Ascii) };
+			site.FileRules.TransferTypes.Rules = new[] { new FtpSettings("*.txt", TransferTypes.Ascii) };
 
 			Upload();
 

@@ -97,7 +97,7 @@ namespace Tests
 			site.FileRules.DownloadCharsets.Rules = new[] { new TextEncodingSetting("*.csv", TextEncodingSetting.EncodingKind.ShiftJis) };
 			site.FileRules.Permissions.Rules = new[] { new PermissionSetting("/cgi-bin/*.cgi", "755") };
 			site.FileRules.FileFilter.Rules = new[] { new BooleanRule("*.bak", true), new BooleanRule("/keep", false) };
-			site.FileRules.TransferTypes.Rules = new[] { new TransferTypeSetting("*.html", TransferTypes.Ascii) };
+			site.FileRules.TransferTypes.Rules = new[] { new FtpSettings("*.html", TransferTypes.Ascii) };
 			site.Save();
 
 			string text = File.ReadAllText(file, System.Text.Encoding.GetEncoding("sjis"));

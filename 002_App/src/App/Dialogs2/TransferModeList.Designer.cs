@@ -12,14 +12,14 @@ namespace App.Dialogs2
 		/// <summary>
 		/// 行の一覧。設定すると行を作り直し、取得すると表示している行から作る。
 		/// </summary>
-		public TransferTypeSetting[] Items { set {
-						_entries = new List<TransferTypeSetting>( value );
+		public FtpSettings[] Items { set {
+						_entries = new List<FtpSettings>( value );
 						RefreshItems();
 				}
 				get {
-						List<TransferTypeSetting> list = new List<TransferTypeSetting>();
+						List<FtpSettings> list = new List<FtpSettings>();
 						foreach( TransferModeListItem item in _list.Items ) {
-								list.Add( new TransferTypeSetting( item.Text , item.SubItems[ 1 ].Text ) );
+								list.Add( new FtpSettings( item.Text , item.SubItems[ 1 ].Text ) );
 						}
 						return list.ToArray();
 				}
@@ -144,7 +144,7 @@ namespace App.Dialogs2
 		//新設した項目を編集状態にしておく。
 		private void OnAddClick( object sender , System.EventArgs e )
 		{
-				TransferModeListItem item = new TransferModeListItem( new TransferTypeSetting( "*.*" , TransferTypeSetting.AsciiName ) );
+				TransferModeListItem item = new TransferModeListItem( new FtpSettings( "*.*" , FtpSettings.AsciiName ) );
 				_list.Items.Add( item );
 				item.Selected = true;
 				item.BeginEdit();

@@ -33,7 +33,7 @@ namespace App.Dialogs2
 				InitializeComponent();
 
 				// Starts empty so RefreshItems works before any entries are supplied.
-				_entries = new List<TransferTypeSetting>();
+				_entries = new List<FtpSettings>();
 		}
 
 		/// <summary> 
@@ -56,7 +56,7 @@ namespace App.Dialogs2
 		{
 				_list.Items.Clear();
 
-				foreach( TransferTypeSetting entry in _entries ) {
+				foreach( FtpSettings entry in _entries ) {
 						_list.Items.Add( new TransferModeListItem( entry ) );
 				}
 		}
@@ -139,21 +139,21 @@ namespace App.Dialogs2
 				}
 		}
 
-		private List<TransferTypeSetting> _entries;
+		private List<FtpSettings> _entries;
 
 		//リスト項目クラス
 		private partial class TransferModeListItem : System.Windows.Forms.ListViewItem
 		{
-				public readonly TransferTypeSetting Entry;
+				public readonly FtpSettings Entry;
 				private System.Windows.Forms.ComboBox _combo;
 
-				public TransferModeListItem( TransferTypeSetting entry )
+				public TransferModeListItem( FtpSettings entry )
 				{
 						_combo = new ComboBox();
 						_combo.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 						_combo.Items.AddRange( new object[] {
-																	TransferTypeSetting.AsciiName,
-																	TransferTypeSetting.BinaryName} );
+																	FtpSettings.AsciiName,
+																	FtpSettings.BinaryName} );
 						_combo.Font = new System.Drawing.Font( Font.FontFamily , 9F );
 						_combo.Visible = false;
 

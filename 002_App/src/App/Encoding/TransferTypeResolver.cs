@@ -3,7 +3,7 @@ using MELVALOR.Net;
 
 namespace App.Encoding
 {
-    internal class TransferTypeResolver : RuleCollection<TransferTypeSetting>
+    internal class TransferTypeResolver : RuleCollection<FtpSettings>
     {
         // Keys of the rule paths and their transfer names, in the style of the AutoTransferTypeDisable flag.
         private const string PathsKey = "AutoTransferTypePaths";
@@ -19,7 +19,7 @@ namespace App.Encoding
             if (context.AutoTransferTypeDisable)
                 return TransferTypes.Binary;
 
-            TransferTypeSetting rule = FindRule(entry);
+            FtpSettings rule = FindRule(entry);
 
             if (rule == null)
                 return TransferTypes.Binary;
@@ -32,7 +32,7 @@ namespace App.Encoding
             if (context.AutoTransferTypeDisable)
                 return TransferTypes.Binary;
 
-            TransferTypeSetting rule = FindRule(entry);
+            FtpSettings rule = FindRule(entry);
 
             if (rule == null)
                 return TransferTypes.Binary;
@@ -40,12 +40,12 @@ namespace App.Encoding
             return rule.TransferType;
         }
 
-        public TransferTypeSetting GetEntry(MELVALOR.IO.FileSystemInfo entry)
+        public FtpSettings GetEntry(MELVALOR.IO.FileSystemInfo entry)
         {
             return FindRootRule(entry);
         }
 
-        public TransferTypeSetting GetEntry2(System.IO.FileSystemInfo entry)
+        public FtpSettings GetEntry2(System.IO.FileSystemInfo entry)
         {
             return FindRootRule(entry);
         }
@@ -59,7 +59,7 @@ namespace App.Encoding
                 // The old rule is removed first so one path never has two rules.
                 RemoveRule(entries[i]);
 
-                TransferTypeSetting rule = new TransferTypeSetting(context.ToLocalPath(entries[i]), type);
+                FtpSettings rule = new FtpSettings(context.ToLocalPath(entries[i]), type);
                 InsertRule(0, rule);
             }
         }
@@ -70,14 +70,14 @@ namespace App.Encoding
             {
                 RemoveRule2(entries[i]);
 
-                TransferTypeSetting rule = new TransferTypeSetting(context.ToLocalPath(entries[i]).Replace(App.Config.AppConstants.SystemSeparator, App.Config.AppConstants.RemoteSeparator), type);
+                FtpSettings rule = new FtpSettings(context.ToLocalPath(entries[i]).Replace(App.Config.AppConstants.SystemSeparator, App.Config.AppConstants.RemoteSeparator), type);
                 InsertRule(0, rule);
             }
         }
 
         public override void Apply(App.Binding.SettingsBinder item, int index)
         {
-            ReadRules(item, PathsKey, CodesKey, (path, code) => new TransferTypeSetting(path, code));
+            ReadRules(item, PathsKey, CodesKey, (path, code) => new FtpSettings(path, code));
         }
 
         public override void Evaluate(App.Binding.SettingsBinder item, int index)

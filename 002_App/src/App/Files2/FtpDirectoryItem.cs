@@ -114,7 +114,7 @@ namespace App.Files2
             foreach (System.IO.DirectoryInfo local in localDirectories) {
                 // Delete protection keeps every unmatched local folder out of the item list.
                 if (this.Checker.Settings.MirrorDeleteProtected || !this.Checker.IsIncluded(local)) continue;
-                items.Add(new FolderItem(local, this.Checker));
+                items.Add(new FileItem(local, this.Checker));
             }
             return items.ToArray();
         }
@@ -147,7 +147,7 @@ namespace App.Files2
             }
             foreach (System.IO.FileInfo local in localFiles) {
                 if(this.Checker.Settings.MirrorDeleteProtected || !this.Checker.IsIncluded(local)) continue;
-                items.Add(new FileItem(local, this.Checker));
+                items.Add(new FolderItem(local, this.Checker));
             }
             return items.ToArray();
         }

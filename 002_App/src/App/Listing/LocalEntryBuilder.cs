@@ -49,12 +49,12 @@ namespace App.Listing
 				if( _info is System.IO.DirectoryInfo )
 				{
 					// ディレクトリ情報を取得する
-					_file = new FolderItem( (System.IO.DirectoryInfo)_info, this.Checker );
+					_file = new FileItem( (System.IO.DirectoryInfo)_info, this.Checker );
 				}
 				if( _info is System.IO.FileInfo )
 				{
 					// ファイル情報を取得する
-					_file = new FileItem( (System.IO.FileInfo)_info, this.Checker );
+					_file = new FolderItem( (System.IO.FileInfo)_info, this.Checker );
 				}
 				// Nulls stay in the result for entries that are neither a directory nor a file.
 				result.Add( _file );

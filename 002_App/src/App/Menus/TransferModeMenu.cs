@@ -133,7 +133,7 @@ namespace App.Menus
         private void Menu_DropDownOpening(object sender, System.EventArgs e)
         {
             App.Encoding.TransferTypeResolver rules = state.Rule.Settings.FileRules.TransferTypes;
-            System.Collections.Generic.List<App.Encoding.TransferTypeSetting> found = new System.Collections.Generic.List<App.Encoding.TransferTypeSetting>();
+            System.Collections.Generic.List<App.Encoding.FtpSettings> found = new System.Collections.Generic.List<App.Encoding.FtpSettings>();
             App.Entries.DirectoryListView local = state.Tree as App.Entries.DirectoryListView;
             if (local != null)
             {

@@ -1,6 +1,6 @@
 using MELVALOR.Net;
 namespace App.Encoding {
-  public class TransferTypeSetting : GlobMatcher {
+  public class FtpSettings : GlobMatcher {
     public const string AsciiName = "Ascii",
         BinaryName = "Binary";
     TransferTypes transferType;
@@ -46,13 +46,13 @@ namespace App.Encoding {
       }
     }
 
-    public TransferTypeSetting(string wildcard, string transfer) : base(wildcard, true)
+    public FtpSettings(string wildcard, string transfer) : base(wildcard, true)
     {
       // Binary is set first so that an unrecognised transfer name falls back to binary mode.
       this.transferType = TransferTypes.Binary;
       this.TransferName = transfer;
     }
-    public TransferTypeSetting(string wildcard, MELVALOR.Net.TransferTypes transfer) :
+    public FtpSettings(string wildcard, MELVALOR.Net.TransferTypes transfer) :
         base(wildcard, true)
     {
       this.transferType = transfer;
