@@ -9,7 +9,7 @@ namespace App.Items
 	public partial class ExtendedListView : ListView
 	{
 		/// <summary>
-		/// frt と frv の入れ子の深さ
+		/// SuspendDrawing と ResumeDrawing の入れ子の深さ
 		/// </summary>
 		private int updateDepth;
 
@@ -54,12 +54,12 @@ namespace App.Items
 		/// </summary>
 		public void RefreshList()
 		{
-			frt();
+			SuspendDrawing();
 			foreach (ListViewItem item in this.Items)
 			{
 				UpdateRow((ListItem)item);
 			}
-			frv();
+			ResumeDrawing();
 		}
 
 		/// <summary>
@@ -71,11 +71,11 @@ namespace App.Items
 			{
 				return;
 			}
-			frt();
+			SuspendDrawing();
 			HideChildren(item);
 			UpdateRow(item);
 			ShowChildren(item);
-			frv();
+			ResumeDrawing();
 		}
 
 		/// <summary>
@@ -101,13 +101,13 @@ namespace App.Items
 			{
 				return;
 			}
-			frt();
+			SuspendDrawing();
 			int index = item.Index + 1;
 			foreach (ListItem child in item.Children)
 			{
 				index = InsertRows(child, index, item.IndentCount + 1);
 			}
-			frv();
+			ResumeDrawing();
 			ApplyNodeImage(new FinishedArgs(item, Status.Idle));
 		}
 
@@ -116,12 +116,12 @@ namespace App.Items
 		/// </summary>
 		internal void HideChildren(ListItem item)
 		{
-			frt();
+			SuspendDrawing();
 			foreach (ListItem child in item.Children)
 			{
 				RemoveRows(child);
 			}
-			frv();
+			ResumeDrawing();
 		}
 
 		/// <summary>
@@ -188,9 +188,9 @@ namespace App.Items
 		}
 
 		/// <summary>
-		/// 描画を保留します（frv と対で使います）。
+		/// 描画を保留します（ResumeDrawing と対で使います）。
 		/// </summary>
-		internal void frt()
+		internal void SuspendDrawing()
 		{
 			if (updateDepth++ == 0)
 			{
@@ -201,7 +201,7 @@ namespace App.Items
 		/// <summary>
 		/// 保留した描画を再開します。
 		/// </summary>
-		internal void frv()
+		internal void ResumeDrawing()
 		{
 			if (--updateDepth == 0)
 			{

@@ -4,9 +4,9 @@ using System.Windows.Forms;
 
 namespace App.Items {
 	public partial class ListItem : ListViewItem {
-    private bool m_container_view_flag2;
-    private SortableItemCollection m_logger_chain;
-    private ListItem m_actual;
+    private bool m_checked;
+    private SortableItemCollection m_children;
+    private ListItem m_parent;
     private Bitmap m_image;
     private bool m_flag;
     public bool Highlighted;
@@ -40,9 +40,7 @@ namespace App.Items {
     [Browsable(false)]
     public ListItem[] ChildItems {
       get {
-        SortableItemCollection LIST =
-            this.GetChildList();
-        return LIST.SnapshotItems();
+        return this.GetChildList().SnapshotItems();
       }
     }
     [Browsable(false)]
@@ -75,19 +73,19 @@ namespace App.Items {
     }
     public bool IsChecked {
       get {
-        return this.m_container_view_flag2;
+        return this.m_checked;
       }
       set {
         // Setting the current value again does nothing, so the check and reset routines run only
         // on a real change.
-        if (this.m_container_view_flag2
+        if (this.m_checked
             == value) {
           return;
         }
         if (value) {
-          m_setChecked2();
+          SetChecked();
         } else {
-          m_resetChecked2();
+          ResetChecked();
         }
       }
     }
@@ -98,12 +96,12 @@ namespace App.Items {
     }
     public SortableItemCollection Children {
       get {
-        return this.m_logger_chain;
+        return this.m_children;
       }
     }
     public ListItem Parent {
       get {
-        return this.m_actual;
+        return this.m_parent;
       }
     }
     public ExtendedListView PrimaryValue {
@@ -124,7 +122,7 @@ namespace App.Items {
     public ListItem() {
 			// The child collection is created with this item as its owner before any other setup
 			// runs.
-			this.m_logger_chain = new SortableItemCollection(this);
+			this.m_children = new SortableItemCollection(this);
     }
     public ListItem(string text) : this() {
       this.Text = text;
@@ -172,17 +170,17 @@ namespace App.Items {
     }
 
     private SortableItemCollection GetChildList() {
-      return this.m_logger_chain;
+      return this.m_children;
     }
-    private void m_setChecked2() {
-      this.m_container_view_flag2 = true;
+    private void SetChecked() {
+      this.m_checked = true;
       this.Checked = true;
       if (this.StateChanged != null) {
         this.StateChanged(this);
       }
     }
-    private void m_resetChecked2() {
-      this.m_container_view_flag2 = false;
+    private void ResetChecked() {
+      this.m_checked = false;
       this.Checked = false;
       if (this.StateChanged != null) {
         this.StateChanged(this);
@@ -191,7 +189,7 @@ namespace App.Items {
     /// <summary>
     /// Takes the row of this item, and the rows of its shown children, out of the view.
     /// </summary>
-    internal void bdu() {
+    internal void RemoveFromView() {
       ExtendedListView view = this.ListView as ExtendedListView;
       if (view != null) {
         view.RemoveRows(this);
@@ -200,7 +198,7 @@ namespace App.Items {
     /// <summary>
     /// Redraws the row of this item after its children changed.
     /// </summary>
-    internal void bdm() {
+    internal void RedrawRow() {
       if (this.ListView != null && this.Index > -1) {
         this.ListView.Invalidate(this.Bounds);
       }
@@ -213,8 +211,8 @@ namespace App.Items {
     /// Takes this item out of its parent's children (and its rows out of the view).
     /// </summary>
     public new void Remove() {
-      if (this.m_actual != null) {
-        this.m_actual.Children.Remove(this);
+      if (this.m_parent != null) {
+        this.m_parent.Children.Remove(this);
       } else if (this.ListView != null) {
         base.Remove();
       }
@@ -224,7 +222,7 @@ namespace App.Items {
       this.SetParent(null);
     }
     internal void SetParent(ListItem parent) {
-      this.m_actual = parent;
+      this.m_parent = parent;
     }
     public virtual bool SetColor(int index, Color color) {
       return false;

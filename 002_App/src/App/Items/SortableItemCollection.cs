@@ -26,10 +26,11 @@ public partial class SortableItemCollection : System.Collections.CollectionBase 
     /// </summary>
     public System.Windows.Forms.SortOrder SortDirection {
         get { return comparer.Order; }
-        // Changing the order re-sorts immediately, with drawing held by frt and frv.
+        // Changing the order re-sorts immediately, with drawing held by SuspendDrawing and
+        // ResumeDrawing.
         set {
             comparer.Order = value;
-            RaiseSortChanged(false);
+            SortItems(false);
         }
     }
 
@@ -191,16 +192,17 @@ public partial class SortableItemCollection : System.Collections.CollectionBase 
     private delegate int CountGetter();
     private delegate string TextGetter();
     /// <summary>
-    /// frt and frv bracket every bulk change so the view draws only once, after the change.
+    /// SuspendDrawing and ResumeDrawing bracket every bulk change so the view draws only once,
+    /// after the change.
     /// </summary>
-    public void RaiseSortChanged(bool state) {
+    public void SortItems(bool recursive) {
         //描画関係の保留
         if (View != null) {
-            View.frt();
+            View.SuspendDrawing();
         }
-        ApplySort(state);
+        ApplySort(recursive);
         if (View != null) {
-            View.frv();
+            View.ResumeDrawing();
         }
     }
 
@@ -312,11 +314,11 @@ public partial class SortableItemCollection : System.Collections.CollectionBase 
     public void AddRange(SortableItemCollection items) {
         //描画関係の保留
         if (View != null) {
-            View.frt();
+            View.SuspendDrawing();
         }
         AppendItems(items);
         if (View != null) {
-            View.frv();
+            View.ResumeDrawing();
         }
     }
 
@@ -335,11 +337,11 @@ public partial class SortableItemCollection : System.Collections.CollectionBase 
         //描画関係の保留
         ExtendedListView owner = View;
         if (owner != null) {
-            owner.frt();
+            owner.SuspendDrawing();
         }
         RemoveAllItems();
         if (owner != null) {
-            owner.frv();
+            owner.ResumeDrawing();
         }
     }
 
@@ -365,11 +367,11 @@ public partial class SortableItemCollection : System.Collections.CollectionBase 
         //描画関係の保留
         ExtendedListView owner = View;
         if (owner != null) {
-            owner.frt();
+            owner.SuspendDrawing();
         }
         RemoveItemInternal(item);
         if (owner != null) {
-            owner.frv();
+            owner.ResumeDrawing();
         }
     }
 
@@ -414,11 +416,11 @@ public partial class SortableItemCollection : System.Collections.CollectionBase 
         //描画関係の保留
         ExtendedListView owner = View;
         if (owner != null) {
-            owner.frt();
+            owner.SuspendDrawing();
         }
         RemoveItemAt(index);
         if (owner != null) {
-            owner.frv();
+            owner.ResumeDrawing();
         }
     }
 
@@ -429,18 +431,18 @@ public partial class SortableItemCollection : System.Collections.CollectionBase 
         ListItem item = this[index];
         // The item is read before removal because the list no longer holds it after RemoveAt.
         if (this[index].IsIndexed && View != null) {
-            item.bdu();
+            item.RemoveFromView();
         }
         List.RemoveAt(index);
         item.SetParent(null);
-        // When the last child goes, the owner item gets bdm.
+        // When the last child goes, the owner item gets RedrawRow.
         if (Count == 0 && View != null && OwnerItem != null) {
-            OwnerItem.bdm();
+            OwnerItem.RedrawRow();
         }
-        // When the tail item is removed, the new last item gets bdm. For example, with 3 items,
-        // removing index 2 leaves Count 2 and calls bdm on this[1].
+        // When the tail item is removed, the new last item gets RedrawRow. For example, with 3
+        // items, removing index 2 leaves Count 2 and calls RedrawRow on this[1].
         if (Count > 0 && View != null && index == Count) {
-            this[index - 1].bdm();
+            this[index - 1].RedrawRow();
         }
         OnItemRemoved(new ChangedArgs(item, Status.Removed));
     }
@@ -461,22 +463,20 @@ public partial class SortableItemCollection : System.Collections.CollectionBase 
             intIndex = Count;
         } else if (!Contains(value) && !IsInView(value)) {
             //今回の操作がListViewによって、通知された要素である場合の判定
-            int i, k, resultType;
-            System.Windows.Forms.SortOrder lastOrder = SortDirection;
-            switch (lastOrder) {
+            int i, resultType;
+            switch (SortDirection) {
                 case System.Windows.Forms.SortOrder.None:
                     //並び順に依存しない場合
                     intIndex = Count;
                     break;
                 default:
                     for (i = 0; i < Count; i++) {
-                        k = i;
-                        resultType = comparer.Compare(value, this[k]);
+                        resultType = comparer.Compare(value, this[i]);
                         // The item goes before the first element that is equal or greater, so it
                         // lands ahead of equal items. For example, inserting "B" into A,B,C gives
                         // index 1.
                         if (resultType <= 0) {
-                            intIndex = k;
+                            intIndex = i;
                             break;
                         }
                     }
