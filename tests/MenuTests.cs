@@ -117,7 +117,7 @@ namespace Tests
 			remote = new App.Remote.RemoteFileListView();
 			window.Controls.Add(local);
 			window.Controls.Add(remote);
-			local.ParentView = remote;
+			local.PairedView = remote;
 			window.Show();
 			local.ShowDirectory(new DirectoryInfo(site.LocalFolderFullPath), site);
 			return local;

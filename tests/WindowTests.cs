@@ -126,7 +126,7 @@ namespace Tests
 			Remote("only-remote.txt", "z");
 			DirectoryListView localList = new DirectoryListView();
 			RemoteFileListView remoteList = new RemoteFileListView();
-			localList.ParentView = remoteList;
+			localList.PairedView = remoteList;
 
 			localList.ShowDirectory(new DirectoryInfo(local), site);
 			remoteList.ShowDirectory(new MELVALOR.IO.DirectoryInfo(session.Client, "/" + name), site);
@@ -135,8 +135,8 @@ namespace Tests
 			Assert.Equal(new[] { name, " same", " only-local.txt" }, Rows(localList));
 			Assert.Equal(new[] { name, " same", " only-remote.txt" }, Rows(remoteList));
 			// Entries of the same kind and name are counterparts; the others have none.
-			Assert.Same(Row(remoteList, "same"), Row(localList, "same").Parent2);
-			Assert.Null(Row(localList, "only-local.txt").Parent2);
+			Assert.Same(Row(remoteList, "same"), Row(localList, "same").Counterpart);
+			Assert.Null(Row(localList, "only-local.txt").Counterpart);
 			// Sizes are whole kilobytes rounded up.
 			Assert.Equal("2KB", Row(localList, "only-local.txt").SubItems[1].Text);
 			Assert.Equal("644", Row(remoteList, "only-remote.txt").SubItems[3].Text);
@@ -167,7 +167,7 @@ namespace Tests
 			Remote("b.txt", "b");
 			DirectoryListView localList = new DirectoryListView();
 			RemoteFileListView remoteList = new RemoteFileListView();
-			localList.ParentView = remoteList;
+			localList.PairedView = remoteList;
 			localList.ShowDirectory(new DirectoryInfo(local), site);
 			remoteList.ShowDirectory(new MELVALOR.IO.DirectoryInfo(session.Client, "/" + name), site);
 
@@ -261,7 +261,7 @@ namespace Tests
 			Remote("target/old.txt", "o");
 			DirectoryListView localList = new DirectoryListView();
 			DropTargetList remoteList = new DropTargetList();
-			localList.ParentView = remoteList;
+			localList.PairedView = remoteList;
 			window.Controls.Add(remoteList);
 			new DropController(session, localList, remoteList, window);
 			remoteList.ShowDirectory(new MELVALOR.IO.DirectoryInfo(session.Client, "/" + name), site);

@@ -71,7 +71,7 @@ namespace App.Entries {
 			FileEntryNode root = (FileEntryNode)this.RootNode;
 			root.Info.Refresh();
 			root.Reload();
-			this.ParentView.RefreshRoot();
+			this.PairedView.RefreshRoot();
 		}
 
 		/// <summary>
@@ -98,7 +98,7 @@ namespace App.Entries {
 			}
 			node.Info.Refresh();
 			node.Reload();
-			this.ParentView.RefreshRoot();
+			this.PairedView.RefreshRoot();
 		}
 
 		public override void RefreshItems()

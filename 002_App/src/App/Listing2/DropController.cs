@@ -30,15 +30,15 @@ internal partial class DropController {
     /// All drag and drop handlers are hooked here and never unhooked, so this object lives as long
     /// as the two views.
     /// </summary>
-    public DropController(App.Session.SyncSession @event, App.Entries.DirectoryListView directoryView, App.Remote.RemoteFileListView fileView, IWin32Window owner) {
-        session = @event;
+    public DropController(App.Session.SyncSession syncSession, App.Entries.DirectoryListView directoryView, App.Remote.RemoteFileListView fileView, IWin32Window owner) {
+        session = syncSession;
         dialogOwner = owner;
         directoryListView = directoryView;
         fileListView = fileView;
-        ((ExplorerListView)fileListView).ItemDragRequested += OnRemoteItemDrag;
+        fileListView.ItemDragRequested += OnRemoteItemDrag;
         fileListView.FileDrop += OnFileDrop;
         fileListView.MouseUp += OnMouseUp;
-        ((ExplorerListView)directoryListView).ItemDragRequested += OnDirectoryItemDrag;
+        directoryListView.ItemDragRequested += OnDirectoryItemDrag;
 
         dragOperation = null;
     }
@@ -50,23 +50,23 @@ internal partial class DropController {
     /// </summary>
     private void OnRemoteItemDrag(object sender, ExplorerListView.DragItemsArgs args) {
         App.Remote.RemoteFileNode remoteNode = (App.Remote.RemoteFileNode)args.Node;
-        App.Entries.FileEntryNode localNode = ((FileNode)remoteNode).Parent2 as App.Entries.FileEntryNode;
+        App.Entries.FileEntryNode localNode = remoteNode.Counterpart as App.Entries.FileEntryNode;
         if (localNode != null) {
             if (App.Config.AppContext.Sites.AutoDualDrop) {
-                StartTransfer(args.Items, localNode, remoteNode, args.Target);
+                StartTransfer(args.Items, localNode, remoteNode, args.Operation);
                 return;
             }
             switch (App.Config.MessageDialogs.ConfirmDropTransfer(dialogOwner)) {
             case System.Windows.Forms.DialogResult.Yes:
-                StartTransfer(args.Items, localNode, remoteNode, args.Target);
+                StartTransfer(args.Items, localNode, remoteNode, args.Operation);
                 break;
             case System.Windows.Forms.DialogResult.No:
-                StartTransfer(args.Items, null, remoteNode, args.Target);
+                StartTransfer(args.Items, null, remoteNode, args.Operation);
                 break;
             }
         } else {
             // With no paired local node there is no one to ask, so only the remote side is used.
-            StartTransfer(args.Items, null, remoteNode, args.Target);
+            StartTransfer(args.Items, null, remoteNode, args.Operation);
         }
     }
 
@@ -76,22 +76,22 @@ internal partial class DropController {
     /// </summary>
     private void OnDirectoryItemDrag(object sender, ExplorerListView.DragItemsArgs args) {
         App.Entries.FileEntryNode localNode = (App.Entries.FileEntryNode)args.Node;
-        App.Remote.RemoteFileNode remoteNode = ((FileNode)localNode).Parent2 as App.Remote.RemoteFileNode;
+        App.Remote.RemoteFileNode remoteNode = localNode.Counterpart as App.Remote.RemoteFileNode;
         if (remoteNode != null) {
             if (App.Config.AppContext.Sites.AutoDualDrop) {
-                StartTransfer(args.Items, localNode, remoteNode, args.Target);
+                StartTransfer(args.Items, localNode, remoteNode, args.Operation);
                 return;
             }
             switch (App.Config.MessageDialogs.ConfirmDropTransfer(dialogOwner)) {
             case System.Windows.Forms.DialogResult.Yes:
-                StartTransfer(args.Items, localNode, remoteNode, args.Target);
+                StartTransfer(args.Items, localNode, remoteNode, args.Operation);
                 break;
             case System.Windows.Forms.DialogResult.No:
-                StartTransfer(args.Items, localNode, null, args.Target);
+                StartTransfer(args.Items, localNode, null, args.Operation);
                 break;
             }
         } else {
-            StartTransfer(args.Items, localNode, null, args.Target);
+            StartTransfer(args.Items, localNode, null, args.Operation);
         }
     }
 

@@ -60,9 +60,9 @@ internal partial class DropHandler {
                     target = item.LocalInfo;
                 } else {
                     if (item.LocalInfo is System.IO.FileInfo) {
-                        target = ((System.IO.FileInfo)(object)item.LocalInfo).Directory;
+                        target = ((System.IO.FileInfo)item.LocalInfo).Directory;
                     } else {
-                        target = ((System.IO.DirectoryInfo)(object)item.LocalInfo).Parent;
+                        target = ((System.IO.DirectoryInfo)item.LocalInfo).Parent;
                     }
                 }
             }

@@ -13,7 +13,7 @@ namespace App.Listing2
 		private bool isActive;
 		private System.Drawing.Font itemFont;
 		public Priority[] ColumnKinds;
-		private ExplorerListView parentView;
+		private ExplorerListView pairedView;
 		private System.Windows.Forms.Timer scrollTimer;
 		private System.DateTime lastScrollTime;
 		private FileNode dropTarget;
@@ -96,8 +96,8 @@ namespace App.Listing2
 				// Going active has no side effect.
 				if ( ! value )
 				{
-					if ( parentView != null )
-						parentView.ClearHighlight();
+					if ( pairedView != null )
+						pairedView.ClearHighlight();
 					ResetScroll();
 				}
 
@@ -181,33 +181,33 @@ namespace App.Listing2
 		/// この一覧と対になる一覧。
 		/// </summary>
 		[System.ComponentModel.Browsable( false )]
-		public ExplorerListView ParentView
+		public ExplorerListView PairedView
 		{
 			get
 			{
-				return parentView;
+				return pairedView;
 			}
 			set
 			{
 				// Both sides of the pairing are kept pointing at each other, so setting either
 				// list links or unlinks both.
-				if ( parentView == value )
+				if ( pairedView == value )
 				{
 					return;
 				}
 				if ( value == null )
 				{
-					// Clearing reaches through the old partner to unlink it too. Here parentView
+					// Clearing reaches through the old partner to unlink it too. Here pairedView
 					// is not null, because equal values already returned.
-					parentView.parentView = null;
-					parentView = null;
+					pairedView.pairedView = null;
+					pairedView = null;
 					return;
 				}
 				// A former partner is unlinked, so it no longer points back here.
-				if ( parentView != null )
-					parentView.parentView = null;
-				parentView = value;
-				value.parentView = this;
+				if ( pairedView != null )
+					pairedView.pairedView = null;
+				pairedView = value;
+				value.pairedView = this;
 			}
 		}
 
@@ -231,8 +231,8 @@ namespace App.Listing2
 			// As in IsActive, an inactive list clears its partner's highlight when it has one.
 			if ( !isActive )
 			{
-				if ( parentView != null )
-					parentView.ClearHighlight();
+				if ( pairedView != null )
+					pairedView.ClearHighlight();
 				ResetScroll();
 			}
 		}
@@ -240,7 +240,7 @@ namespace App.Listing2
 		protected override void OnBeforeLabelEdit( App.Items.StartedArgs e )
 		{
 			// Only the first column can be renamed, and never the item at index 0.
-			if ( ((App.Items.FailedArgs)e).Item.Index == 0 || e.Column != 0 )
+			if ( e.Item.Index == 0 || e.Column != 0 )
 			{
 				e.Cancel = true;
 			}
@@ -284,33 +284,33 @@ namespace App.Listing2
 		/// </summary>
 		public void SyncTopItem()
 		{
-			if ( parentView != null && TopItem != null )
+			if ( pairedView != null && TopItem != null )
 			{
 				FileNode top = (FileNode)TopItem;
 				// Index -1 means the counterpart is not in its list, so there is nothing to align
 				// with.
-				if ( top.Parent2 != null && ( top.Parent2.Index > -1 ) )
+				if ( top.Counterpart != null && ( top.Counterpart.Index > -1 ) )
 				{
-					parentView.ScrollToIndex( top.Parent2.Index );
+					pairedView.ScrollToIndex( top.Counterpart.Index );
 				}
 			}
 		}
 
 		/// <summary>
-		/// ParentViewと同じ項目が、先頭の項目になるまでスクロールする。
+		/// PairedViewと同じ項目が、先頭の項目になるまでスクロールする。
 		/// </summary>
-		/// <param name="e">ParentViewの項目が保持するインデックス番号。</param>
-		private void ScrollToIndex( int e )
+		/// <param name="targetIndex">PairedViewの項目が保持するインデックス番号。</param>
+		private void ScrollToIndex( int targetIndex )
 		{
 			// Negative indexes are ignored rather than passed to EnsureVisible.
-			if ( e < 0 )
+			if ( targetIndex < 0 )
 			{
 				return;
 			}
 
 			// Calls EnsureVisible on successive rows until the requested row becomes the top item.
 			// It also stops at the end of the list, because the last rows can never reach the top.
-			for ( int index = e; TopItem.Index != e && index < Items.Count; index++ )
+			for ( int index = targetIndex; TopItem.Index != targetIndex && index < Items.Count; index++ )
 			{
 				EnsureVisible( index );
 			}
@@ -491,10 +491,10 @@ namespace App.Listing2
 				return;
 			}
 			Items.Add( root );
-			if ( parentView != null && parentView.RootNode != null )
+			if ( pairedView != null && pairedView.RootNode != null )
 			{
-				FileNode.SetCounterpart( root, parentView.RootNode );
-				FileNode.SetCounterpart( parentView.RootNode, root );
+				FileNode.SetCounterpart( root, pairedView.RootNode );
+				FileNode.SetCounterpart( pairedView.RootNode, root );
 			}
 			// Loads the root (and its partner) and pairs their children; the rows of an
 			// expanded root are shown below it.
@@ -600,17 +600,17 @@ namespace App.Listing2
 			public readonly FileNode Node;
 			public readonly System.IO.FileSystemInfo[] Items;
 			public readonly bool Recursive;
-			public readonly App.Remote.DragOperation Target;
+			public readonly App.Remote.DragOperation Operation;
 			/// <summary>
-			/// The parameter names do not match the fields. The cut argument is stored in
-			/// Recursive, and source is stored in Target.
+			/// The node the entries were dropped on, the entries, and the drag operation that
+			/// brought them from the remote list (null for other drops).
 			/// </summary>
-			public DragItemsArgs( FileNode created, System.IO.FileSystemInfo[] files, bool cut, App.Remote.DragOperation source )
+			public DragItemsArgs( FileNode node, System.IO.FileSystemInfo[] items, bool recursive, App.Remote.DragOperation operation )
 			{
-				Node = created;
-				Items = files;
-				Recursive = cut;
-				Target = source;
+				Node = node;
+				Items = items;
+				Recursive = recursive;
+				Operation = operation;
 			}
 		}
 		public delegate void ItemDragHandler( object sender, DragItemsArgs e );

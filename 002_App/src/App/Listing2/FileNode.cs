@@ -2,7 +2,7 @@ namespace App.Listing2
 {
 	internal abstract partial class FileNode : App.Items.ListItem
 	{
-		public static ColumnSorter SharedEntries;
+		public static ColumnSorter SharedSorter;
 
 		protected int normalImageIndex;
 		protected int selectedImageIndex;
@@ -61,14 +61,14 @@ namespace App.Listing2
 
 		static FileNode()
 		{
-			SharedEntries = new ColumnSorter();
+			SharedSorter = new ColumnSorter();
 		}
 
 		protected FileNode( App.Encoding.FtpSiteSettings owner )
 		{
 			account = owner;
 			// Children are kept in the shared entry order (folders first, then by name).
-			Children.comparer = SharedEntries;
+			Children.comparer = SharedSorter;
 			// New nodes take the site-wide highlight setting when they are created, and again
 			// whenever ResetState runs.
 			Highlighted = App.Config.AppContext.Sites.HighlightNewItems;
@@ -77,7 +77,7 @@ namespace App.Listing2
 			isLoaded = false;
 		}
 
-		public FileNode Parent2
+		public FileNode Counterpart
 		{
 			get
 			{
@@ -88,10 +88,9 @@ namespace App.Listing2
 
 
 		/// <summary>
-		/// Despite the name, this marks the node as already paired, so PropagateChange skips
-		/// pairing it.
+		/// Marks the node as already paired, so PropagateChange skips pairing it.
 		/// </summary>
-		public void MarkDirty()
+		public void MarkLinked()
 		{
 			isLinked = true;
 		}

@@ -60,10 +60,10 @@ namespace App.Listing2 {
     /// Creates View Arrays from the ForwardStatusColumn setting.
     /// </summary>
     public static void SelectColumnSets(
-        bool p_parttime) {
+        bool p_forwardStatusColumn) {
       // Index 0 of every array is left as default(Priority); the other indices are filled here,
-      // and the auto column is added only when partial date-time is on.
-      if (p_parttime) {
+      // and the auto column is added only when the forward status column is on.
+      if (p_forwardStatusColumn) {
         VisibleColumns = new Priority[4];
         VisibleColumns[1] = /* Filesize */ Priority._size;
         VisibleColumns[2] = /* Update Date and Time */ Priority._date;

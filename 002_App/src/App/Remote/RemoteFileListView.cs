@@ -93,7 +93,7 @@ namespace App.Remote {
 		{
 			RemoteFileNode root = (RemoteFileNode)this.RootNode;
 			root.Reload();
-			this.ParentView.RefreshRoot();
+			this.PairedView.RefreshRoot();
 		}
 
 		/// <summary>
@@ -119,7 +119,7 @@ namespace App.Remote {
 				return;
 			}
 			node.Reload();
-			this.ParentView.RefreshRoot();
+			this.PairedView.RefreshRoot();
 		}
 
 		public override void RefreshItems()

@@ -393,12 +393,12 @@ namespace App.Resources {
 		}
 
 		/// <summary>
-		/// Makes the remote list the parent view of the local list, which RefreshAll and
+		/// Makes the remote list the paired view of the local list, which RefreshAll and
 		/// RefreshEntry call after reloading.
 		/// </summary>
 		private void LinkViews(object sender, EventArgs e)
 		{
-			this.directoryListView.ParentView = this.remoteListView;
+			this.directoryListView.PairedView = this.remoteListView;
 		}
 
 		private void exitItem_Click(object sender, EventArgs e)
