@@ -284,7 +284,7 @@ namespace Tests
 
 			new FileDropDataObject(folder.GetDirectories().Concat<MELVALOR.IO.FileSystemInfo>(folder.GetFiles()).ToArray(), data, operation);
 			string[] paths = (string[])data.GetData(DataFormats.FileDrop);
-			operation.Refresh();
+			operation.Execute();
 
 			Assert.Equal(new[] { "b.txt", "out" }, paths.Select(Path.GetFileName).OrderBy(path => path));
 			Assert.Equal("i", File.ReadAllText(Path.Combine(paths.First(path => path.EndsWith("out")), "in.txt")));

@@ -18,7 +18,7 @@ namespace App.Entries {
 		{
 			this.InitializeComponent();
 			this.ColumnKinds = SortableColumnHeader.VisibleColumns;
-			this.Columns.AddRange((ColumnHeader[])SortableColumnHeader.CreateColumns(this.ColumnKinds));
+			this.Columns.AddRange(SortableColumnHeader.CreateColumns(this.ColumnKinds));
 		}
 
 		[Browsable(false)]
@@ -105,14 +105,14 @@ namespace App.Entries {
 		{
 			this.ColumnKinds = SortableColumnHeader.VisibleColumns;
 			this.Columns.Clear();
-			this.Columns.AddRange((ColumnHeader[])SortableColumnHeader.CreateColumns(this.ColumnKinds));
+			this.Columns.AddRange(SortableColumnHeader.CreateColumns(this.ColumnKinds));
 			this.RefreshList();
 		}
 
 		/// <summary>
 		/// Takes the entry's row out of the list; an entry that is not loaded has no row.
 		/// </summary>
-		public void OpenEntry(FileSystemInfo info)
+		public void RemoveEntry(FileSystemInfo info)
 		{
 			FileEntryNode node = this.FindNode(info);
 			if (node == null)

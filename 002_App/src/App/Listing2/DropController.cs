@@ -132,7 +132,7 @@ internal partial class DropController {
         // The operation is finished once and then cleared, so a later mouse-up with no drag does
         // nothing.
         if (dragOperation != null) {
-            dragOperation.Refresh();
+            dragOperation.Execute();
             dragOperation = null;
         }
     }

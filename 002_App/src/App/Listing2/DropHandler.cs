@@ -41,18 +41,18 @@ internal partial class DropHandler {
     }
 
     private void HandleLocalItems(App.Files2.FileNode[] items) {
-        // Selection updates are suspended while entries are opened and refreshed, and the
+        // Selection updates are suspended while entries are removed and refreshed, and the
         // selection is applied once at the end.
         directoryListView.IsSelectionSuspended = true;
         System.IO.FileSystemInfo target = null;
         foreach (App.Files2.FileNode item in items) {
             if (item is FileItem || item is FolderItem) {
                 if (!item.IsHidden) {
-                    directoryListView.OpenEntry(item.LocalInfo);
+                    directoryListView.RemoveEntry(item.LocalInfo);
                     continue;
                 }
             }
-            // Only the first item that is not opened decides the folder to refresh. A hidden item
+            // Only the first item that is not removed decides the folder to refresh. A hidden item
             // refreshes its own entry; otherwise the parent folder of the file or directory is
             // used.
             if (target == null) {
@@ -71,7 +71,7 @@ internal partial class DropHandler {
             directoryListView.RefreshEntry(target);
         }
         directoryListView.IsSelectionSuspended = false;
-        // Every dropped item is selected afterwards, including those opened in the loop above.
+        // Every dropped item is selected afterwards, including those removed in the loop above.
         System.IO.FileSystemInfo[] entries = new System.IO.FileSystemInfo[items.Length];
         for (int index = 0; index < items.Length; index++) {
             entries[index] = items[index].LocalInfo;
@@ -92,7 +92,7 @@ internal partial class DropHandler {
         foreach (App.Files2.FileNode item in items) {
             if (item is DirectoryItem || item is DeleteFileItem) {
                 if (!item.IsHidden) {
-                    fileListView.OpenEntry(item.RemoteInfo);
+                    fileListView.RemoveEntry(item.RemoteInfo);
                     continue;
                 }
             }

@@ -442,7 +442,7 @@ namespace App.Listing2
 				App.Remote.DragOperation operation = e.Data.GetData( typeof( App.Remote.DragOperation ) ) as App.Remote.DragOperation;
 				if ( operation != null )
 				{
-					operation.Refresh();
+					operation.Execute();
 				}
 				System.IO.FileSystemInfo[] items = new System.IO.FileSystemInfo[paths.Length];
 				for ( int index = 0; index < paths.Length; index++ )

@@ -28,7 +28,7 @@ namespace App.Remote
 		/// <summary>
 		/// 非同期実行のスレッドを格納するクラス。
 		/// </summary>
-		System.Threading.Thread _DropProcessermous;
+		System.Threading.Thread _DropThread;
 
 		/// <summary>
 		/// 正常にフォルダの処理ができたか
@@ -46,9 +46,9 @@ namespace App.Remote
 			}
 		}
 
-		public DragOperation( SyncSession data )
+		public DragOperation( SyncSession session )
 		{
-			_Session = data;
+			_Session = session;
 			_IsDropProcessSucceed = false;
 		}
 		
@@ -75,24 +75,24 @@ namespace App.Remote
 			_DropSession = new SyncSession();
 			_DropSession.Settings = _Session.Settings;
 			_DropSession.TransferFinished += new SyncSession.SessionDataHandler( EndProcess );
-			_DropProcessermous = new System.Threading.Thread( new System.Threading.ThreadStart( DropProcess ) );
-			_DropProcessermous.IsBackground = true;
-			_DropProcessermous.Name = "ドロップ非同期処理";
+			_DropThread = new System.Threading.Thread( new System.Threading.ThreadStart( DropProcess ) );
+			_DropThread.IsBackground = true;
+			_DropThread.Name = "ドロップ非同期処理";
 			
-			_DropProcessermous.Start();
+			_DropThread.Start();
 		}
 
 		/// <summary>
 		/// ドロップ処理を実行します（準備した受け取りを行い、終わるまで待ちます）。
 		/// </summary>
-		public void Refresh()
+		public void Execute()
 		{
 			// 受け取り済みの時は何もしない
 			if( _IsDropProcessSucceed )
 			{
 				return;
 			}
-			_DropProcessermous.Join();
+			_DropThread.Join();
 			_DropSession.StartTransfer();
 		}
 

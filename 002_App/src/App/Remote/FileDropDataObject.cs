@@ -21,12 +21,12 @@ namespace App.Remote
 		// D&Dするファイルの転送情報
 		private DragOperation operation;
 
-		#region "public FileDropDataObject( MELVALOR.IO.FileSystemInfo[] _info, System.Windows.Forms.IDataObject _base_data_object, DragOperation _string )"
+		#region "public FileDropDataObject( MELVALOR.IO.FileSystemInfo[] _info, System.Windows.Forms.IDataObject _base_data_object, DragOperation _operation )"
 		// コンストラクタ
 		/// <param name="_info">D&Dするファイルの情報</param>
 		/// <param name="_base_data_object">D&Dデータ</param>
-		/// <param name="_string">D&Dするファイルの転送情報</param>
-		public FileDropDataObject( MELVALOR.IO.FileSystemInfo[] _info, System.Windows.Forms.IDataObject _base_data_object, DragOperation _string )
+		/// <param name="_operation">D&Dするファイルの転送情報</param>
+		public FileDropDataObject( MELVALOR.IO.FileSystemInfo[] _info, System.Windows.Forms.IDataObject _base_data_object, DragOperation _operation )
 		{
 			// 指定された情報を設定する
 			this.items = _info;
@@ -53,7 +53,7 @@ namespace App.Remote
 			this.baseData.SetData( System.Windows.Forms.DataFormats.FileDrop, (string[])paths.ToArray( typeof( System.String ) ) );
 
 			// 転送情報にコピー先を設定する
-			this.operation = _string;
+			this.operation = _operation;
 			// StartProcessing is given the temporary folder and later fills it. IsFinished tells when
 			// it has finished.
 			this.operation.StartProcessing( this.items, tempDirectory );

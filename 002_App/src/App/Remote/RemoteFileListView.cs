@@ -37,7 +37,7 @@ namespace App.Remote {
 		{
 			this.InitializeComponent();
 			this.ColumnKinds = SortableColumnHeader.DetailColumns;
-			this.Columns.AddRange((ColumnHeader[])SortableColumnHeader.CreateColumns(this.ColumnKinds));
+			this.Columns.AddRange(SortableColumnHeader.CreateColumns(this.ColumnKinds));
 		}
 
 		[DefaultValue((string)null)]
@@ -126,14 +126,14 @@ namespace App.Remote {
 		{
 			this.ColumnKinds = SortableColumnHeader.DetailColumns;
 			this.Columns.Clear();
-			this.Columns.AddRange((ColumnHeader[])SortableColumnHeader.CreateColumns(this.ColumnKinds));
+			this.Columns.AddRange(SortableColumnHeader.CreateColumns(this.ColumnKinds));
 			this.RefreshList();
 		}
 
 		/// <summary>
 		/// Takes the entry's row out of the list; an entry that is not loaded has no row.
 		/// </summary>
-		public void OpenEntry(MELVALOR.IO.FileSystemInfo info)
+		public void RemoveEntry(MELVALOR.IO.FileSystemInfo info)
 		{
 			RemoteFileNode node = this.FindNode(info);
 			if (node == null)
