@@ -46,7 +46,7 @@ namespace Launcher
                 default:
                     using (Form form = new Form())
                     {
-                        Progress.LocalFileListView list = new Progress.LocalFileListView();
+                        Progress.TransferListView list = new Progress.TransferListView();
                         list.Dock = DockStyle.Fill;
                         list.Source = connection.Statistics;
                         App.Resources.TransferStatusBar status = new App.Resources.TransferStatusBar();

@@ -30,9 +30,9 @@ namespace Progress
 			{
 				this.SubItems.Add( string.Empty );
 			}
-			SetColumnText( Stage.Name, command.DisplayName );
-			SetColumnText( Stage.Local, command.LocalInfo == null ? string.Empty : command.LocalInfo.FullName );
-			SetColumnText( Stage.Remote, command.RemoteInfo == null ? string.Empty : command.RemoteInfo.FullName );
+			SetColumnText( ResultColumn.Name, command.DisplayName );
+			SetColumnText( ResultColumn.Local, command.LocalInfo == null ? string.Empty : command.LocalInfo.FullName );
+			SetColumnText( ResultColumn.Remote, command.RemoteInfo == null ? string.Empty : command.RemoteInfo.FullName );
 		}
 
 		/// <summary>
@@ -41,7 +41,7 @@ namespace Progress
 		/// </summary>
 		public void UpdateState()
 		{
-			LocalFileListView view = this.ListView as LocalFileListView;
+			TransferListView view = this.ListView as TransferListView;
 			if( view != null && view.UiControl.InvokeRequired )
 			{
 				view.UiControl.BeginInvoke( new MethodInvoker( UpdateState ) );
@@ -74,7 +74,7 @@ namespace Progress
 		/// <summary>
 		/// 列の文字を設定します。列は一覧の列の並び（ResultColumnHeader.column）で探します。
 		/// </summary>
-		private void SetColumnText( Stage column, string text )
+		private void SetColumnText( ResultColumn column, string text )
 		{
 			int index = (int)column;
 			if( this.ListView != null )
@@ -105,22 +105,22 @@ namespace Progress
 		/// <summary>
 		/// 項目の情報を更新します。
 		/// </summary>
-		/// <param name="ImageIndex">状態を表すイメージ。</param>
+		/// <param name="stateImage">状態を表すイメージ。</param>
 		/// <param name="comment">結果</param>
 		/// <param name="connection">処理した接続</param>
 		/// <param name="length">サイズ</param>
-		private void UpdateItem( ImageLists.ExecutionIcon ImageIndex, string comment, string connection, string length )
+		private void UpdateItem( ImageLists.ExecutionIcon stateImage, string comment, string connection, string length )
 		{
-			this.StateImageIndex	= (int)ImageIndex;
-			SetColumnText( Stage.Comment, comment );
-			SetColumnText( Stage.Connect, connection );
+			this.StateImageIndex	= (int)stateImage;
+			SetColumnText( ResultColumn.Comment, comment );
+			SetColumnText( ResultColumn.Connect, connection );
 			if( length != null )
 			{
-				SetColumnText( Stage.Length, length );
+				SetColumnText( ResultColumn.Length, length );
 			}
 		}
 
-		private delegate void ItemUpdater( ImageLists.ExecutionIcon ImageIndex, string comment, string connection, string length);
+		private delegate void ItemUpdater( ImageLists.ExecutionIcon stateImage, string comment, string connection, string length);
 
 		#endregion
 

@@ -13,8 +13,8 @@ namespace Progress {
 	/// <summary>
 	/// 転送状況を表示するリストです。
 	/// </summary>
-	internal partial class LocalFileListView : ListView {
-		public Stage[] FileRecords;
+	internal partial class TransferListView : ListView {
+		public ResultColumn[] ColumnKinds;
 		private TransferStatistics source;
 		private SynchronizedQueue<FileNode> pendingNodes;
 		private SynchronizedQueue<TransferListItem> pendingItems;
@@ -49,11 +49,11 @@ namespace Progress {
 			}
 		}
 
-		public LocalFileListView()
+		public TransferListView()
 		{
 			this.InitializeComponent();
-			this.FileRecords = ResultColumnHeader.DefaultOrder;
-			this.Columns.AddRange((ColumnHeader[])ResultColumnHeader.CreateColumns(this.FileRecords));
+			this.ColumnKinds = ResultColumnHeader.DefaultOrder;
+			this.Columns.AddRange(ResultColumnHeader.CreateColumns(this.ColumnKinds));
 			this.pendingNodes = new SynchronizedQueue<FileNode>();
 			this.pendingItems = new SynchronizedQueue<TransferListItem>();
 			this.syncRoot = new object();
