@@ -5,36 +5,36 @@ namespace TreeNodes {
 	/// サーバーのパスを表示する項目です。
 	/// </summary>
 	internal class PathItem : DisplayItem {
-		private FtpSiteSettings pathNode;
+		private FtpSiteSettings settings;
 
-		public FtpSiteSettings PathNode
+		public FtpSiteSettings Settings
 		{
 			get
 			{
-				return this.pathNode;
+				return this.settings;
 			}
 			set
 			{
-				this.pathNode = value;
-				if (this.pathNode == null)
+				this.settings = value;
+				if (this.settings == null)
 				{
 					this.DisplayText = string.Empty;
 					return;
 				}
 				// The port is left out of the text only for port 21; for example, port 2121 gives
 				// "[host:2121] /dir".
-				if (this.pathNode.ServerPort == 21)
+				if (this.settings.ServerPort == 21)
 				{
-					this.DisplayText = "[" + this.pathNode.ServerAddress + "] " + this.pathNode.RemoteFolder;
+					this.DisplayText = "[" + this.settings.ServerAddress + "] " + this.settings.RemoteFolder;
 					return;
 				}
 				this.DisplayText = string.Concat(new string[] {
 					"[",
-					this.pathNode.ServerAddress,
+					this.settings.ServerAddress,
 					":",
-					this.pathNode.ServerPort.ToString(),
+					this.settings.ServerPort.ToString(),
 					"] ",
-					this.pathNode.RemoteFolder
+					this.settings.RemoteFolder
 				});
 			}
 		}
@@ -44,23 +44,23 @@ namespace TreeNodes {
 	/// ローカルのフォルダを表示する項目です。
 	/// </summary>
 	internal class TitleItem : DisplayItem {
-		private FtpSiteSettings titleNode;
+		private FtpSiteSettings settings;
 
-		public FtpSiteSettings TitleNode
+		public FtpSiteSettings Settings
 		{
 			get
 			{
-				return this.titleNode;
+				return this.settings;
 			}
 			set
 			{
-				this.titleNode = value;
-				if (this.titleNode == null)
+				this.settings = value;
+				if (this.settings == null)
 				{
 					this.DisplayText = string.Empty;
 					return;
 				}
-				this.DisplayText = this.titleNode.LocalFolderFullPath;
+				this.DisplayText = this.settings.LocalFolderFullPath;
 			}
 		}
 	}

@@ -362,8 +362,8 @@ namespace App.Resources {
 		private void ApplySession()
 		{
 			FtpSiteSettings site = this.syncSession.Settings;
-			this.titleItem.TitleNode = site;
-			this.pathItem.PathNode = site;
+			this.titleItem.Settings = site;
+			this.pathItem.Settings = site;
 			if (site == null)
 			{
 				this.directoryListView.ResetView();
