@@ -62,7 +62,7 @@ namespace App.ContextMenus
         {
             this.newFolderItem = new System.Windows.Forms.ToolStripMenuItem("新しいフォルダを作成(&M)");
             this.newFolderItem.Click += new System.EventHandler(NewFolderItem_Click);
-            this.renameItem = new IconMenuItem("名前の変更(&N)", App.Resources.ImageLists.MenuIcon.rem);
+            this.renameItem = new IconMenuItem("名前の変更(&N)", App.Resources.ImageLists.MenuIcon.Rename);
             this.renameItem.Click += new System.EventHandler(RenameItem_Click);
             this.expandAllItem = new System.Windows.Forms.ToolStripMenuItem("全て展開(&E)");
             this.expandAllItem.Click += new System.EventHandler(ExpandAllItem_Click);

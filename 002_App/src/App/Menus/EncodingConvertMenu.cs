@@ -67,15 +67,15 @@ namespace App.Menus
         {
             clearItem = new System.Windows.Forms.ToolStripMenuItem("自動変換の解除(&R)");
             clearItem.Click += new System.EventHandler(ClearItem_Click);
-            noConvertItem = new App.ContextMenus.IconMenuItem("常に変換しない(&N)", App.Resources.ImageLists.MenuIcon.non);
+            noConvertItem = new App.ContextMenus.IconMenuItem("常に変換しない(&N)", App.Resources.ImageLists.MenuIcon.NoConvert);
             noConvertItem.Click += new System.EventHandler(NoConvertItem_Click);
-            jisItem = new App.ContextMenus.IconMenuItem("常にＪＩＳに変換して転送(&J)", App.Resources.ImageLists.MenuIcon.ty1);
+            jisItem = new App.ContextMenus.IconMenuItem("常にＪＩＳに変換して転送(&J)", App.Resources.ImageLists.MenuIcon.ConvertJis);
             jisItem.Click += new System.EventHandler(JisItem_Click);
-            shiftJisItem = new App.ContextMenus.IconMenuItem("常にシフトＪＩＳに変換して転送(&S)", App.Resources.ImageLists.MenuIcon.ty2);
+            shiftJisItem = new App.ContextMenus.IconMenuItem("常にシフトＪＩＳに変換して転送(&S)", App.Resources.ImageLists.MenuIcon.ConvertShiftJis);
             shiftJisItem.Click += new System.EventHandler(ShiftJisItem_Click);
-            eucItem = new App.ContextMenus.IconMenuItem("常にＥＵＣに変換して転送(&E)", App.Resources.ImageLists.MenuIcon.ty3);
+            eucItem = new App.ContextMenus.IconMenuItem("常にＥＵＣに変換して転送(&E)", App.Resources.ImageLists.MenuIcon.ConvertEuc);
             eucItem.Click += new System.EventHandler(EucItem_Click);
-            utf8Item = new App.ContextMenus.IconMenuItem("常にＵＴＦ－８に変換して転送(&U)", App.Resources.ImageLists.MenuIcon.ty4);
+            utf8Item = new App.ContextMenus.IconMenuItem("常にＵＴＦ－８に変換して転送(&U)", App.Resources.ImageLists.MenuIcon.ConvertUtf8);
             utf8Item.Click += new System.EventHandler(Utf8Item_Click);
             //はめ込み
             this.Text = "文字コード自動変換(&J)";

@@ -56,9 +56,9 @@ namespace App.Menus
         {
             clearItem = new System.Windows.Forms.ToolStripMenuItem("自動選択の解除(&N)");
             clearItem.Click += new System.EventHandler(ClearItem_Click);
-            asciiItem = new App.ContextMenus.IconMenuItem("常にアスキーモード(&A)", App.Resources.ImageLists.MenuIcon.all);
+            asciiItem = new App.ContextMenus.IconMenuItem("常にアスキーモード(&A)", App.Resources.ImageLists.MenuIcon.AlwaysAscii);
             asciiItem.Click += new System.EventHandler(AsciiItem_Click);
-            binaryItem = new App.ContextMenus.IconMenuItem("常にバイナリモード(&B)", App.Resources.ImageLists.MenuIcon.bin);
+            binaryItem = new App.ContextMenus.IconMenuItem("常にバイナリモード(&B)", App.Resources.ImageLists.MenuIcon.AlwaysBinary);
             binaryItem.Click += new System.EventHandler(BinaryItem_Click);
             //はめ込み
             this.Text = "転送モード自動選択(&T)";

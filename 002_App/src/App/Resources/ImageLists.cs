@@ -286,14 +286,14 @@ namespace App.Resources
 			RegisterAttributes = 8,
 			TransferLog = 9,
 			Help = 10,
-			rem = 11,
-			non = 15,
-			ty1 = 16,
-			ty2 = 17,
-			ty3 = 19,
-			ty4 = 20,
-			all = 21,
-			bin = 22
+			Rename = 11,
+			NoConvert = 15,
+			ConvertJis = 16,
+			ConvertShiftJis = 17,
+			ConvertEuc = 19,
+			ConvertUtf8 = 20,
+			AlwaysAscii = 21,
+			AlwaysBinary = 22
 		}
 		#endregion
 
