@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
 
+using App.Resources;
 using Logging.Ui;
 
 using MELVALOR.Net;
@@ -108,16 +109,16 @@ namespace Ftp.Ui
 			{
 				// GUIスレッドで実行するよ
 				if((TopLevelControl ?? this).InvokeRequired)
-					(TopLevelControl ?? this).BeginInvoke(new StatusChangeDelegate(FtpConnection_Closed), new object [] {0});
+					(TopLevelControl ?? this).BeginInvoke(new StatusChangeDelegate(SetTabImage), new object [] {(int)ImageLists.ConnectionIcon.Icon0});
 				else
-					FtpConnection_Closed(0);
+					SetTabImage((int)ImageLists.ConnectionIcon.Icon0);
 			}
 		}
 
 		/// <summary>
 		/// タブのアイコンを設定する（0 未接続、1 接続、2 暗号化した接続）。
 		/// </summary>
-		private void FtpConnection_Closed(int ImageIndex)
+		private void SetTabImage(int ImageIndex)
 		{
 			base.ImageIndex = ImageIndex;
 		}
@@ -135,7 +136,7 @@ namespace Ftp.Ui
 			base.Text		= strTabCaption;
 
 			// imageListの[0]を表示する。
-			base.ImageIndex	= 0;
+			base.ImageIndex	= (int)ImageLists.ConnectionIcon.Icon0;
 
 			// クライアントFTPを代入する。(参照代入)
 			this.ftpClient	= ftpClient;
@@ -172,15 +173,15 @@ namespace Ftp.Ui
 			{
 				// クライアントFtpの通信Encryptトす
 				if(ftpClient.IsEncrypted)
-					ImageIndex	= 2;
+					ImageIndex	= (int)ImageLists.ConnectionIcon.Icon2;
 				else
-					ImageIndex	= 1;
+					ImageIndex	= (int)ImageLists.ConnectionIcon.Icon1;
 
 				// GUIスレッドで実行するよ
 				if((TopLevelControl ?? this).InvokeRequired)
-					(TopLevelControl ?? this).BeginInvoke(new StatusChangeDelegate(FtpConnection_Closed), new object [] {ImageIndex});
+					(TopLevelControl ?? this).BeginInvoke(new StatusChangeDelegate(SetTabImage), new object [] {ImageIndex});
 				else
-					FtpConnection_Closed(ImageIndex);
+					SetTabImage(ImageIndex);
 			}
 		}
 
@@ -265,8 +266,8 @@ namespace Ftp.Ui
 		}
 
 		/// <summary>
-		/// This signature must match the int overload passed to BeginInvoke in
-		/// FtpConnection_Opened.
+		/// This signature must match SetTabImage, which FtpConnection_Opened passes to
+		/// BeginInvoke.
 		/// </summary>
 		private delegate void StatusChangeDelegate(int ImageIndex);
 	}
