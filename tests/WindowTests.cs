@@ -228,7 +228,7 @@ namespace Tests
 			LogTextBox box = page.Controls.OfType<LogTextBox>().Single();
 			Pump(() => box.Text.Contains("230 "));
 			// Writes what the log thread has not written yet.
-			box.IsActive = false;
+			box.IsStopped = false;
 			Assert.Contains("> USER " + TestServer.User, box.Text);
 			Assert.Contains("230 ", box.Text);
 

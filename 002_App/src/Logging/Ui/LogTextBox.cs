@@ -55,7 +55,7 @@ namespace Logging.Ui
 		/// <summary>
 		/// ログ書き込みを停止する。（論理値）
 		/// </summary>
-		public bool IsActive
+		public bool IsStopped
 		{
 			get { return this.stopWrite; }
 			set
@@ -261,8 +261,8 @@ namespace Logging.Ui
 			// The high word is the scroll position, and the low word is the scroll code. For
 			// example, 50 lines at font size 9 give 50*9*2 = 900, so WParam = 4 + (900 << 16).
 			// The position has 16 bits, so a larger one is held at 0xFFFF, past the end.
-			int WParama = SB_THUMBPOSITION + ((int)Math.Min((long)(Lines.Length * Font.Size * 2), 0xFFFF) << 16);
-			msg.WParam	= (IntPtr)WParama;
+			int wParam = SB_THUMBPOSITION + ((int)Math.Min((long)(Lines.Length * Font.Size * 2), 0xFFFF) << 16);
+			msg.WParam	= (IntPtr)wParam;
 			DefWndProc(ref msg);
 
 			// SB_ENDSCROLL closes the scroll sequence begun by the thumb-position message.
