@@ -13,15 +13,15 @@ namespace Launcher
     /// </summary>
     public class TransferSession
     {
-        private SyncSession connection;
+        private SyncSession session;
         private LaunchOptions options;
         private bool started;
 
-        internal TransferSession(SyncSession connection, LaunchOptions options)
+        internal TransferSession(SyncSession session, LaunchOptions options)
         {
-            this.connection = connection;
+            this.session = session;
             this.options = options;
-            this.connection.SessionStarted += delegate { started = true; };
+            this.session.SessionStarted += delegate { started = true; };
         }
 
         /// <summary>
@@ -32,13 +32,13 @@ namespace Launcher
             switch (options.DisplayMode)
             {
                 case LaunchOptions.DisplayMode2.Console:
-                    connection.Statistics.Updated += delegate { Console.Write("\r{0}/{1}", connection.Statistics.Succeeded + connection.Statistics.Failed, connection.Statistics.ItemCount); };
+                    session.Statistics.Updated += delegate { Console.Write("\r{0}/{1}", session.Statistics.Succeeded + session.Statistics.Failed, session.Statistics.ItemCount); };
                     Mirror();
                     Console.WriteLine();
                     Console.WriteLine(Result());
                     break;
                 case LaunchOptions.DisplayMode2.TaskTry:
-                    using (MagicMirrorTray tray = new MagicMirrorTray(connection, options))
+                    using (MagicMirrorTray tray = new MagicMirrorTray(session, options))
                     {
                         RunLoop(new ApplicationContext());
                     }
@@ -48,13 +48,13 @@ namespace Launcher
                     {
                         Progress.TransferListView list = new Progress.TransferListView();
                         list.Dock = DockStyle.Fill;
-                        list.Source = connection.Statistics;
+                        list.Source = session.Statistics;
                         App.Resources.TransferStatusBar status = new App.Resources.TransferStatusBar();
-                        status.Session = connection;
+                        status.Session = session;
                         form.Controls.Add(list);
                         form.Controls.Add(status);
                         form.Size = new System.Drawing.Size(640, 400);
-                        form.Text = connection.Settings.AccountName;
+                        form.Text = session.Settings.AccountName;
                         RunLoop(new ApplicationContext(form));
                     }
                     break;
@@ -65,7 +65,7 @@ namespace Launcher
 
         private bool Succeeded
         {
-            get { return started && connection.Statistics.Failed == 0 && connection.Statistics.Succeeded == connection.Statistics.ItemCount; }
+            get { return started && session.Statistics.Failed == 0 && session.Statistics.Succeeded == session.Statistics.ItemCount; }
         }
 
         private string Result()
@@ -74,7 +74,7 @@ namespace Launcher
             {
                 return "ＦＴＰサーバーへの接続に失敗しました。";
             }
-            return string.Format("ファイルの転送が終了しました。成功 {0}、失敗 {1}", connection.Statistics.Succeeded, connection.Statistics.Failed);
+            return string.Format("ファイルの転送が終了しました。成功 {0}、失敗 {1}", session.Statistics.Succeeded, session.Statistics.Failed);
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace Launcher
         /// </summary>
         private void Mirror()
         {
-            for (int retry = 0; connection.Client == null; retry++)
+            for (int retry = 0; session.Client == null; retry++)
             {
                 if (options.RetryEnabled && retry < options.RetryCount)
                 {
@@ -111,7 +111,7 @@ namespace Launcher
             }
             try
             {
-                connection.AddTask(CreateTask());
+                session.AddTask(CreateTask());
             }
             catch (Exception e)
             {
@@ -121,7 +121,7 @@ namespace Launcher
 
         private TransferTask CreateTask()
         {
-            App.Encoding.FtpSiteSettings settings = connection.Settings;
+            App.Encoding.FtpSiteSettings settings = session.Settings;
             TransferTask task;
             if (options.Direction == LaunchOptions.Direction2.Up)
             {
@@ -129,7 +129,7 @@ namespace Launcher
             }
             else
             {
-                task = new RemoteToLocalBuilder(new MELVALOR.IO.DirectoryInfo(connection.Client, settings.RemoteFolder), settings);
+                task = new RemoteToLocalBuilder(new MELVALOR.IO.DirectoryInfo(session.Client, settings.RemoteFolder), settings);
             }
             // 確認は、応答する人がいる時だけ
             task.Checker.Confirm = !options.SilentMode;
