@@ -64,8 +64,7 @@ namespace Sessions
 
             // ToLower makes the direction case-insensitive; a word other than u, up, d or down
             // matches no case, leaves Direction at its default Up and sets no error.
-            string ModeString = args[1].ToLower();
-            switch (ModeString)
+            switch (args[1].ToLower())
             {
                 case "u":
                 case "up":
@@ -91,10 +90,9 @@ namespace Sessions
             // /retry と /log のオプションの引数用 index
             for (int index = 3; index < args.Length; index++)
             {
-                string ArgStr = args[index].ToLower();
                 // An unrecognised option falls through the switch and is ignored without setting
                 // HasError.
-                switch (ArgStr)
+                switch (args[index].ToLower())
                 {
                     case "-q":
                     case "-quick":
