@@ -10,7 +10,7 @@ namespace App.Entries
 			get;
 		}
 
-		public FileEntryNode( App.Encoding.FtpSiteSettings owner ) : base( owner )
+		public FileEntryNode( App.Encoding.FtpSiteSettings site ) : base( site )
 		{
 		}
 

@@ -64,9 +64,9 @@ namespace App.Listing2
 			SharedSorter = new ColumnSorter();
 		}
 
-		protected FileNode( App.Encoding.FtpSiteSettings owner )
+		protected FileNode( App.Encoding.FtpSiteSettings site )
 		{
-			account = owner;
+			account = site;
 			// Children are kept in the shared entry order (folders first, then by name).
 			Children.comparer = SharedSorter;
 			// New nodes take the site-wide highlight setting when they are created, and again

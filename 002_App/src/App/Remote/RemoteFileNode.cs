@@ -10,7 +10,7 @@ namespace App.Remote
 			get;
 		}
 
-		public RemoteFileNode( App.Encoding.FtpSiteSettings owner ) : base( owner )
+		public RemoteFileNode( App.Encoding.FtpSiteSettings site ) : base( site )
 		{
 		}
 
