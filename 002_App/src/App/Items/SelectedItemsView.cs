@@ -35,7 +35,7 @@ namespace App.Items
 		/// <returns>存在する場合 true 、しない場合 false 。</returns>
 		public bool ContainsItem( ListItem value )
 		{
-			return this.Contains( (System.Windows.Forms.ListViewItem)value );
+			return this.Contains( value );
 		}
 
 		/// <summary>
@@ -45,7 +45,7 @@ namespace App.Items
 		/// <returns>インデックス。存在しない場合 -1 。</returns>
 		public int IndexOfItem( ListItem value )
 		{
-			return this.IndexOf( (System.Windows.Forms.ListViewItem)value );
+			return this.IndexOf( value );
 		}
 
 	}

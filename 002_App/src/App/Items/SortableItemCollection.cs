@@ -232,12 +232,11 @@ public partial class SortableItemCollection : System.Collections.CollectionBase 
             throw new Exception("Invoke required");
         }
         ExtendedListView view = View;
-        System.Windows.Forms.ListViewItem lvi = item;
         // Errors while enumerating view.Items are swallowed and the result is treated as not
         // found.
         try {
             foreach (System.Windows.Forms.ListViewItem targetItem in view.Items) {
-                if (targetItem == lvi) {
+                if (targetItem == item) {
                     return true;
                 }
             }

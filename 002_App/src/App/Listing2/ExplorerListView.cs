@@ -220,7 +220,7 @@ namespace App.Listing2
 
 		protected override void ApplyNodeImage( App.Items.FinishedArgs e )
 		{
-			FileNode item = (FileNode)((App.Items.ChangedArgs)e).Item;
+			FileNode item = (FileNode)e.Item;
 			item.ApplySelectedImage();
 			base.ApplyNodeImage(e);
 		}
