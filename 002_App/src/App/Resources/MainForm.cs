@@ -29,7 +29,7 @@ namespace App.Resources {
 		private Panel rightPanel;
 		private PathItem pathItem;
 		private TitleItem titleItem;
-		private LocalFileListView progressListView;
+		private TransferListView progressListView;
 		private DirectoryListView directoryListView;
 		private RemoteFileListView remoteListView;
 		private SessionTabControl sessionTabs;
@@ -143,7 +143,7 @@ namespace App.Resources {
 			this.pathItem = new PathItem();
 			this.remoteListView = new RemoteFileListView();
 			this.sessionsPage = new TabPage();
-			this.progressListView = new LocalFileListView();
+			this.progressListView = new TransferListView();
 			this.sessionTabs = new SessionTabControl();
 			this.statusBar = new TransferStatusBar();
 			this.busyLabel = new Label();
@@ -362,8 +362,8 @@ namespace App.Resources {
 		private void ApplySession()
 		{
 			FtpSiteSettings site = this.syncSession.Settings;
-			this.titleItem.TitleNode = site;
-			this.pathItem.PathNode = site;
+			this.titleItem.Settings = site;
+			this.pathItem.Settings = site;
 			if (site == null)
 			{
 				this.directoryListView.ResetView();
@@ -393,12 +393,12 @@ namespace App.Resources {
 		}
 
 		/// <summary>
-		/// Makes the remote list the parent view of the local list, which RefreshAll and
+		/// Makes the remote list the paired view of the local list, which RefreshAll and
 		/// RefreshEntry call after reloading.
 		/// </summary>
 		private void LinkViews(object sender, EventArgs e)
 		{
-			this.directoryListView.ParentView = this.remoteListView;
+			this.directoryListView.PairedView = this.remoteListView;
 		}
 
 		private void exitItem_Click(object sender, EventArgs e)
