@@ -184,7 +184,7 @@ namespace Tests
 		{
 			Local("a.txt", "a");
 			Local("b/c.txt", "c");
-			TransferListView progress = new TransferListView();
+			LocalFileListView progress = new LocalFileListView();
 			TransferStatusBar statusBar = new TransferStatusBar();
 			window.Controls.Add(progress);
 			window.Controls.Add(statusBar);
@@ -193,16 +193,16 @@ namespace Tests
 			RunInWindow(() => Transfer(progress, statusBar));
 		}
 
-		private void Transfer(TransferListView progress, TransferStatusBar statusBar)
+		private void Transfer(LocalFileListView progress, TransferStatusBar statusBar)
 		{
 			session.AddTask(new LocalToRemoteBuilder(new DirectoryInfo(local), site));
 			Pump(() => progress.Items.Count == session.Statistics.ItemCount);
 
-			Dictionary<string, string> results = progress.Items.Cast<ListViewItem>().ToDictionary(item => item.SubItems[(int)ResultColumn.Remote].Text, item => item.SubItems[(int)ResultColumn.Comment].Text);
+			Dictionary<string, string> results = progress.Items.Cast<ListViewItem>().ToDictionary(item => item.SubItems[(int)Stage.Remote].Text, item => item.SubItems[(int)Stage.Comment].Text);
 			Assert.Equal("ファイルをアップロードしました。", results["/" + name + "/a.txt"]);
 			Assert.Equal("ディレクトリを作成しました。", results["/" + name + "/b"]);
 			Assert.Equal("ファイルをアップロードしました。", results["/" + name + "/b/c.txt"]);
-			Assert.Equal("1", progress.Items.Cast<ListViewItem>().First(item => item.Text == "a.txt").SubItems[(int)ResultColumn.Length].Text);
+			Assert.Equal("1", progress.Items.Cast<ListViewItem>().First(item => item.Text == "a.txt").SubItems[(int)Stage.Length].Text);
 			Pump(() => statusBar.Items[0].Text != string.Empty);
 			Assert.Equal("ファイルの転送が終了しました", statusBar.Items[0].Text);
 			Assert.Equal(session.Statistics.ItemCount + "/" + session.Statistics.ItemCount, statusBar.Items[4].Text);
@@ -324,13 +324,13 @@ namespace Tests
 		{
 			Assert.Equal(expected, Math.Sign(new SortableColumnHeader(Priority._size).Compare(left, right)));
 			// The transfer list's size column pads the text, so "1,000" comes after "999".
-			Assert.Equal(expected, Math.Sign(new ResultColumnHeader(ResultColumn.Length).Compare(left.Replace("KB", ""), right.Replace("KB", ""))));
+			Assert.Equal(expected, Math.Sign(new ResultColumnHeader(Stage.Length).Compare(left.Replace("KB", ""), right.Replace("KB", ""))));
 		}
 
 		[Fact]
 		public void AStoredColumnOrderNamesTheColumnsByNumber()
 		{
-			Assert.Equal(new[] { ResultColumn.Comment, ResultColumn.Name, ResultColumn.Connect }, ResultColumnHeader.ParseColumns("4,0,5", ResultColumnHeader.DefaultOrder));
+			Assert.Equal(new[] { Stage.Comment, Stage.Name, Stage.Connect }, ResultColumnHeader.ParseColumns("4,0,5", ResultColumnHeader.DefaultOrder));
 			Assert.Same(ResultColumnHeader.DefaultOrder, ResultColumnHeader.ParseColumns("", ResultColumnHeader.DefaultOrder));
 			Assert.Equal(new[] { "名前", "ローカル", "リモート", "サイズ", "結果", "処理した接続" }, ResultColumnHeader.CreateColumns(ResultColumnHeader.DefaultOrder).Select(column => column.Text));
 		}

@@ -46,7 +46,7 @@ namespace Launcher
                 default:
                     using (Form form = new Form())
                     {
-                        Progress.TransferListView list = new Progress.TransferListView();
+                        Progress.LocalFileListView list = new Progress.LocalFileListView();
                         list.Dock = DockStyle.Fill;
                         list.Source = session.Statistics;
                         App.Resources.TransferStatusBar status = new App.Resources.TransferStatusBar();

@@ -7,35 +7,35 @@ namespace Progress
 	/// </summary>
 	internal class ResultColumnHeader : System.Windows.Forms.ColumnHeader, System.Collections.IComparer
 	{
-		public readonly ResultColumn column;
+		public readonly Stage column;
 
-		public ResultColumnHeader( ResultColumn item ) 
+		public ResultColumnHeader( Stage item ) 
 		{
 			_HeaderDelegate = new CompareDelegate( CompareStrings );
 			column	= item;
 			switch( item )
 			{
-				case ResultColumn.Name:
+				case Stage.Name:
 					this.Text		= "名前";
 					this.Width		= 250;
 					break;
-				case ResultColumn.Local:
+				case Stage.Local:
 					this.Text		= "ローカル";
 					this.Width		= 200;
 					break;
-				case ResultColumn.Remote:
+				case Stage.Remote:
 					this.Text		= "リモート";
 					this.Width		= 200;
 					break;
-				case ResultColumn.Comment:
+				case Stage.Comment:
 					this.Text		= "結果";
 					this.Width		= 200;
 					break;
-				case ResultColumn.Connect:
+				case Stage.Connect:
 					this.Text		= "処理した接続";
 					this.Width		= 150;
 					break;
-				case ResultColumn.Length:
+				case Stage.Length:
 					this.Text		= "サイズ";
 					this.TextAlign	= HorizontalAlignment.Right;
 					this.Width		= 150;
@@ -44,7 +44,7 @@ namespace Progress
 			}
 		}
 
-		public static ResultColumnHeader[] CreateColumns( ResultColumn[] vals )
+		public static ResultColumnHeader[] CreateColumns( Stage[] vals )
 		{
 			ResultColumnHeader[] column = new ResultColumnHeader[ vals.Length ];
 			for( int i = 0 ; i < vals.Length ; i++ )
@@ -60,14 +60,14 @@ namespace Progress
 		/// <param name="header">カンマ区切りの文字列。</param>
 		/// <param name="vals">デフォルト。</param>
 		/// <returns>配列。</returns>
-		public static ResultColumn[] ParseColumns( string header ,ResultColumn[] vals  )
+		public static Stage[] ParseColumns( string header ,Stage[] vals  )
 		{			
 			if( header.Length == 0 ) return vals;
 			string[] headers = header.Split( ',' );
-			ResultColumn[] items = new ResultColumn[headers.Length];
+			Stage[] items = new Stage[headers.Length];
 			for( int i = 0 ; i < headers.Length ; i++ )
 			{
-				items[i] = (ResultColumn)int.Parse( headers[i] );
+				items[i] = (Stage)int.Parse( headers[i] );
 			}
 			return items;
 		}
@@ -76,7 +76,7 @@ namespace Progress
 		/// <summary>
 		/// デフォルトのリストビューのヘッダー表示
 		/// </summary>
-		public static ResultColumn[] DefaultOrder = new ResultColumn[]{ ResultColumn.Name , ResultColumn.Local , ResultColumn.Remote , ResultColumn.Length , ResultColumn.Comment , ResultColumn.Connect };
+		public static Stage[] DefaultOrder = new Stage[]{ Stage.Name , Stage.Local , Stage.Remote , Stage.Length , Stage.Comment , Stage.Connect };
 
 
 		/// <summary>

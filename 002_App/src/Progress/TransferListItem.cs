@@ -30,9 +30,9 @@ namespace Progress
 			{
 				this.SubItems.Add( string.Empty );
 			}
-			SetColumnText( ResultColumn.Name, command.DisplayName );
-			SetColumnText( ResultColumn.Local, command.LocalInfo == null ? string.Empty : command.LocalInfo.FullName );
-			SetColumnText( ResultColumn.Remote, command.RemoteInfo == null ? string.Empty : command.RemoteInfo.FullName );
+			SetColumnText( Stage.Name, command.DisplayName );
+			SetColumnText( Stage.Local, command.LocalInfo == null ? string.Empty : command.LocalInfo.FullName );
+			SetColumnText( Stage.Remote, command.RemoteInfo == null ? string.Empty : command.RemoteInfo.FullName );
 		}
 
 		/// <summary>
@@ -41,7 +41,7 @@ namespace Progress
 		/// </summary>
 		public void UpdateState()
 		{
-			TransferListView view = this.ListView as TransferListView;
+			LocalFileListView view = this.ListView as LocalFileListView;
 			if( view != null && view.UiControl.InvokeRequired )
 			{
 				view.UiControl.BeginInvoke( new MethodInvoker( UpdateState ) );
@@ -74,7 +74,7 @@ namespace Progress
 		/// <summary>
 		/// 列の文字を設定します。列は一覧の列の並び（ResultColumnHeader.column）で探します。
 		/// </summary>
-		private void SetColumnText( ResultColumn column, string text )
+		private void SetColumnText( Stage column, string text )
 		{
 			int index = (int)column;
 			if( this.ListView != null )
@@ -112,11 +112,11 @@ namespace Progress
 		private void UpdateItem( ImageLists.ExecutionIcon stateImage, string comment, string connection, string length )
 		{
 			this.StateImageIndex	= (int)stateImage;
-			SetColumnText( ResultColumn.Comment, comment );
-			SetColumnText( ResultColumn.Connect, connection );
+			SetColumnText( Stage.Comment, comment );
+			SetColumnText( Stage.Connect, connection );
 			if( length != null )
 			{
-				SetColumnText( ResultColumn.Length, length );
+				SetColumnText( Stage.Length, length );
 			}
 		}
 

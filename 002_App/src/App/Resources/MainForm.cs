@@ -29,7 +29,7 @@ namespace App.Resources {
 		private Panel rightPanel;
 		private PathItem pathItem;
 		private TitleItem titleItem;
-		private TransferListView progressListView;
+		private LocalFileListView progressListView;
 		private DirectoryListView directoryListView;
 		private RemoteFileListView remoteListView;
 		private SessionTabControl sessionTabs;
@@ -143,7 +143,7 @@ namespace App.Resources {
 			this.pathItem = new PathItem();
 			this.remoteListView = new RemoteFileListView();
 			this.sessionsPage = new TabPage();
-			this.progressListView = new TransferListView();
+			this.progressListView = new LocalFileListView();
 			this.sessionTabs = new SessionTabControl();
 			this.statusBar = new TransferStatusBar();
 			this.busyLabel = new Label();

@@ -4,7 +4,7 @@ namespace Progress
     /// The columns of the result list. The numbers are what a stored column order holds
     /// (ResultColumnHeader.ParseColumns).
     /// </summary>
-    public enum ResultColumn
+    public enum Stage
     {
         Name = 0,
         Local = 1,

@@ -13,8 +13,8 @@ namespace Progress {
 	/// <summary>
 	/// 転送状況を表示するリストです。
 	/// </summary>
-	internal partial class TransferListView : ListView {
-		public ResultColumn[] ColumnKinds;
+	internal partial class LocalFileListView : ListView {
+		public Stage[] ColumnKinds;
 		private TransferStatistics source;
 		private SynchronizedQueue<FileNode> pendingNodes;
 		private SynchronizedQueue<TransferListItem> pendingItems;
@@ -49,7 +49,7 @@ namespace Progress {
 			}
 		}
 
-		public TransferListView()
+		public LocalFileListView()
 		{
 			this.InitializeComponent();
 			this.ColumnKinds = ResultColumnHeader.DefaultOrder;
