@@ -5,7 +5,7 @@ namespace Copying {
     /// <summary>
     /// 設定項目の見出しのラベルです。
     /// </summary>
-    internal class CaptionLabel : System.Windows.Forms.Label, fb {
+    internal class CaptionLabel : System.Windows.Forms.Label, ISettingsControl {
         
         /// <summary>
         /// このクラスのインスタンスを初期化します。

@@ -5,7 +5,7 @@ namespace Copying {
     /// <summary>
     /// 設定ページ内の項目のまとまりです。
     /// </summary>
-    internal class GroupPanel : System.Windows.Forms.GroupBox, fb {
+    internal class GroupPanel : System.Windows.Forms.GroupBox, ISettingsControl {
         
         /// <summary>
         /// このクラスのインスタンスを初期化します。

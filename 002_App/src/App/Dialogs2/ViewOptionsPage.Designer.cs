@@ -14,12 +14,12 @@ namespace App.Dialogs2 {
         }
         
         private void InitializeComponent() {
-            this.panel1 = new Copying.fa();
-            this.panel2 = new Copying.fa();
-            this.panel3 = new Copying.fa();
-            this.panel4 = new Copying.fa();
-            this.panel5 = new Copying.fa();
-            this.panel6 = new Copying.fa();
+            this.panel1 = new Copying.SettingsPage();
+            this.panel2 = new Copying.SettingsPage();
+            this.panel3 = new Copying.SettingsPage();
+            this.panel4 = new Copying.SettingsPage();
+            this.panel5 = new Copying.SettingsPage();
+            this.panel6 = new Copying.SettingsPage();
             this.group1 = new Copying.GroupPanel();
             this.group2 = new Copying.GroupPanel();
             this.group3 = new Copying.GroupPanel();

@@ -8,11 +8,11 @@ namespace App.Dialogs2 {
     /// </summary>
     internal partial class ViewOptionsPage : Copying.SettingsFormBase {
         
-        private Copying.fa panel1;
+        private Copying.SettingsPage panel1;
         
-        private Copying.fa panel2;
+        private Copying.SettingsPage panel2;
         
-        private Copying.fa panel3;
+        private Copying.SettingsPage panel3;
         
         private System.Windows.Forms.CheckBox forwardEndMessageCheckBox;
         
@@ -30,7 +30,7 @@ namespace App.Dialogs2 {
         
         private System.Windows.Forms.CheckBox newAccountFromWizardCheckBox;
         
-        private Copying.fa panel4;
+        private Copying.SettingsPage panel4;
         
         private System.Windows.Forms.Label label4;
         
@@ -52,7 +52,7 @@ namespace App.Dialogs2 {
         
         private System.Windows.Forms.CheckBox logPriorityLowCheckBox;
         
-        private Copying.fa panel5;
+        private Copying.SettingsPage panel5;
         
         private Copying.GroupPanel group1;
         
@@ -92,7 +92,7 @@ namespace App.Dialogs2 {
         
         private Copying.GroupPanel group6;
         
-        private Copying.fa panel6;
+        private Copying.SettingsPage panel6;
         
         private ExternalToolEditor externalToolEditor;
         
@@ -106,7 +106,7 @@ namespace App.Dialogs2 {
         
         private Copying.GroupPanel group8;
         
-        private Copying.fa panel7;
+        private Copying.SettingsPage panel7;
         
         private System.Windows.Forms.CheckBox accountAutoConnectCheckBox;
         

@@ -4,6 +4,6 @@ namespace Copying {
     /// <summary>
     /// 設定画面の部品であることを表します。
     /// </summary>
-    internal interface fb {
+    internal interface ISettingsControl {
     }
 }

@@ -5,12 +5,12 @@ namespace Copying {
     /// <summary>
     /// 設定画面の 1 ページです。
     /// </summary>
-    internal class fa : System.Windows.Forms.Panel, fb {
+    internal class SettingsPage : System.Windows.Forms.Panel, ISettingsControl {
         
         /// <summary>
         /// このクラスのインスタンスを初期化します。
         /// </summary>
-        public fa() {
+        public SettingsPage() {
             this.Dock = System.Windows.Forms.DockStyle.Fill;
         }
     }

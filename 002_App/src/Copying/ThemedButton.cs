@@ -3,9 +3,9 @@ namespace Copying {
     
     
     /// <summary>
-    /// A plain Button that also implements fb.
+    /// A plain Button that also implements ISettingsControl.
     /// </summary>
-    internal class ThemedButton : System.Windows.Forms.Button, fb {
+    internal class ThemedButton : System.Windows.Forms.Button, ISettingsControl {
         
         /// <summary>
         /// このクラスのインスタンスを初期化します。
