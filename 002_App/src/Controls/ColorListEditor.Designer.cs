@@ -24,7 +24,7 @@ namespace Controls {
             }
         }
         
-        private void ftj() {
+        private void InitializeComponent() {
             this.nameColumn = new System.Windows.Forms.ColumnHeader();
             this.sampleColumn = new System.Windows.Forms.ColumnHeader();
             this.listView = new System.Windows.Forms.ListView();
@@ -124,7 +124,7 @@ namespace Controls {
         /// <summary>
         /// 一覧の項目に対応する色の項目を探します。
         /// </summary>
-        private ColorListEditor.ColorEntry bjf(System.Windows.Forms.ListViewItem item) {
+        private ColorListEditor.ColorEntry FindEntry(System.Windows.Forms.ListViewItem item) {
             foreach (ColorListEditor.ColorEntry entry in this.entries) {
                 if ((entry.Item == item)) {
                     return entry;
@@ -144,7 +144,7 @@ namespace Controls {
                 return;
             }
             this.previewLabel.BackColor = dialog.Color;
-            this.bjf(this.listView.SelectedItems[0]).fak = dialog.Color;
+            this.FindEntry(this.listView.SelectedItems[0]).BackColor = dialog.Color;
         }
         
         public partial class ColorEntry {
@@ -161,20 +161,20 @@ namespace Controls {
             /// <summary>
             /// 項目の背景色を取得または設定します。
             /// </summary>
-            public System.Drawing.Color fak {
+            public System.Drawing.Color BackColor {
                 get {
                     return this.sampleSubItem.BackColor;
                 }
                 set {
                     this.sampleSubItem.BackColor = value;
-                    this.ftk();
+                    this.UpdateView();
                 }
             }
             
             /// <summary>
             /// 項目の表示に使うフォントを取得します。
             /// </summary>
-            public System.Drawing.Font fal {
+            public System.Drawing.Font Font {
                 get {
                     return this.sampleSubItem.Font;
                 }
@@ -183,7 +183,7 @@ namespace Controls {
             /// <summary>
             /// 変更を一覧の表示に反映します。
             /// </summary>
-            private void ftk() {
+            private void UpdateView() {
                 if ((this.updateEnabled && (this.item.ListView != null))) {
                     this.item.ListView.Invalidate();
                 }

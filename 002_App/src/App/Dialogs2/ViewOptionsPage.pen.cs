@@ -158,14 +158,14 @@ namespace App.Dialogs2 {
             this.sizeCharsetColorEntry.TextColor = App.Config.AppContext.Sites.SizeColor_Charset;
             this.asyncColorEntry.TextColor = App.Config.AppContext.Sites.AnsyncColor;
             // fak holds the background colour of each entry, next to TextColor for the foreground.
-            this.normalColorEntry.fak = App.Config.AppContext.Sites.NormalBackColor;
-            this.timeColorEntry.fak = App.Config.AppContext.Sites.TimeBackColor;
-            this.folderTimeColorEntry.fak = App.Config.AppContext.Sites.FolderTimeBackColor;
-            this.existsColorEntry.fak = App.Config.AppContext.Sites.ExistsBackColor;
-            this.sizeColorEntry.fak = App.Config.AppContext.Sites.SizeBackColor;
-            this.sizeAsciiColorEntry.fak = App.Config.AppContext.Sites.SizeBackColor_Ascii;
-            this.sizeCharsetColorEntry.fak = App.Config.AppContext.Sites.SizeBackColor_Charset;
-            this.asyncColorEntry.fak = App.Config.AppContext.Sites.AnsyncBackColor;
+            this.normalColorEntry.BackColor = App.Config.AppContext.Sites.NormalBackColor;
+            this.timeColorEntry.BackColor = App.Config.AppContext.Sites.TimeBackColor;
+            this.folderTimeColorEntry.BackColor = App.Config.AppContext.Sites.FolderTimeBackColor;
+            this.existsColorEntry.BackColor = App.Config.AppContext.Sites.ExistsBackColor;
+            this.sizeColorEntry.BackColor = App.Config.AppContext.Sites.SizeBackColor;
+            this.sizeAsciiColorEntry.BackColor = App.Config.AppContext.Sites.SizeBackColor_Ascii;
+            this.sizeCharsetColorEntry.BackColor = App.Config.AppContext.Sites.SizeBackColor_Charset;
+            this.asyncColorEntry.BackColor = App.Config.AppContext.Sites.AnsyncBackColor;
             // NumericUpDown.Value throws if the stored interval falls outside the box's range, so
             // the range must cover every value that can be saved.
             this.autoScrollIntervalBox.Value = App.Config.AppContext.Sites.DragDropAutoScrollInterval;
@@ -251,14 +251,14 @@ namespace App.Dialogs2 {
             App.Config.AppContext.Sites.SizeColor_Ascii = this.sizeAsciiColorEntry.TextColor;
             App.Config.AppContext.Sites.SizeColor_Charset = this.sizeCharsetColorEntry.TextColor;
             App.Config.AppContext.Sites.AnsyncColor = this.asyncColorEntry.TextColor;
-            App.Config.AppContext.Sites.NormalBackColor = this.normalColorEntry.fak;
-            App.Config.AppContext.Sites.TimeBackColor = this.timeColorEntry.fak;
-            App.Config.AppContext.Sites.FolderTimeBackColor = this.folderTimeColorEntry.fak;
-            App.Config.AppContext.Sites.ExistsBackColor = this.existsColorEntry.fak;
-            App.Config.AppContext.Sites.SizeBackColor = this.sizeColorEntry.fak;
-            App.Config.AppContext.Sites.SizeBackColor_Ascii = this.sizeAsciiColorEntry.fak;
-            App.Config.AppContext.Sites.SizeBackColor_Charset = this.sizeCharsetColorEntry.fak;
-            App.Config.AppContext.Sites.AnsyncBackColor = this.asyncColorEntry.fak;
+            App.Config.AppContext.Sites.NormalBackColor = this.normalColorEntry.BackColor;
+            App.Config.AppContext.Sites.TimeBackColor = this.timeColorEntry.BackColor;
+            App.Config.AppContext.Sites.FolderTimeBackColor = this.folderTimeColorEntry.BackColor;
+            App.Config.AppContext.Sites.ExistsBackColor = this.existsColorEntry.BackColor;
+            App.Config.AppContext.Sites.SizeBackColor = this.sizeColorEntry.BackColor;
+            App.Config.AppContext.Sites.SizeBackColor_Ascii = this.sizeAsciiColorEntry.BackColor;
+            App.Config.AppContext.Sites.SizeBackColor_Charset = this.sizeCharsetColorEntry.BackColor;
+            App.Config.AppContext.Sites.AnsyncBackColor = this.asyncColorEntry.BackColor;
             // NumericUpDown.Value is decimal; the cast to int drops any fraction.
             App.Config.AppContext.Sites.DragDropAutoScrollInterval = ((int)(this.autoScrollIntervalBox.Value));
             App.Config.AppContext.Sites.DragDropAutoExpandInterval = ((int)(this.autoExpandIntervalBox.Value));
@@ -294,14 +294,14 @@ namespace App.Dialogs2 {
             this.sizeAsciiColorEntry.TextColor = App.Config.AppSettings.DefaultSizeAsciiColor;
             this.sizeCharsetColorEntry.TextColor = App.Config.AppSettings.DefaultSizeCharsetColor;
             this.asyncColorEntry.TextColor = App.Config.AppSettings.DefaultAnsyncColor;
-            this.normalColorEntry.fak = App.Config.AppSettings.DefaultNormalBackColor;
-            this.timeColorEntry.fak = App.Config.AppSettings.DefaultTimeBackColor;
-            this.folderTimeColorEntry.fak = App.Config.AppSettings.DefaultFolderTimeBackColor;
-            this.existsColorEntry.fak = App.Config.AppSettings.DefaultExistsBackColor;
-            this.sizeColorEntry.fak = App.Config.AppSettings.DefaultSizeBackColor;
-            this.sizeAsciiColorEntry.fak = App.Config.AppSettings.DefaultSizeAsciiBackColor;
-            this.sizeCharsetColorEntry.fak = App.Config.AppSettings.DefaultSizeCharsetBackColor;
-            this.asyncColorEntry.fak = App.Config.AppSettings.DefaultAnsyncBackColor;
+            this.normalColorEntry.BackColor = App.Config.AppSettings.DefaultNormalBackColor;
+            this.timeColorEntry.BackColor = App.Config.AppSettings.DefaultTimeBackColor;
+            this.folderTimeColorEntry.BackColor = App.Config.AppSettings.DefaultFolderTimeBackColor;
+            this.existsColorEntry.BackColor = App.Config.AppSettings.DefaultExistsBackColor;
+            this.sizeColorEntry.BackColor = App.Config.AppSettings.DefaultSizeBackColor;
+            this.sizeAsciiColorEntry.BackColor = App.Config.AppSettings.DefaultSizeAsciiBackColor;
+            this.sizeCharsetColorEntry.BackColor = App.Config.AppSettings.DefaultSizeCharsetBackColor;
+            this.asyncColorEntry.BackColor = App.Config.AppSettings.DefaultAnsyncBackColor;
         }
     }
 }

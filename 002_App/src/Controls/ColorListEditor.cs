@@ -75,8 +75,8 @@ namespace Controls {
         /// このクラスのインスタンスを初期化します。
         /// </summary>
         public ColorListEditor() {
-            // ftj is called before entries is created, so it must not touch entries.
-            this.ftj();
+            // InitializeComponent is called before entries is created, so it must not touch entries.
+            this.InitializeComponent();
             this.entries = new System.Collections.Generic.List<ColorListEditor.ColorEntry>();
         }
         
@@ -102,7 +102,7 @@ namespace Controls {
             this.previewLabel.ForeColor = dialog.Color;
             // Relies on an item being selected; the button is enabled only while there is a
             // selection.
-            this.bjf(this.listView.SelectedItems[0]).TextColor = dialog.Color;
+            this.FindEntry(this.listView.SelectedItems[0]).TextColor = dialog.Color;
         }
         
         private void ListView_SelectedIndexChanged(object sender, System.EventArgs args) {
@@ -115,11 +115,11 @@ namespace Controls {
                 this.subButton.Enabled = false;
                 return;
             }
-            ColorListEditor.ColorEntry entry = this.bjf(this.listView.SelectedItems[0]);
+            ColorListEditor.ColorEntry entry = this.FindEntry(this.listView.SelectedItems[0]);
             this.previewLabel.ForeColor = entry.TextColor;
-            this.previewLabel.BackColor = entry.fak;
-            // The preview also takes the entry's font from fal, not just its colours.
-            this.previewLabel.Font = entry.fal;
+            this.previewLabel.BackColor = entry.BackColor;
+            // The preview also takes the entry's Font, not just its colours.
+            this.previewLabel.Font = entry.Font;
             this.modifyButton.Enabled = true;
             this.subButton.Enabled = true;
         }
@@ -147,7 +147,7 @@ namespace Controls {
             private System.Windows.Forms.ListViewItem.ListViewSubItem sampleSubItem;
             
             /// <summary>
-            /// Set to true in the constructor; ftk runs after every change to the name or colour.
+            /// Set to true in the constructor; UpdateView runs after every change to the name or colour.
             /// </summary>
             private bool updateEnabled;
             
@@ -160,7 +160,7 @@ namespace Controls {
                 }
                 set {
                     this.item.Text = value;
-                    this.ftk();
+                    this.UpdateView();
                 }
             }
             
@@ -176,7 +176,7 @@ namespace Controls {
                     // The colour is stored on the sample subitem, so the getter reads back what
                     // the list shows.
                     this.sampleSubItem.ForeColor = value;
-                    this.ftk();
+                    this.UpdateView();
                 }
             }
             
