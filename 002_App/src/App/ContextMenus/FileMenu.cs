@@ -60,34 +60,34 @@ namespace App.ContextMenus
 
         #endregion
 
-        private IconMenuItem __PNew;
-        private IconMenuItem __POpen;
-        private ToolStripMenuItem __PClose;
-        private IconMenuItem __PAdd;
-        private ToolStripMenuItem __PSaveNew;
-        private ToolStripMenuItem __PEnd;
-        private RecentFileMenu __PFile;
-        private SyncSession __PMR;
+        private IconMenuItem newItem;
+        private IconMenuItem openItem;
+        private ToolStripMenuItem closeItem;
+        private IconMenuItem saveItem;
+        private ToolStripMenuItem saveAsItem;
+        private ToolStripMenuItem exitItem;
+        private RecentFileMenu recentFiles;
+        private SyncSession session;
         [Browsable(false)]
         public SyncSession Document
         {
-            get { return this.__PMR; }
+            get { return this.session; }
             set
             {
                 // Unhook from the old session before switching so a replaced session can no longer
                 // update this menu.
-                if (this.__PMR != null)
+                if (this.session != null)
                 {
-                    this.__PMR.SessionStopped -= this.Document_SessionStopped;
-                    this.__PMR.DataRefreshed -= this.Document_DataRefreshed;
-                    this.__PMR.SessionChanged -= this.Document_SessionChanged;
+                    this.session.SessionStopped -= this.Document_SessionStopped;
+                    this.session.DataRefreshed -= this.Document_DataRefreshed;
+                    this.session.SessionChanged -= this.Document_SessionChanged;
                 }
-                this.__PMR = value;
-                if (this.__PMR != null)
+                this.session = value;
+                if (this.session != null)
                 {
-                    this.__PMR.SessionStopped += this.Document_SessionStopped;
-                    this.__PMR.DataRefreshed += this.Document_DataRefreshed;
-                    this.__PMR.SessionChanged += this.Document_SessionChanged;
+                    this.session.SessionStopped += this.Document_SessionStopped;
+                    this.session.DataRefreshed += this.Document_DataRefreshed;
+                    this.session.SessionChanged += this.Document_SessionChanged;
                 }
             }
         }
@@ -96,16 +96,16 @@ namespace App.ContextMenus
         /// Returns a new array on each call; the toolbar buttons belong to the menu items and share
         /// their state.
         /// </summary>
-        public ToolStripButton[] FileButtons { get { return new ToolStripButton[] { this.__PNew.Button, this.__POpen.Button, this.__PAdd.Button }; } }
+        public ToolStripButton[] FileButtons { get { return new ToolStripButton[] { this.newItem.Button, this.openItem.Button, this.saveItem.Button }; } }
 
         public FileMenu()
         {
             this.Init();
             // The recent files are kept in config.ini beside the account history count.
-            this.__PFile = new RecentFileMenu(Config.AppContext.ConfigFileStore, "AccountHistory");
-            this.__PFile.VisibleCount = Config.AppContext.Sites.AccountHistoryCount;
-            this.__PFile.Icon = ImageLists.Instance.MenuIcons.Images[(int)ImageLists.MenuIcon.Icon27];
-            this.__PFile.FileSelected += this.RecentFiles_FileSelected;
+            this.recentFiles = new RecentFileMenu(Config.AppContext.ConfigFileStore, "AccountHistory");
+            this.recentFiles.VisibleCount = Config.AppContext.Sites.AccountHistoryCount;
+            this.recentFiles.Icon = ImageLists.Instance.MenuIcons.Images[(int)ImageLists.MenuIcon.Icon27];
+            this.recentFiles.FileSelected += this.RecentFiles_FileSelected;
             this.DropDownOpening += this.FileMenu_DropDownOpening;
             // Built once here as well, so the menu has items to open before the first opening.
             this.RebuildDropDown();
@@ -113,23 +113,23 @@ namespace App.ContextMenus
 
         private void Init()
         {
-            this.__PNew = new IconMenuItem("新規作成(&N)", ImageLists.MenuIcon.NewFile);
-            this.__PNew.Click += this.NewClicked;
-            this.__POpen = new IconMenuItem("開く(&O)", ImageLists.MenuIcon.OpenFile);
-            this.__POpen.Click += this.OpenClicked;
-            this.__PClose = new ToolStripMenuItem("閉じる(&C)");
-            this.__PClose.Click += this.CloseClicked;
+            this.newItem = new IconMenuItem("新規作成(&N)", ImageLists.MenuIcon.NewFile);
+            this.newItem.Click += this.NewClicked;
+            this.openItem = new IconMenuItem("開く(&O)", ImageLists.MenuIcon.OpenFile);
+            this.openItem.Click += this.OpenClicked;
+            this.closeItem = new ToolStripMenuItem("閉じる(&C)");
+            this.closeItem.Click += this.CloseClicked;
             // Close and Save As start disabled and are enabled only through UpdateItemStates once
             // a session has settings.
-            this.__PClose.Enabled = false;
-            this.__PAdd = new IconMenuItem("上書き保存(&S)", ImageLists.MenuIcon.SaveFile);
-            this.__PAdd.Click += this.SaveClicked;
-            this.__PAdd.IsActionable = false;
-            this.__PSaveNew = new ToolStripMenuItem("名前を付けて保存(&A)");
-            this.__PSaveNew.Click += this.SaveAsClicked;
-            this.__PSaveNew.Enabled = false;
-            this.__PEnd = new ToolStripMenuItem("終了(&X)");
-            this.__PEnd.Click += this.ExitClicked;
+            this.closeItem.Enabled = false;
+            this.saveItem = new IconMenuItem("上書き保存(&S)", ImageLists.MenuIcon.SaveFile);
+            this.saveItem.Click += this.SaveClicked;
+            this.saveItem.IsActionable = false;
+            this.saveAsItem = new ToolStripMenuItem("名前を付けて保存(&A)");
+            this.saveAsItem.Click += this.SaveAsClicked;
+            this.saveAsItem.Enabled = false;
+            this.exitItem = new ToolStripMenuItem("終了(&X)");
+            this.exitItem.Click += this.ExitClicked;
         }
 
         /// <summary>
@@ -138,16 +138,16 @@ namespace App.ContextMenus
         private void RebuildDropDown()
         {
             this.DropDownItems.Clear();
-            this.DropDownItems.AddRange(new ToolStripItem[] { this.__PNew, this.__POpen, new ToolStripSeparator(), this.__PAdd, this.__PSaveNew, new ToolStripSeparator(), this.__PClose });
-            ToolStripItem[] items = this.__PFile.BuildItems();
+            this.DropDownItems.AddRange(new ToolStripItem[] { this.newItem, this.openItem, new ToolStripSeparator(), this.saveItem, this.saveAsItem, new ToolStripSeparator(), this.closeItem });
+            ToolStripItem[] items = this.recentFiles.BuildItems();
             foreach (ToolStripItem item in items)
             {
                 // Recent files are opened like Open, so they follow the Open item's actionable
                 // state.
-                if (!this.__POpen.IsActionable) item.Enabled = false;
+                if (!this.openItem.IsActionable) item.Enabled = false;
             }
             this.DropDownItems.AddRange(items);
-            this.DropDownItems.AddRange(new ToolStripItem[] { new ToolStripSeparator(), this.__PEnd });
+            this.DropDownItems.AddRange(new ToolStripItem[] { new ToolStripSeparator(), this.exitItem });
         }
 
         private void NewClicked(object sender, EventArgs e)
@@ -155,35 +155,35 @@ namespace App.ContextMenus
             // ConfirmClose runs first, so cancelling leaves the current settings untouched.
             if (!this.ConfirmClose()) return;
 
-            FtpSiteSettings ra = new FtpSiteSettings();
-            FtpSettingsForm oa = null;
+            FtpSiteSettings settings = new FtpSiteSettings();
+            FtpSettingsForm wizard = null;
 
             if (Config.AppContext.Sites.NewAccountFromWizard)
             {
-                oa = new FtpSettingsForm(ra);
-                DialogResult r = oa.ShowDialog();
+                wizard = new FtpSettingsForm(settings);
+                DialogResult r = wizard.ShowDialog();
                 if (r != DialogResult.OK) return;
             }
-            // oa is only null when NewAccountFromWizard is false, and the first condition
+            // wizard is only null when NewAccountFromWizard is false, and the first condition
             // short-circuits that case. The account dialog opens when the FTP dialog is turned
             // off, or when it disables validation.
-            if (!Config.AppContext.Sites.NewAccountFromWizard || oa.IsValidationDisabled)
+            if (!Config.AppContext.Sites.NewAccountFromWizard || wizard.IsValidationDisabled)
             {
-                using (AccountSettingsForm mf = new AccountSettingsForm(ra))
+                using (AccountSettingsForm dialog = new AccountSettingsForm(settings))
                 {
-                    mf.IsNew = true;
-                    DialogResult r = mf.ShowDialog();
+                    dialog.IsNew = true;
+                    DialogResult r = dialog.ShowDialog();
                     if (r != DialogResult.OK) return;
                 }
             }
 
             // The new settings reach the session only after every dialog shown returned OK.
-            this.SetSettings(ra);
+            this.SetSettings(settings);
         }
 
         private void OpenClicked(object sender, EventArgs e)
         {
-            string fileName = this.Dialog();
+            string fileName = this.OpenDialog();
             if (fileName == null) return;
 
             this.OpenFile(fileName);
@@ -206,7 +206,7 @@ namespace App.ContextMenus
         /// </summary>
         private bool ConfirmClose()
         {
-            FtpSiteSettings current = this.__PMR.Settings;
+            FtpSiteSettings current = this.session.Settings;
             if (current == null || !current.IsDirty) return true;
 
             switch (Config.MessageDialogs.ConfirmSaveChanges(this.Owner, current.AccountName))
@@ -223,7 +223,7 @@ namespace App.ContextMenus
         /// </summary>
         private bool Save()
         {
-            FtpSiteSettings current = this.__PMR.Settings;
+            FtpSiteSettings current = this.session.Settings;
             if (!current.IsStoreOpen) return this.SaveAs();
 
             current.Save();
@@ -232,12 +232,12 @@ namespace App.ContextMenus
 
         private bool SaveAs()
         {
-            FtpSiteSettings current = this.__PMR.Settings;
+            FtpSiteSettings current = this.session.Settings;
             string fileName = this.SaveNewDialog();
             if (fileName == null) return false;
 
             current.SaveAs(fileName);
-            this.__PFile.Open(fileName, current.AccountName);
+            this.recentFiles.Open(fileName, current.AccountName);
             return true;
         }
 
@@ -248,14 +248,14 @@ namespace App.ContextMenus
         /// </summary>
         private void UpdateItemStates(bool connected)
         {
-            FtpSiteSettings current = this.__PMR.Settings;
+            FtpSiteSettings current = this.session.Settings;
             bool idle = !connected;
-            this.__PNew.IsActionable = idle;
-            this.__POpen.IsActionable = idle;
-            this.__PFile.UpdateEnabled = idle;
-            this.__PAdd.IsActionable = idle && current != null;
-            this.__PSaveNew.Enabled = idle && current != null;
-            this.__PClose.Enabled = idle && current != null;
+            this.newItem.IsActionable = idle;
+            this.openItem.IsActionable = idle;
+            this.recentFiles.UpdateEnabled = idle;
+            this.saveItem.IsActionable = idle && current != null;
+            this.saveAsItem.Enabled = idle && current != null;
+            this.closeItem.Enabled = idle && current != null;
         }
 
         private void RecentFiles_FileSelected(object sender, RecentFileMenu.FileSelectedEventArgs e)
@@ -268,7 +268,7 @@ namespace App.ContextMenus
 
         private void ExitClicked(object sender, EventArgs e) { this.OnClosed(EventArgs.Empty); }
 
-        private string Dialog()
+        private string OpenDialog()
         {
             using (OpenFileDialog dlg = new OpenFileDialog())
             {
@@ -298,20 +298,20 @@ namespace App.ContextMenus
         {
             if (!this.ConfirmClose()) return false;
 
-            FtpSiteSettings ra = new FtpSiteSettings();
+            FtpSiteSettings settings = new FtpSiteSettings();
             // Load runs before the file is recorded in the recent list, so a load that throws
             // leaves the list and session unchanged.
-            ra.Load(fileName);
-            this.__PFile.Open(fileName, ra.AccountName);
+            settings.Load(fileName);
+            this.recentFiles.Open(fileName, settings.AccountName);
 
-            this.SetSettings(ra);
+            this.SetSettings(settings);
             return true;
         }
 
         /// <summary>
         /// This assumes a session has been assigned; the Document setter accepts null.
         /// </summary>
-        private void SetSettings(FtpSiteSettings acc) { this.__PMR.Settings = acc; }
+        private void SetSettings(FtpSiteSettings settings) { this.session.Settings = settings; }
 
         private void FileMenu_DropDownOpening(object sender, EventArgs e) { this.RebuildDropDown(); }
     }
