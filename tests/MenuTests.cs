@@ -126,14 +126,14 @@ namespace Tests
 		/// <summary>
 		/// The local pane's menu bound to a local list that shows the folder, with one file selected.
 		/// </summary>
-		private RemoteMenu LocalPane(SyncSession session, string selected, out DirectoryListView view)
+		private LocalMenu LocalPane(SyncSession session, string selected, out DirectoryListView view)
 		{
 			FtpSiteSettings site = new FtpSiteSettings();
 			site.LocalFolder = folder;
 			session.Settings = site;
 			App.Remote.RemoteFileListView remote;
 			view = ShowPanes(site, out remote);
-			RemoteMenu menu = new RemoteMenu();
+			LocalMenu menu = new LocalMenu();
 			MenuStrip bar = new MenuStrip();
 			bar.Items.Add(menu);
 			window.Controls.Add(bar);
@@ -149,7 +149,7 @@ namespace Tests
 			FileInfo text = new FileInfo(NewFile("a.txt", "text"));
 			DirectoryListView view;
 			SyncSession session = new SyncSession();
-			RemoteMenu menu = LocalPane(session, text.FullName, out view);
+			LocalMenu menu = LocalPane(session, text.FullName, out view);
 			SyncActionSet rules = session.Settings.ConfigWriter;
 
 			Item<TransferModeMenu>(menu).DropDownItems[0].PerformClick();
@@ -171,7 +171,7 @@ namespace Tests
 		public void APaneMenusItemsMoveToTheListsContextMenuAndBack()
 		{
 			DirectoryListView view;
-			RemoteMenu menu = LocalPane(new SyncSession(), NewFile("a.txt", "text"), out view);
+			LocalMenu menu = LocalPane(new SyncSession(), NewFile("a.txt", "text"), out view);
 			int count = menu.DropDownItems.Count;
 
 			view.ContextMenuStrip.Show(view, new System.Drawing.Point(0, 0));
@@ -196,7 +196,7 @@ namespace Tests
 			try
 			{
 				DirectoryListView view;
-				RemoteMenu menu = LocalPane(new SyncSession(), source, out view);
+				LocalMenu menu = LocalPane(new SyncSession(), source, out view);
 				ToolMenu toolMenu = Item<ToolMenu>(menu);
 
 				Assert.Equal(new[] { "copy", "gone" }, toolMenu.DropDownItems.Cast<ToolStripItem>().Select(item => item.Text));
@@ -225,7 +225,7 @@ namespace Tests
 		private sealed class ServerPanes
 		{
 			public readonly SyncSession Session = new SyncSession();
-			public readonly RemoteMenu LocalMenu = new RemoteMenu();
+			public readonly LocalMenu LocalMenu = new LocalMenu();
 			public readonly RemoteItemMenu RemoteMenu = new RemoteItemMenu();
 			public DirectoryListView Local;
 			public App.Remote.RemoteFileListView Remote;

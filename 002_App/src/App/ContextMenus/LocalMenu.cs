@@ -12,10 +12,10 @@ using Sync;
 
 namespace App.ContextMenus
 {
-	internal partial class RemoteMenu : SharedItemsMenu
+	internal partial class LocalMenu : SharedItemsMenu
 	{
 		/// <summary>
-		/// Menu for the remote listing, shared between the main menu and the list view's context
+		/// Menu for the local listing, shared between the main menu and the list view's context
 		/// menu.
 		/// </summary>
 		private ToolStripMenuItem openItem;
@@ -67,7 +67,7 @@ namespace App.ContextMenus
 		[Browsable(false)]
 		public ToolStripButton[] UploadButtons { get { return new ToolStripButton[] { this.uploadItem.Button }; } }
 
-		public RemoteMenu()
+		public LocalMenu()
 		{
 			this.InitializeItems();
 		}
@@ -100,7 +100,7 @@ namespace App.ContextMenus
 			this.connectionItem = new ConnectionMenuItem();
 			this.transferModeMenu = new TransferModeMenu();
 			this.encodingMenu = new EncodingConvertMenu();
-			this.DropDownOpening += this.RemoteMenu_DropDownOpening;
+			this.DropDownOpening += this.LocalMenu_DropDownOpening;
 			this.AddItems(new ToolStripItem[]
 			{
 				this.openItem,
@@ -182,8 +182,7 @@ namespace App.ContextMenus
 			if (nodes.Length != 1) return;
 			// The cast assumes every root node is a FileEntryNode and throws otherwise.
 			FileEntryNode entry = (FileEntryNode)nodes[0];
-			FileSystemInfo info = entry.Info;
-			Stubs.ShellOpen.Start(info.FullName);
+			Stubs.ShellOpen.Start(entry.Info.FullName);
 		}
 
 		private void ToolMenu_ToolOpened(object sender, ToolMenu.ToolOpenedEventArgs e)
@@ -245,6 +244,6 @@ namespace App.ContextMenus
 		/// <summary>
 		/// States are refreshed on opening, so they are correct even when no session event fired.
 		/// </summary>
-		private void RemoteMenu_DropDownOpening(object sender, EventArgs e) { this.UpdateItemStates(); }
+		private void LocalMenu_DropDownOpening(object sender, EventArgs e) { this.UpdateItemStates(); }
 	}
 }
