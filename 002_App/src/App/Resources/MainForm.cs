@@ -42,7 +42,7 @@ namespace App.Resources {
 		private SplitPanel splitPanel;
 		private LocalMenu remoteMenu;
 		private RemoteItemMenu remoteItemMenu;
-		private ActionMenuItem2 actionMenu2;
+		private TransferMenu actionMenu2;
 		private Label busyLabel;
 		private IContainer components;
 		private ControlWatcher controlWatcher;
@@ -121,7 +121,7 @@ namespace App.Resources {
 			this.remoteMenu = new LocalMenu();
 			this.remoteItemMenu = new RemoteItemMenu();
 			this.actionMenu = new ActionMenuItem();
-			this.actionMenu2 = new ActionMenuItem2();
+			this.actionMenu2 = new TransferMenu();
 			this.viewMenu = new ToolStripMenuItem();
 			this.showSessionsItem = new ToolStripMenuItem();
 			this.applySessionItem = new ToolStripMenuItem();

@@ -2,18 +2,18 @@ using System;
 using System.Windows.Forms;
 
 namespace App.ContextMenus {
-internal partial class ActionMenuItem2 : ToolStripMenuItem {
-    public ActionMenuItem2() {
+internal partial class TransferMenu : ToolStripMenuItem {
+    public TransferMenu() {
         InitializeItems();
     }
 
-    private IconMenuItem firstItem;
+    private IconMenuItem mirrorUploadItem;
 
-    private IconMenuItem secondItem;
+    private IconMenuItem mirrorDownloadItem;
 
-    private IconMenuItem thirdItem;
+    private IconMenuItem quickUploadItem;
 
-    private IconMenuItem fourthItem;
+    private IconMenuItem quickDownloadItem;
 
     private App.Session.SyncSession session;
 
@@ -43,15 +43,15 @@ internal partial class ActionMenuItem2 : ToolStripMenuItem {
     /// confirmation. Uploads are listed first.
     /// </summary>
     private void InitializeItems() {
-        firstItem = new IconMenuItem("ミラーアップロード(&U)", App.Resources.ImageLists.MenuIcon.Upload);
-        firstItem.Click += OnFirstItemClick;
-        secondItem = new IconMenuItem("ミラーダウンロード(&D)", App.Resources.ImageLists.MenuIcon.Download);
-        secondItem.Click += OnSecondItemClick;
-        thirdItem = new IconMenuItem("クイックアップロード(&M)", App.Resources.ImageLists.MenuIcon.Upload);
-        thirdItem.Click += OnThirdItemClick;
-        fourthItem = new IconMenuItem("クイックダウンロード(&B)", App.Resources.ImageLists.MenuIcon.Download);
-        fourthItem.Click += OnFourthItemClick;
-        DropDownItems.AddRange(new ToolStripItem[] { firstItem, secondItem, thirdItem, fourthItem });
+        mirrorUploadItem = new IconMenuItem("ミラーアップロード(&U)", App.Resources.ImageLists.MenuIcon.Upload);
+        mirrorUploadItem.Click += OnMirrorUploadClick;
+        mirrorDownloadItem = new IconMenuItem("ミラーダウンロード(&D)", App.Resources.ImageLists.MenuIcon.Download);
+        mirrorDownloadItem.Click += OnMirrorDownloadClick;
+        quickUploadItem = new IconMenuItem("クイックアップロード(&M)", App.Resources.ImageLists.MenuIcon.Upload);
+        quickUploadItem.Click += OnQuickUploadClick;
+        quickDownloadItem = new IconMenuItem("クイックダウンロード(&B)", App.Resources.ImageLists.MenuIcon.Download);
+        quickDownloadItem.Click += OnQuickDownloadClick;
+        DropDownItems.AddRange(new ToolStripItem[] { mirrorUploadItem, mirrorDownloadItem, quickUploadItem, quickDownloadItem });
         DropDownOpening += OnDropDownOpening;
         UpdateState();
     }
@@ -61,10 +61,10 @@ internal partial class ActionMenuItem2 : ToolStripMenuItem {
     /// </summary>
     private void UpdateState() {
         bool ready = session != null && session.Settings != null && !session.IsRunning;
-        firstItem.IsActionable = ready;
-        secondItem.IsActionable = ready;
-        thirdItem.IsActionable = ready;
-        fourthItem.IsActionable = ready;
+        mirrorUploadItem.IsActionable = ready;
+        mirrorDownloadItem.IsActionable = ready;
+        quickUploadItem.IsActionable = ready;
+        quickDownloadItem.IsActionable = ready;
     }
 
     /// <summary>
@@ -92,22 +92,22 @@ internal partial class ActionMenuItem2 : ToolStripMenuItem {
     /// <summary>
     /// Each click runs its transfer; the states are recomputed afterwards.
     /// </summary>
-    private void OnFirstItemClick(object sender, EventArgs e) {
+    private void OnMirrorUploadClick(object sender, EventArgs e) {
         Upload(true);
         UpdateState();
     }
 
-    private void OnSecondItemClick(object sender, EventArgs e) {
+    private void OnMirrorDownloadClick(object sender, EventArgs e) {
         Download(true);
         UpdateState();
     }
 
-    private void OnThirdItemClick(object sender, EventArgs e) {
+    private void OnQuickUploadClick(object sender, EventArgs e) {
         Upload(false);
         UpdateState();
     }
 
-    private void OnFourthItemClick(object sender, EventArgs e) {
+    private void OnQuickDownloadClick(object sender, EventArgs e) {
         Download(false);
         UpdateState();
     }
