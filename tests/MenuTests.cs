@@ -161,9 +161,9 @@ namespace Tests
 			Item<EncodingConvertMenu>(menu).DropDownItems[1].PerformClick();
 			Assert.Equal(TextEncodingSetting.EncodingKind.Jis, rules.UploadCharsets.FindConversionOf(text).SelectedEncoding);
 
-			Item<ConnectionMenuItem>(menu).DropDownItems[0].PerformClick();
+			Item<ExcludeListMenu>(menu).DropDownItems[0].PerformClick();
 			Assert.False(rules.FileFilter.Accepts(text));
-			Item<ConnectionMenuItem>(menu).DropDownItems[1].PerformClick();
+			Item<ExcludeListMenu>(menu).DropDownItems[1].PerformClick();
 			Assert.True(rules.FileFilter.Accepts(text));
 		}
 

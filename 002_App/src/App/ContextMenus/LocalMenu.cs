@@ -28,7 +28,7 @@ namespace App.ContextMenus
 		private ToolStripMenuItem refreshItem;
 		private DirectoryListView listView;
 		private SyncSession document;
-		private ConnectionMenuItem connectionItem;
+		private ExcludeListMenu excludeListItem;
 		private TransferModeMenu transferModeMenu;
 		private EncodingConvertMenu encodingMenu;
 
@@ -50,9 +50,9 @@ namespace App.ContextMenus
 				this.document = value;
 				// The child menus get the new session even when it is null, so they drop the old
 				// one as well.
-				this.connectionItem.Document = value;
-				this.transferModeMenu.Rule = value;
-				this.encodingMenu.Rule = value;
+				this.excludeListItem.Document = value;
+				this.transferModeMenu.Document = value;
+				this.encodingMenu.Document = value;
 				// When value is null, only the unsubscribe and child updates take effect.
 				if (this.document == null) return;
 				this.document.SessionChanged += this.Document_SessionChanged;
@@ -97,7 +97,7 @@ namespace App.ContextMenus
 			this.deleteItem.Click += this.DeleteClicked;
 			this.uploadModeItem.DropDownItems.Add(this.asciiItem);
 			this.uploadModeItem.DropDownItems.Add(this.binaryItem);
-			this.connectionItem = new ConnectionMenuItem();
+			this.excludeListItem = new ExcludeListMenu();
 			this.transferModeMenu = new TransferModeMenu();
 			this.encodingMenu = new EncodingConvertMenu();
 			this.DropDownOpening += this.LocalMenu_DropDownOpening;
@@ -109,7 +109,7 @@ namespace App.ContextMenus
 				this.uploadItem,
 				this.uploadModeItem,
 				new ToolStripSeparator(),
-				this.connectionItem,
+				this.excludeListItem,
 				this.transferModeMenu,
 				this.encodingMenu,
 				new ToolStripSeparator(),
@@ -133,7 +133,7 @@ namespace App.ContextMenus
 			this.AttachToContextMenu(this.listView.ContextMenuStrip);
 			FolderContextMenu folderMenu = new FolderContextMenu(this.listView, this);
 			this.AddItems(folderMenu.MenuItems);
-			this.connectionItem.Tree = this.listView;
+			this.excludeListItem.Tree = this.listView;
 			this.transferModeMenu.Tree = this.listView;
 			this.encodingMenu.Tree = this.listView;
 		}
@@ -234,7 +234,7 @@ namespace App.ContextMenus
 			this.toolMenu.Enabled = single && ((FileEntryNode)nodes[0]).Info is FileInfo && this.toolMenu.DropDownItems.Count != 0;
 			this.uploadItem.IsActionable = ready;
 			this.uploadModeItem.Enabled = ready;
-			this.connectionItem.Enabled = ready;
+			this.excludeListItem.Enabled = ready;
 			this.transferModeMenu.Enabled = ready;
 			this.encodingMenu.Enabled = ready;
 			this.refreshItem.Enabled = this.listView.RootNode != null;

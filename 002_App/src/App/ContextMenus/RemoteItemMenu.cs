@@ -36,9 +36,9 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
             session = value;
             // The child menu items receive the new session before the null check, so setting null
             // also clears it from them.
-            connectionItem.Document = value;
-            transferModeItem.Rule = value;
-            encodingItem.Rule = value;
+            excludeListItem.Document = value;
+            transferModeItem.Document = value;
+            encodingItem.Document = value;
             // With a null session no handlers are attached; the menu then only reacts to list
             // selection and drop-down opening.
             if (session == null) {
@@ -90,7 +90,7 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
 
     SyncSession session;
 
-    ConnectionMenuItem connectionItem;
+    ExcludeListMenu excludeListItem;
 
     TransferModeMenu transferModeItem;
 
@@ -116,7 +116,7 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
         attributeItem = new IconMenuItem("属性の変更(&A)", ImageLists.MenuIcon.Attributes);
         attributeItem.Click += (s, er) => ChangeAttributes();
         attributeItem.IsActionable = false;
-        connectionItem = new ConnectionMenuItem();
+        excludeListItem = new ExcludeListMenu();
         transferModeItem = new TransferModeMenu();
         encodingItem = new EncodingConvertMenu();
         registerAttributeItem = new IconMenuItem("属性を自動設定リストに登録(&L)", ImageLists.MenuIcon.RegisterAttributes);
@@ -129,7 +129,7 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
         // States are recomputed each time the menu opens, so enabled flags reflect the current
         // selection rather than the state at construction.
         DropDownOpening += (a, er) => OnDropDownOpening();
-        AddItems(new ToolStripItem[] { downloadItem, downloadModeItem, attributeItem, new ToolStripSeparator(), connectionItem, transferModeItem, encodingItem, registerAttributeItem, new ToolStripSeparator(), refreshItem, new ToolStripSeparator(), deleteItem });
+        AddItems(new ToolStripItem[] { downloadItem, downloadModeItem, attributeItem, new ToolStripSeparator(), excludeListItem, transferModeItem, encodingItem, registerAttributeItem, new ToolStripSeparator(), refreshItem, new ToolStripSeparator(), deleteItem });
     }
     /// <summary>
     /// ファイルリストを登録します。
@@ -150,7 +150,7 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
         // Folder menu items are appended after the items added by InitializeItems, so they appear
         // at the bottom.
         AddItems(folderMenu.MenuItems);
-        connectionItem.Tree = fileListView;
+        excludeListItem.Tree = fileListView;
         transferModeItem.Tree = fileListView;
         encodingItem.Tree = fileListView;
     }
@@ -234,7 +234,7 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
         downloadItem.IsActionable = ready;
         downloadModeItem.Enabled = ready;
         attributeItem.IsActionable = withoutRoot;
-        connectionItem.Enabled = ready;
+        excludeListItem.Enabled = ready;
         transferModeItem.Enabled = ready;
         encodingItem.Enabled = ready;
         registerAttributeItem.IsActionable = withoutRoot;

@@ -38,17 +38,17 @@ namespace App.Menus
         /// </summary>
         public App.Listing2.ExplorerListView Tree
         {
-            // Tree and Rule live in the state object and stay null until the caller assigns them.
+            // Tree and Document live in the state object and stay null until the caller assigns them.
             get { return state.Tree; }
             set { state.Tree = value; }
         }
         /// <summary>
         /// 対象のセッション
         /// </summary>
-        public App.Session.SyncSession Rule
+        public App.Session.SyncSession Document
         {
-            get { return state.Rule; }
-            set { state.Rule = value; }
+            get { return state.Document; }
+            set { state.Document = value; }
         }
         /// <summary>
         /// 文字コード
@@ -89,7 +89,7 @@ namespace App.Menus
 				this.utf8Item,
 				new System.Windows.Forms.ToolStripSeparator(),
 				this.clearItem});
-            // The opening handler reads the current Tree and Rule each time, so they can change
+            // The opening handler reads the current Tree and Document each time, so they can change
             // between openings.
             this.DropDownOpening += new System.EventHandler(Menu_DropDownOpening);
         }
@@ -140,13 +140,13 @@ namespace App.Menus
             App.Entries.DirectoryListView local = state.Tree as App.Entries.DirectoryListView;
             if (local != null)
             {
-                state.Rule.Settings.ConfigWriter.UploadCharsets.AddConversions(local.SelectedEntries, kind);
+                state.Document.Settings.ConfigWriter.UploadCharsets.AddConversions(local.SelectedEntries, kind);
             }
             else
             {
-                state.Rule.Settings.ConfigWriter.DownloadCharsets.AddConversions(((App.Remote.RemoteFileListView)state.Tree).SelectedEntries, kind);
+                state.Document.Settings.ConfigWriter.DownloadCharsets.AddConversions(((App.Remote.RemoteFileListView)state.Tree).SelectedEntries, kind);
             }
-            state.Rule.Settings.MarkDirty();
+            state.Document.Settings.MarkDirty();
         }
         /// <summary>
         /// 自動変換の解除
@@ -158,17 +158,17 @@ namespace App.Menus
             {
                 foreach (System.IO.FileSystemInfo entry in local.SelectedEntries)
                 {
-                    state.Rule.Settings.ConfigWriter.UploadCharsets.RemoveRule2(entry);
+                    state.Document.Settings.ConfigWriter.UploadCharsets.RemoveRule2(entry);
                 }
             }
             else
             {
                 foreach (MELVALOR.IO.FileSystemInfo entry in ((App.Remote.RemoteFileListView)state.Tree).SelectedEntries)
                 {
-                    state.Rule.Settings.ConfigWriter.DownloadCharsets.RemoveRule(entry);
+                    state.Document.Settings.ConfigWriter.DownloadCharsets.RemoveRule(entry);
                 }
             }
-            state.Rule.Settings.MarkDirty();
+            state.Document.Settings.MarkDirty();
         }
         /// <summary>
         /// 選択した項目の全てに同じ変換のルールがあれば、その変換にチェックを付ける
@@ -181,14 +181,14 @@ namespace App.Menus
             {
                 foreach (System.IO.FileSystemInfo entry in local.SelectedEntries)
                 {
-                    found.Add(state.Rule.Settings.ConfigWriter.UploadCharsets.FindConversionOf(entry));
+                    found.Add(state.Document.Settings.ConfigWriter.UploadCharsets.FindConversionOf(entry));
                 }
             }
             else
             {
                 foreach (MELVALOR.IO.FileSystemInfo entry in ((App.Remote.RemoteFileListView)state.Tree).SelectedEntries)
                 {
-                    found.Add(state.Rule.Settings.ConfigWriter.DownloadCharsets.FindConversion(entry));
+                    found.Add(state.Document.Settings.ConfigWriter.DownloadCharsets.FindConversion(entry));
                 }
             }
             App.ContextMenus.IconMenuItem[] kinds = new App.ContextMenus.IconMenuItem[] { noConvertItem, jisItem, shiftJisItem, eucItem, utf8Item };
@@ -211,7 +211,7 @@ namespace App.Menus
             /// <summary>
             /// 対象のセッション
             /// </summary>
-            public App.Session.SyncSession Rule;
+            public App.Session.SyncSession Document;
         }
     }
 }

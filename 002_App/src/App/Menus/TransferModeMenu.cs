@@ -26,7 +26,7 @@ namespace App.Menus
         /// </summary>
         public App.Listing2.ExplorerListView Tree
         {
-            // Tree and Rule are held in the state object; both are null until the caller sets
+            // Tree and Document are held in the state object; both are null until the caller sets
             // them.
             get { return state.Tree; }
             set { state.Tree = value; }
@@ -34,10 +34,10 @@ namespace App.Menus
         /// <summary>
         /// 対象のセッション
         /// </summary>
-        public App.Session.SyncSession Rule
+        public App.Session.SyncSession Document
         {
-            get { return state.Rule; }
-            set { state.Rule = value; }
+            get { return state.Document; }
+            set { state.Document = value; }
         }
         /// <summary>
         /// 転送モード自動選択メニュー
@@ -69,7 +69,7 @@ namespace App.Menus
 				this.binaryItem,
 				new System.Windows.Forms.ToolStripSeparator(),
 				this.clearItem});
-            // Menu_DropDownOpening runs on every opening, so it sees whatever Tree and Rule hold
+            // Menu_DropDownOpening runs on every opening, so it sees whatever Tree and Document hold
             // at that moment.
             this.DropDownOpening += new System.EventHandler(Menu_DropDownOpening);
         }
@@ -92,7 +92,7 @@ namespace App.Menus
         /// </summary>
         private void SetTransferType(MELVALOR.Net.TransferTypes type)
         {
-            App.Encoding.TransferTypeResolver rules = state.Rule.Settings.ConfigWriter.TransferTypes;
+            App.Encoding.TransferTypeResolver rules = state.Document.Settings.ConfigWriter.TransferTypes;
             App.Entries.DirectoryListView local = state.Tree as App.Entries.DirectoryListView;
             if (local != null)
             {
@@ -102,14 +102,14 @@ namespace App.Menus
             {
                 rules.QueueItems(((App.Remote.RemoteFileListView)state.Tree).SelectedEntries, type);
             }
-            state.Rule.Settings.MarkDirty();
+            state.Document.Settings.MarkDirty();
         }
         /// <summary>
         /// 自動選択の解除
         /// </summary>
         private void ClearItem_Click(object sender, System.EventArgs e)
         {
-            App.Encoding.TransferTypeResolver rules = state.Rule.Settings.ConfigWriter.TransferTypes;
+            App.Encoding.TransferTypeResolver rules = state.Document.Settings.ConfigWriter.TransferTypes;
             App.Entries.DirectoryListView local = state.Tree as App.Entries.DirectoryListView;
             if (local != null)
             {
@@ -125,14 +125,14 @@ namespace App.Menus
                     rules.RemoveRule(entry);
                 }
             }
-            state.Rule.Settings.MarkDirty();
+            state.Document.Settings.MarkDirty();
         }
         /// <summary>
         /// 選択した項目の全てに同じモードのルールがあれば、そのモードにチェックを付ける
         /// </summary>
         private void Menu_DropDownOpening(object sender, System.EventArgs e)
         {
-            App.Encoding.TransferTypeResolver rules = state.Rule.Settings.ConfigWriter.TransferTypes;
+            App.Encoding.TransferTypeResolver rules = state.Document.Settings.ConfigWriter.TransferTypes;
             System.Collections.Generic.List<App.Encoding.FtpSettings> found = new System.Collections.Generic.List<App.Encoding.FtpSettings>();
             App.Entries.DirectoryListView local = state.Tree as App.Entries.DirectoryListView;
             if (local != null)
@@ -165,7 +165,7 @@ namespace App.Menus
             /// <summary>
             /// 対象のセッション
             /// </summary>
-            public App.Session.SyncSession Rule;
+            public App.Session.SyncSession Document;
         }
     }
 }

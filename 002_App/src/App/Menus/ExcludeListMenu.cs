@@ -6,16 +6,16 @@ using App.Session;
 
 namespace App.Menus
 {
-	internal partial class ConnectionMenuItem : ToolStripMenuItem
+	internal partial class ExcludeListMenu : ToolStripMenuItem
 	{
 		#region フィールド
-		private IconMenuItem myFtpMenu;
-		private IconMenuItem myLocalFolerBossMenu;
+		private IconMenuItem addItem;
+		private IconMenuItem removeItem;
 		private MenuTargets menuTargets;
 		#endregion
 
 		#region パブリック。	メニュー
-		public ConnectionMenuItem()
+		public ExcludeListMenu()
 		{
 			menuTargets = new MenuTargets();
 			InitializeComponentChild();
@@ -48,12 +48,12 @@ namespace App.Menus
 		/// </summary>
 		private void InitializeComponentChild()
 		{
-			myFtpMenu = new IconMenuItem( "同期しないリストに登録(&A)" );
-			myFtpMenu.Click += new System.EventHandler( AddItem_Click );
-			myLocalFolerBossMenu = new IconMenuItem( "同期しないリストから解除(&R)" );
-			myLocalFolerBossMenu.Click += new System.EventHandler( RemoveItem_Click );
+			addItem = new IconMenuItem( "同期しないリストに登録(&A)" );
+			addItem.Click += new System.EventHandler( AddItem_Click );
+			removeItem = new IconMenuItem( "同期しないリストから解除(&R)" );
+			removeItem.Click += new System.EventHandler( RemoveItem_Click );
 			this.Text = "同期しないリスト(&Y)";
-			this.DropDownItems.AddRange( new ToolStripItem[] { myFtpMenu, myLocalFolerBossMenu } );
+			this.DropDownItems.AddRange( new ToolStripItem[] { addItem, removeItem } );
 			this.DropDownOpening += new System.EventHandler( Menu_DropDownOpening );
 		}
 
@@ -124,8 +124,8 @@ namespace App.Menus
 					if ( filter.HasRule( entry ) ) registered++;
 				}
 			}
-			myFtpMenu.IsActionable = registered < count;
-			myLocalFolerBossMenu.IsActionable = registered != 0;
+			addItem.IsActionable = registered < count;
+			removeItem.IsActionable = registered != 0;
 		}
 		#endregion
 
