@@ -3,7 +3,7 @@ namespace App.ContextMenus
 	internal partial class ActionMenuItem : System.Windows.Forms.ToolStripMenuItem
 	{
 		private System.EventHandler selectedHandler;
-		private IconMenuItem menuItem1;
+		private IconMenuItem refreshItem;
 		private IconMenuItem menuItem2;
 		private IconMenuItem menuItem3;
 		private IconMenuItem menuItem4;
@@ -71,10 +71,10 @@ namespace App.ContextMenus
 		/// </summary>
 		private void InitializeItems()
 		{
-			menuItem1 = new IconMenuItem( "接続先の更新(&R)" );
-			menuItem1.Click += new System.EventHandler( OnRefreshClick );
-			menuItem1.IsActionable = false;
-			DropDownItems.Add( menuItem1 );
+			refreshItem = new IconMenuItem( "接続先の更新(&R)" );
+			refreshItem.Click += new System.EventHandler( OnRefreshClick );
+			refreshItem.IsActionable = false;
+			DropDownItems.Add( refreshItem );
 			App.Config.AppContext.Sites.SettingsChanged += new System.EventHandler( OnOptionChanged );
 		}
 
@@ -83,7 +83,7 @@ namespace App.ContextMenus
 		/// </summary>
 		private void ApplyChanges()
 		{
-			menuItem1.IsActionable = session != null && session.Settings != null && ! session.IsRunning;
+			refreshItem.IsActionable = session != null && session.Settings != null && ! session.IsRunning;
 		}
 
 		/// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using App.Toolbar;
 using App.Remote;
 using App.Dialogs2;
 using App.Entries;
@@ -58,12 +57,10 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
         // Slot 0 is the download button and slot 1 the attribute button; callers index into this
         // array by position.
         get {
-            ToolStripButton[] result;
-            ToolStripButton[] tss = new ToolStripButton[2];
-            tss[0] = ((ToolMenuItem)downloadItem).Button;
-            tss[1] = ((ToolMenuItem)attributeItem).Button;
-            result = tss;
-            return result;
+            ToolStripButton[] buttons = new ToolStripButton[2];
+            buttons[0] = downloadItem.Button;
+            buttons[1] = attributeItem.Button;
+            return buttons;
         }
     }
     public RemoteItemMenu() {
@@ -158,7 +155,7 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
     private void ChangeAttributes() {
         // Each node's permission is read by index, and the edited array is written back by the
         // same index, so dialog.Permissions must keep the length and order it was given.
-        FileNode[] nodes = ((ExplorerListView)fileListView).RootNodes;
+        FileNode[] nodes = fileListView.RootNodes;
         MELVALOR.IO.Permission[] permissions = new MELVALOR.IO.Permission[nodes.Length];
         for (int index = 0; index < permissions.Length; index++) {
             permissions[index] = ((RemoteFileNode)nodes[index]).RemoteInfo.Permission;
@@ -228,7 +225,7 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
         if (fileListView == null) {
             return;
         }
-        FileNode[] nodes = ((ExplorerListView)fileListView).RootNodes;
+        FileNode[] nodes = fileListView.RootNodes;
         bool ready = session != null && session.Settings != null && !session.IsRunning && nodes.Length != 0;
         bool withoutRoot = ready && Array.IndexOf(nodes, fileListView.RootNode) < 0;
         downloadItem.IsActionable = ready;
