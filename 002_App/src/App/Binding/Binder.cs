@@ -43,8 +43,8 @@ namespace App.Binding
 				// unknown key throws from FindMember.
 				if( obj1.GetType() != _targetType ) throw new System.Exception();
 
-				foreach( BindingEntry ral in _entries ) {
-						BindingTarget ctrl = ral.Target;
+				foreach( BindingEntry entry in _entries ) {
+						BindingTarget ctrl = entry.Target;
 						ctrl.SetValue( GetMemberValue( FindMember( ctrl.Name ) , obj1 ) );
 				}
 		}
@@ -77,16 +77,16 @@ namespace App.Binding
 				// The flag is reset on every save and only entries registered with change checking
 				// can set it.
 				_hasChanges = false;
-				foreach( BindingEntry ral in _entries ) {
-						BindingTarget ctrl = ral.Target;
+				foreach( BindingEntry entry in _entries ) {
+						BindingTarget ctrl = entry.Target;
 						// Disabled controls are skipped entirely, so their fields keep the values
 						// they held.
 						if( ctrl.IsEnabled ) {				//コントロールが有効になっていたとき
 
-								System.Reflection.MemberInfo data = FindMember( ctrl.Name );
+								System.Reflection.MemberInfo member = FindMember( ctrl.Name );
 								// Boxed values are compared with object.Equals, so 5 equals 5 but
 								// an int 5 never equals a long 5.
-								if( ral.CheckChanges && !object.Equals( GetMemberValue( data , obj1 ) , ctrl.GetValue() ) )
+								if( entry.CheckChanges && !object.Equals( GetMemberValue( member , obj1 ) , ctrl.GetValue() ) )
 									_hasChanges = true;
 
 								SetMemberValue( ctrl.GetValue() , FindMember( ctrl.Name ) , obj1 );
@@ -126,10 +126,10 @@ namespace App.Binding
 		//
 		public Binder.BindingTarget FindTarget( object control )
 		{
-			foreach( BindingEntry ral in _entries ) {
+			foreach( BindingEntry entry in _entries ) {
 				// Returns the first entry bound to the control; with duplicate registrations the
 				// later ones are never found here.
-				if( ral.Target.IsBoundTo( control ) ) return ral.Target;		//対応するインスタンスが見つかりました
+				if( entry.Target.IsBoundTo( control ) ) return entry.Target;		//対応するインスタンスが見つかりました
 			}
 
 			return null;
@@ -142,10 +142,10 @@ namespace App.Binding
 		{
 				// Searches the public members of the bound type by their SettingAttribute key; the
 				// first match wins and no match throws.
-				foreach( System.Reflection.MemberInfo __li_ in _targetType.GetMembers() ) {
+				foreach( System.Reflection.MemberInfo member in _targetType.GetMembers() ) {
 
-						foreach( SettingAttribute __attr_ in __li_.GetCustomAttributes( typeof( SettingAttribute ) , false ) ) {
-								if( __attr_.Key == name ) return __li_;
+						foreach( SettingAttribute attr in member.GetCustomAttributes( typeof( SettingAttribute ) , false ) ) {
+								if( attr.Key == name ) return member;
 						}
 
 				}
@@ -189,16 +189,16 @@ namespace App.Binding
 		//
 		//	データを設定する
 		//
-		private static void SetMemberValue( object con , System.Reflection.MemberInfo mem , object obj )
+		private static void SetMemberValue( object value , System.Reflection.MemberInfo mem , object obj )
 		{
 			switch( mem.MemberType ) {
 				case System.Reflection.MemberTypes.Field:
 					System.Reflection.FieldInfo fi = (System.Reflection.FieldInfo)mem;
-					fi.SetValue( obj , con );
+					fi.SetValue( obj , value );
 					return;
 				case System.Reflection.MemberTypes.Property:
 					System.Reflection.PropertyInfo pi = (System.Reflection.PropertyInfo)mem;
-					pi.SetValue( obj , con , null );
+					pi.SetValue( obj , value , null );
 					return;
 			}
 			throw new System.Exception();
@@ -496,11 +496,11 @@ namespace App.Binding
 
 			public override void SetValue( object value )
 			{
-				for( int __i_ = 0 ; __i_ < _buttons.Length ; __i_++ ) {
+				for( int i = 0 ; i < _buttons.Length ; i++ ) {
 					// The first equal value checks its button. A value with no button throws, and
 					// no other button is unchecked here.
-					if( _values[ __i_ ].Equals( value ) ) {
-						_buttons[ __i_ ].Checked = true;
+					if( _values[ i ].Equals( value ) ) {
+						_buttons[ i ].Checked = true;
 						return;
 					}
 				}
@@ -510,9 +510,9 @@ namespace App.Binding
 
 			public override object GetValue()
 			{
-				for( int __i_ = 0 ; __i_ < _buttons.Length ; __i_++ ) {
-					if( _buttons[ __i_ ].Checked ) {
-						return _values[ __i_ ];
+				for( int i = 0 ; i < _buttons.Length ; i++ ) {
+					if( _buttons[ i ].Checked ) {
+						return _values[ i ];
 					}
 				}
 
@@ -522,8 +522,8 @@ namespace App.Binding
 			public override bool SupportsType( System.Type type ) { return type == typeof( T ); }
 			public override bool IsBoundTo( object control )
 			{
-				foreach( System.Windows.Forms.RadioButton __radio_ in _buttons ) {
-					if( __radio_ == control ) return true;
+				foreach( System.Windows.Forms.RadioButton radio in _buttons ) {
+					if( radio == control ) return true;
 				}
 				return false;
 			}
@@ -565,19 +565,19 @@ namespace App.Binding
 				// hold the given values.
 				_comboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 				_comboBox.Items.Clear();
-				for( int __i_ = 0 ; __i_ < values.Length ; ++__i_ ) {
-					_comboBox.Items.Add( new ComboItem( values[ __i_ ] , labels[ __i_ ] ) );
+				for( int i = 0 ; i < values.Length ; ++i ) {
+					_comboBox.Items.Add( new ComboItem( values[ i ] , labels[ i ] ) );
 				}
 			}
 
 			public override void SetValue( object value )
 			{
-				foreach( ComboItem __data_ in _comboBox.Items ) {
-					T val = __data_.Value;
+				foreach( ComboItem item in _comboBox.Items ) {
+					T val = item.Value;
 					// A value not in the list throws, so every stored setting must be one of the
 					// supplied values.
 					if( val.Equals( value ) ) {
-						_comboBox.SelectedItem = __data_;
+						_comboBox.SelectedItem = item;
 						return;
 					}
 				}
