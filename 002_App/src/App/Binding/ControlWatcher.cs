@@ -6,11 +6,11 @@ using System.Windows.Forms;
 namespace App.Binding {
 internal partial class ControlWatcher {
     /// <summary>
-    /// Targets start empty; name is the key this watcher uses with the binder.
+    /// Targets start empty; name is the section this watcher uses with the binder.
     /// </summary>
     public ControlWatcher(SettingsBinder settingsBinder, string name) {
         binder = settingsBinder;
-        key = name;
+        section = name;
         targets = new List<IWatchTarget>();
         handler = new EventHandler(Owner_Closed);
     }
@@ -19,7 +19,7 @@ internal partial class ControlWatcher {
 
     private SettingsBinder binder;
 
-    private string key;
+    private string section;
 
     private List<IWatchTarget> targets;
 
@@ -52,7 +52,7 @@ internal partial class ControlWatcher {
         if (targets.Count == count) {
             return;
         }
-        binder.Value = key;
+        binder.Section = section;
         targets[count].Attach(binder);
     }
 
@@ -64,7 +64,7 @@ internal partial class ControlWatcher {
     /// Stores the layout of every watched control.
     /// </summary>
     public void Save() {
-        binder.Value = key;
+        binder.Section = section;
         foreach (IWatchTarget target in targets) {
             target.Detach(binder);
         }
@@ -122,8 +122,8 @@ internal partial class ControlWatcher {
     private partial class SplitterTarget : IWatchTarget {
         public readonly Splitter splitter;
 
-        public SplitterTarget(Splitter s2) {
-            splitter = s2;
+        public SplitterTarget(Splitter s) {
+            splitter = s;
         }
 
         public bool Matches(object obj) {
@@ -163,25 +163,25 @@ internal partial class ControlWatcher {
     }
 
     private class WatcherTarget : IWatchTarget {
-        public readonly ISplitPanel candidate;
+        public readonly ISplitPanel panel;
 
         public WatcherTarget(ISplitPanel panel) {
-            candidate = panel;
+            this.panel = panel;
         }
 
         public bool Matches(object obj) {
-            return object.ReferenceEquals(candidate, obj);
+            return object.ReferenceEquals(panel, obj);
         }
 
         /// <summary>
         /// Attach and Detach are passed straight through to the split panel with the same binder.
         /// </summary>
         public void Attach(SettingsBinder settings) {
-            candidate.Attach(settings);
+            panel.Attach(settings);
         }
 
         public void Detach(SettingsBinder settings) {
-            candidate.Detach(settings);
+            panel.Detach(settings);
         }
     }
 

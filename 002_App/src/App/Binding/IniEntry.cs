@@ -1,15 +1,15 @@
 namespace App.Binding {
-  class FileInfoRecord {
-    public readonly string Name;
-    public readonly string Path;
-    public readonly string Description;
-    public FileInfoRecord(
-        string p_name,
-        string p_path,
-        string p_description) {
-      this.Name = p_name;
-      this.Path = p_path;
-      this.Description = p_description;
+  class IniEntry {
+    public readonly string Section;
+    public readonly string Key;
+    public readonly string Value;
+    public IniEntry(
+        string p_section,
+        string p_key,
+        string p_value) {
+      this.Section = p_section;
+      this.Key = p_key;
+      this.Value = p_value;
     }
   }
 }

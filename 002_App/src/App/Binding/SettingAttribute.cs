@@ -6,20 +6,20 @@ namespace App.Binding {
     public readonly object Value;
     public readonly bool UseDefault;
 
-    public SettingAttribute(string section) {
-      this.Key = section;
+    public SettingAttribute(string key) {
+      this.Key = key;
       this.Value = null;
       this.UseDefault = true;
     }
-    public SettingAttribute(string section, object def) {
-      this.Key = section;
+    public SettingAttribute(string key, object def) {
+      this.Key = key;
       this.Value = def;
       this.UseDefault = false;
     }
-    public SettingAttribute(string section, object def, bool adt) {
-      this.Key = section;
+    public SettingAttribute(string key, object def, bool useDefault) {
+      this.Key = key;
       this.Value = def;
-      this.UseDefault = adt;
+      this.UseDefault = useDefault;
     }
   }
 }

@@ -3,7 +3,7 @@ using System.Reflection;
 
 namespace App.Binding {
   abstract partial class SettingsBinder {
-    protected string CurrentValue;
+    protected string CurrentSection;
     private List<TypeHandler> handlers;
     private IStringCodec wrapper;
     private bool useWrapper;
@@ -11,16 +11,16 @@ namespace App.Binding {
     /// <summary>
     /// INIファイルから文字列を読み込みます。
     /// </summary>
-    protected abstract string ReadValue(string key, string def, string path);
+    protected abstract string ReadValue(string key, string def, string section);
     /// <summary>
     /// INIファイルからキーを削除します。
     /// </summary>
-    protected abstract void RemoveValue(string key, string path);
+    protected abstract void RemoveValue(string key, string section);
     /// <summary>
     /// INIファイルのセクションのキー とその値を列挙します。
     /// </summary>
-    protected abstract List<FileInfoRecord> ReadEntries(string path);
-    protected abstract void WriteValue(string key, string value, string path);
+    protected abstract List<IniEntry> ReadEntries(string section);
+    protected abstract void WriteValue(string key, string value, string section);
 
     /// <summary>
     /// ラッパへのアクセサ
@@ -38,7 +38,7 @@ namespace App.Binding {
     /// INIファイルから文字列を読み込みます。
     /// </summary>
     private string GetString(string key, string def) {
-      string str = this.ReadValue(key, def, this.CurrentValue);
+      string str = this.ReadValue(key, def, this.CurrentSection);
       if (this.useWrapper && this.wrapper != null) {
         return this.wrapper.Decode(str);
       } else {
@@ -48,8 +48,8 @@ namespace App.Binding {
     /// <summary>
     /// INIファイルのセクションのキー とその値を列挙します。
     /// </summary>
-    private List<FileInfoRecord> GetKeys() {
-      return this.ReadEntries(this.CurrentValue);
+    private List<IniEntry> GetKeys() {
+      return this.ReadEntries(this.CurrentSection);
     }
     /// <summary>
     /// INIファイルに文字列を書き込みます。
@@ -61,24 +61,24 @@ namespace App.Binding {
       } else {
         str = val;
       }
-      this.WriteValue(key, str, this.CurrentValue);
+      this.WriteValue(key, str, this.CurrentSection);
     }
     /// <summary>
     /// INIファイルからキーを消去します。
     /// </summary>
     public void ClearValue(string key) {
-      this.RemoveValue(key, this.CurrentValue);
+      this.RemoveValue(key, this.CurrentSection);
     }
     /// <summary>
     /// INIファイルのパスへのアクセサ
     /// </summary>
-    public string Value {
+    public string Section {
       get {
-        return this.CurrentValue;
+        return this.CurrentSection;
       }
       set {
         if (value != null) {
-          this.CurrentValue = value;
+          this.CurrentSection = value;
         }
       }
     }
@@ -87,11 +87,11 @@ namespace App.Binding {
     /// Saves the settings of an object.
     /// </summary>
     public void SaveObject(object thing, string section) {
-      // Switches CurrentValue to the section for the duration of the save and restores it
+      // Switches CurrentSection to the section for the duration of the save and restores it
       // afterwards, so the handlers' reads and writes all go to that section; an exception part
       // way through leaves it switched.
-      string saved = this.CurrentValue;
-      this.CurrentValue = section;
+      string saved = this.CurrentSection;
+      this.CurrentSection = section;
       foreach (MemberInfo info in thing.GetType().GetMembers()) {
         AttributedMember c = new AttributedMember(info, thing);
         if (!c.IsSetting) {
@@ -122,7 +122,7 @@ namespace App.Binding {
         }
         this.useWrapper = false;
       }
-      this.CurrentValue = saved;
+      this.CurrentSection = saved;
     }
 
     /// <summary>
@@ -131,8 +131,8 @@ namespace App.Binding {
     public void LoadObject(object thing, string section) {
       // The mirror of SaveObject: each member's current value is the default for a missing key,
       // so what the constructor set stays where the file is silent.
-      string saved = this.CurrentValue;
-      this.CurrentValue = section;
+      string saved = this.CurrentSection;
+      this.CurrentSection = section;
       foreach (MemberInfo info in thing.GetType().GetMembers()) {
         AttributedMember c = new AttributedMember(info, thing);
         if (!c.IsSetting) {
@@ -142,13 +142,13 @@ namespace App.Binding {
           this.useWrapper = true;
         }
         if (c.ValueType.IsEnum) {
-          c.Operate(this.ReadValueS<int>(c.Key, (int)c.Value));
+          c.SetValue(this.ReadValueS<int>(c.Key, (int)c.Value));
         } else if (this.FindHandler(c.ValueType) != null) {
-          c.Operate(this.ReadValueOf(c.ValueType, c.Key, c.Value));
+          c.SetValue(this.ReadValueOf(c.ValueType, c.Key, c.Value));
         }
         this.useWrapper = false;
       }
-      this.CurrentValue = saved;
+      this.CurrentSection = saved;
     }
 
     /// <summary>
@@ -163,7 +163,7 @@ namespace App.Binding {
           continue;
         }
         if (c.AttributeValue != null) {
-          c.Operate(c.AttributeValue);
+          c.SetValue(c.AttributeValue);
         }
       }
       return thing;
@@ -184,15 +184,11 @@ namespace App.Binding {
       this.handlers.Add(new BoolHandler(this));
       this.handlers.Add(new DateTimeHandler(this));
       this.handlers.Add(new StringArrayHandler(this));
-      this.CurrentValue = string.Empty;
+      this.CurrentSection = string.Empty;
     }
     public void RegisterHandler<T>()
       where T : IHandlerProvider, new() {
-      T io;
-      { // new T;
-        io = new T();
-      }
-      this.handlers.InsertRange(0, io.CreateHandlers(this));
+      this.handlers.InsertRange(0, new T().CreateHandlers(this));
     }
 
     /// <summary>
@@ -262,7 +258,7 @@ namespace App.Binding {
       public readonly System.Type ValueType;
 
       private object Owner;
-      private MemberInfo InfoAsMember;
+      private MemberInfo Member;
 
       public AttributedMember(MemberInfo info, object owner) {
         this.IsSetting = false;
@@ -286,12 +282,12 @@ namespace App.Binding {
           this.IsFlagged = attr.Enabled;
         }
 
-        this.InfoAsMember = info;
+        this.Member = info;
         this.MemberKind = info.MemberType;
 
         switch (this.MemberKind) {
           case MemberTypes.Property: {
-              PropertyInfo prop = (PropertyInfo)this.InfoAsMember;
+              PropertyInfo prop = (PropertyInfo)this.Member;
               // Properties must be both readable and writable; anything else, and any member that
               // is neither a property nor a field, leaves IsSetting false.
               if (!(prop.CanRead & prop.CanWrite)) {
@@ -302,7 +298,7 @@ namespace App.Binding {
               break;
             }
           case MemberTypes.Field: {
-              FieldInfo field = (FieldInfo)this.InfoAsMember;
+              FieldInfo field = (FieldInfo)this.Member;
               this.ValueType = field.FieldType;
               this.Value = field.GetValue(this.Owner);
               break;
@@ -317,14 +313,14 @@ namespace App.Binding {
       /// <summary>
       /// Sets the member to the given value; an enum member also takes its int value.
       /// </summary>
-      public void Operate(object value) {
+      public void SetValue(object value) {
         if (this.ValueType.IsEnum && value != null && value.GetType() != this.ValueType) {
           value = System.Enum.ToObject(this.ValueType, value);
         }
         if (this.MemberKind == MemberTypes.Property) {
-          ((PropertyInfo)this.InfoAsMember).SetValue(this.Owner, value, null);
+          ((PropertyInfo)this.Member).SetValue(this.Owner, value, null);
         } else {
-          ((FieldInfo)this.InfoAsMember).SetValue(this.Owner, value);
+          ((FieldInfo)this.Member).SetValue(this.Owner, value);
         }
       }
     }
@@ -397,12 +393,12 @@ namespace App.Binding {
       /// Turns the stored text into T; the int, long, float, bool and DateTime handlers fall back
       /// to default(T) when TryParse fails.
       /// </summary>
-      protected new abstract T ReadDefault(string str);
+      protected abstract T Parse(string str);
       public PrimitiveHandler(SettingsBinder owner)
         : base(owner) {
       }
       public override object ReadValue(string key, object defvalue) {
-        return this.ReadDefault(this.Owner.GetString(key, defvalue.ToString()));
+        return this.Parse(this.Owner.GetString(key, defvalue.ToString()));
       }
       public override void WriteValue(string key, object value, object dvalue) {
         if (dvalue != null) {
@@ -426,7 +422,7 @@ namespace App.Binding {
       public IntHandler(SettingsBinder owner)
         : base(owner) {
       }
-      protected override int ReadDefault(string str) {
+      protected override int Parse(string str) {
         int val;
         int.TryParse(str, out val);
         return val;
@@ -442,7 +438,7 @@ namespace App.Binding {
       public LongHandler(SettingsBinder owner)
         : base(owner) {
       }
-      protected override long ReadDefault(string str) {
+      protected override long Parse(string str) {
         long val;
         long.TryParse(str, out val);
         return val;
@@ -462,7 +458,7 @@ namespace App.Binding {
       public FloatHandler(SettingsBinder owner)
         : base(owner) {
       }
-      protected override float ReadDefault(string str) {
+      protected override float Parse(string str) {
         float val;
         float.TryParse(str, out val);
         return val;
@@ -478,7 +474,7 @@ namespace App.Binding {
       public DoubleHandler(SettingsBinder owner)
         : base(owner) {
       }
-      protected override double ReadDefault(string str) {
+      protected override double Parse(string str) {
         double val;
         double.TryParse(str, out val);
         return val;
@@ -539,7 +535,7 @@ namespace App.Binding {
       public BoolHandler(SettingsBinder owner)
         : base(owner) {
       }
-      protected override bool ReadDefault(string str) {
+      protected override bool Parse(string str) {
         bool val;
         bool.TryParse(str, out val);
         return val;
@@ -555,7 +551,7 @@ namespace App.Binding {
       public DateTimeHandler(SettingsBinder owner)
         : base(owner) {
       }
-      protected override System.DateTime ReadDefault(string str) {
+      protected override System.DateTime Parse(string str) {
         System.DateTime val;
         System.DateTime.TryParse(str, out val);
         return val;

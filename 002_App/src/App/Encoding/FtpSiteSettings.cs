@@ -257,7 +257,7 @@ namespace App.Encoding
 			{
 				myFileOwner = new IniFile(file);
 				myFileOwner.Codec = new StringProtector(AppConstants.AppName);
-				myFileOwner.Value = "Config";
+				myFileOwner.Section = "Config";
 			}
 			#endregion
 

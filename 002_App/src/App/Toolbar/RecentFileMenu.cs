@@ -263,10 +263,10 @@ namespace App.Toolbar
 
         private void LoadFiles()
         {
-            string section = binder.Value;
-            binder.Value = SettingsSection;
+            string section = binder.Section;
+            binder.Section = SettingsSection;
             string[] values = binder.ReadValueS<string[]>(settingsKey, new string[0]);
-            binder.Value = section;
+            binder.Section = section;
 
             recentFiles = new List<RecentFile>();
             foreach (string value in values)
@@ -286,10 +286,10 @@ namespace App.Toolbar
             for (int i = 0; i < values.Length; i++)
                 values[i] = recentFiles[i].PathLabel;
 
-            string section = binder.Value;
-            binder.Value = SettingsSection;
+            string section = binder.Section;
+            binder.Section = SettingsSection;
             binder.WriteValueS<string[]>(settingsKey, values, null);
-            binder.Value = section;
+            binder.Section = section;
         }
 
         void Item_Click(object sender, EventArgs e)
