@@ -6,18 +6,18 @@ namespace App.Config
 	/// <summary>
 	/// このアプリケーションのバージョン情報です。
 	/// </summary>
-	public class AppInfo : App.Splash.IAppInfo
+	public class AppInfo : App.Splash.AppInfoControl
 	{
-		private static int FlashVersion;
+		private static int Revision;
 
 		public AppInfo()
 		{
 			InitializeComponent();
 
 			// リビジョンがあれば付け加える。
-			if( FlashVersion != 0 )
+			if( Revision != 0 )
 			{
-				Version = this.Version + " β" + FlashVersion.ToString();
+				Version = this.Version + " β" + Revision.ToString();
 			}
 
 		}
@@ -31,7 +31,7 @@ namespace App.Config
 		{
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(AppInfo));
 			this.ImageIcon = ((System.Drawing.Image)(resources.GetObject("$this.AppIconImage")));
-			CopyLight = 2015;
+			CopyrightYear = 2015;
 			HomePageUrl = "http://homepage.example/";
 			this.Name = "Version";
 			Version = "1.7.0";

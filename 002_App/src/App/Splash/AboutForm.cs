@@ -59,13 +59,12 @@ namespace App.Splash
 		/// カスタムペインを提供する
 		/// </summary>
 		/// <param name="ctrl">カスタムペイン</param>
-		public AboutForm(IAppInfo ctrl)
+		public AboutForm(AppInfoControl ctrl)
 		{
-			// The cast throws InvalidCastException unless ctrl derives from Control.
 			InitializeComponent();
 
 			// Add Control
-			m_VPanel.Controls.Add((System.Windows.Forms.Control)ctrl);
+			m_VPanel.Controls.Add(ctrl);
 		}
 		/// <summary>
 		/// 使用されているリソースに後処理を実行します。

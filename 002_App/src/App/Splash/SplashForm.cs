@@ -18,19 +18,17 @@ namespace App.Splash
 		/// スプラッシュ画面を初期化して表示
 		/// </summary>
 		/// <param name="view"></param>
-		public SplashForm( IAppInfo view )
+		public SplashForm( AppInfoControl view )
 		{
 			InitializeComponent();
 			_BorderPanel.Controls.Add( view );
 
 			//画面の真ん中に表示
-			System.Drawing.Point po;
 			System.Drawing.Rectangle rect = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
-			po = new System.Drawing.Point(
+			this.Location = new System.Drawing.Point(
 				( rect.Width - this.Width ) / 2,
 				( System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - this.Height ) / 4
 				);
-			this.Location	= po;
 		}
 
 		protected override void Dispose(bool disposing)

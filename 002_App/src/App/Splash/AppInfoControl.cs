@@ -7,7 +7,7 @@ namespace App.Splash
 	/// <summary>
 	/// バージョン情報を表示します。
 	/// </summary>
-	public partial class IAppInfo : System.Windows.Forms.UserControl
+	public partial class AppInfoControl : System.Windows.Forms.UserControl
 	{
 		/// <summary>
 		/// 値を設定ます。
@@ -38,12 +38,12 @@ namespace App.Splash
 		/// <summary>
 		/// 著作権の年を設定します。
 		/// </summary>
-		public int CopyLight
+		public int CopyrightYear
 		{
-			get { return c_CopyLight; }
+			get { return copyrightYear; }
 			set
 			{
-				c_CopyLight = value;
+				copyrightYear = value;
 				_Copyright.Text = "Copyright (C) " + value.ToString();
 			}
 		}
@@ -68,12 +68,12 @@ namespace App.Splash
 		private System.Windows.Forms.PictureBox _Icon;
 		private System.ComponentModel.Container components = null;
 
-		private int c_CopyLight;
+		private int copyrightYear;
 
 		/// <summary>
 		/// インスタンスを初期化します。
 		/// </summary>
-		public IAppInfo()
+		public AppInfoControl()
 		{
 			InitializeComponent();
 			originalSize = this.Size;
