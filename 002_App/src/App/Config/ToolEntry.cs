@@ -68,8 +68,7 @@ namespace App.Config {
         /// </summary>
         public void Launch(System.IO.FileSystemInfo target) {
             System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo(this.ProgramPath);
-            string arguments = this.Arguments.Replace("%1", target.FullName);
-            startInfo.Arguments = arguments;
+            startInfo.Arguments = this.Arguments.Replace("%1", target.FullName);
             // The working directory is the file's folder for a file, and the target itself for a
             // directory.
             if ((target is System.IO.FileInfo)) {
