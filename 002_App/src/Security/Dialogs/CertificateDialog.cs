@@ -39,32 +39,32 @@ namespace Security.Dialogs
 		/// <summary>
 		/// CertificateDialogクラスの新しいインスタンスを初期化します。
 		/// </summary>
-		/// <param name="f">対象となる証明書</param>
-		public CertificateDialog(X509Certificate f)
-			: this(new X509Certificate2(f))
+		/// <param name="certificate">対象となる証明書</param>
+		public CertificateDialog(X509Certificate certificate)
+			: this(new X509Certificate2(certificate))
 		{
 		}
 
 		/// <summary>
 		/// CertificateDialogクラスの新しいインスタンスを初期化します。
 		/// </summary>
-		/// <param name="f">対象となる証明書</param>
-		public CertificateDialog(X509Certificate2 f)
+		/// <param name="certificate">対象となる証明書</param>
+		public CertificateDialog(X509Certificate2 certificate)
 		{
 
 			this.InitializeComponent();
-			this.cert = f;
+			this.cert = certificate;
 			this.Reset();
 		}
 		private void Reset()
 		{
 			// Splits a distinguished name into key=value pairs. A value containing an escaped
 			// comma is cut short, and a repeated key keeps the last value shown.
-			Regex regex = new Regex("(?<pra>[\\w]+)=(?<data>[^,]+)");
+			Regex regex = new Regex("(?<key>[\\w]+)=(?<data>[^,]+)");
 			Match m = regex.Match(this.cert.Subject);
 			while (m.Success)
 			{
-				switch (m.Groups["pra"].Value)
+				switch (m.Groups["key"].Value)
 				{
 					case "CN":
 						this.textBox2.Text = m.Groups["data"].Value;
@@ -83,7 +83,7 @@ namespace Security.Dialogs
 			m = regex.Match(this.cert.Issuer);
 			while (m.Success)
 			{
-				switch (m.Groups["pra"].Value)
+				switch (m.Groups["key"].Value)
 				{
 					case "CN":
 						this.textBox6.Text = m.Groups["data"].Value;
