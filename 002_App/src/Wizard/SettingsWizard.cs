@@ -223,11 +223,11 @@ namespace Wizard
 				set { displayIndex = value; }
 			}
 
-			public Image				GetIcon(NavIcon e)
+			public Image				GetIcon(NavIcon icon)
 			{
 				int				x = 0;
 
-				switch (e)
+				switch (icon)
 				{
 				case NavIcon.List:
 					x = listIndex;
@@ -255,7 +255,7 @@ namespace Wizard
 				set { imageList = value; }
 			}
 
-			public void						SetPages(WizardPage[] e)
+			public void						SetPages(WizardPage[] pages)
 			{
 				// Old rows are disposed, which also takes them off the panel and off their pages.
 				while (Controls.Count != 0)
@@ -263,12 +263,12 @@ namespace Wizard
 
 				// Rows are docked Top, and a control added later is docked earlier. Adding in
 				// reverse therefore puts page 0 at the top of the panel.
-				for (int x = e.Length - 1; 0 <= x; x--)
+				for (int x = pages.Length - 1; 0 <= x; x--)
 				{
-					PageRow			y = new PageRow(e[x]);
+					PageRow			row = new PageRow(pages[x]);
 
-					Controls.Add(y);
-					y.UpdateView();
+					Controls.Add(row);
+					row.UpdateView();
 				}
 			}
 
@@ -336,7 +336,7 @@ namespace Wizard
 				base.OnPaint(e);
 			}
 
-			private void						DrawBorder(Graphics e)
+			private void						DrawBorder(Graphics graphics)
 			{
 				Point[]			point = new Point[3];
 				Pen					normal_a;
@@ -368,19 +368,19 @@ namespace Wizard
 				point[0] = new Point(0, Height - 1);
 				point[1] = new Point(0, 0);
 				point[2] = new Point(Width - 1, 0);
-				e.DrawLines(normal_b, point);
+				graphics.DrawLines(normal_b, point);
 				point[1] = new Point(Width - 1, Height - 1);
-				e.DrawLines(brighter_b, point);
+				graphics.DrawLines(brighter_b, point);
 
 				point[0] = new Point(1, Height - 2);
 				point[1] = new Point(1, 1);
 				point[2] = new Point(Width - 2, 1);
-				e.DrawLines(normal_a, point);
+				graphics.DrawLines(normal_a, point);
 				point[1] = new Point(Width - 2, Height - 2);
-				e.DrawLines(brighter_a, point);
+				graphics.DrawLines(brighter_a, point);
 			}
 
-			private void						OnPageChanged(object _e, EventArgs _x)
+			private void						OnPageChanged(object sender, EventArgs e)
 			{
 				UpdateView();
 			}
