@@ -384,7 +384,7 @@ namespace Tests
 		[Fact]
 		public void OptionsDialogSavesProgramSettingsAndTools()
 		{
-			App.Config.AppSettings sites = App.Config.AppContext.Sites;
+			App.Config.AppSettings sites = App.Config.AppContext.Settings;
 			int history = sites.AccountHistoryCount;
 			try
 			{

@@ -190,9 +190,9 @@ namespace Tests
 		{
 			string source = NewFile("a.txt", "text");
 			string copy = Path.Combine(folder, "copy.txt");
-			ToolEntry[] tools = AppContext.Sites.ExtToolEntries;
-			AppContext.Sites.ExtToolEntries = new ToolEntry[] { new ToolEntry("copy", "/bin/cp", "\"%1\" \"" + copy + "\""), new ToolEntry("gone", "/no/such/program", "%1") };
-			AppContext.Sites.Save();
+			ToolEntry[] tools = AppContext.Settings.ExtToolEntries;
+			AppContext.Settings.ExtToolEntries = new ToolEntry[] { new ToolEntry("copy", "/bin/cp", "\"%1\" \"" + copy + "\""), new ToolEntry("gone", "/no/such/program", "%1") };
+			AppContext.Settings.Save();
 			try
 			{
 				DirectoryListView view;
@@ -213,8 +213,8 @@ namespace Tests
 			}
 			finally
 			{
-				AppContext.Sites.ExtToolEntries = tools;
-				AppContext.Sites.Save();
+				AppContext.Settings.ExtToolEntries = tools;
+				AppContext.Settings.Save();
 			}
 		}
 
@@ -294,8 +294,8 @@ namespace Tests
 		[Fact]
 		public void UploadAndDownloadFromThePanesRunTheTransfer()
 		{
-			bool confirm = AppContext.Sites.ForwardStartMessage;
-			AppContext.Sites.ForwardStartMessage = false;
+			bool confirm = AppContext.Settings.ForwardStartMessage;
+			AppContext.Settings.ForwardStartMessage = false;
 			try
 			{
 				ServerPanes panes = OnServer();
@@ -314,7 +314,7 @@ namespace Tests
 			}
 			finally
 			{
-				AppContext.Sites.ForwardStartMessage = confirm;
+				AppContext.Settings.ForwardStartMessage = confirm;
 			}
 		}
 
@@ -323,8 +323,8 @@ namespace Tests
 		[InlineData(false, null)]
 		public void TheWindowTellsTheEndOfATransferOnlyWhenTheOptionAsksForIt(bool endMessage, string shown)
 		{
-			bool end = AppContext.Sites.ForwardEndMessage;
-			AppContext.Sites.ForwardEndMessage = endMessage;
+			bool end = AppContext.Settings.ForwardEndMessage;
+			AppContext.Settings.ForwardEndMessage = endMessage;
 			try
 			{
 				using (App.Resources.MainForm form = new App.Resources.MainForm())
@@ -349,7 +349,7 @@ namespace Tests
 			}
 			finally
 			{
-				AppContext.Sites.ForwardEndMessage = end;
+				AppContext.Settings.ForwardEndMessage = end;
 			}
 		}
 

@@ -33,7 +33,7 @@ namespace App
 				splash.Show();
 				splash.ShowMessage("config.ini");
 				Application.DoEvents();
-				AppSettings settings = App.Config.AppContext.Sites;
+				AppSettings settings = App.Config.AppContext.Settings;
 				MainForm form = new MainForm();
 				splash.Close();
 				Application.Run(form);

@@ -11,7 +11,7 @@ namespace App.Config
 		#region オブジェクト
 		public static readonly SettingsBinder WindowStateStore;
 		public static readonly SettingsBinder ConfigFileStore;
-		public static readonly AppSettings Sites;
+		public static readonly AppSettings Settings;
 		public static readonly string AppDirectory;
 		public static readonly string HelpFilePath;
 		public static readonly string WorkingDirectory;
@@ -36,7 +36,7 @@ namespace App.Config
 
 			// Built after ConfigFileStore has its handlers registered, since it reads through that
 			// store.
-			Sites = new AppSettings(ConfigFileStore);
+			Settings = new AppSettings(ConfigFileStore);
 
 			HelpFilePath = Path.ChangeExtension(executionFile.FullName, ".chm");
 			WorkingDirectory = Directory.GetCurrentDirectory();

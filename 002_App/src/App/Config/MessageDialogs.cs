@@ -109,7 +109,7 @@ namespace App.Config
 		/// </summary>
 		public static bool ConfirmTransfer(IWin32Window ownerForm, string line)
 		{
-			if (AppContext.Sites.ForwardStartMessage)
+			if (AppContext.Settings.ForwardStartMessage)
 			{
 				DialogResult result = MessageBox.Show(ownerForm, line + "\r\n" + "よろしいですか？",
 								"転送確認", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);

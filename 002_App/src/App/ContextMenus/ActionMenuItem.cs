@@ -75,7 +75,7 @@ namespace App.ContextMenus
 			refreshItem.Click += new System.EventHandler( OnRefreshClick );
 			refreshItem.IsActionable = false;
 			DropDownItems.Add( refreshItem );
-			App.Config.AppContext.Sites.SettingsChanged += new System.EventHandler( OnOptionChanged );
+			App.Config.AppContext.Settings.SettingsChanged += new System.EventHandler( OnOptionChanged );
 		}
 
 		/// <summary>

@@ -103,7 +103,7 @@ namespace App.ContextMenus
             this.Init();
             // The recent files are kept in config.ini beside the account history count.
             this.recentFiles = new RecentFileMenu(Config.AppContext.ConfigFileStore, "AccountHistory");
-            this.recentFiles.VisibleCount = Config.AppContext.Sites.AccountHistoryCount;
+            this.recentFiles.VisibleCount = Config.AppContext.Settings.AccountHistoryCount;
             this.recentFiles.Icon = ImageLists.Instance.MenuIcons.Images[(int)ImageLists.MenuIcon.Icon27];
             this.recentFiles.FileSelected += this.RecentFiles_FileSelected;
             this.DropDownOpening += this.FileMenu_DropDownOpening;
@@ -158,7 +158,7 @@ namespace App.ContextMenus
             FtpSiteSettings settings = new FtpSiteSettings();
             FtpSettingsForm wizard = null;
 
-            if (Config.AppContext.Sites.NewAccountFromWizard)
+            if (Config.AppContext.Settings.NewAccountFromWizard)
             {
                 wizard = new FtpSettingsForm(settings);
                 DialogResult r = wizard.ShowDialog();
@@ -167,7 +167,7 @@ namespace App.ContextMenus
             // wizard is only null when NewAccountFromWizard is false, and the first condition
             // short-circuits that case. The account dialog opens when the FTP dialog is turned
             // off, or when it disables validation.
-            if (!Config.AppContext.Sites.NewAccountFromWizard || wizard.IsValidationDisabled)
+            if (!Config.AppContext.Settings.NewAccountFromWizard || wizard.IsValidationDisabled)
             {
                 using (AccountSettingsForm dialog = new AccountSettingsForm(settings))
                 {

@@ -168,8 +168,8 @@ namespace App.ContextMenus
 
 			// The check marks are set from saved config after Init creates the items, so they
 			// match the settings in effect.
-			this.attributeItem.IsChecked = Config.AppContext.Sites.ShowPermissionNumber;
-			this.autoChangeItem.IsChecked = Config.AppContext.Sites.ForwardStatusColumn;
+			this.attributeItem.IsChecked = Config.AppContext.Settings.ShowPermissionNumber;
+			this.autoChangeItem.IsChecked = Config.AppContext.Settings.ForwardStatusColumn;
 		}
 
 		#region Private
@@ -220,16 +220,16 @@ namespace App.ContextMenus
 			this.attributeItem.IsChecked = !this.attributeItem.IsChecked;
 			// The new check state is written to config and saved before listeners run, so they
 			// read the stored value.
-			Config.AppContext.Sites.ShowPermissionNumber = this.attributeItem.IsChecked;
-			Config.AppContext.Sites.Save();
+			Config.AppContext.Settings.ShowPermissionNumber = this.attributeItem.IsChecked;
+			Config.AppContext.Settings.Save();
 			this.OnAttributeViewChanged(EventArgs.Empty);
 		}
 
 		private void AutoChangeItemClicked(object sender, EventArgs e)
 		{
 			this.autoChangeItem.IsChecked = !this.autoChangeItem.IsChecked;
-			Config.AppContext.Sites.ForwardStatusColumn = this.autoChangeItem.IsChecked;
-			Config.AppContext.Sites.Save();
+			Config.AppContext.Settings.ForwardStatusColumn = this.autoChangeItem.IsChecked;
+			Config.AppContext.Settings.Save();
 			this.OnAutoChangeViewChanged(EventArgs.Empty);
 		}
 

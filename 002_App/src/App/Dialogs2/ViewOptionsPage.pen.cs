@@ -129,50 +129,50 @@ namespace App.Dialogs2 {
         private Copying.GroupPanel group9;
         
         /// <summary>
-        /// Copies every setting from App.Config.AppContext.Sites into the controls; SaveSettings
+        /// Copies every setting from App.Config.AppContext.Settings into the controls; SaveSettings
         /// writes the same set back, so a setting added here must be added there too.
         /// </summary>
         private void LoadSettings() {
-            this.accountAutoConnectCheckBox.Checked = App.Config.AppContext.Sites.AccountAutoConnect;
-            this.forwardStartMessageCheckBox.Checked = App.Config.AppContext.Sites.ForwardStartMessage;
-            this.forwardEndMessageCheckBox.Checked = App.Config.AppContext.Sites.ForwardEndMessage;
-            this.localFileOpenAllCheckBox.Checked = App.Config.AppContext.Sites.LocalFileOpneAll;
+            this.accountAutoConnectCheckBox.Checked = App.Config.AppContext.Settings.AccountAutoConnect;
+            this.forwardStartMessageCheckBox.Checked = App.Config.AppContext.Settings.ForwardStartMessage;
+            this.forwardEndMessageCheckBox.Checked = App.Config.AppContext.Settings.ForwardEndMessage;
+            this.localFileOpenAllCheckBox.Checked = App.Config.AppContext.Settings.LocalFileOpneAll;
             // The checkbox means "hide", so it stores the inverse of FolderTreeShowPlusMinus;
             // SaveSettings inverts it back.
-            this.hidePlusMinusCheckBox.Checked = !(App.Config.AppContext.Sites.FolderTreeShowPlusMinus);
-            this.logPriorityLowCheckBox.Checked = App.Config.AppContext.Sites.LogMessagePriorityLow;
+            this.hidePlusMinusCheckBox.Checked = !(App.Config.AppContext.Settings.FolderTreeShowPlusMinus);
+            this.logPriorityLowCheckBox.Checked = App.Config.AppContext.Settings.LogMessagePriorityLow;
             // The checkbox means "no colour", so it is the inverse of LogMessageColor;
             // SaveSettings applies the same inversion.
-            this.logNoColorCheckBox.Checked = !(App.Config.AppContext.Sites.LogMessageColor);
-            this.folderStatusItemDisableCheckBox.Checked = App.Config.AppContext.Sites.FolderStatusItemDisable;
-            this.forwardReadyItemDisableCheckBox.Checked = App.Config.AppContext.Sites.ForwardReadyItemDisable;
+            this.logNoColorCheckBox.Checked = !(App.Config.AppContext.Settings.LogMessageColor);
+            this.folderStatusItemDisableCheckBox.Checked = App.Config.AppContext.Settings.FolderStatusItemDisable;
+            this.forwardReadyItemDisableCheckBox.Checked = App.Config.AppContext.Settings.ForwardReadyItemDisable;
             // TrackBar.Value throws ArgumentOutOfRangeException if the stored interval lies
             // outside the track bar's Minimum and Maximum.
-            this.listRefreshIntervalTrackBar.Value = App.Config.AppContext.Sites.ListRefreshInterval;
-            this.normalColorEntry.TextColor = App.Config.AppContext.Sites.NormalColor;
-            this.timeColorEntry.TextColor = App.Config.AppContext.Sites.TimeColor;
-            this.folderTimeColorEntry.TextColor = App.Config.AppContext.Sites.FolderTimeColor;
-            this.existsColorEntry.TextColor = App.Config.AppContext.Sites.ExistsColor;
-            this.sizeColorEntry.TextColor = App.Config.AppContext.Sites.SizeColor;
-            this.sizeAsciiColorEntry.TextColor = App.Config.AppContext.Sites.SizeColor_Ascii;
-            this.sizeCharsetColorEntry.TextColor = App.Config.AppContext.Sites.SizeColor_Charset;
-            this.asyncColorEntry.TextColor = App.Config.AppContext.Sites.AnsyncColor;
+            this.listRefreshIntervalTrackBar.Value = App.Config.AppContext.Settings.ListRefreshInterval;
+            this.normalColorEntry.TextColor = App.Config.AppContext.Settings.NormalColor;
+            this.timeColorEntry.TextColor = App.Config.AppContext.Settings.TimeColor;
+            this.folderTimeColorEntry.TextColor = App.Config.AppContext.Settings.FolderTimeColor;
+            this.existsColorEntry.TextColor = App.Config.AppContext.Settings.ExistsColor;
+            this.sizeColorEntry.TextColor = App.Config.AppContext.Settings.SizeColor;
+            this.sizeAsciiColorEntry.TextColor = App.Config.AppContext.Settings.SizeColor_Ascii;
+            this.sizeCharsetColorEntry.TextColor = App.Config.AppContext.Settings.SizeColor_Charset;
+            this.asyncColorEntry.TextColor = App.Config.AppContext.Settings.AnsyncColor;
             // fak holds the background colour of each entry, next to TextColor for the foreground.
-            this.normalColorEntry.BackColor = App.Config.AppContext.Sites.NormalBackColor;
-            this.timeColorEntry.BackColor = App.Config.AppContext.Sites.TimeBackColor;
-            this.folderTimeColorEntry.BackColor = App.Config.AppContext.Sites.FolderTimeBackColor;
-            this.existsColorEntry.BackColor = App.Config.AppContext.Sites.ExistsBackColor;
-            this.sizeColorEntry.BackColor = App.Config.AppContext.Sites.SizeBackColor;
-            this.sizeAsciiColorEntry.BackColor = App.Config.AppContext.Sites.SizeBackColor_Ascii;
-            this.sizeCharsetColorEntry.BackColor = App.Config.AppContext.Sites.SizeBackColor_Charset;
-            this.asyncColorEntry.BackColor = App.Config.AppContext.Sites.AnsyncBackColor;
+            this.normalColorEntry.BackColor = App.Config.AppContext.Settings.NormalBackColor;
+            this.timeColorEntry.BackColor = App.Config.AppContext.Settings.TimeBackColor;
+            this.folderTimeColorEntry.BackColor = App.Config.AppContext.Settings.FolderTimeBackColor;
+            this.existsColorEntry.BackColor = App.Config.AppContext.Settings.ExistsBackColor;
+            this.sizeColorEntry.BackColor = App.Config.AppContext.Settings.SizeBackColor;
+            this.sizeAsciiColorEntry.BackColor = App.Config.AppContext.Settings.SizeBackColor_Ascii;
+            this.sizeCharsetColorEntry.BackColor = App.Config.AppContext.Settings.SizeBackColor_Charset;
+            this.asyncColorEntry.BackColor = App.Config.AppContext.Settings.AnsyncBackColor;
             // NumericUpDown.Value throws if the stored interval falls outside the box's range, so
             // the range must cover every value that can be saved.
-            this.autoScrollIntervalBox.Value = App.Config.AppContext.Sites.DragDropAutoScrollInterval;
-            this.autoExpandIntervalBox.Value = App.Config.AppContext.Sites.DragDropAutoExpandInterval;
+            this.autoScrollIntervalBox.Value = App.Config.AppContext.Settings.DragDropAutoScrollInterval;
+            this.autoExpandIntervalBox.Value = App.Config.AppContext.Settings.DragDropAutoExpandInterval;
             // Exactly one of the two radio buttons is checked here, so AutoDualDrop read back in
             // SaveSettings matches what was loaded.
-            if (App.Config.AppContext.Sites.AutoDualDrop) {
+            if (App.Config.AppContext.Settings.AutoDualDrop) {
                 this.autoDualDropRadioButton.Checked = true;
             }
             else {
@@ -180,10 +180,10 @@ namespace App.Dialogs2 {
             }
             // The Tools setter appends to the list without clearing it, so calling LoadSettings
             // twice would list every tool twice.
-            this.externalToolEditor.Tools = App.Config.AppContext.Sites.ExtToolEntries;
-            this.accountHistoryCountBox.Value = App.Config.AppContext.Sites.AccountHistoryCount;
-            this.newAccountFromWizardCheckBox.Checked = App.Config.AppContext.Sites.NewAccountFromWizard;
-            this.softAdDisableCheckBox.Checked = App.Config.AppContext.Sites.SoftAdDisable;
+            this.externalToolEditor.Tools = App.Config.AppContext.Settings.ExtToolEntries;
+            this.accountHistoryCountBox.Value = App.Config.AppContext.Settings.AccountHistoryCount;
+            this.newAccountFromWizardCheckBox.Checked = App.Config.AppContext.Settings.NewAccountFromWizard;
+            this.softAdDisableCheckBox.Checked = App.Config.AppContext.Settings.SoftAdDisable;
         }
         
         /// <summary>
@@ -233,42 +233,42 @@ namespace App.Dialogs2 {
         /// then persists with Save().
         /// </summary>
         private void SaveSettings() {
-            App.Config.AppContext.Sites.AccountAutoConnect = this.accountAutoConnectCheckBox.Checked;
-            App.Config.AppContext.Sites.ForwardStartMessage = this.forwardStartMessageCheckBox.Checked;
-            App.Config.AppContext.Sites.ForwardEndMessage = this.forwardEndMessageCheckBox.Checked;
-            App.Config.AppContext.Sites.LocalFileOpneAll = this.localFileOpenAllCheckBox.Checked;
-            App.Config.AppContext.Sites.FolderTreeShowPlusMinus = !(this.hidePlusMinusCheckBox.Checked);
-            App.Config.AppContext.Sites.LogMessagePriorityLow = this.logPriorityLowCheckBox.Checked;
-            App.Config.AppContext.Sites.LogMessageColor = !(this.logNoColorCheckBox.Checked);
-            App.Config.AppContext.Sites.FolderStatusItemDisable = this.folderStatusItemDisableCheckBox.Checked;
-            App.Config.AppContext.Sites.ForwardReadyItemDisable = this.forwardReadyItemDisableCheckBox.Checked;
-            App.Config.AppContext.Sites.ListRefreshInterval = this.listRefreshIntervalTrackBar.Value;
-            App.Config.AppContext.Sites.NormalColor = this.normalColorEntry.TextColor;
-            App.Config.AppContext.Sites.TimeColor = this.timeColorEntry.TextColor;
-            App.Config.AppContext.Sites.FolderTimeColor = this.folderTimeColorEntry.TextColor;
-            App.Config.AppContext.Sites.ExistsColor = this.existsColorEntry.TextColor;
-            App.Config.AppContext.Sites.SizeColor = this.sizeColorEntry.TextColor;
-            App.Config.AppContext.Sites.SizeColor_Ascii = this.sizeAsciiColorEntry.TextColor;
-            App.Config.AppContext.Sites.SizeColor_Charset = this.sizeCharsetColorEntry.TextColor;
-            App.Config.AppContext.Sites.AnsyncColor = this.asyncColorEntry.TextColor;
-            App.Config.AppContext.Sites.NormalBackColor = this.normalColorEntry.BackColor;
-            App.Config.AppContext.Sites.TimeBackColor = this.timeColorEntry.BackColor;
-            App.Config.AppContext.Sites.FolderTimeBackColor = this.folderTimeColorEntry.BackColor;
-            App.Config.AppContext.Sites.ExistsBackColor = this.existsColorEntry.BackColor;
-            App.Config.AppContext.Sites.SizeBackColor = this.sizeColorEntry.BackColor;
-            App.Config.AppContext.Sites.SizeBackColor_Ascii = this.sizeAsciiColorEntry.BackColor;
-            App.Config.AppContext.Sites.SizeBackColor_Charset = this.sizeCharsetColorEntry.BackColor;
-            App.Config.AppContext.Sites.AnsyncBackColor = this.asyncColorEntry.BackColor;
+            App.Config.AppContext.Settings.AccountAutoConnect = this.accountAutoConnectCheckBox.Checked;
+            App.Config.AppContext.Settings.ForwardStartMessage = this.forwardStartMessageCheckBox.Checked;
+            App.Config.AppContext.Settings.ForwardEndMessage = this.forwardEndMessageCheckBox.Checked;
+            App.Config.AppContext.Settings.LocalFileOpneAll = this.localFileOpenAllCheckBox.Checked;
+            App.Config.AppContext.Settings.FolderTreeShowPlusMinus = !(this.hidePlusMinusCheckBox.Checked);
+            App.Config.AppContext.Settings.LogMessagePriorityLow = this.logPriorityLowCheckBox.Checked;
+            App.Config.AppContext.Settings.LogMessageColor = !(this.logNoColorCheckBox.Checked);
+            App.Config.AppContext.Settings.FolderStatusItemDisable = this.folderStatusItemDisableCheckBox.Checked;
+            App.Config.AppContext.Settings.ForwardReadyItemDisable = this.forwardReadyItemDisableCheckBox.Checked;
+            App.Config.AppContext.Settings.ListRefreshInterval = this.listRefreshIntervalTrackBar.Value;
+            App.Config.AppContext.Settings.NormalColor = this.normalColorEntry.TextColor;
+            App.Config.AppContext.Settings.TimeColor = this.timeColorEntry.TextColor;
+            App.Config.AppContext.Settings.FolderTimeColor = this.folderTimeColorEntry.TextColor;
+            App.Config.AppContext.Settings.ExistsColor = this.existsColorEntry.TextColor;
+            App.Config.AppContext.Settings.SizeColor = this.sizeColorEntry.TextColor;
+            App.Config.AppContext.Settings.SizeColor_Ascii = this.sizeAsciiColorEntry.TextColor;
+            App.Config.AppContext.Settings.SizeColor_Charset = this.sizeCharsetColorEntry.TextColor;
+            App.Config.AppContext.Settings.AnsyncColor = this.asyncColorEntry.TextColor;
+            App.Config.AppContext.Settings.NormalBackColor = this.normalColorEntry.BackColor;
+            App.Config.AppContext.Settings.TimeBackColor = this.timeColorEntry.BackColor;
+            App.Config.AppContext.Settings.FolderTimeBackColor = this.folderTimeColorEntry.BackColor;
+            App.Config.AppContext.Settings.ExistsBackColor = this.existsColorEntry.BackColor;
+            App.Config.AppContext.Settings.SizeBackColor = this.sizeColorEntry.BackColor;
+            App.Config.AppContext.Settings.SizeBackColor_Ascii = this.sizeAsciiColorEntry.BackColor;
+            App.Config.AppContext.Settings.SizeBackColor_Charset = this.sizeCharsetColorEntry.BackColor;
+            App.Config.AppContext.Settings.AnsyncBackColor = this.asyncColorEntry.BackColor;
             // NumericUpDown.Value is decimal; the cast to int drops any fraction.
-            App.Config.AppContext.Sites.DragDropAutoScrollInterval = ((int)(this.autoScrollIntervalBox.Value));
-            App.Config.AppContext.Sites.DragDropAutoExpandInterval = ((int)(this.autoExpandIntervalBox.Value));
-            App.Config.AppContext.Sites.AutoDualDrop = this.autoDualDropRadioButton.Checked;
-            App.Config.AppContext.Sites.ExtToolEntries = this.externalToolEditor.Tools;
-            App.Config.AppContext.Sites.AccountHistoryCount = ((int)(this.accountHistoryCountBox.Value));
-            App.Config.AppContext.Sites.NewAccountFromWizard = this.newAccountFromWizardCheckBox.Checked;
-            App.Config.AppContext.Sites.SoftAdDisable = this.softAdDisableCheckBox.Checked;
+            App.Config.AppContext.Settings.DragDropAutoScrollInterval = ((int)(this.autoScrollIntervalBox.Value));
+            App.Config.AppContext.Settings.DragDropAutoExpandInterval = ((int)(this.autoExpandIntervalBox.Value));
+            App.Config.AppContext.Settings.AutoDualDrop = this.autoDualDropRadioButton.Checked;
+            App.Config.AppContext.Settings.ExtToolEntries = this.externalToolEditor.Tools;
+            App.Config.AppContext.Settings.AccountHistoryCount = ((int)(this.accountHistoryCountBox.Value));
+            App.Config.AppContext.Settings.NewAccountFromWizard = this.newAccountFromWizardCheckBox.Checked;
+            App.Config.AppContext.Settings.SoftAdDisable = this.softAdDisableCheckBox.Checked;
             // Save() runs only after every property is assigned, so it persists the complete set.
-            App.Config.AppContext.Sites.Save();
+            App.Config.AppContext.Settings.Save();
         }
         
         /// <summary>

@@ -181,7 +181,7 @@ namespace App.Entries {
 				{
 					Stubs.ShellOpen.Start(info.FullName);
 				}
-				if (!App.Config.AppContext.Sites.LocalFileOpneAll)
+				if (!App.Config.AppContext.Settings.LocalFileOpneAll)
 				{
 					break;
 				}

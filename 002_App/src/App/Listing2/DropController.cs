@@ -52,7 +52,7 @@ internal partial class DropController {
         App.Remote.RemoteFileNode remoteNode = (App.Remote.RemoteFileNode)args.Node;
         App.Entries.FileEntryNode localNode = ((FileNode)remoteNode).Parent2 as App.Entries.FileEntryNode;
         if (localNode != null) {
-            if (App.Config.AppContext.Sites.AutoDualDrop) {
+            if (App.Config.AppContext.Settings.AutoDualDrop) {
                 StartTransfer(args.Items, localNode, remoteNode, args.Target);
                 return;
             }
@@ -78,7 +78,7 @@ internal partial class DropController {
         App.Entries.FileEntryNode localNode = (App.Entries.FileEntryNode)args.Node;
         App.Remote.RemoteFileNode remoteNode = ((FileNode)localNode).Parent2 as App.Remote.RemoteFileNode;
         if (remoteNode != null) {
-            if (App.Config.AppContext.Sites.AutoDualDrop) {
+            if (App.Config.AppContext.Settings.AutoDualDrop) {
                 StartTransfer(args.Items, localNode, remoteNode, args.Target);
                 return;
             }

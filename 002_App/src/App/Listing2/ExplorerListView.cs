@@ -407,7 +407,7 @@ namespace App.Listing2
 		{
 			Focus();
 			// スクロール用のタイマーを起動する
-			scrollTimer.Interval = App.Config.AppContext.Sites.DragDropAutoScrollInterval;
+			scrollTimer.Interval = App.Config.AppContext.Settings.DragDropAutoScrollInterval;
 			scrollTimer.Enabled = true;
 			OnDragOver( e );
 			base.OnDragEnter( e );
@@ -589,7 +589,7 @@ namespace App.Listing2
 				lastScrollTime = System.DateTime.Now;
 			}
 			else if ( node != null && node.IsDirectory && ! node.IsExpanded
-				&& ( System.DateTime.Now - lastScrollTime ).TotalMilliseconds >= App.Config.AppContext.Sites.DragDropAutoExpandInterval )
+				&& ( System.DateTime.Now - lastScrollTime ).TotalMilliseconds >= App.Config.AppContext.Settings.DragDropAutoExpandInterval )
 			{
 				node.Expand();
 			}

@@ -71,7 +71,7 @@ namespace App.Listing2
 			Children.comparer = SharedEntries;
 			// New nodes take the site-wide highlight setting when they are created, and again
 			// whenever ResetState runs.
-			Highlighted = App.Config.AppContext.Sites.HighlightNewItems;
+			Highlighted = App.Config.AppContext.Settings.HighlightNewItems;
 			sortIndex = -1;
 			isLinked = false;
 			isLoaded = false;
@@ -137,7 +137,7 @@ namespace App.Listing2
 			{
 				RequestUpdate( Priority.High, GetKey() );
 				state = null;
-				Highlighted = App.Config.AppContext.Sites.HighlightNewItems;
+				Highlighted = App.Config.AppContext.Settings.HighlightNewItems;
 				UpdateItem( this );
 				isLinked = false;
 				PropagateChange();

@@ -52,7 +52,7 @@ namespace App.Listing2 {
     }
     static SortableColumnHeader() {
       SortableColumnHeader.SelectColumnSets(
-          App.Config.AppContext.Sites.ForwardStatusColumn
+          App.Config.AppContext.Settings.ForwardStatusColumn
       );
     }
 

@@ -70,7 +70,7 @@ namespace App.Menus
             LoadTools();
             // The list is rebuilt whenever the shared tool list changes, so items and icons follow
             // the configuration without recreating the menu.
-            App.Config.AppContext.Sites.SettingsChanged += new System.EventHandler(Tools_Changed);
+            App.Config.AppContext.Settings.SettingsChanged += new System.EventHandler(Tools_Changed);
         }
         /// <summary>
         /// メニュー情報初期化
@@ -84,7 +84,7 @@ namespace App.Menus
             int imageIndex = 0;
             ToolMenu.ToolMenuItem item;
             System.Drawing.Icon icon;
-            foreach (App.Config.ToolEntry tool in App.Config.AppContext.Sites.ExtToolEntries)
+            foreach (App.Config.ToolEntry tool in App.Config.AppContext.Settings.ExtToolEntries)
             {
                 item = new ToolMenu.ToolMenuItem();
                 item.Tool = tool;
@@ -118,7 +118,7 @@ namespace App.Menus
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            if (disposing) App.Config.AppContext.Sites.SettingsChanged -= new System.EventHandler(Tools_Changed);
+            if (disposing) App.Config.AppContext.Settings.SettingsChanged -= new System.EventHandler(Tools_Changed);
             base.Dispose(disposing);
         }
         /// <summary>

@@ -349,7 +349,7 @@ namespace App.Resources {
 		/// </summary>
 		private void OnTransferFinished(object sender, SyncSession.FileListEventArgs e)
 		{
-			if (App.Config.AppContext.Sites.ForwardEndMessage)
+			if (App.Config.AppContext.Settings.ForwardEndMessage)
 			{
 				App.Config.MessageDialogs.ShowTransferFinished(this);
 			}
@@ -472,7 +472,7 @@ namespace App.Resources {
 		/// </summary>
 		private void settings_Changed(object sender, EventArgs e)
 		{
-			SortableColumnHeader.SelectColumnSets(App.Config.AppContext.Sites.ForwardStatusColumn);
+			SortableColumnHeader.SelectColumnSets(App.Config.AppContext.Settings.ForwardStatusColumn);
 			this.directoryListView.RefreshItems();
 			this.remoteListView.RefreshItems();
 		}

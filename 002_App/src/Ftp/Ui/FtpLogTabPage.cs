@@ -237,7 +237,7 @@ namespace Ftp.Ui
 							initial = false;
 						// The setting is read for every response, so changing it affects the next
 						// message shown.
-						if(App.Config.AppContext.Sites.LogMessageColor)
+						if(App.Config.AppContext.Settings.LogMessageColor)
 							ctrlClientLog.AppendText(message.Message, Color.Blue, message.Date);
 						else
 							ctrlClientLog.AppendText(message.Message, message.Date);
