@@ -126,14 +126,14 @@ namespace Tests
 		/// <summary>
 		/// The local pane's menu bound to a local list that shows the folder, with one file selected.
 		/// </summary>
-		private RemoteMenu LocalPane(SyncSession session, string selected, out DirectoryListView view)
+		private LocalMenu LocalPane(SyncSession session, string selected, out DirectoryListView view)
 		{
 			FtpSiteSettings site = new FtpSiteSettings();
 			site.LocalFolder = folder;
 			session.Settings = site;
 			App.Remote.RemoteFileListView remote;
 			view = ShowPanes(site, out remote);
-			RemoteMenu menu = new RemoteMenu();
+			LocalMenu menu = new LocalMenu();
 			MenuStrip bar = new MenuStrip();
 			bar.Items.Add(menu);
 			window.Controls.Add(bar);
@@ -149,7 +149,7 @@ namespace Tests
 			FileInfo text = new FileInfo(NewFile("a.txt", "text"));
 			DirectoryListView view;
 			SyncSession session = new SyncSession();
-			RemoteMenu menu = LocalPane(session, text.FullName, out view);
+			LocalMenu menu = LocalPane(session, text.FullName, out view);
 			SyncActionSet rules = session.Settings.FileRules;
 
 			Item<TransferModeMenu>(menu).DropDownItems[0].PerformClick();
@@ -161,9 +161,9 @@ namespace Tests
 			Item<EncodingConvertMenu>(menu).DropDownItems[1].PerformClick();
 			Assert.Equal(TextEncodingSetting.EncodingKind.Jis, rules.UploadCharsets.FindConversionOf(text).SelectedEncoding);
 
-			Item<ConnectionMenuItem>(menu).DropDownItems[0].PerformClick();
+			Item<ExcludeListMenu>(menu).DropDownItems[0].PerformClick();
 			Assert.False(rules.FileFilter.Accepts(text));
-			Item<ConnectionMenuItem>(menu).DropDownItems[1].PerformClick();
+			Item<ExcludeListMenu>(menu).DropDownItems[1].PerformClick();
 			Assert.True(rules.FileFilter.Accepts(text));
 		}
 
@@ -171,7 +171,7 @@ namespace Tests
 		public void APaneMenusItemsMoveToTheListsContextMenuAndBack()
 		{
 			DirectoryListView view;
-			RemoteMenu menu = LocalPane(new SyncSession(), NewFile("a.txt", "text"), out view);
+			LocalMenu menu = LocalPane(new SyncSession(), NewFile("a.txt", "text"), out view);
 			int count = menu.DropDownItems.Count;
 
 			view.ContextMenuStrip.Show(view, new System.Drawing.Point(0, 0));
@@ -190,13 +190,13 @@ namespace Tests
 		{
 			string source = NewFile("a.txt", "text");
 			string copy = Path.Combine(folder, "copy.txt");
-			ToolEntry[] tools = AppContext.Sites.ExtToolEntries;
-			AppContext.Sites.ExtToolEntries = new ToolEntry[] { new ToolEntry("copy", "/bin/cp", "\"%1\" \"" + copy + "\""), new ToolEntry("gone", "/no/such/program", "%1") };
-			AppContext.Sites.Save();
+			ToolEntry[] tools = AppContext.Settings.ExtToolEntries;
+			AppContext.Settings.ExtToolEntries = new ToolEntry[] { new ToolEntry("copy", "/bin/cp", "\"%1\" \"" + copy + "\""), new ToolEntry("gone", "/no/such/program", "%1") };
+			AppContext.Settings.Save();
 			try
 			{
 				DirectoryListView view;
-				RemoteMenu menu = LocalPane(new SyncSession(), source, out view);
+				LocalMenu menu = LocalPane(new SyncSession(), source, out view);
 				ToolMenu toolMenu = Item<ToolMenu>(menu);
 
 				Assert.Equal(new[] { "copy", "gone" }, toolMenu.DropDownItems.Cast<ToolStripItem>().Select(item => item.Text));
@@ -213,8 +213,8 @@ namespace Tests
 			}
 			finally
 			{
-				AppContext.Sites.ExtToolEntries = tools;
-				AppContext.Sites.Save();
+				AppContext.Settings.ExtToolEntries = tools;
+				AppContext.Settings.Save();
 			}
 		}
 
@@ -225,7 +225,7 @@ namespace Tests
 		private sealed class ServerPanes
 		{
 			public readonly SyncSession Session = new SyncSession();
-			public readonly RemoteMenu LocalMenu = new RemoteMenu();
+			public readonly LocalMenu LocalMenu = new LocalMenu();
 			public readonly RemoteItemMenu RemoteMenu = new RemoteItemMenu();
 			public DirectoryListView Local;
 			public App.Remote.RemoteFileListView Remote;
@@ -294,8 +294,8 @@ namespace Tests
 		[Fact]
 		public void UploadAndDownloadFromThePanesRunTheTransfer()
 		{
-			bool confirm = AppContext.Sites.ForwardStartMessage;
-			AppContext.Sites.ForwardStartMessage = false;
+			bool confirm = AppContext.Settings.ForwardStartMessage;
+			AppContext.Settings.ForwardStartMessage = false;
 			try
 			{
 				ServerPanes panes = OnServer();
@@ -314,7 +314,7 @@ namespace Tests
 			}
 			finally
 			{
-				AppContext.Sites.ForwardStartMessage = confirm;
+				AppContext.Settings.ForwardStartMessage = confirm;
 			}
 		}
 
@@ -323,8 +323,8 @@ namespace Tests
 		[InlineData(false, null)]
 		public void TheWindowTellsTheEndOfATransferOnlyWhenTheOptionAsksForIt(bool endMessage, string shown)
 		{
-			bool end = AppContext.Sites.ForwardEndMessage;
-			AppContext.Sites.ForwardEndMessage = endMessage;
+			bool end = AppContext.Settings.ForwardEndMessage;
+			AppContext.Settings.ForwardEndMessage = endMessage;
 			try
 			{
 				using (App.Resources.MainForm form = new App.Resources.MainForm())
@@ -349,7 +349,7 @@ namespace Tests
 			}
 			finally
 			{
-				AppContext.Sites.ForwardEndMessage = end;
+				AppContext.Settings.ForwardEndMessage = end;
 			}
 		}
 

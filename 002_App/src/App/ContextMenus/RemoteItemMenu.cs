@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using App.Toolbar;
 using App.Remote;
 using App.Dialogs2;
 using App.Entries;
@@ -36,9 +35,9 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
             session = value;
             // The child menu items receive the new session before the null check, so setting null
             // also clears it from them.
-            connectionItem.Document = value;
-            transferModeItem.Rule = value;
-            encodingItem.Rule = value;
+            excludeListItem.Document = value;
+            transferModeItem.Document = value;
+            encodingItem.Document = value;
             // With a null session no handlers are attached; the menu then only reacts to list
             // selection and drop-down opening.
             if (session == null) {
@@ -58,12 +57,10 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
         // Slot 0 is the download button and slot 1 the attribute button; callers index into this
         // array by position.
         get {
-            ToolStripButton[] result;
-            ToolStripButton[] tss = new ToolStripButton[2];
-            tss[0] = ((ToolMenuItem)downloadItem).Button;
-            tss[1] = ((ToolMenuItem)attributeItem).Button;
-            result = tss;
-            return result;
+            ToolStripButton[] buttons = new ToolStripButton[2];
+            buttons[0] = downloadItem.Button;
+            buttons[1] = attributeItem.Button;
+            return buttons;
         }
     }
     public RemoteItemMenu() {
@@ -90,7 +87,7 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
 
     SyncSession session;
 
-    ConnectionMenuItem connectionItem;
+    ExcludeListMenu excludeListItem;
 
     TransferModeMenu transferModeItem;
 
@@ -116,7 +113,7 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
         attributeItem = new IconMenuItem("属性の変更(&A)", ImageLists.MenuIcon.Attributes);
         attributeItem.Click += (s, er) => ChangeAttributes();
         attributeItem.IsActionable = false;
-        connectionItem = new ConnectionMenuItem();
+        excludeListItem = new ExcludeListMenu();
         transferModeItem = new TransferModeMenu();
         encodingItem = new EncodingConvertMenu();
         registerAttributeItem = new IconMenuItem("属性を自動設定リストに登録(&L)", ImageLists.MenuIcon.RegisterAttributes);
@@ -129,7 +126,7 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
         // States are recomputed each time the menu opens, so enabled flags reflect the current
         // selection rather than the state at construction.
         DropDownOpening += (a, er) => OnDropDownOpening();
-        AddItems(new ToolStripItem[] { downloadItem, downloadModeItem, attributeItem, new ToolStripSeparator(), connectionItem, transferModeItem, encodingItem, registerAttributeItem, new ToolStripSeparator(), refreshItem, new ToolStripSeparator(), deleteItem });
+        AddItems(new ToolStripItem[] { downloadItem, downloadModeItem, attributeItem, new ToolStripSeparator(), excludeListItem, transferModeItem, encodingItem, registerAttributeItem, new ToolStripSeparator(), refreshItem, new ToolStripSeparator(), deleteItem });
     }
     /// <summary>
     /// ファイルリストを登録します。
@@ -150,7 +147,7 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
         // Folder menu items are appended after the items added by InitializeItems, so they appear
         // at the bottom.
         AddItems(folderMenu.MenuItems);
-        connectionItem.Tree = fileListView;
+        excludeListItem.Tree = fileListView;
         transferModeItem.Tree = fileListView;
         encodingItem.Tree = fileListView;
     }
@@ -158,7 +155,7 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
     private void ChangeAttributes() {
         // Each node's permission is read by index, and the edited array is written back by the
         // same index, so dialog.Permissions must keep the length and order it was given.
-        FileNode[] nodes = ((ExplorerListView)fileListView).RootNodes;
+        FileNode[] nodes = fileListView.RootNodes;
         MELVALOR.IO.Permission[] permissions = new MELVALOR.IO.Permission[nodes.Length];
         for (int index = 0; index < permissions.Length; index++) {
             permissions[index] = ((RemoteFileNode)nodes[index]).RemoteInfo.Permission;
@@ -228,13 +225,13 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
         if (fileListView == null) {
             return;
         }
-        FileNode[] nodes = ((ExplorerListView)fileListView).RootNodes;
+        FileNode[] nodes = fileListView.RootNodes;
         bool ready = session != null && session.Settings != null && !session.IsRunning && nodes.Length != 0;
         bool withoutRoot = ready && Array.IndexOf(nodes, fileListView.RootNode) < 0;
         downloadItem.IsActionable = ready;
         downloadModeItem.Enabled = ready;
         attributeItem.IsActionable = withoutRoot;
-        connectionItem.Enabled = ready;
+        excludeListItem.Enabled = ready;
         transferModeItem.Enabled = ready;
         encodingItem.Enabled = ready;
         registerAttributeItem.IsActionable = withoutRoot;

@@ -257,7 +257,7 @@ namespace App.Encoding
 			{
 				store = new IniFile(file);
 				store.Codec = new StringProtector(AppConstants.AppName);
-				store.Value = "Config";
+				store.Section = "Config";
 			}
 			#endregion
 

@@ -52,7 +52,7 @@ internal partial class DropController {
         App.Remote.RemoteFileNode remoteNode = (App.Remote.RemoteFileNode)args.Node;
         App.Entries.FileEntryNode localNode = remoteNode.Counterpart as App.Entries.FileEntryNode;
         if (localNode != null) {
-            if (App.Config.AppContext.Sites.AutoDualDrop) {
+            if (App.Config.AppContext.Settings.AutoDualDrop) {
                 StartTransfer(args.Items, localNode, remoteNode, args.Operation);
                 return;
             }
@@ -78,7 +78,7 @@ internal partial class DropController {
         App.Entries.FileEntryNode localNode = (App.Entries.FileEntryNode)args.Node;
         App.Remote.RemoteFileNode remoteNode = localNode.Counterpart as App.Remote.RemoteFileNode;
         if (remoteNode != null) {
-            if (App.Config.AppContext.Sites.AutoDualDrop) {
+            if (App.Config.AppContext.Settings.AutoDualDrop) {
                 StartTransfer(args.Items, localNode, remoteNode, args.Operation);
                 return;
             }

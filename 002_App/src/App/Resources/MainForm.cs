@@ -40,9 +40,9 @@ namespace App.Resources {
 		private HelpMenu helpMenu;
 		private ToolStrip toolStrip;
 		private SplitPanel splitPanel;
-		private RemoteMenu remoteMenu;
+		private LocalMenu remoteMenu;
 		private RemoteItemMenu remoteItemMenu;
-		private ActionMenuItem2 actionMenu2;
+		private TransferMenu actionMenu2;
 		private Label busyLabel;
 		private IContainer components;
 		private ControlWatcher controlWatcher;
@@ -118,10 +118,10 @@ namespace App.Resources {
 			this.syncSession = new SyncSession();
 			this.mainMenu = new MenuStrip();
 			this.fileMenu = new FileMenu();
-			this.remoteMenu = new RemoteMenu();
+			this.remoteMenu = new LocalMenu();
 			this.remoteItemMenu = new RemoteItemMenu();
 			this.actionMenu = new ActionMenuItem();
-			this.actionMenu2 = new ActionMenuItem2();
+			this.actionMenu2 = new TransferMenu();
 			this.viewMenu = new ToolStripMenuItem();
 			this.showSessionsItem = new ToolStripMenuItem();
 			this.applySessionItem = new ToolStripMenuItem();
@@ -349,7 +349,7 @@ namespace App.Resources {
 		/// </summary>
 		private void OnTransferFinished(object sender, SyncSession.FileListEventArgs e)
 		{
-			if (App.Config.AppContext.Sites.ForwardEndMessage)
+			if (App.Config.AppContext.Settings.ForwardEndMessage)
 			{
 				App.Config.MessageDialogs.ShowTransferFinished(this);
 			}
@@ -472,7 +472,7 @@ namespace App.Resources {
 		/// </summary>
 		private void settings_Changed(object sender, EventArgs e)
 		{
-			SortableColumnHeader.SelectColumnSets(App.Config.AppContext.Sites.ForwardStatusColumn);
+			SortableColumnHeader.SelectColumnSets(App.Config.AppContext.Settings.ForwardStatusColumn);
 			this.directoryListView.RefreshItems();
 			this.remoteListView.RefreshItems();
 		}

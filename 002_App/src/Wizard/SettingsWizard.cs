@@ -223,11 +223,11 @@ namespace Wizard
 				set { displayIndex = value; }
 			}
 
-			public Image				GetIcon(NavIcon e)
+			public Image				GetIcon(NavIcon icon)
 			{
 				int				x = 0;
 
-				switch (e)
+				switch (icon)
 				{
 				case NavIcon.List:
 					x = listIndex;
@@ -255,7 +255,7 @@ namespace Wizard
 				set { imageList = value; }
 			}
 
-			public void						SetPages(WizardPage[] e)
+			public void						SetPages(WizardPage[] pages)
 			{
 				// Old rows are disposed, which also takes them off the panel and off their pages.
 				while (Controls.Count != 0)
@@ -263,12 +263,12 @@ namespace Wizard
 
 				// Rows are docked Top, and a control added later is docked earlier. Adding in
 				// reverse therefore puts page 0 at the top of the panel.
-				for (int x = e.Length - 1; 0 <= x; x--)
+				for (int x = pages.Length - 1; 0 <= x; x--)
 				{
-					PageRow			y = new PageRow(e[x]);
+					PageRow			row = new PageRow(pages[x]);
 
-					Controls.Add(y);
-					y.UpdateView();
+					Controls.Add(row);
+					row.UpdateView();
 				}
 			}
 
@@ -336,7 +336,7 @@ namespace Wizard
 				base.OnPaint(e);
 			}
 
-			private void						DrawBorder(Graphics e)
+			private void						DrawBorder(Graphics graphics)
 			{
 				Point[]			point = new Point[3];
 				Pen					normal_a;
@@ -368,151 +368,22 @@ namespace Wizard
 				point[0] = new Point(0, Height - 1);
 				point[1] = new Point(0, 0);
 				point[2] = new Point(Width - 1, 0);
-				e.DrawLines(normal_b, point);
+				graphics.DrawLines(normal_b, point);
 				point[1] = new Point(Width - 1, Height - 1);
-				e.DrawLines(brighter_b, point);
+				graphics.DrawLines(brighter_b, point);
 
 				point[0] = new Point(1, Height - 2);
 				point[1] = new Point(1, 1);
 				point[2] = new Point(Width - 2, 1);
-				e.DrawLines(normal_a, point);
+				graphics.DrawLines(normal_a, point);
 				point[1] = new Point(Width - 2, Height - 2);
-				e.DrawLines(brighter_a, point);
+				graphics.DrawLines(brighter_a, point);
 			}
 
-			private void						OnPageChanged(object _e, EventArgs _x)
+			private void						OnPageChanged(object sender, EventArgs e)
 			{
 				UpdateView();
 			}
-		}
-	}
-
-	/// <summary>
-	/// Page クラスは、ウィザードの 1 つのページを表すユーザ コントロールのスーパークラスです。
-	/// </summary>
-	public class WizardPage : System.Windows.Forms.Panel
-	{
-		private const string CategoryList = "リスト";
-		private const string CategoryWindowStyle = "ウィンドウ スタイル";
-		private const string CategorySettingsPage = "設定ページ";
-		private const string CategoryDisplay = "表示";
-
-		public event EventHandler	Changed;
-
-		private string		title;
-		private string[]		options;
-		private bool		ready;
-		private bool		marked;
-		private bool		required;
-		private bool		hidden;
-
-		[Category(CategorySettingsPage)]
-		[DefaultValue("")]
-		public string					PageTitle
-		{
-			get { return title; }
-			set { title = value; }
-		}
-		[Category(CategorySettingsPage)]
-		[DefaultValue("new string[0]")]
-		public string[]					Options
-		{
-			get { return options; }
-			set { options = value; }
-		}
-		[Category(CategorySettingsPage)]
-		[DefaultValue(false)]
-		public bool						IsMarked
-		{
-			set
-			{
-				// Changed fires only when the value really changes, so listeners such as PageRow
-				// do not redraw for nothing. The same rule holds for the other flags.
-				if (marked == value)
-					return;
-
-				marked = value;
-				OnChanged(System.EventArgs.Empty);
-			}
-			get { return marked; }
-		}
-		[Category(CategorySettingsPage)]
-		[DefaultValue(false)]
-		public bool						IsRequired
-		{
-			set
-			{
-				if (required == value)
-					return;
-
-				required = value;
-				OnChanged(System.EventArgs.Empty);
-			}
-			get { return required; }
-		}
-		[Category(CategorySettingsPage)]
-		[DefaultValue(false)]
-		public bool						IsReady		// 既定ボタンの有効フラグ
-		{
-			set
-			{
-				if (ready == value)
-					return;
-
-				ready = value;
-				OnChanged(System.EventArgs.Empty);
-			}
-			get { return ready; }
-		}
-		[Browsable(false)]
-		public bool						IsHidden
-		{
-			set
-			{
-				if (hidden == value)
-					return;
-
-				hidden = value;
-				OnChanged(System.EventArgs.Empty);
-			}
-			get { return hidden; }
-		}
-		[Browsable(false)]
-		public System.Windows.Forms.DockStyle DockMode
-		{
-			get { return base.Dock; }
-			// Any assigned value is ignored, so the page stays docked Fill as set in the
-			// constructor.
-			set { }
-		}
-
-		public							WizardPage()
-		{
-			base.Dock = System.Windows.Forms.DockStyle.Fill;
-			options = new string[0];
-		}
-
-		/// <summary>
-		/// Returns the result of Focus. With no tab-stop child control, the page itself takes focus.
-		/// </summary>
-		public bool						FocusFirstControl()
-		{
-			Control				top_tab = null;
-
-			foreach (Control c in Controls)
-				if (c.TabStop && (top_tab == null || c.TabIndex < top_tab.TabIndex))
-					top_tab = c;
-
-			if (top_tab != null)
-				return top_tab.Focus();
-
-			return Focus();
-		}
-
-		private void					OnChanged(System.EventArgs e)
-		{
-			if (Changed != null)
-				Changed(this, e);
 		}
 	}
 }

@@ -12,10 +12,10 @@ using Sync;
 
 namespace App.ContextMenus
 {
-	internal partial class RemoteMenu : SharedItemsMenu
+	internal partial class LocalMenu : SharedItemsMenu
 	{
 		/// <summary>
-		/// Menu for the remote listing, shared between the main menu and the list view's context
+		/// Menu for the local listing, shared between the main menu and the list view's context
 		/// menu.
 		/// </summary>
 		private ToolStripMenuItem openItem;
@@ -28,7 +28,7 @@ namespace App.ContextMenus
 		private ToolStripMenuItem refreshItem;
 		private DirectoryListView listView;
 		private SyncSession document;
-		private ConnectionMenuItem connectionItem;
+		private ExcludeListMenu excludeListItem;
 		private TransferModeMenu transferModeMenu;
 		private EncodingConvertMenu encodingMenu;
 
@@ -50,9 +50,9 @@ namespace App.ContextMenus
 				this.document = value;
 				// The child menus get the new session even when it is null, so they drop the old
 				// one as well.
-				this.connectionItem.Document = value;
-				this.transferModeMenu.Rule = value;
-				this.encodingMenu.Rule = value;
+				this.excludeListItem.Document = value;
+				this.transferModeMenu.Document = value;
+				this.encodingMenu.Document = value;
 				// When value is null, only the unsubscribe and child updates take effect.
 				if (this.document == null) return;
 				this.document.SessionChanged += this.Document_SessionChanged;
@@ -67,7 +67,7 @@ namespace App.ContextMenus
 		[Browsable(false)]
 		public ToolStripButton[] UploadButtons { get { return new ToolStripButton[] { this.uploadItem.Button }; } }
 
-		public RemoteMenu()
+		public LocalMenu()
 		{
 			this.InitializeItems();
 		}
@@ -97,10 +97,10 @@ namespace App.ContextMenus
 			this.deleteItem.Click += this.DeleteClicked;
 			this.uploadModeItem.DropDownItems.Add(this.asciiItem);
 			this.uploadModeItem.DropDownItems.Add(this.binaryItem);
-			this.connectionItem = new ConnectionMenuItem();
+			this.excludeListItem = new ExcludeListMenu();
 			this.transferModeMenu = new TransferModeMenu();
 			this.encodingMenu = new EncodingConvertMenu();
-			this.DropDownOpening += this.RemoteMenu_DropDownOpening;
+			this.DropDownOpening += this.LocalMenu_DropDownOpening;
 			this.AddItems(new ToolStripItem[]
 			{
 				this.openItem,
@@ -109,7 +109,7 @@ namespace App.ContextMenus
 				this.uploadItem,
 				this.uploadModeItem,
 				new ToolStripSeparator(),
-				this.connectionItem,
+				this.excludeListItem,
 				this.transferModeMenu,
 				this.encodingMenu,
 				new ToolStripSeparator(),
@@ -133,7 +133,7 @@ namespace App.ContextMenus
 			this.AttachToContextMenu(this.listView.ContextMenuStrip);
 			FolderContextMenu folderMenu = new FolderContextMenu(this.listView, this);
 			this.AddItems(folderMenu.MenuItems);
-			this.connectionItem.Tree = this.listView;
+			this.excludeListItem.Tree = this.listView;
 			this.transferModeMenu.Tree = this.listView;
 			this.encodingMenu.Tree = this.listView;
 		}
@@ -182,8 +182,7 @@ namespace App.ContextMenus
 			if (nodes.Length != 1) return;
 			// The cast assumes every root node is a FileEntryNode and throws otherwise.
 			FileEntryNode entry = (FileEntryNode)nodes[0];
-			FileSystemInfo info = entry.Info;
-			Stubs.ShellOpen.Start(info.FullName);
+			Stubs.ShellOpen.Start(entry.Info.FullName);
 		}
 
 		private void ToolMenu_ToolOpened(object sender, ToolMenu.ToolOpenedEventArgs e)
@@ -235,7 +234,7 @@ namespace App.ContextMenus
 			this.toolMenu.Enabled = single && ((FileEntryNode)nodes[0]).Info is FileInfo && this.toolMenu.DropDownItems.Count != 0;
 			this.uploadItem.IsActionable = ready;
 			this.uploadModeItem.Enabled = ready;
-			this.connectionItem.Enabled = ready;
+			this.excludeListItem.Enabled = ready;
 			this.transferModeMenu.Enabled = ready;
 			this.encodingMenu.Enabled = ready;
 			this.refreshItem.Enabled = this.listView.RootNode != null;
@@ -245,6 +244,6 @@ namespace App.ContextMenus
 		/// <summary>
 		/// States are refreshed on opening, so they are correct even when no session event fired.
 		/// </summary>
-		private void RemoteMenu_DropDownOpening(object sender, EventArgs e) { this.UpdateItemStates(); }
+		private void LocalMenu_DropDownOpening(object sender, EventArgs e) { this.UpdateItemStates(); }
 	}
 }
