@@ -126,14 +126,14 @@ namespace Tests
 		/// <summary>
 		/// The local pane's menu bound to a local list that shows the folder, with one file selected.
 		/// </summary>
-		private LocalMenu LocalPane(SyncSession session, string selected, out DirectoryListView view)
+		private RemoteMenu LocalPane(SyncSession session, string selected, out DirectoryListView view)
 		{
 			FtpSiteSettings site = new FtpSiteSettings();
 			site.LocalFolder = folder;
 			session.Settings = site;
 			App.Remote.RemoteFileListView remote;
 			view = ShowPanes(site, out remote);
-			LocalMenu menu = new LocalMenu();
+			RemoteMenu menu = new RemoteMenu();
 			MenuStrip bar = new MenuStrip();
 			bar.Items.Add(menu);
 			window.Controls.Add(bar);
@@ -149,7 +149,7 @@ namespace Tests
 			FileInfo text = new FileInfo(NewFile("a.txt", "text"));
 			DirectoryListView view;
 			SyncSession session = new SyncSession();
-			LocalMenu menu = LocalPane(session, text.FullName, out view);
+			RemoteMenu menu = LocalPane(session, text.FullName, out view);
 			SyncActionSet rules = session.Settings.FileRules;
 
 			Item<TransferModeMenu>(menu).DropDownItems[0].PerformClick();
@@ -161,9 +161,9 @@ namespace Tests
 			Item<EncodingConvertMenu>(menu).DropDownItems[1].PerformClick();
 			Assert.Equal(TextEncodingSetting.EncodingKind.Jis, rules.UploadCharsets.FindConversionOf(text).SelectedEncoding);
 
-			Item<ExcludeListMenu>(menu).DropDownItems[0].PerformClick();
+			Item<ConnectionMenuItem>(menu).DropDownItems[0].PerformClick();
 			Assert.False(rules.FileFilter.Accepts(text));
-			Item<ExcludeListMenu>(menu).DropDownItems[1].PerformClick();
+			Item<ConnectionMenuItem>(menu).DropDownItems[1].PerformClick();
 			Assert.True(rules.FileFilter.Accepts(text));
 		}
 
@@ -171,7 +171,7 @@ namespace Tests
 		public void APaneMenusItemsMoveToTheListsContextMenuAndBack()
 		{
 			DirectoryListView view;
-			LocalMenu menu = LocalPane(new SyncSession(), NewFile("a.txt", "text"), out view);
+			RemoteMenu menu = LocalPane(new SyncSession(), NewFile("a.txt", "text"), out view);
 			int count = menu.DropDownItems.Count;
 
 			view.ContextMenuStrip.Show(view, new System.Drawing.Point(0, 0));
@@ -196,7 +196,7 @@ namespace Tests
 			try
 			{
 				DirectoryListView view;
-				LocalMenu menu = LocalPane(new SyncSession(), source, out view);
+				RemoteMenu menu = LocalPane(new SyncSession(), source, out view);
 				ToolMenu toolMenu = Item<ToolMenu>(menu);
 
 				Assert.Equal(new[] { "copy", "gone" }, toolMenu.DropDownItems.Cast<ToolStripItem>().Select(item => item.Text));
@@ -225,7 +225,7 @@ namespace Tests
 		private sealed class ServerPanes
 		{
 			public readonly SyncSession Session = new SyncSession();
-			public readonly LocalMenu LocalMenu = new LocalMenu();
+			public readonly RemoteMenu LocalMenu = new RemoteMenu();
 			public readonly RemoteItemMenu RemoteMenu = new RemoteItemMenu();
 			public DirectoryListView Local;
 			public App.Remote.RemoteFileListView Remote;

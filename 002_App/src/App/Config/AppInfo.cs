@@ -6,7 +6,7 @@ namespace App.Config
 	/// <summary>
 	/// このアプリケーションのバージョン情報です。
 	/// </summary>
-	public class AppInfo : App.Splash.AppInfoControl
+	public class AppInfo : App.Splash.IAppInfo
 	{
 		private static int Revision;
 

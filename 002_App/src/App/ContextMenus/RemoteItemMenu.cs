@@ -87,7 +87,7 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
 
     SyncSession session;
 
-    ExcludeListMenu excludeListItem;
+    ConnectionMenuItem excludeListItem;
 
     TransferModeMenu transferModeItem;
 
@@ -113,7 +113,7 @@ internal partial class RemoteItemMenu : SharedItemsMenu {
         attributeItem = new IconMenuItem("属性の変更(&A)", ImageLists.MenuIcon.Attributes);
         attributeItem.Click += (s, er) => ChangeAttributes();
         attributeItem.IsActionable = false;
-        excludeListItem = new ExcludeListMenu();
+        excludeListItem = new ConnectionMenuItem();
         transferModeItem = new TransferModeMenu();
         encodingItem = new EncodingConvertMenu();
         registerAttributeItem = new IconMenuItem("属性を自動設定リストに登録(&L)", ImageLists.MenuIcon.RegisterAttributes);

@@ -40,7 +40,7 @@ namespace App.Resources {
 		private HelpMenu helpMenu;
 		private ToolStrip toolStrip;
 		private SplitPanel splitPanel;
-		private LocalMenu remoteMenu;
+		private RemoteMenu remoteMenu;
 		private RemoteItemMenu remoteItemMenu;
 		private TransferMenu actionMenu2;
 		private Label busyLabel;
@@ -118,7 +118,7 @@ namespace App.Resources {
 			this.syncSession = new SyncSession();
 			this.mainMenu = new MenuStrip();
 			this.fileMenu = new FileMenu();
-			this.remoteMenu = new LocalMenu();
+			this.remoteMenu = new RemoteMenu();
 			this.remoteItemMenu = new RemoteItemMenu();
 			this.actionMenu = new ActionMenuItem();
 			this.actionMenu2 = new TransferMenu();

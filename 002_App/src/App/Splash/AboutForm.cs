@@ -59,7 +59,7 @@ namespace App.Splash
 		/// カスタムペインを提供する
 		/// </summary>
 		/// <param name="ctrl">カスタムペイン</param>
-		public AboutForm(AppInfoControl ctrl)
+		public AboutForm(IAppInfo ctrl)
 		{
 			InitializeComponent();
 

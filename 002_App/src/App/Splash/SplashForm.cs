@@ -18,7 +18,7 @@ namespace App.Splash
 		/// スプラッシュ画面を初期化して表示
 		/// </summary>
 		/// <param name="view"></param>
-		public SplashForm( AppInfoControl view )
+		public SplashForm( IAppInfo view )
 		{
 			InitializeComponent();
 			_BorderPanel.Controls.Add( view );

@@ -7,7 +7,7 @@ namespace App.Splash
 	/// <summary>
 	/// バージョン情報を表示します。
 	/// </summary>
-	public partial class AppInfoControl : System.Windows.Forms.UserControl
+	public partial class IAppInfo : System.Windows.Forms.UserControl
 	{
 		/// <summary>
 		/// 値を設定ます。
@@ -73,7 +73,7 @@ namespace App.Splash
 		/// <summary>
 		/// インスタンスを初期化します。
 		/// </summary>
-		public AppInfoControl()
+		public IAppInfo()
 		{
 			InitializeComponent();
 			originalSize = this.Size;

@@ -12,7 +12,7 @@ using Sync;
 
 namespace App.ContextMenus
 {
-	internal partial class LocalMenu : SharedItemsMenu
+	internal partial class RemoteMenu : SharedItemsMenu
 	{
 		/// <summary>
 		/// Menu for the local listing, shared between the main menu and the list view's context
@@ -28,7 +28,7 @@ namespace App.ContextMenus
 		private ToolStripMenuItem refreshItem;
 		private DirectoryListView listView;
 		private SyncSession document;
-		private ExcludeListMenu excludeListItem;
+		private ConnectionMenuItem excludeListItem;
 		private TransferModeMenu transferModeMenu;
 		private EncodingConvertMenu encodingMenu;
 
@@ -67,7 +67,7 @@ namespace App.ContextMenus
 		[Browsable(false)]
 		public ToolStripButton[] UploadButtons { get { return new ToolStripButton[] { this.uploadItem.Button }; } }
 
-		public LocalMenu()
+		public RemoteMenu()
 		{
 			this.InitializeItems();
 		}
@@ -97,10 +97,10 @@ namespace App.ContextMenus
 			this.deleteItem.Click += this.DeleteClicked;
 			this.uploadModeItem.DropDownItems.Add(this.asciiItem);
 			this.uploadModeItem.DropDownItems.Add(this.binaryItem);
-			this.excludeListItem = new ExcludeListMenu();
+			this.excludeListItem = new ConnectionMenuItem();
 			this.transferModeMenu = new TransferModeMenu();
 			this.encodingMenu = new EncodingConvertMenu();
-			this.DropDownOpening += this.LocalMenu_DropDownOpening;
+			this.DropDownOpening += this.RemoteMenu_DropDownOpening;
 			this.AddItems(new ToolStripItem[]
 			{
 				this.openItem,
@@ -244,6 +244,6 @@ namespace App.ContextMenus
 		/// <summary>
 		/// States are refreshed on opening, so they are correct even when no session event fired.
 		/// </summary>
-		private void LocalMenu_DropDownOpening(object sender, EventArgs e) { this.UpdateItemStates(); }
+		private void RemoteMenu_DropDownOpening(object sender, EventArgs e) { this.UpdateItemStates(); }
 	}
 }

@@ -6,7 +6,7 @@ using App.Session;
 
 namespace App.Menus
 {
-	internal partial class ExcludeListMenu : ToolStripMenuItem
+	internal partial class ConnectionMenuItem : ToolStripMenuItem
 	{
 		#region フィールド
 		private IconMenuItem addItem;
@@ -15,7 +15,7 @@ namespace App.Menus
 		#endregion
 
 		#region パブリック。	メニュー
-		public ExcludeListMenu()
+		public ConnectionMenuItem()
 		{
 			menuTargets = new MenuTargets();
 			InitializeComponentChild();
