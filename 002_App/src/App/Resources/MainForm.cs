@@ -42,7 +42,7 @@ namespace App.Resources {
 		private SplitPanel splitPanel;
 		private RemoteMenu remoteMenu;
 		private RemoteItemMenu remoteItemMenu;
-		private TransferMenu actionMenu2;
+		private TransferMenu transferMenu;
 		private Label busyLabel;
 		private IContainer components;
 		private ControlWatcher controlWatcher;
@@ -69,7 +69,7 @@ namespace App.Resources {
 			this.remoteMenu.Document = this.syncSession;
 			this.remoteItemMenu.Session = this.syncSession;
 			this.actionMenu.Session = this.syncSession;
-			this.actionMenu2.Session = this.syncSession;
+			this.transferMenu.Session = this.syncSession;
 			this.remoteMenu.BindView(this.directoryListView);
 			this.remoteItemMenu.BindListView(this.remoteListView);
 			this.dropController = new DropController(this.syncSession, this.directoryListView, this.remoteListView, this);
@@ -121,7 +121,7 @@ namespace App.Resources {
 			this.remoteMenu = new RemoteMenu();
 			this.remoteItemMenu = new RemoteItemMenu();
 			this.actionMenu = new ActionMenuItem();
-			this.actionMenu2 = new TransferMenu();
+			this.transferMenu = new TransferMenu();
 			this.viewMenu = new ToolStripMenuItem();
 			this.showSessionsItem = new ToolStripMenuItem();
 			this.applySessionItem = new ToolStripMenuItem();
@@ -162,7 +162,7 @@ namespace App.Resources {
 				this.remoteMenu,
 				this.remoteItemMenu,
 				this.actionMenu,
-				this.actionMenu2,
+				this.transferMenu,
 				this.viewMenu,
 				this.settingsMenu,
 				this.helpMenu});
@@ -171,7 +171,7 @@ namespace App.Resources {
 			this.remoteMenu.Text = "ローカル(&L)";
 			this.remoteItemMenu.Text = "リモート(&R)";
 			this.actionMenu.Text = "接続(&C)";
-			this.actionMenu2.Text = "転送(&T)";
+			this.transferMenu.Text = "転送(&T)";
 			this.settingsMenu.Text = "ツール(&O)";
 			this.helpMenu.Text = "ヘルプ(&H)";
 			// 
