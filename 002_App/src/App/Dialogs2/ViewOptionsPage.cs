@@ -157,7 +157,7 @@ namespace App.Dialogs2 {
             this.sizeAsciiColorEntry.TextColor = App.Config.AppContext.Settings.SizeColor_Ascii;
             this.sizeCharsetColorEntry.TextColor = App.Config.AppContext.Settings.SizeColor_Charset;
             this.asyncColorEntry.TextColor = App.Config.AppContext.Settings.AnsyncColor;
-            // fak holds the background colour of each entry, next to TextColor for the foreground.
+            // BackColor holds the background colour of each entry, next to TextColor for the foreground.
             this.normalColorEntry.BackColor = App.Config.AppContext.Settings.NormalBackColor;
             this.timeColorEntry.BackColor = App.Config.AppContext.Settings.TimeBackColor;
             this.folderTimeColorEntry.BackColor = App.Config.AppContext.Settings.FolderTimeBackColor;
