@@ -280,7 +280,7 @@ namespace App.Session
 		#region イベントの部品
 		private void OnStoreFailed( object sender, System.EventArgs e )
 		{
-			// On failure the current file list is passed to the state update without raising
+			// On failure the current file list is passed on as TransferFinished without raising
 			// SessionStarted.
 			isConnected = false;
 			OnTransferFinished( new FileListEventArgs( this.store.Files ) );

@@ -60,7 +60,7 @@ namespace Logging.Ui
 			get { return this.stopWrite; }
 			set
 			{
-				// Turning writing off first flushes everything pending on the UI thread, then
+				// Turning writing back on first flushes everything pending on the UI thread, then
 				// updates stopWrite.
 				if(!value)
 				{
