@@ -23,14 +23,14 @@ namespace App.Binding
 
 		// 取得する
 
-		#region "private System.Collections.Generic.List<IniEntry> ParseEntries( byte[] _data, string _section_name )"
+		#region "private System.Collections.Generic.List<FileInfoRecord> ParseEntries( byte[] _data, string _section_name )"
 		// ファイルから読み込んだ設定を存在するキーを列挙する
 		/// <param name="_data">ファイルから読み込んだ設定</param>
 		/// <param name="_section_name">セクション名</param>
 		/// <returns>存在するキー</returns>
-		private System.Collections.Generic.List<IniEntry> ParseEntries( byte[] _data, string _section_name )
+		private System.Collections.Generic.List<FileInfoRecord> ParseEntries( byte[] _data, string _section_name )
 		{
-			System.Collections.Generic.List<IniEntry> result = new System.Collections.Generic.List<IniEntry>();
+			System.Collections.Generic.List<FileInfoRecord> result = new System.Collections.Generic.List<FileInfoRecord>();
 
 			// キーを1つずつ取得する
 			int start = 0;
@@ -59,7 +59,7 @@ namespace App.Binding
 					// VALUEを取得する (a line without '=' is no entry and is skipped)
 					if( line.IndexOf( '=' ) >= 0 )
 					{
-						result.Add( new IniEntry(
+						result.Add( new FileInfoRecord(
 							_section_name, line.Substring( 0, line.IndexOf( '=' ) ),
 							line.Substring( line.IndexOf( '=' ) + 1 )
 						) );
@@ -92,18 +92,18 @@ namespace App.Binding
 			return buffer.ToString();
 		}
 		#endregion
-		#region "protected override System.Collections.Generic.List<IniEntry> ReadEntries( string _section_name )"
+		#region "protected override System.Collections.Generic.List<FileInfoRecord> ReadEntries( string _section_name )"
 		// 設定を全部取得する
 		/// <param name="_section_name">セクション名</param>
 		/// <returns>セクション内のキーと値</returns>
-		protected override System.Collections.Generic.List<IniEntry> ReadEntries( string _section_name )
+		protected override System.Collections.Generic.List<FileInfoRecord> ReadEntries( string _section_name )
 		{
 			byte[] buffer = new byte[ 4096 ];
 			// A section larger than 4096 bytes is read only up to that size.
 			GetPrivateProfileSection( _section_name, buffer, 4096, filePath );
 
 			// キーを列挙する
-			System.Collections.Generic.List<IniEntry> result = ParseEntries( buffer, _section_name );
+			System.Collections.Generic.List<FileInfoRecord> result = ParseEntries( buffer, _section_name );
 
 			return result;
 		}

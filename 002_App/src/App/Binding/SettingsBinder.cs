@@ -19,7 +19,7 @@ namespace App.Binding {
     /// <summary>
     /// INIファイルのセクションのキー とその値を列挙します。
     /// </summary>
-    protected abstract List<IniEntry> ReadEntries(string section);
+    protected abstract List<FileInfoRecord> ReadEntries(string section);
     protected abstract void WriteValue(string key, string value, string section);
 
     /// <summary>
@@ -48,7 +48,7 @@ namespace App.Binding {
     /// <summary>
     /// INIファイルのセクションのキー とその値を列挙します。
     /// </summary>
-    private List<IniEntry> GetKeys() {
+    private List<FileInfoRecord> GetKeys() {
       return this.ReadEntries(this.CurrentSection);
     }
     /// <summary>

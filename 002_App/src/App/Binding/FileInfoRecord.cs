@@ -1,9 +1,9 @@
 namespace App.Binding {
-  class IniEntry {
+  class FileInfoRecord {
     public readonly string Section;
     public readonly string Key;
     public readonly string Value;
-    public IniEntry(
+    public FileInfoRecord(
         string p_section,
         string p_key,
         string p_value) {
